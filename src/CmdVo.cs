@@ -1,0 +1,10 @@
+using PetPet;
+/// <summary>
+/// Holds no data.
+/// </summary>
+public class CmdVo
+{
+	public CmdVo()
+	{
+	}
+}

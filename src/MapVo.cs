@@ -1,0 +1,10 @@
+using PetPet;
+/// <summary>
+/// Holds no data.
+/// </summary>
+public class MapVo
+{
+	public MapVo()
+	{
+	}
+}

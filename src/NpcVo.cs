@@ -1,0 +1,9 @@
+/// <summary>
+/// Holds no data.
+/// </summary>
+public class NpcVo
+{
+	public NpcVo()
+	{
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// 醉拳，怒气+10
+/// </summary>
+public class Skill_bd_009 : BassSkill {
+	public Skill_bd_009(string key, FightCmd cmd = null) : base(key, cmd) { }
+	private float ShotRockon;									//角色出场依据
+	public static string NAME = BassSkill.BD_HEAD + "_" + 9;
+    private int[] data = null;
+	private int flag2 = 0;
+    private int count = 0;
+    protected override void BeforeShot() {
+        // Shows the skill name over the caster. No targets are read, so the label is the only
+        // visible change.
+        DragonVo dv = FightManager.SP.Team[this.fightCmd.MasterId];
+        CGameObject2D cg2d = CObjectManager.SP.GetObject2D(dv.Id);
+        Vector3 basePos = FightManager.SP.getPosByIndex(dv.Id);
+        PopSkillNameCs psnCs = FightManager.SP.battleUICs.CreatePopSkillBnae();
+        psnCs.gameObject.layer = 15;
+        cg2d.AttachObject(psnCs.gameObject, new Vector3(-0.5f, -0.2f, 0));
+        SkillConfig sc = CacheManager.skillConfigMap[fightCmd.SkillCode];
+        if (fightCmd.MasterId > 0) {
+            psnCs.SetName(sc.Name, new Vector3(-2.5f, -0.2f, 0) + basePos);
+        } else {
+            psnCs.SetName(sc.Name, new Vector3(2f, -0.2f, 0) + basePos);
+        }
+        count = 1;
+    }
+    protected override void DoShot() {
+		base.DoShot();
+	}
+    protected override void AfterShot() {
+        FightManager.SP.OnDoFight();
+	}
+	/// <summary>
+	/// BeforeShot sets count to 1, so the first call only drops it to 0. The second call ends the
+	/// skill and starts the next fight step.
+	/// </summary>
+	public override void Breathe() {
+        if (count == 0) {
+            state = 0;
+            AfterShot();
+        } else {
+            count--;
+        }
+	}
+	
+	public override void reCall_1(BassEffect eff) {}
+}

@@ -1,0 +1,102 @@
+using Mono.Data.SqliteClient;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+
+/// <summary>
+/// Shows the skill name and starts its effect on ROUNDSKILL, and stops that effect on SKILLDAMAGE
+/// or DEAD.
+/// </summary>
+public class Skill_st_102 : BassSkill
+{
+    private float ShotRockon;
+    private int[] data;
+    private int flag2;
+    private int count;
+
+    public Skill_st_102(string key, FightCmd cmd = null) : base(key, cmd)
+    {
+    }
+    public static string NAME = BD_HEAD + "_" + 102;
+    protected override void BeforeShot()
+    {
+        // The effect is created with this key and getEffect looks it up by the same key. For
+        // example, MasterId 3 and SkillCode 102 give "3_102".
+        string call = fightCmd.MasterId + "_" + fightCmd.SkillCode;
+        if (fightCmd.Cmd == FightCmdType.ACTION_ROUNDSKILL)
+        {
+            DragonVo dragon = FightManager.SP.Team[fightCmd.MasterId];
+            CGameObject2D br = CObjectManager.SP.GetObject2D(dragon.Id);
+            Vector3 vec = FightManager.SP.getPosByIndex(dragon.Id);
+            PopSkillNameCs pop = FightManager.SP.battleUICs.CreatePopSkillBnae();
+
+            pop.gameObject.layer = 15;
+            br.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2f, 0f), false, false);
+            SkillConfig skill = CacheManager.skillConfigMap[fightCmd.SkillCode];
+
+            // With vec.x = 1, the name sits at x -1.5 for a positive MasterId and at 3.0
+            // otherwise.
+            if (fightCmd.MasterId > 0)
+            {
+                pop.SetName(skill.Name, new Vector3(-2.5f,-0.2f,0)+vec);
+            }
+            else
+            {
+                pop.SetName(skill.Name, new Vector3(2.0f, -0.2f,0) + vec);
+            }
+
+           
+            int code = (int)skill.Resource_a_code[0];
+            // Stops a repeated ROUNDSKILL from adding a second effect for this caster and resource
+            // code.
+            if (!EffectManager.SP.HaveEffectDic(fightCmd.MasterId, code))
+            {
+                // The effect keeps the caster's x and y but is placed at z -1.6.
+                BassEffect effect = new BassEffect(call, code, 15, new Vector3(vec.x, vec.y, -1.6f), Vector3.zero, -10, 10,
+                true, true, this,false,vec,false,null,10,0,0.3f);
+                EffectManager.SP.AddEffectDic(fightCmd.MasterId, effect);
+                EffectManager.SP.AddEffect(effect);
+            }
+        }
+        else if (fightCmd.Cmd == FightCmdType.ACTION_SKILLDAMAGE || fightCmd.Cmd == FightCmdType.ACTION_DEAD)
+        {
+            EffectManager.SP.DelEffectBySkill(fightCmd.MasterId, fightCmd.SkillCode);
+            //effffffffffffffff特效消失
+            BassEffect effect = EffectManager.SP.getEffect(call);
+            // Null when nothing was registered under this key.
+            if (effect != null)
+            {
+                effect.Stop();
+            }
+        }
+        // The first Breathe takes count to 0, and the second ends the skill.
+        count = 1;
+    }
+
+    protected override void DoShot()
+    {
+        base.DoShot();
+    }
+
+    protected override void AfterShot()
+    {
+        FightManager.SP.OnDoFight();
+    }
+    public override void Breathe()
+    {
+        if (count == 0)
+        {
+            state = 0;
+            AfterShot();
+        }
+        else
+        {
+            count--;
+        }
+    }
+    public override void reCall_1(BassEffect eff)
+    {
+
+       
+    }
+}

@@ -1,0 +1,115 @@
+using Mono.Data.SqliteClient;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+
+/// <summary>
+/// Shows the skill name and one HP number per target on ROUNDSKILL, and stops any effect for the
+/// skill on SKILLDAMAGE or DEAD.
+/// </summary>
+public class Skill_st_105 : BassSkill
+{
+    private float ShotRockon;
+    private int[] data;
+    private int flag2;
+    private int count;
+
+    public Skill_st_105(string key, FightCmd cmd = null) : base(key, cmd)
+    {
+    }
+    public static string NAME = BD_HEAD + "_" + 105;
+    protected override void BeforeShot()
+    {
+       
+        // getEffect looks the effect up by this key. For example, MasterId 3 and SkillCode 105
+        // give "3_105".
+        string call = fightCmd.MasterId + "_" + fightCmd.SkillCode;
+        if (fightCmd.Cmd == FightCmdType.ACTION_ROUNDSKILL)
+        {
+            DragonVo dragon = FightManager.SP.Team[fightCmd.MasterId];
+            CGameObject2D br = CObjectManager.SP.GetObject2D(dragon.Id);
+            Vector3 vec = FightManager.SP.getPosByIndex(dragon.Id);
+            PopSkillNameCs pop = FightManager.SP.battleUICs.CreatePopSkillBnae();
+            pop.gameObject.layer = 15;
+
+            br.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2f, 0f), false, false);
+            SkillConfig skill = CacheManager.skillConfigMap[fightCmd.SkillCode];
+
+            // With vec.x = 1, the name sits at x -1.5 for a positive MasterId and at 3.0
+            // otherwise.
+            if (fightCmd.MasterId > 0)
+            {
+                pop.SetName(skill.Name, new Vector3(-2.5f, -0.2f, 0) + vec);
+            }
+            else
+            {
+                pop.SetName(skill.Name, new Vector3(2.0f, -0.2f, 0) + vec);
+            }
+
+            // Each target must be an int[] with at least five values. Index 0 is the Team key and
+            // index 4 is the HP change.
+            for (int i = 0; i < fightCmd.Targets.Count; i++)
+            {
+                data = (int[])fightCmd.Targets[i];
+                DragonVo dragonTar = FightManager.SP.Team[(int)data[0]];
+                Vector3 posTar = FightManager.SP.getPosByIndex(dragonTar.Id);
+                CGameObject2D brTar = CObjectManager.SP.GetObject2D(dragon.Id);
+                PopNumCs popTar = FightManager.SP.battleUICs.CreatePopNum(1);
+                popTar.gameObject.layer = 15;
+
+                brTar.AttachObject(popTar.gameObject, new Vector3(-0.5f, -0.2f, 0f), false, false);
+
+                // A change of 0 shows no number. -30 prints as "-30" and 30 prints as "+30".
+                if (data[4]<0)
+                {
+                    // The number appears 1.5 above the target's position and 0.5 to the left.
+                    popTar.SetHp("" + data[4], new Vector3(-0.5f, 1.5f, 0) + posTar);
+                }
+                else if(data[4]>0)
+                {
+                    popTar.SetHp("+" + data[4], new Vector3(-0.5f, 1.5f, 0) + posTar);
+                }
+                
+            }
+        }
+        else if (fightCmd.Cmd == FightCmdType.ACTION_SKILLDAMAGE || fightCmd.Cmd == FightCmdType.ACTION_DEAD)
+        {
+            EffectManager.SP.DelEffectBySkill(fightCmd.MasterId, fightCmd.SkillCode);
+            //effffffffffffffff特效消失
+            BassEffect effect = EffectManager.SP.getEffect(call);
+            if (effect != null)
+            {
+                effect.Stop();
+            }
+        }
+        // The first Breathe takes count to 0, and the second ends the skill.
+        count = 1;
+    }
+
+    protected override void DoShot()
+    {
+        base.DoShot();
+    }
+
+    protected override void AfterShot()
+    {
+        FightManager.SP.OnDoFight();
+    }
+    public override void Breathe()
+    {
+        if (count == 0)
+        {
+            state = 0;
+            AfterShot();
+        }
+        else
+        {
+            count--;
+        }
+    }
+    public override void reCall_1(BassEffect eff)
+    {
+
+       
+    }
+}
