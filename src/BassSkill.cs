@@ -5,6 +5,9 @@ public class BassSkill
     public static readonly string PT_HEAD = "0";
     public static readonly string BS_HEAD = "1";
     public static readonly string BD_HEAD = "2";
+    public const int STATE_COMPLETE = 0;
+    public const int DEF_REPEAT_TIME = 10;
+    protected BassEffect eff, effect, BassEffext;
 
     protected int masterId;
     protected SkillConfig config;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Configs.Vo;
 using System;
 
 public class BuildCs : MonoBehaviour
@@ -139,7 +138,7 @@ public class BuildCs : MonoBehaviour
         }
 
         Debug.Log("fade over");
-        GameAppCs.SP.StopOrOpenGameCameraMouseEvent();
+        GameAppCs.SP.StopOrOpenGameCameraMouseEvent(true);
     }
 
     void Ini()

@@ -182,7 +182,7 @@ public class CGameObject2D:IBehaviourListener
                 this.Created = true;
             }
             //资源克隆
-            m_MainObject = LoadManager.SP.CreateSourceByName(name);
+            m_MainObject = LoadManager.SP.CreateSourceByName(name) as GameObject;
             m_MainObject.name = name;
             m_ModelObject = m_MainObject;
            
@@ -763,7 +763,7 @@ public class CGameObject2D:IBehaviourListener
     /// <param name="localPos"></param>
     /// <param name="bLookAtMe"></param>
     /// <returns></returns>
-    public bool AttachObject(GameObject obj, Vector3 localPos, bool bLookAtMe ,bool isHead = false)
+    public bool AttachObject(GameObject obj, Vector3 localPos, bool bLookAtMe = false,bool isHead = false)
     {
         if (m_MainObject == null || obj == null)
         {

@@ -1,4 +1,3 @@
-using Game.Manager;
 using System;
 using System.Collections.Generic;
 using System.Linq;

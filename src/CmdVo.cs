@@ -1,4 +1,3 @@
-using PetPet;
 /// <summary>
 /// Holds no data.
 /// </summary>

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using zennemex;
-using zennemex.NewbieGuide;
 using LitJson;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using PetPet;
 using LitJson;
 /// <summary>
 /// One entry in the enemy list.

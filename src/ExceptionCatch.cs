@@ -2,9 +2,8 @@ using UnityEngine;
 using System;
 using LitJson;
 using System.Text;
-using GameCore.iUtils;
 using ICSharpCode.SharpZipLib.GZip;
-using GameAppCs;
+using static GameAppCs;
 
 
 public class ExceptionCatch : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using LitJson;
 using System.Text;
-using Net.Mikaelzero.Pomelo;
 
 public class FactoryConsumptionUI : UIBaiscCs  {
 	

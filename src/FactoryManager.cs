@@ -435,7 +435,7 @@ public class FactoryManager : MonoBehaviour
         int _productcode = int.Parse(j["productcode"].ToString());
         int _currentvolume = int.Parse(j["currentvolume"].ToString());
 
-        HttpSendManager.SP.activeTaskInfo();//主动拉去任务数据
+        HttpSendManager.SP.activeTaskInfo(false);//主动拉去任务数据
 
         if (CacheManager.SP.worldVo.productMap.ContainsKey(_productid))
         {

@@ -1,5 +1,3 @@
-using GameCore.iUtils;
-using GameCore.iRes;
 using System.IO;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;

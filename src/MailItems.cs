@@ -68,11 +68,11 @@ public class MailItems : UIDragScrollView {
 			if(clickType == 1)
 			{
 				(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME) as MailUI).chooseDef ++;
-				(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME) as MailUI).CheckBtnDisIdx(1);
+				(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME) as MailUI).CheckBtnDisIdx(1,true);
 			}else if(clickType == 2)
 			{
 				(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME) as MailUI).chooseStar ++;
-				(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME) as MailUI).CheckBtnDisIdx(2);
+				(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME) as MailUI).CheckBtnDisIdx(2,true);
 			}
 		}else
 		{

@@ -5,7 +5,6 @@ using System.Text;
 using System.Collections.Generic;
 using LitJson;
 using System.Linq;
-using XianXia.NewbieGuide;
 
 public class PackageCs_New : UIBaiscCs
 {

@@ -2,7 +2,6 @@ using System.Text;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using Game.Util;
 using UnityEngine;
 
 ///<summary>
@@ -209,8 +208,8 @@ public class PackagePopEquipmentCs:UIBaiscCs
             iconItem.transform.FindChild("k_3").gameObject.SetActive(false);
             iconItem.transform.FindChild("k_4").gameObject.SetActive(false);
             iconItem.transform.FindChild("k_5").gameObject.SetActive(false);
-            PageItemCs pageItemCs = iconItem.GetComponent<PageItemCs>();
-            pageItemCs.ResetItem();
+            PageItemCs pageItemCs0 = iconItem.GetComponent<PageItemCs>();
+            pageItemCs0.ResetItem();
 
             back_name.color = Color.white;
             back_gold.color = Color.white;

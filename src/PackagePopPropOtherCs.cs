@@ -1,12 +1,8 @@
 using System;
 using System.Text;
 using LitJson;
-using Game.Data;
-using Game.Constant;
-using Game.Util;
 using UnityEngine;
 using System.Collections;
-using Game.UI;
 
 ///<summary>
 ///背包--道具

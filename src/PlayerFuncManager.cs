@@ -3,13 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using Engine.Xml;
-using Engine.Databinding.Events;
-using Engine.Xml.Serialization;
-using Engine.Assets;
-using Engine.Databinding;
-using Engine.Dispatcher;
-using Engine.Security;
 
 
 

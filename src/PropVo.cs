@@ -1,4 +1,3 @@
-using PetPet;
 using LitJson;
 using System;
 using UnityEngine;

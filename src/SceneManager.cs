@@ -1,19 +1,9 @@
 using UnityEngine;
-using Engine.Utility;
 using LitJson;
-using Engine;
-using Com.Game;
 
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using Engine.Xml;
-using Engine.Databinding.Events;
-using Engine.Xml.Serialization;
-using Engine.Assets;
-using Engine.Databinding;
-using Engine.Dispatcher;
-using Engine.Security;
 
 
 /// <summary>

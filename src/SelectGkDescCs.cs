@@ -151,7 +151,7 @@ public class SelectGkDescCs : UIBaiscCs {
 			GameAppCs.SP.CameraFor3D.transform.gameObject.SetActive(true);//3D Scene
 			FightManager.SP.inBattle =true;
 			GameAppCs.SP.NextScene(SceneManager.FORMATION_SCENE);
-			UI_2DManagerCs.SP.loadLoginProgress.StartLoad(true);
+			UI_2DManagerCs.SP.loadLoginProgress.StartLoad(true, 1);
 		}else if(obj == cButton){
 			GameAppCs.SP.Ui2dManager.HidenUIByName2(NAME);
 			FightManager.SP.battleCs.ShowTileEffect();
@@ -183,7 +183,7 @@ public class SelectGkDescCs : UIBaiscCs {
 			GameAppCs.SP.CameraFor3D.transform.gameObject.SetActive(true);//3D Scene
 			FightManager.SP.inBattle =true;
 			GameAppCs.SP.NextScene(SceneManager.FORMATION_SCENE);
-			UI_2DManagerCs.SP.loadLoginProgress.StartLoad(true);
+			UI_2DManagerCs.SP.loadLoginProgress.StartLoad(true, 1);
 			break;
 		case 2:
 			// Retreating removes the borrowed friend dragon from the local dragon map before
@@ -192,7 +192,7 @@ public class SelectGkDescCs : UIBaiscCs {
 				CacheManager.SP.worldVo.dragonDataMap.Remove(CacheManager.SP.worldVo.friendBattledragonID);
 			}
 			GameAppCs.SP.NextScene(SceneManager.MAP_SCENE);
-			UI_2DManagerCs.SP.loadLoginProgress.StartLoad(true);
+			UI_2DManagerCs.SP.loadLoginProgress.StartLoad(true, 1);
 			GameAppCs.SP.CameraFor3D.transform.gameObject.SetActive(true);//3D Scene
 			break;
 		case 3:

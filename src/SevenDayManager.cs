@@ -1,11 +1,5 @@
 using UnityEngine; 
 using LitJson;
-using Engine.Utility;
-using Com.Game.Manager;
-using Com.Game;
-using Com.Game.Vo;
-using Com.Game.Common;
-using Engine;
 
 /// <summary>
 /// Singleton that applies seven-day event replies to sevenVo and refreshes the event panel.

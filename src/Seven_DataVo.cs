@@ -2,17 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Engine.Xml;
-using Engine.Databinding.Events;
-using Engine.Xml.Serialization;
-using Engine.Assets;
-using Engine.Databinding;
-using Engine.Dispatcher;
-using Engine.Security;
-using Engine;
-using Com.Game;
-using Com.Game.Util;
-using Com.Game.Manager;
 
 /// <summary>
 /// Client-side state of the seven-day event. The status lists hold one entry per day, in day order.

@@ -30,7 +30,7 @@ public class Shop_DinoItem : UIBaiscCs {
         // Attaches the model only once its main object exists. is_dino_ini_OK makes sure each row
         // subtracts from the shared counter only once.
         if (dino_obj != null && dino_obj.m_MainObject != null && !is_dino_ini_OK) {
-            dino_obj.AttachObject2(dinoFather.gameObject);
+            dino_obj.AttachObject2(dinoFather.gameObject, Vector3.zero);
             dino_obj.SetSpriteRender(2);
             is_dino_ini_OK = true;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LZFramework;
 /// <summary>
 /// 主动技能,衍生技能019
 /// </summary>

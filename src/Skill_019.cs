@@ -27,7 +27,7 @@ public class Skill_019: BassSkill
     {
 		DragonVo dragon = FightManager.SP.Team[fightCmd.MasterId];
 		myGameObject = FightManager.SP.GetTargetObj(dragon.cgameobjid);
-        myGameObject.AddComponent<BossAnimationController>().PlayAttackAnim();
+        myGameObject.AddComponent<BossAnimationController>().PlayAttackAnim(0f);
 		data = (int[])fightCmd.Targets[0];
 		DragonVo targetDragon = FightManager.SP.Team[data[0]];
 		targetGameObject = FightManager.SP.GetTargetObj(targetDragon.cgameobjid);

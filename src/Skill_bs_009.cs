@@ -55,7 +55,7 @@ public class Skill_bs_009 : BassSkill {
                 }
                 Debug.Log("code=======" + code);
             }
-            BassEffect eff = new BassEffect("start", code, 9, st_1_pos_1, Vector3.zero, 50, 10f, true, true, this,false, td_1_pos, false,null,10,0,0.3f);
+            BassEffect eff = new BassEffect("start", code, 9, st_1_pos_1, Vector3.zero, 50, (int)(10f), true, true, this,false, td_1_pos, false,null,10,0,0.3f);
             EffectManager.SP.AddEffect(eff);
             effs.Add(eff);
         }
@@ -87,7 +87,7 @@ public class Skill_bs_009 : BassSkill {
             for (int i = 1; i <= 1; i++)
             {
                 List<Vector3> list = new List<Vector3>();
-                BassEffect eff = new BassEffect("bt_" + i, code, 0, st_1_pos_1, Vector3.zero, 50, i * 5f, true, true, this,false, td_1_pos, true, "Sound_10", 10, 0, 0.3f);
+                BassEffect eff = new BassEffect("bt_" + i, code, 0, st_1_pos_1, Vector3.zero, 50, (int)(i * 5f), true, true, this,false, td_1_pos, true, "Sound_10", 10, 0, 0.3f);
                 EffectManager.SP.AddEffect(eff);
                 effs.Add(eff);
             }
@@ -119,7 +119,7 @@ public class Skill_bs_009 : BassSkill {
             {
                 List<Vector3> list = new List<Vector3>();
                 // (i + 8) * 5 with i = 1 gives 45, the same speed Skill_bs_016 passes directly.
-                BassEffect eff = new BassEffect("tp_" +2, code, 9, td_2_pos_V, Vector3.zero, 50, (i+8) *5f, true, true, this, false, td_2_pos, true, null,10,0,0.05f);
+                BassEffect eff = new BassEffect("tp_" +2, code, 9, td_2_pos_V, Vector3.zero, 50, (int)((i+8) *5f), true, true, this, false, td_2_pos, true, null,10,0,0.05f);
                 EffectManager.SP.AddEffect(eff);
                 effs.Add(eff);
             }
@@ -153,7 +153,7 @@ public class Skill_bs_009 : BassSkill {
                     td_2_pos += new Vector3(6f, 3f, 0);
                 }
 
-                BassEffect eff = new BassEffect("end_1", code, 9, td_2_pos, Vector3.zero, 50, 0f, true, false, this, false, td_2_pos, true, "Sound_13",10,0,0.3f);
+                BassEffect eff = new BassEffect("end_1", code, 9, td_2_pos, Vector3.zero, 50, (int)(0f), true, false, this, false, td_2_pos, true, "Sound_13",10,0,0.3f);
                 EffectManager.SP.AddEffect(eff);
                 effs.Add(eff);
             }
@@ -393,7 +393,7 @@ public class Skill_bs_016 : BassSkill {
                 else {
                     code = (int)dragon.Config.bs_resources[1];
                 }
-                 BassEffect eff = new BassEffect("start", code, 9, st_1_pos, Vector3.zero, 50, 10f, true, true, this,false, td_1_pos, false,null,10,0,0.3f);
+                 BassEffect eff = new BassEffect("start", code, 9, st_1_pos, Vector3.zero, 50, (int)(10f), true, true, this,false, td_1_pos, false,null,10,0,0.3f);
                 EffectManager.SP.AddEffect(eff);
                 effs.Add(eff);
             }
@@ -421,7 +421,7 @@ public class Skill_bs_016 : BassSkill {
                 for (int i = 1; i <= 1; i++)
                 {
                     List<Vector3> list = new List<Vector3>();
-                    BassEffect eff = new BassEffect("bt_" + i, code, 0, st_1_pos, Vector3.zero, 50, i * 5f, true, true, this,false, td_1_pos, true, "Sound_10", 10, 0, 0.3f);
+                    BassEffect eff = new BassEffect("bt_" + i, code, 0, st_1_pos, Vector3.zero, 50, (int)(i * 5f), true, true, this,false, td_1_pos, true, "Sound_10", 10, 0, 0.3f);
                     EffectManager.SP.AddEffect(eff);
                     effs.Add(eff);
                 }
@@ -464,7 +464,7 @@ public class Skill_bs_016 : BassSkill {
                 for (int i = 1; i <= 1; i++)
                 {
                     List<Vector3> list = new List<Vector3>();
-                    BassEffect eff = new BassEffect("bt_" + i, code, 0, st_1_pos_1, Vector3.zero, 50, i * 5f, true, true, this, false, td_1_pos, true, "Sound_10", 10, 0, 0.3f);
+                    BassEffect eff = new BassEffect("bt_" + i, code, 0, st_1_pos_1, Vector3.zero, 50, (int)(i * 5f), true, true, this, false, td_1_pos, true, "Sound_10", 10, 0, 0.3f);
                     EffectManager.SP.AddEffect(eff);
                     effs.Add(eff);
                 }
@@ -522,7 +522,7 @@ public class Skill_bs_016 : BassSkill {
                         
                     }
                     
-                    BassEffect eff = new BassEffect("end_1", code, 9, td_2_pos, Vector3.zero, 50, 0f, true, false, this, false, td_2_pos, true, "Sound_13",10,0,0.3f);
+                    BassEffect eff = new BassEffect("end_1", code, 9, td_2_pos, Vector3.zero, 50, (int)(0f), true, false, this, false, td_2_pos, true, "Sound_13",10,0,0.3f);
                     EffectManager.SP.AddEffect(eff);
                     effs.Add(eff);
                 }
@@ -734,7 +734,7 @@ public class Skill_bs_021 : BassSkill {
              // st_1_pos is set only here. If bs_resources is null, the projectile starts from
              // Vector3.zero.
              st_1_pos = FightManager.SP.GetTargetObj(dragon.cgameobjid).transform.FindChild("st_1").position;
-            BassEffect eff = new BassEffect("start", code, 9, st_1_pos, Vector3.zero, 150, 0f, false, true, this, false, td_1_pos, false, "Sound_15", 10, 0, 0.3f);
+            BassEffect eff = new BassEffect("start", code, 9, st_1_pos, Vector3.zero, 150, (int)(0f), false, true, this, false, td_1_pos, false, "Sound_15", 10, 0, 0.3f);
             EffectManager.SP.AddEffect(eff);
             effs.Add(eff);
             // AddComponent adds a new BossAnimationController on every cast.
@@ -761,7 +761,7 @@ public class Skill_bs_021 : BassSkill {
 
             for (int i = 1; i <= 1; i++)
             {
-                BassEffect eff = new BassEffect("bt_" + i, code, 0, st_1_pos, Vector3.zero, 1, 115f, false, true, this, true, td_1_pos, false, null,10,0,0.1f);
+                BassEffect eff = new BassEffect("bt_" + i, code, 0, st_1_pos, Vector3.zero, 1, (int)(115f), false, true, this, true, td_1_pos, false, null,10,0,0.1f);
                 EffectManager.SP.AddEffect(eff);
                 effs.Add(eff);
             }
@@ -809,7 +809,7 @@ public class Skill_bs_021 : BassSkill {
             }
             // td_2_pos is the first target's td_1 with no offset, or Vector3.zero when
             // bs_1_resources is null.
-            BassEffect eff = new BassEffect("end_", code, 9, td_2_pos, Vector3.zero, 60, 0f, true, false, this, false, td_2_pos, true, "Sound_13",10,0,0.3f);
+            BassEffect eff = new BassEffect("end_", code, 9, td_2_pos, Vector3.zero, 60, (int)(0f), true, false, this, false, td_2_pos, true, "Sound_13",10,0,0.3f);
             EffectManager.SP.AddEffect(eff);
             effs.Add(eff);
 

@@ -1,6 +1,3 @@
-using Mono.Data.SqliteClient;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using UnityEngine;
 
 /// <summary>

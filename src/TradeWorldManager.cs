@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using com.brinobex.comman;
 using LitJson;
 
 /// <summary>

@@ -27,7 +27,7 @@ public class TraderManager : MonoBehaviour
     public string dragoncode;                                               //点击贸易点的贸易龙code
     public int outtradeid { get; set; }                                      //绑定的外贸点ID
     public int inTradeID;                                                     //绑定的贸易点ID
-    [HideInInspector] public TradeData tradeData { get; set; }                     //选中的交易点的数据
+    public TradeData tradeData { get; set; }                     //选中的交易点的数据
 
     public string friend_ucode;
     public int friendTradeDragonid { get; set; }                            //点进好友家的贸易龙

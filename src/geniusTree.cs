@@ -5,14 +5,8 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
-using com.game.Public.Message;
 
 using LitJson;
-using com.game.sound;
-using com.net.u3d;
-using com.u3d.bases.debug;
-using com.game.vo;
-using com.game;
 
 /// <summary>
 /// Talent-tree screen: spends skill points earned from Battlelevel across a trade branch (les1,

@@ -12,6 +12,13 @@ using LitJson;
 public class popForForma : UIBaiscCs
 {
     public static string NAME = "popForForma";
+    /// <summary>
+    /// 弹框打开模式
+    /// </summary>
+    public enum popFormaType
+    {
+        POFT_Cir = 7,
+    }
     public GameObject sureBtn;
     public SpecialTip SpecObj;
     public GameObject nowTipobj;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Configs.Vo;
 using System;
 using System.Collections.Generic;
 using System.Linq;

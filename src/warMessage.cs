@@ -1,5 +1,4 @@
 using UnityEngine;
-using Configs.Vo;
 using System.Collections.Generic;
 /// <summary>
 /// Message主界面

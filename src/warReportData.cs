@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Configs.Vo;
 
 /// <summary>
 /// 竞技战报数据类

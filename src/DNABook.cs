@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// DNA实验室：收集、孵化、转换、提取四个页签
+/// </summary>
+public class DNABook : UIBaiscCs
+{
+    public static string NAME = "DNABook";
+
+    public GameObject close;
+    public DnaCollectCs DnaCollectCs;
+    public DnaDinosCs DnaDinosCs;
+    public DnaDinosSubCs DnaDinosSubCs;
+    public DnaTransformCs DnaTransformCs;
+    public DinoExtract dinoextract;
+    //页签按钮：收集、孵化、转换、提取
+    public List<GameObject> tabs = new List<GameObject>();
+
+    private List<GameObject> views = new List<GameObject>();
+
+    void Awake()
+    {
+        views.Add(DnaCollectCs.gameObject);
+        views.Add(DnaDinosCs.gameObject);
+        views.Add(DnaTransformCs.gameObject);
+        views.Add(dinoextract.gameObject);
+    }
+
+    void Start()
+    {
+        UIEventListener.Get(close).onClick = OnClik;
+        for (int i = 0; i < tabs.Count; i++)
+        {
+            UIEventListener.Get(tabs[i]).onClick = OnClik;
+        }
+    }
+
+    void OnEnable()
+    {
+        ShowView(1);
+    }
+
+    private void ShowView(int index)
+    {
+        DnaDinosSubCs.gameObject.SetActive(false);
+        for (int i = 0; i < views.Count; i++)
+        {
+            views[i].SetActive(i == index);
+        }
+    }
+
+    private void OnClik(GameObject obj)
+    {
+        if (obj == close)
+        {
+            if (NewbieGuideManager.Instance.isGuide)
+            {
+                NewbieGuideManager.Instance.ShowMask();
+                TaskManager.SP.needOpenDirect = true;
+            }
+            GameAppCs.SP.Ui2dManager.HidenUIByName2(NAME);
+            GameAppCs.SP.GotoWorld(CacheManager.SP.userVo.ucode);
+            return;
+        }
+        int index = tabs.IndexOf(obj);
+        if (index >= 0)
+        {
+            ShowView(index);
+        }
+    }
+}

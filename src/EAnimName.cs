@@ -1,0 +1,8 @@
+/// <summary>
+/// 动画名
+/// </summary>
+public enum EAnimName
+{
+    idle,
+    run
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 消费表 (energyConfig)
+/// </summary>
+public class EnergyConfig
+{
+    public int Code;
+}

@@ -1,0 +1,690 @@
+// Stand-in for the game server's command handlers: one table entry per command name (the form field
+// `method`), each building the reply payload the client's decoder reads (HttpSystemDecoder) from the
+// request and GameState. A reply is the JSON text [name, payload]; errors are ["error", code].
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LitJson;
+
+namespace GameServerStandIn
+{
+    public class ServerError : Exception { public int Code; public ServerError(int c) : base("error " + c) { Code = c; } }
+
+    public class Ctx
+    {
+        public Received R; public Role Role; public JsonData V;
+        public string S(string k, string def = "")
+        {
+            return V != null && V.IsObject && V.Keys.Contains(k) && V[k] != null ? V[k].ToString().Trim() : def;
+        }
+        public int I(string k, int def = 0) { int n; return int.TryParse(S(k), out n) ? n : def; }
+        public Role Me { get { if (Role == null) throw new ServerError(1001); return Role; } }
+    }
+
+    public class Commands
+    {
+        readonly GameServer sv;
+        GameState St { get { return sv.State; } }
+        readonly Dictionary<string, Func<Ctx, object>> table;
+        /// <summary>Reply names that differ from the request's method.</summary>
+        static readonly Dictionary<string, string> ReplyName = new Dictionary<string, string> { { "areaget", "areaGet" }, { "bindRegister", "bind" } };
+        const string Null = "null";
+
+        public static Dictionary<string, object> O(params object[] kv)
+        {
+            var d = new Dictionary<string, object>();
+            for (int i = 0; i + 1 < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
+            return d;
+        }
+        public static List<object> A(params object[] items) { return items.ToList(); }
+        static List<object> L<T>(IEnumerable<T> items) { return items.Cast<object>().ToList(); }
+
+        public string Answer(Received r)
+        {
+            var c = new Ctx { R = r, V = r.Json };
+            string uc;
+            r.Form.TryGetValue("ucode", out uc);
+            c.Role = St.RoleByUcode(uc ?? "") ?? St.RoleByUcode(c.S("ucode"));
+            string tok;
+            if (c.Role == null && r.Form.TryGetValue("token", out tok)) c.Role = St.RoleByToken(tok);
+            string name = r.Method;
+            string reply;
+            r.Name = ReplyName.TryGetValue(name, out reply) ? reply : name;
+            object payload;
+            try
+            {
+                Func<Ctx, object> f;
+                lock (St) payload = table.TryGetValue(name, out f) ? f(c) : Null;
+            }
+            catch (ServerError e) { r.Name = "error"; payload = e.Code; }
+            return JsonMapper.ToJson(A(r.Name, payload));
+        }
+
+        // ---- config-table look-ups (data/config/*.xml) ----
+        Dictionary<string, string> Row(string table, object code)
+        {
+            string k = "" + code;
+            return sv.Table(table).FirstOrDefault(x => new[] { "Code", "code", "id", "Id" }.Any(f => x.ContainsKey(f) && x[f] == k));
+        }
+        static double Num(Dictionary<string, string> row, string field, double def)
+        {
+            string s; double d;
+            return row != null && row.TryGetValue(field, out s) && double.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? d : def;
+        }
+        List<int> Codes(string table)
+        {
+            var l = new List<int>();
+            foreach (var x in sv.Table(table)) { int n; foreach (var f in new[] { "Code", "code", "id", "Id" }) if (x.ContainsKey(f) && int.TryParse(x[f], out n)) { l.Add(n); break; } }
+            return l;
+        }
+
+        // ---- shared payloads ----
+        object RoleObj(Role r)
+        {
+            return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
+                "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
+                "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
+                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", 5, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
+        }
+        object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
+        List<object> Fresh(List<Dictionary<string, object>> builds)
+        {
+            foreach (var b in builds) Fresh(b);
+            return L(builds);
+        }
+        Dictionary<string, object> Fresh(Dictionary<string, object> b)
+        {
+            if (b.ContainsKey("bulidstate") && (int)b["bulidstate"] == 3)
+                b["duesec"] = (int)Math.Max(0, Convert.ToInt64(b["startsec"]) + (int)b["waitsec"] - GameState.Now);
+            return b;
+        }
+        List<object> LoginArray(Role r)
+        {
+            if (r.Token == null) r.Token = Guid.NewGuid().ToString("N");
+            return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(r.EconDragons), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
+                L(r.BattleDragons), L(r.Medals), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
+                O("exploreLimt", r.ExploreMax), O("bullyname", "none"), Talent(r));
+        }
+        List<object> FriendList(Role r)
+        {
+            return L(r.Friends.Select(f => St.RoleByUcode(f.Key)).Where(f => f != null).Select(f => St.Friend(r, f, r.Friends[f.Ucode])));
+        }
+        Dictionary<string, object> Find(List<Dictionary<string, object>> l, string key, string id)
+        {
+            var x = l.FirstOrDefault(o => "" + o[key] == id);
+            if (x == null) throw new ServerError(3000);
+            return x;
+        }
+        void Pay(Role r, int gold, int diamond)
+        {
+            if (r.Gold < gold) throw new ServerError(3001);
+            if (r.Diamond < diamond) throw new ServerError(3002);
+            r.Gold -= gold; r.Diamond -= diamond;
+        }
+        List<object> Fight(Role r, object head, bool stage)
+        {
+            // FightManager.Parse layout: [head, [[index, code, hp, maxMp, fightValue]…] (index>0 ours, <=0 enemy), [cmds], star, gift, extra]
+            // extra: stage battles null (or [friendUcode, friendName]); PvP-style [] (survival: [[battleOrder, maxLife]…]).
+            var team = r.BattleDragons.Where(d => (int)d["battleorder"] > 0).Select((d, i) => (object)A(i + 1, d["battledragoncode"], d["totalhp"], 100, 100)).ToList();
+            var enemy = Codes("battleDragonConfig").DefaultIfEmpty(1).First();
+            team.Add(A(0, enemy, 500, 100, 50));
+            var gift = O("gold", 100, "count", 0, "pvp_exp", 10, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A());
+            return A(head, team, A(), 3, gift, stage ? null : A());
+        }
+
+        public Commands(GameServer server)
+        {
+            sv = server;
+            table = new Dictionary<string, Func<Ctx, object>>
+            {
+                // ---- login server ----
+                ["areaget"] = c => O("result", A(O("id", "1", "areaName", "Local", "url", sv.BaseUrl, "socketIp", "127.0.0.1", "socketPort", "" + sv.ChatPort))),
+                ["urls"] = c => O("result", O("resourceUrl", sv.BaseUrl + "/res", "payUrl", sv.BaseUrl + "/pay")),
+                ["checkVersion"] = c =>
+                {
+                    var stale = new List<object>();
+                    if (c.V != null && c.V.IsArray)
+                        foreach (JsonData t in c.V)
+                            if (t["version"].ToString() != "1") stale.Add(O("name", t["name"].ToString(), "version", "1"));
+                    return stale.Count == 0 ? (object)"0" : stale;
+                },
+                ["getVersion"] = c => O("result", O("appVersion", "1.1.0", "isForce", "0")),
+                ["register"] = c =>
+                {
+                    var a = St.Register(c.S("loginName"), c.S("password"), c.S("mail"), c.S("phyI"));
+                    if (a == null) throw new ServerError(2001);
+                    return O("result", a.UserId);
+                },
+                ["userLogin"] = c =>
+                {
+                    var a = St.AccountByName(c.S("loginName"));
+                    if (a == null || a.Password != c.S("password")) throw new ServerError(2002);
+                    return O("result", a.UserId);
+                },
+                ["quickLogin"] = c => O("result", St.AccountByDevice(c.S("phyId", c.S("phyid"))).UserId),
+                ["login"] = c =>
+                {
+                    var a = St.AccountByName(c.S("rname")) ?? St.AccountById(c.S("rname"));
+                    if (a == null || (a.LoginName != "" && a.Password != c.S("password"))) throw new ServerError(2002);
+                    return a.UserId;
+                },
+                ["bindRegister"] = c =>
+                {
+                    var a = St.AccountByDevice(c.S("phyId"));
+                    if (St.AccountByName(c.S("loginName")) != null) return "none";
+                    a.LoginName = c.S("loginName"); a.Password = c.S("password"); a.Mail = c.S("mail");
+                    return O("result", "1");
+                },
+                ["getNotice"] = c => O("title", "Notice", "content", "Welcome."),
+                ["collectionErros"] = c => Null,
+                // ---- role ----
+                ["checkUcode"] = c => St.RoleOfUser(c.S("userId")) == null ? 0 : 1,
+                ["createRole"] = c =>
+                {
+                    if (St.AccountById(c.S("userId")) == null) throw new ServerError(2003);
+                    if (St.RoleByName(c.S("rolename")) != null) throw new ServerError(2004);
+                    return LoginArray(St.RoleOfUser(c.S("userId")) ?? St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)));
+                },
+                ["loginGame"] = c =>
+                {
+                    var r = St.RoleOfUser(c.S("userId"));
+                    if (r == null) throw new ServerError(2005);
+                    return LoginArray(r);
+                },
+                ["randomname"] = c => "Player" + St.NewId(),
+                ["storeUpgrade"] = c => { Pay(c.Me, c.S("currencytype") == "0" ? 1000 : 0, c.S("currencytype") == "1" ? 10 : 0); return LoginArray(c.Me); },
+                ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
+                ["buyExplorenum"] = c => { Pay(c.Me, 0, 10); c.Me.Explore = c.Me.ExploreMax; return c.Me.Explore; },
+                ["getOnlineMessage"] = c => A(O("time", 300, "step", c.Me.OnlineStep)),
+                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pveexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
+                ["getRoleMessage"] = c =>
+                {
+                    var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
+                    return O("rolename", t.RoleName, "ucode", t.Ucode, "level", t.Level, "fighting", 100, "medal", A(), "ranking", St.Roles.IndexOf(t) + 1,
+                        "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", 0,
+                        "remainOccupySecs", 0, "lostMoney", 0, "occupyLevel", 0, "isrobbed", 0);
+                },
+                ["getSkipTimes"] = c => c.Me.SkipTimes,
+                ["reduceOneSkipTimes"] = c => c.Me.SkipTimes = Math.Max(0, c.Me.SkipTimes - 1),
+                ["getEvaluate"] = c => "none",
+                ["addEvaluate"] = c => "1",
+                ["getAdsWards"] = c => { c.Me.Diamond += 5; return 5; },
+                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 10); return "5/5"; },
+                ["refreshState"] = c =>
+                {
+                    int type = c.I("type");
+                    var me = c.Me;
+                    object p1 = type == 1 ? A(O("emailcount", me.Mails.Count(m => "" + m["readable"] == "0")))
+                        : type == 2 ? A(O("friendcount", me.Friends.Count(f => f.Value == "0")))
+                        : type == 3 ? L(me.Buildings.Where(b => new[] { 2, 13, 14, 15 }.Contains((int)b["bulidingcode"])).Select(b => O("bulidingcode", b["bulidingcode"], "duesec", Fresh(b)["duesec"], "state", b["bulidstate"])))
+                        : type == 4 ? L(me.EconDragons.Select(d => O("dragonstate", d["dragonstate"], "econdragonid", d["econdragonid"], "duesec", d["duesec"])))
+                        : (object)A();
+                    return A(O("type", type), p1);
+                },
+                ["refreshGame"] = c =>
+                {
+                    var f = St.RoleByUcode(c.S("friendcode")) ?? c.Me;
+                    return A(O("isoccupy", 0, "occupysec", 0, "occupydragon", A(), "occupyucode", "none", "occupyurolename", "none"), Fresh(f.Buildings),
+                        L(f.EconDragons), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
+                },
+                ["getPackage"] = c =>
+                {
+                    int from = c.I("from");
+                    var head = O("from", from);
+                    var me = c.Me;
+                    switch (from)
+                    {
+                        case 2: case 92: return A(head, L(me.Equips));
+                        case 91: return A(head, L(me.BattleDragons), L(me.EconDragons));
+                        case 93: return A(head, string.Join(",", me.Dna));
+                        case 94: case 95: return A(head, L(me.Props));
+                        default: return A(head);
+                    }
+                },
+                // ---- mail ----
+                ["receiveMail"] = c =>
+                {
+                    var l = c.Me.Mails.Where(m => "" + m["istag"] == c.S("istag", "0")).ToList();
+                    return l.Count == 0 ? (object)"no" : L(l);
+                },
+                ["sendMail"] = c =>
+                {
+                    var to = St.RoleByUcode(c.S("friend_ucode")) ?? St.RoleByName(c.S("friend_ucode"));
+                    if (to == null) return A("0");
+                    to.Mails.Add(O("roleid", c.Me.RoleId, "title", c.S("title"), "text", c.S("text"), "readable", "0", "date", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "mailid", (long)St.NewId(), "istag", "0"));
+                    return A("1");
+                },
+                ["readMail"] = c => { foreach (var m in c.Me.Mails.Where(m => "" + m["mailid"] == c.S("mailid"))) m["readable"] = "1"; return Null; },
+                ["delMail"] = c => IdSet(c, true),
+                ["saveMail"] = c => IdSet(c, false),
+                // ---- buildings ----
+                ["showBulid"] = c => Fresh(Find(c.Me.Buildings, "bulidingid", c.S("bulidingid"))),
+                ["collectCoin"] = c =>
+                {
+                    var b = Find(c.Me.Buildings, "bulidingid", c.S("bulidingid"));
+                    c.Me.Gold += 100;
+                    return A(O("gold", c.Me.Gold), O("xy", b["xy"], "bulidstate", b["bulidstate"]));
+                },
+                ["startBulid"] = c =>
+                {
+                    var b = Find(c.Me.Buildings, "bulidingid", c.S("bulidingid"));
+                    int code = c.I("bulidingcode");
+                    Pay(c.Me, (int)Num(Row("bulidConfig", code), "Sale_gold", 0), 0);
+                    b["bulidingcode"] = code; b["bulidstate"] = 2;
+                    return A(O("gold", c.Me.Gold, "diamond", c.Me.Diamond, "bulidmapexpandcode", c.Me.BulidMapExpand), b, L(c.Me.Products));
+                },
+                ["endBulid"] = c => { var b = Find(c.Me.Buildings, "bulidingid", c.S("bulidingid")); b["bulidstate"] = 2; return A(O(), O("xy", b["xy"], "bulidstate", 2)); },
+                ["destoryBulid"] = c =>
+                {
+                    var b = Find(c.Me.Buildings, "bulidingid", c.S("bulidingid"));
+                    c.Me.Gold += (int)Num(Row("bulidConfig", b["bulidingcode"]), "Sale_gold", 0);
+                    b["bulidingcode"] = 6; b["bulidstate"] = 2;
+                    return A(O("gold", c.Me.Gold), O("xy", b["xy"]));
+                },
+                ["buyPlane"] = c =>
+                {
+                    Pay(c.Me, c.S("currencytype") == "1" ? 0 : 1000, c.S("currencytype") == "1" ? 10 : 0);
+                    c.Me.BulidMapExpand++;
+                    var plots = c.Me.Buildings.Where(b => (int)b["bulidingcode"] == 5).ToList();
+                    foreach (var b in plots) b["bulidingcode"] = 6;
+                    return A(O("gold", c.Me.Gold, "diamond", c.Me.Diamond, "bulidmapexpandcode", c.Me.BulidMapExpand, "parkingmapexpandcode", c.Me.ParkingMapExpand),
+                        L(plots.Select(b => O("bulidingid", b["bulidingid"], "xy", b["xy"]))));
+                },
+                ["radomProduct"] = c => { var l = Codes("productConfig"); return l.Count == 0 ? 1 : l[new Random().Next(l.Count)]; },
+                ["radomProductPrice"] = c =>
+                {
+                    var d = new Dictionary<string, object>();
+                    int n = Math.Max(1, sv.Table("productConfig").Count);
+                    for (int i = 1; i <= n; i++) d["" + i] = Num(Row("productConfig", i), "Base_price", 10);
+                    return d;
+                },
+                ["startProduct"] = c =>
+                {
+                    var b = Find(c.Me.Buildings, "bulidingid", c.S("bulidingid"));
+                    var rule = Row("ruleConfig", c.S("rulecode"));
+                    Pay(c.Me, (int)Num(rule, "Product_cost", 0), 0);
+                    b["currentproductid"] = c.I("productcode"); b["rulecode"] = c.I("rulecode", 1); b["bulidstate"] = 3;
+                    b["startsec"] = GameState.Now; b["waitsec"] = (int)Num(rule, "Product_tm", 10);
+                    return A(O("gold", c.Me.Gold, "diamond", c.Me.Diamond), Fresh(b));
+                },
+                ["getCostDiamond"] = c => 5,
+                ["qucickDoBuliding"] = c =>
+                {
+                    var b = Find(c.Me.Buildings, "bulidingid", c.S("bulidingid"));
+                    Pay(c.Me, 0, c.I("diamond", 5));
+                    b["waitsec"] = 0; b["startsec"] = 0; Fresh(b);
+                    return A(O("gold", c.Me.Gold, "undiamond", c.Me.Undiamond, "diamond", c.Me.Diamond, "bulidmapexpandcode", c.Me.BulidMapExpand), O("xy", b["xy"]));
+                },
+                ["endProduct"] = c =>
+                {
+                    var b = Fresh(Find(c.Me.Buildings, "bulidingid", c.S("bulidingid")));
+                    if ((int)b["bulidstate"] != 3 || (int)b["duesec"] > 0) throw new ServerError(3003);
+                    int code = (int)b["currentproductid"];
+                    var rule = Row("ruleConfig", b["rulecode"]);
+                    var p = c.Me.Products.FirstOrDefault(x => (int)x["productcode"] == code);
+                    if (p == null) c.Me.Products.Add(p = O("productid", code, "productcode", code, "currentvolume", 0));
+                    p["currentvolume"] = (int)p["currentvolume"] + (int)Num(rule, "Product_yield", 10);
+                    b["bulidstate"] = 2; b["exp"] = (int)b["exp"] + 10; b["duesec"] = 0;
+                    return A(O("xy", b["xy"], "exp", 10, "star", b["star"], "bulidingcode", b["bulidingcode"], "rulecode", b["rulecode"]), p);
+                },
+                // ---- trade dragons ----
+                ["buyEconDragon"] = c =>
+                {
+                    Pay(c.Me, (int)Num(Row("tradeDragonConfig", c.S("econdragoncode")), "dnaprice", 0), 0);
+                    var d = St.EconDragon(c.Me, c.I("econdragoncode", 1));
+                    c.Me.EconDragons.Add(d);
+                    return O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]);
+                },
+                ["destoryEconDragon"] = c => { var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); c.Me.EconDragons.Remove(d); return O("econdragonid", d["econdragonid"]); },
+                ["refleshEconDragon"] = c => L(c.Me.EconDragons.Select(d => O("econdragonVo", d, "friendname", "none", "friendtype", 0))),
+                ["dragonEat"] = c => { var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); d["duesec"] = 0; return O("econdragonid", d["econdragonid"], "duesec", 0); },
+                ["dragonCollectCoin"] = c =>
+                {
+                    var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
+                    c.Me.Gold += 100; d["dragonstate"] = 0;
+                    return A(O("gold", c.Me.Gold, "pveexp", c.Me.Pveexp), O("econdragoncode", d["econdragoncode"], "econdragonid", d["econdragonid"], "gain", 100));
+                },
+                ["dragonLoadAndSend"] = c =>
+                {
+                    var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
+                    if (c.V != null && c.V.Keys.Contains("productarr"))
+                        foreach (JsonData x in c.V["productarr"])
+                        {
+                            var p = c.Me.Products.FirstOrDefault(o => "" + o["productcode"] == x["productcode"].ToString());
+                            if (p != null) p["currentvolume"] = Math.Max(0, (int)p["currentvolume"] - int.Parse(x["productnum"].ToString()));
+                        }
+                    d["dragonstate"] = 2;
+                    return A(d, L(c.Me.Products));
+                },
+                ["dragonQuickEndRest"] = c => { Pay(c.Me, 0, c.I("diamond")); var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); d["duesec"] = 0; d["dragonstate"] = 0; return A(O("diamond", c.Me.Diamond), O("econdragonid", d["econdragonid"])); },
+                ["bindEconLine"] = c =>
+                {
+                    var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
+                    var f = St.RoleByUcode(c.S("frienducode"));
+                    var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["outparkingid"] == c.S("outparkingid")) ?? c.Me.Outparkings.First();
+                    var ip = c.Me.Inparkings.First();
+                    op["econdragonid"] = d["econdragonid"]; op["frienducode"] = c.S("frienducode"); op["isbusy"] = 1;
+                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 1;
+                    return A(O("friendname", f == null ? "none" : f.RoleName, "friendtype", f == null ? 0 : f.RoleType),
+                        O("outparkingid", op["outparkingid"], "ucode", c.Me.Ucode, "xy", op["xy"], "frienducode", c.S("frienducode")), O("inparkingid", ip["inparkingid"], "xy", ip["xy"]), d);
+                },
+                ["removeEconLine"] = c =>
+                {
+                    var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
+                    var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["econdragonid"] == "" + d["econdragonid"]) ?? c.Me.Outparkings.First();
+                    var ip = c.Me.Inparkings.First();
+                    op["econdragonid"] = 0; op["isbusy"] = 0; op["frienducode"] = "none"; d["dragonstate"] = 0;
+                    return A(O("econdragonid", d["econdragonid"], "dragonstate", 0, "outparkingid", op["outparkingid"], "inparkingid", ip["inparkingid"]), O("xy", op["xy"]), O("xy", ip["xy"]));
+                },
+                ["buyOutParking"] = c =>
+                {
+                    Pay(c.Me, c.S("currencytype") == "1" ? 0 : 1000, c.S("currencytype") == "1" ? 10 : 0);
+                    var op = O("outparkingid", St.NewId(), "ucode", c.Me.Ucode, "isbusy", 0, "bulidingcode", 17, "econdragonid", 0, "frienducode", "none", "xy", "8," + (26 + 3 * c.Me.Outparkings.Count));
+                    c.Me.Outparkings.Add(op); c.Me.ParkingMapExpand++;
+                    return A(O("gold", c.Me.Gold, "diamond", c.Me.Diamond), A(O("outparkingid", op["outparkingid"], "inparkingid", 0, "xy", op["xy"])));
+                },
+                ["destoryDragon"] = c =>
+                {
+                    string id = c.S("dragonid");
+                    if (c.S("type") == "1") c.Me.EconDragons.RemoveAll(d => "" + d["econdragonid"] == id);
+                    else c.Me.BattleDragons.RemoveAll(d => "" + d["battledragonid"] == id);
+                    return A(c.S("type") == "1" ? "1" : "2", id);
+                },
+                // ---- friends ----
+                ["showFriend"] = c => FriendList(c.Me),
+                ["refreshFrindState"] = c => FriendList(c.Me),
+                ["searchRadomRole"] = c => L(St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Take(10).Select(r => St.Friend(c.Me, r, "0"))),
+                ["searchFriendByRoleName"] = c => L(St.Roles.Where(r => r != c.Me && (c.S("rolename") == "" || r.RoleName.Contains(c.S("rolename")))).Take(10).Select(r => St.Friend(c.Me, r, "0"))),
+                ["applyFriend"] = c =>
+                {
+                    var f = St.RoleByUcode(c.S("frienducode"));
+                    if (f == null) throw new ServerError(4000);
+                    if (!f.Friends.ContainsKey(c.Me.Ucode)) f.Friends[c.Me.Ucode] = "0";
+                    return f.Ucode;
+                },
+                ["addfriend"] = c =>
+                {
+                    var f = St.RoleByUcode(c.S("frienducode"));
+                    if (f == null) throw new ServerError(4000);
+                    c.Me.Friends[f.Ucode] = c.S("invade", "1"); f.Friends[c.Me.Ucode] = c.S("invade", "1");
+                    return St.Friend(c.Me, f, c.Me.Friends[f.Ucode]);
+                },
+                ["deletefriend"] = c =>
+                {
+                    var f = St.RoleByUcode(c.S("frienducode"));
+                    c.Me.Friends.Remove(c.S("frienducode"));
+                    if (f != null) f.Friends.Remove(c.Me.Ucode);
+                    return A(O("invade", "1", "frienducode", c.S("frienducode"), "friendid", f == null ? 0 : f.RoleId));
+                },
+                ["addrubbishFriend"] = c => Blacklist(c, St.RoleByUcode(c.S("rubbishFrienducode"))),
+                ["addaccuraterubbishFriend"] = c => Blacklist(c, St.RoleByName(c.S("rolename"))),
+                ["deleterubbish"] = c =>
+                {
+                    var f = St.RoleByUcode(c.S("rubbishucode"));
+                    if (f == null) throw new ServerError(4000);
+                    c.Me.Friends.Remove(f.Ucode);
+                    return A(St.Friend(c.Me, f, "0"));
+                },
+                // ---- props and equipment ----
+                ["sellProp"] = c =>
+                {
+                    var p = Find(c.Me.Props, "propid", c.S("propid"));
+                    int n = Math.Min((int)p["count"], c.I("count", 1));
+                    p["count"] = (int)p["count"] - n;
+                    if ((int)p["count"] <= 0) c.Me.Props.Remove(p);
+                    c.Me.Gold += n * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10);
+                    return A(O("propid", p["propid"], "count", p["count"], "gold", c.Me.Gold));
+                },
+                ["sellPropByIds"] = c =>
+                {
+                    var ids = c.S("propids").Split(',');
+                    var sold = c.Me.Props.Where(p => ids.Contains("" + p["propid"])).ToList();
+                    foreach (var p in sold) { c.Me.Gold += (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10); c.Me.Props.Remove(p); }
+                    return A(c.Me.Gold, L(sold.Select(p => p["propid"])));
+                },
+                ["useProp"] = c =>
+                {
+                    var p = Find(c.Me.Props, "propid", c.S("propid"));
+                    p["count"] = Math.Max(0, (int)p["count"] - c.I("count", 1));
+                    if ((int)p["count"] == 0) c.Me.Props.Remove(p);
+                    return A(p["propid"], p["count"], A(), A(), A(), A(), A());
+                },
+                ["compoundMap"] = c => { var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]); },
+                ["updatePropFresh"] = c => "1",
+                ["updateEquipFresh"] = c => c.I("equipid"),
+                ["saleequip"] = c =>
+                {
+                    var e = Find(c.Me.Equips, "equipid", c.S("equipid"));
+                    c.Me.Equips.Remove(e);
+                    c.Me.Gold += (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10);
+                    return A(O("gold", c.Me.Gold), e);
+                },
+                ["saleEquipByIds"] = c =>
+                {
+                    var ids = c.S("equipids").Split(',');
+                    var sold = c.Me.Equips.Where(e => ids.Contains("" + e["equipid"])).ToList();
+                    foreach (var e in sold) { c.Me.Gold += (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10); c.Me.Equips.Remove(e); }
+                    return A(c.Me.Gold, L(sold.Select(e => e["equipid"])));
+                },
+                ["refleshequip"] = c =>
+                {
+                    var l = Codes("equipConfig");
+                    if (l.Count == 0) l.Add(1);
+                    return A(A("" + l[0], "" + l[Math.Min(1, l.Count - 1)], "" + l[Math.Min(2, l.Count - 1)]), O("equipcount", c.Me.Equips.Count), 10);
+                },
+                ["buyequip"] = c =>
+                {
+                    var e = St.Equip(c.Me, c.I("equipcode", 1));
+                    Pay(c.Me, (int)Num(Row("equipConfig", e["equipcode"]), "buy_gold", 0), 0);
+                    c.Me.Equips.Add(e);
+                    return A(O("gold", c.Me.Gold), e);
+                },
+                ["bindequip"] = c =>
+                {
+                    var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
+                    if (c.V.Keys.Contains("equiparr"))
+                        foreach (JsonData x in c.V["equiparr"])
+                        {
+                            var e = c.Me.Equips.FirstOrDefault(o => "" + o["equipid"] == x["equipid"].ToString());
+                            if (e != null) { e["isbind"] = int.Parse(x["isbind"].ToString()); e["battledragonid"] = x["isbind"].ToString() == "1" ? d["battledragonid"] : 0; }
+                        }
+                    d["equips"] = L(c.Me.Equips.Where(e => "" + e["battledragonid"] == "" + d["battledragonid"]).Select(e => e["equipid"]));
+                    return d;
+                },
+                ["isUpgrade"] = c => A(0, 0, 0),
+                ["Upgrade"] = c => { var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid")); d["battledragonlevel"] = (int)d["battledragonlevel"] + 1; return d; },
+                ["showFelement"] = c => L(c.Me.BattleDragons),
+                // ---- army ----
+                ["setcaptain"] = c =>
+                {
+                    foreach (var d in c.Me.BattleDragons) d["leader"] = "" + d["battledragonid"] == c.S("battledragonid") ? 1 : 0;
+                    return A(c.I("battledragonid"));
+                },
+                ["setteam"] = c => A(SetOrder(c, c.S("battledragonid"), c.I("battleorder"))),
+                ["setteamEx"] = c => A(SetOrder(c, c.S("battledragonid0"), c.I("battleorder0")), 0, SetOrder(c, c.S("battledragonid1"), c.I("battleorder1"))),
+                ["addFriendDragon"] = c => { var f = St.RoleByUcode(c.S("friendUcode")); return f != null && f.BattleDragons.Count > 0 ? f.BattleDragons[0] : St.BattleDragon(c.Me, 1, 0); },
+                ["unlockSlot"] = c => { Pay(c.Me, 0, 10); return A(c.I("slotNum"), c.I("battledragonid")); },
+                // ---- exploration and battles ----
+                ["getChaptercodeByUcode"] = c => A(1),
+                ["getInstancesOfChapter"] = c => A(O("instanceid", 1, "chaptercode", 1, "instancecode", 1, "status", 1, "progress", 0, "avgrating", 0)),
+                ["discoverInfo"] = c => { c.Me.Explore = Math.Max(0, c.Me.Explore - 1); return Fight(c.Me, c.I("guancode", 1), true); },
+                ["discoverBattle"] = c => Fight(c.Me, c.I("guancode", 1), true),
+                ["guideBattle"] = c => Fight(c.Me, c.I("guancode", 1), false),
+                ["pvpBattle"] = c => Fight(c.Me, 1, false),
+                ["pvpWithUser"] = c => Fight(c.Me, 1, false),
+                ["occupyUser"] = c => Fight(c.Me, 1, false),
+                ["revenge"] = c => Fight(c.Me, 1, false),
+                ["surviveFight"] = c => Fight(c.Me, 1, false),
+                ["rodTarget"] = c => { c.Me.Gold += 50; return A(50, Fight(c.Me, 1, false)); },
+                ["sweepFight"] = c => "none",
+                ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
+                ["getDragonCode"] = c => "-1",
+                ["getPvpCdTime"] = c => 0,
+                ["getPvpGift"] = c => "1",
+                ["getPVPList"] = c => PvpList(c),
+                ["rank"] = c => PvpList(c),
+                ["strategy"] = c => PvpList(c),
+                ["getNeedChallRoles"] = c => Null,
+                ["getPvpLog"] = c => Null,
+                ["getFieldLog"] = c => Null,
+                ["rescind"] = c => Null,
+                ["subagentmoney"] = c => 0,
+                ["subagentSelfmoney"] = c => 0,
+                // ---- DNA lab ----
+                ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", 10),
+                ["charge"] = c => { Pay(c.Me, 50, 0); return Bottles(c.Me, 5, -50); },
+                ["fillin"] = c => { Pay(c.Me, 0, 5); return Bottles(c.Me, 10, -5); },
+                ["collect"] = c =>
+                {
+                    for (int i = 0; i < 12; i++) { c.Me.Dna[c.Me.BottleTypes[i] - 1] += c.Me.BottleNums[i]; c.Me.BottleNums[i] = 0; }
+                    return L(c.Me.Dna);
+                },
+                ["convert"] = c => A(0, c.I("type", 1), 10, 1),
+                ["hatchDino"] = c =>
+                {
+                    var d = St.BattleDragon(c.Me, c.I("dragonCode", 1), 0);
+                    c.Me.BattleDragons.Add(d);
+                    return A(1, string.Join(",", c.Me.Dna), d["battledragonid"], c.I("type"));
+                },
+                ["lotteryDnaBook"] = c => Null,
+                // ---- behaviour: time, talents, medals, shop, tasks ----
+                ["getCurrentSec"] = c => GameState.Now,
+                ["getCurrentDate"] = c => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                ["talenttree"] = c => Talent(c.Me),
+                ["updatetalenttree"] = c =>
+                {
+                    c.Me.TalentPoints = c.I("usepoint", c.Me.TalentPoints);
+                    c.Me.TalentItems.Clear();
+                    if (c.V.Keys.Contains("items"))
+                        foreach (JsonData x in c.V["items"]) c.Me.TalentItems.Add(O("num", int.Parse(x["num"].ToString()), "talentname", x["talentname"].ToString()));
+                    return Talent(c.Me);
+                },
+                ["resettalenttree"] = c => { c.Me.TalentPoints += c.Me.TalentItems.Sum(x => (int)x["num"]); c.Me.TalentItems.Clear(); return O("usepoint", c.Me.TalentPoints); },
+                ["getmedallist"] = c => L(c.Me.Medals),
+                ["buyVip"] = c =>
+                {
+                    Pay(c.Me, 0, 50);
+                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == c.S("medal"));
+                    c.Me.Medals.Add(O("duesec", 30 * 86400, "price", 50, "state", 1, "medal", c.S("medal"), "startsec", GameState.Now));
+                    return L(c.Me.Medals);
+                },
+                ["getLimitNum"] = c => 99,
+                ["buyGoods"] = c =>
+                {
+                    var g = Row("storeConfig", c.S("id"));
+                    int num = c.I("num", 1);
+                    int price = (int)(Num(g, "price", 10) * Num(g, "discount_rate", 10) / 10) * num;
+                    Pay(c.Me, 0, price);
+                    string type = g != null && g.ContainsKey("goods_type") ? g["goods_type"] : "";
+                    int code = (int)Num(g, "goods_id", 1);
+                    object uid;
+                    if (type == "k_1") { var d = St.BattleDragon(c.Me, code, 0); c.Me.BattleDragons.Add(d); uid = A(d); }
+                    else if (type == "k_2") { var d = St.EconDragon(c.Me, code); c.Me.EconDragons.Add(d); uid = A(d); }
+                    else { var p = St.Prop(c.Me, code, num); c.Me.Props.Add(p); uid = A(p["propid"]); }
+                    return A(O("id", c.I("id"), "uid", uid, "num", num, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond));
+                },
+                ["showofficialactive"] = c => Null,
+                ["queryTaskByType"] = c => L(c.Me.Tasks),
+                ["checkTaskAdd"] = c => L(c.Me.Tasks),
+                ["tasktouchOff"] = c => L(c.Me.Tasks),
+                ["randomTask"] = c => L(c.Me.Tasks),
+                ["taskComplete"] = c =>
+                {
+                    var t = Find(c.Me.Tasks, "taskcode", c.S("taskcode"));
+                    c.Me.Gold += (int)Num(Row("giftConfig", (int)Num(Row("taskConfig", t["taskcode"]), "gift_code", 1)), "gold", 0);
+                    if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
+                    return L(c.Me.Tasks);
+                },
+                ["addTaskProcess"] = c =>
+                {
+                    var t = c.Me.Tasks.FirstOrDefault(o => "" + o["taskcode"] == c.S("taskcode"));
+                    if (t == null) return Null;
+                    t["process"] = c.S("process");
+                    return O("taskcode", t["taskcode"], "process", t["process"], "status", int.Parse(c.S("process", "0")) >= int.Parse((string)t["totalProcess"]) ? 1 : 0);
+                },
+                ["queryTaskActive"] = c => c.Me.Active,
+                ["addTaskActive"] = c =>
+                {
+                    string k = "type_" + c.S("type");
+                    if (c.Me.Active.ContainsKey(k)) { c.Me.Active[k] = (int)c.Me.Active[k] + 1; c.Me.Active["role_active_num"] = (int)c.Me.Active["role_active_num"] + 10; }
+                    return c.Me.Active;
+                },
+                ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; c.Me.Gold += 100; return c.Me.Active; },
+                ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
+                ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
+                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
+                ["getActivityByUcode"] = c => A(),
+                ["recevieActivityGift"] = c => O("index", c.I("index"), "code", Codes("giftConfig").DefaultIfEmpty(1).First()),
+                // ---- seven-day event ----
+                ["getActivitySevenByUcode"] = c => Null,
+                ["getActivitySevenTarget"] = c => L(Enumerable.Range(1, 3).Select(i => O("day", c.I("dayNum", 1), "orderNum", i, "compStatus", 0, "getStatus", 0))),
+                ["getActivityTargetGift"] = c => 1,
+                ["getLoginGift"] = c => 1,
+                ["getChargeGift"] = c => 1,
+                // ---- survival ----
+                ["getSurvive"] = c => A(L(c.Me.BattleDragons.Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), A(), 0),
+                ["getSurviveFightGift"] = c => { var l = Codes("giftConfig"); return l.Count == 0 ? 1 : l[0]; },
+                ["giftCodes"] = c => "none",
+                ["addSurviveDragons"] = c => "1",
+                ["fightFailBalance"] = c => "1",
+                ["setTeamOrder"] = c => "1",
+                // ---- talk ----
+                ["addWorldTalk"] = c =>
+                {
+                    St.WorldTalk.Add(O("id", St.WorldTalk.Count + 1, "message", c.Me.RoleName + ":" + c.S("message"), "time", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
+                    return "1";
+                },
+                ["showWorldTalk"] = c => L(St.WorldTalk.Where(t => (int)t["id"] > c.I("id"))),
+                ["showPrivateTalk"] = c => A(),
+                ["addPrivateTalk"] = c => "1",
+                // ---- pay server: a stand-in verifies no receipt ----
+                ["android_order"] = c => O("failCode", "fail", "result", "0,0"),
+                ["ios_order"] = c => O("failCode", "fail", "result", "0,0"),
+            };
+        }
+
+        List<object> Bottles(Role r, int fill, int delta)
+        {
+            for (int i = 0; i < 12; i++) r.BottleNums[i] = fill;
+            var l = A(1); l.AddRange(L(r.BottleTypes)); l.AddRange(L(r.BottleNums)); l.Add(delta);
+            return l;
+        }
+
+        object IdSet(Ctx c, bool delete)
+        {
+            var ids = new List<object>();
+            if (c.V.Keys.Contains("idset"))
+                foreach (JsonData x in c.V["idset"])
+                {
+                    string id = x["mailid"].ToString();
+                    var m = c.Me.Mails.FirstOrDefault(o => "" + o["mailid"] == id);
+                    if (m == null) continue;
+                    if (delete) c.Me.Mails.Remove(m); else m["istag"] = "1";
+                    ids.Add(delete ? O("mailid", m["mailid"], "istag", m["istag"]) : O("mailid", m["mailid"]));
+                }
+            return ids;
+        }
+
+        object Blacklist(Ctx c, Role f)
+        {
+            if (f == null) throw new ServerError(4000);
+            c.Me.Friends[f.Ucode] = "2";
+            var o = St.Friend(c.Me, f, "2");
+            return A(o);
+        }
+
+        Dictionary<string, object> SetOrder(Ctx c, string id, int order)
+        {
+            var d = Find(c.Me.BattleDragons, "battledragonid", id);
+            d["battleorder"] = order; d["isweave"] = order > 0 ? 1 : 0;
+            return d;
+        }
+
+        object PvpList(Ctx c)
+        {
+            return L(St.Roles.Select((r, i) => O("ucode", r.Ucode, "rame", r.RoleName, "rank", i + 1, "level", r.Level, "refleshtime", 0, "roletype", r.RoleType,
+                "strategy", 100, "battledragoncodelist", L(r.BattleDragons.Select(d => d["battledragoncode"])))));
+        }
+    }
+}

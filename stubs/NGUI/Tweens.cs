@@ -1,0 +1,207 @@
+// Stand-in for the NGUI kit: tweens (UITweener, TweenAlpha, TweenPosition, TweenScale, TweenColor,
+// TweenRotation) and UIPlayTween. A tween moves its value from 'from' to 'to' over 'duration' seconds
+// (after 'delay') in Update with Time.deltaTime, then disables itself and runs onFinished.
+using System.Collections.Generic;
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+    public enum Style { Once, Loop, PingPong }
+
+    /// <summary>Tweener whose onFinished is running.</summary>
+    public static UITweener current;
+
+    public Style style = Style.Once;
+    public AnimationCurve animationCurve;
+    public bool steeperCurves;
+    public float delay;
+    public float duration = 1f;
+    public int tweenGroup;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+    bool mStarted;
+    float mWait;
+    float mDuration;
+    float mAmountPerDelta = 1000f;
+    float mFactor;
+    List<EventDelegate> mTemp;
+
+    float amountPerDelta
+    {
+        get
+        {
+            if (duration == 0f) return 1000f * Mathf.Sign(mAmountPerDelta);
+            if (mDuration != duration)
+            {
+                mDuration = duration;
+                mAmountPerDelta = Mathf.Abs(1f / duration) * Mathf.Sign(mAmountPerDelta);
+            }
+            return mAmountPerDelta;
+        }
+    }
+
+    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
+
+    protected void Update()
+    {
+        if (!mStarted) { mStarted = true; mWait = delay; }
+        if (mWait > 0f) { mWait -= Time.deltaTime; return; }
+        mFactor += amountPerDelta * Time.deltaTime;
+        if (style == Style.Loop)
+        {
+            if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
+        }
+        else if (style == Style.PingPong)
+        {
+            if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mAmountPerDelta = -mAmountPerDelta; }
+            else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mAmountPerDelta = -mAmountPerDelta; }
+        }
+        if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+        {
+            mFactor = Mathf.Clamp01(mFactor);
+            Sample(mFactor, true);
+            enabled = false;
+            UITweener before = current;
+            current = this;
+            // Callbacks may Set/Add/Remove finish delegates meanwhile; the ones kept are merged back.
+            mTemp = onFinished;
+            onFinished = new List<EventDelegate>();
+            EventDelegate.Execute(mTemp);
+            foreach (EventDelegate ed in mTemp)
+                if (ed != null && !ed.oneShot) EventDelegate.Add(onFinished, ed, false);
+            mTemp = null;
+            current = before;
+        }
+        else Sample(mFactor, false);
+    }
+
+    public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
+    public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
+    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
+    public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
+    public void RemoveOnFinished(EventDelegate del)
+    {
+        if (onFinished != null) EventDelegate.Remove(onFinished, del);
+        if (mTemp != null) EventDelegate.Remove(mTemp, del);
+    }
+
+    public void Sample(float factor, bool isFinished)
+    {
+        float val = Mathf.Clamp01(factor);
+        if (animationCurve != null) val = animationCurve.Evaluate(val);
+        OnUpdate(val, isFinished);
+    }
+
+    public void PlayForward() { Play(true); }
+    public void PlayReverse() { Play(false); }
+
+    /// <summary>Plays from the current factor in the given direction (ResetToBeginning first to start over).</summary>
+    public void Play(bool forward)
+    {
+        mAmountPerDelta = Mathf.Abs(amountPerDelta);
+        if (!forward) mAmountPerDelta = -mAmountPerDelta;
+        enabled = true;
+        Update();
+    }
+
+    public void ResetToBeginning()
+    {
+        mStarted = false;
+        mFactor = amountPerDelta < 0f ? 1f : 0f;
+        Sample(mFactor, false);
+    }
+
+    public void Toggle() { Play(amountPerDelta < 0f); }
+
+    protected abstract void OnUpdate(float factor, bool isFinished);
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    public float value
+    {
+        get { UIRect r = GetComponent<UIRect>(); return r != null ? r.alpha : 1f; }
+        set { UIRect r = GetComponent<UIRect>(); if (r != null) r.alpha = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
+}
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+    public Color to = Color.white;
+
+    public Color value
+    {
+        get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.color : Color.white; }
+        set { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.color = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
+}
+
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
+
+    protected override void OnUpdate(float factor, bool isFinished) { value = Quaternion.Euler(from * (1f - factor) + to * factor); }
+}
+
+/// <summary>Plays the tweens of tweenTarget (or of its own object) on click or by Play, then runs onFinished.</summary>
+public class UIPlayTween : MonoBehaviour
+{
+    public GameObject tweenTarget;
+    public int tweenGroup;
+    public bool includeChildren;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+    int mActive;
+
+    public void OnClick() { if (enabled) Play(true); }
+
+    public void Play(bool forward)
+    {
+        GameObject go = tweenTarget == null ? gameObject : tweenTarget;
+        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+        mActive = 0;
+        foreach (UITweener tw in tweens)
+        {
+            if (tw.tweenGroup != tweenGroup) continue;
+            mActive++;
+            tw.Play(forward);
+            EventDelegate.Add(tw.onFinished, OnFinished, true);
+        }
+    }
+
+    void OnFinished()
+    {
+        if (--mActive == 0) EventDelegate.Execute(onFinished);
+    }
+}

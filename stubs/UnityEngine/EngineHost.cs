@@ -1,0 +1,219 @@
+// Stand-in for the Unity engine (UnityEngine): EngineHost is NOT a Unity type; it is the stand-in's own driver, used by
+// the start program (host/) and tests in place of the real engine's player loop:
+//   Tick(dt)                  runs one frame: scene switch asked last frame, FixedUpdate, Start, Update, coroutines,
+//                             Invoke, LateUpdate, end-of-frame coroutines, destroys, then a scene load asked by LoadLevel.
+//   RegisterScene(i, name, build) / LoadScene(i|name)   the scene table (LoadScene destroys every root not kept by
+//                             DontDestroyOnLoad, then runs build).  Application.LoadLevel* ask for it at end of frame.
+//   PersistentDataPath / DataPath / StreamingAssetsPath / Platform   what Application answers.
+//   MapHost(host, "127.0.0.1:port")   WWW sends http(s) requests for that host (or "host:port") there; other
+//                             hosts fail unless loopback or AllowUnmappedHosts.
+//   QuitRequested             set by Application.Quit.     Reset()  clears all objects, scenes and state (tests).
+//   RunFor(seconds) / RunUntil(cond, timeout)  tick with a fixed step; while a WWW is pending they sleep in real time.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        internal static readonly List<GameObject> s_Objects = new List<GameObject>();
+        internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
+        internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
+        internal static readonly List<MonoBehaviour> s_Invokers = new List<MonoBehaviour>();
+        internal static readonly List<Object> s_PendingDestroy = new List<Object>();
+        static readonly List<KeyValuePair<Object, float>> s_Delayed = new List<KeyValuePair<Object, float>>();
+        static readonly SortedDictionary<int, KeyValuePair<string, Action>> s_Scenes = new SortedDictionary<int, KeyValuePair<string, Action>>();
+        static readonly Dictionary<string, string> s_Hosts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        static int s_RequestedScene = -1;
+        static AsyncOperation s_RequestedOp;
+        internal static int s_PendingWww;
+
+        public static string PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "engine-persistent");
+        public static string DataPath = System.IO.Directory.GetCurrentDirectory();
+        public static string StreamingAssetsPath = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "StreamingAssets");
+        public static RuntimePlatform Platform = RuntimePlatform.Android;
+        public static SystemLanguage Language = SystemLanguage.ChineseSimplified;
+        /// <summary>Set by Application.Quit: the host ends its loop.</summary>
+        public static bool QuitRequested;
+        /// <summary>Frame step used by RunFor/RunUntil.</summary>
+        public static float Step = 1f / 30f;
+        /// <summary>Log lines are written to stdout when true.</summary>
+        public static bool LogToConsole = true;
+        public static int LoadedLevel = -1;
+        public static string LoadedLevelName = "";
+
+        public static IEnumerable<GameObject> AllObjects() { return s_Objects.ToArray(); }
+        /// <summary>Root objects of the scene (not prefab templates).</summary>
+        public static GameObject[] RootObjects() { return s_Objects.Where(g => g.transform.m_Parent == null && g.m_InScene && !g.m_Destroyed).ToArray(); }
+
+        public static void RegisterScene(int index, string name, Action build) { s_Scenes[index] = new KeyValuePair<string, Action>(name, build); }
+        public static void LoadScene(string name)
+        {
+            foreach (var kv in s_Scenes) if (kv.Value.Key == name) { LoadScene(kv.Key); return; }
+            Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+        }
+        public static void LoadScene(int index)
+        {
+            KeyValuePair<string, Action> scene;
+            if (!s_Scenes.TryGetValue(index, out scene)) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
+            foreach (GameObject go in RootObjects()) if (!go.m_DontDestroy) go.DestroyNow();
+            LoadedLevel = index; LoadedLevelName = scene.Key;
+            Time.timeSinceLevelLoad = 0f;
+            if (scene.Value != null) scene.Value();
+        }
+        internal static int SceneIndex(string name) { foreach (var kv in s_Scenes) if (kv.Value.Key == name) return kv.Key; return -1; }
+        internal static void RequestScene(int index, AsyncOperation op)
+        {
+            if (!s_Scenes.ContainsKey(index)) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
+            s_RequestedScene = index; s_RequestedOp = op;
+        }
+
+        /// <summary>When false (default), WWW to an http host that is neither mapped nor loopback fails ("Cannot resolve destination host").</summary>
+        public static bool AllowUnmappedHosts;
+        public static void MapHost(string hostName, string hostAndPort) { s_Hosts[hostName] = hostAndPort; }
+        internal static string MapUrl(string url)
+        {
+            Uri u;
+            if (!Uri.TryCreate(url, UriKind.Absolute, out u) || (u.Scheme != "http" && u.Scheme != "https")) return url;
+            string to;
+            if (!s_Hosts.TryGetValue(u.Host + ":" + u.Port, out to) && !s_Hosts.TryGetValue(u.Host, out to))
+                return u.IsLoopback || AllowUnmappedHosts ? url : null;
+            return u.Scheme + "://" + to + u.PathAndQuery;
+        }
+
+        internal static void DelayedDestroy(Object o, float t) { s_Delayed.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }
+
+        public static Type FindType(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = asm.GetType(name, false);
+                if (t != null) return t;
+            }
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = asm.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+                foreach (Type t in types) if (t.Name == name) return t;
+            }
+            return null;
+        }
+
+        /// <summary>Runs one frame of deltaTime seconds (scaled by Time.timeScale).</summary>
+        public static void Tick(float deltaTime)
+        {
+            if (s_RequestedOp != null && s_RequestedScene >= 0) { int i = s_RequestedScene; AsyncOperation op = s_RequestedOp; s_RequestedScene = -1; s_RequestedOp = null; LoadScene(i); op.isDone = true; op.progress = 1f; }
+            Time.Advance(deltaTime);
+            int fixedSteps = 0;
+            Time.s_FixedAcc += Time.deltaTime;
+            while (Time.s_FixedAcc >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f && fixedSteps < 5)
+            {
+                Time.s_FixedAcc -= Time.fixedDeltaTime; fixedSteps++;
+                ForRunning(true, "FixedUpdate");
+            }
+            if (fixedSteps == 5) Time.s_FixedAcc = 0f;
+            RunStarts();
+            ForRunning(true, "Update");
+            StepCoroutines(false);
+            foreach (MonoBehaviour mb in s_Invokers.ToArray())
+            {
+                if (mb.m_Destroyed || mb.m_Invokes.Count == 0) { s_Invokers.Remove(mb); continue; }
+                mb.RunInvokes();
+            }
+            ForRunning(true, "LateUpdate");
+            StepCoroutines(true);
+            for (int i = s_Delayed.Count - 1; i >= 0; i--)
+                if (Time.time >= s_Delayed[i].Value) { Object.Destroy(s_Delayed[i].Key); s_Delayed.RemoveAt(i); }
+            while (s_PendingDestroy.Count > 0)
+            {
+                Object[] list = s_PendingDestroy.ToArray();
+                s_PendingDestroy.Clear();
+                foreach (Object o in list) if (!o.m_Destroyed) o.DestroyNow();
+            }
+            if (s_RequestedOp == null && s_RequestedScene >= 0) { int i = s_RequestedScene; s_RequestedScene = -1; LoadScene(i); }
+        }
+
+        static void RunStarts()
+        {
+            for (int guard = 0; guard < 10; guard++)
+            {
+                MonoBehaviour[] todo = s_Behaviours.Where(b => b.m_Running && !b.m_Started).ToArray();
+                if (todo.Length == 0) return;
+                foreach (MonoBehaviour b in todo)
+                    if (b.m_Running && !b.m_Started && !b.m_Destroyed) { b.m_Started = true; b.Call("Start"); }
+            }
+        }
+        static void ForRunning(bool startedOnly, string method)
+        {
+            foreach (MonoBehaviour b in s_Behaviours.ToArray())
+                if (b.m_Running && (!startedOnly || b.m_Started) && !b.m_Destroyed && MonoBehaviour.FindMethod(b.GetType(), method, 0) != null) b.Call(method);
+        }
+        static void StepCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine c in s_Coroutines.ToArray())
+            {
+                c.Step(endOfFrame);
+                if (c.m_Done) { s_Coroutines.Remove(c); c.m_Owner.m_Coroutines.Remove(c); }
+            }
+        }
+
+        /// <summary>Ticks with Step for the given game seconds.</summary>
+        public static void RunFor(float seconds)
+        {
+            for (float t = 0f; t < seconds && !QuitRequested; t += Step) TickPaced();
+        }
+        /// <summary>Ticks with Step until cond() is true (returns true) or timeoutSeconds of game time passed (returns false).</summary>
+        public static bool RunUntil(Func<bool> cond, float timeoutSeconds)
+        {
+            for (float t = 0f; t < timeoutSeconds; t += Step)
+            {
+                if (cond()) return true;
+                TickPaced();
+            }
+            return cond();
+        }
+        static void TickPaced()
+        {
+            if (s_PendingWww > 0) System.Threading.Thread.Sleep((int)(Step * 1000f));
+            Tick(Step);
+        }
+
+        /// <summary>Clears every object, scene, pending work, host mapping, time and stored state (between tests).</summary>
+        public static void Reset()
+        {
+            foreach (GameObject g in s_Objects.ToArray()) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
+            s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokers.Clear(); s_PendingDestroy.Clear(); s_Delayed.Clear();
+            s_Scenes.Clear(); s_Hosts.Clear(); s_RequestedScene = -1; s_RequestedOp = null;
+            QuitRequested = false; LoadedLevel = -1; LoadedLevelName = "";
+            Time.ResetTime();
+            PlayerPrefs.s_Data = null;
+            Application.ClearLogCallback();
+        }
+    }
+
+    public static class Time
+    {
+        static readonly Stopwatch s_Clock = Stopwatch.StartNew();
+        internal static float s_FixedAcc;
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float timeScale = 1f;
+        public static float fixedDeltaTime = 0.02f;
+        public static float timeSinceLevelLoad { get; internal set; }
+        public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
+        public static float fixedTime { get { return time; } }
+        internal static void Advance(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt; unscaledTime += dt;
+            deltaTime = dt * timeScale; time += deltaTime; timeSinceLevelLoad += deltaTime;
+        }
+        internal static void ResetTime() { time = unscaledTime = deltaTime = unscaledDeltaTime = timeSinceLevelLoad = s_FixedAcc = 0f; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
+    }
+}
