@@ -16,15 +16,23 @@ public class Create_Role_UI : UIBaiscCs
     public GameObject BtnRandom;
     public GameObject BtnConfirm;
     /// <summary>
-    /// 三个形象，下标即roletype(0,1,2)
+    /// 三个形象，对应roletype 0,1,2
     /// </summary>
-    public GameObject[] roleBtns;
+    public GameObject BtnRole0;
+    public GameObject BtnRole1;
+    public GameObject BtnRole2;
     /// <summary>
     /// 选中标记
     /// </summary>
     public GameObject selectMark;
 
     private int roleType = 0;
+    private GameObject[] roleBtns;
+
+    void Awake()
+    {
+        roleBtns = new GameObject[] { BtnRole0, BtnRole1, BtnRole2 };
+    }
 
     void Start()
     {
@@ -36,8 +44,12 @@ public class Create_Role_UI : UIBaiscCs
         }
     }
 
-    void OnEnable()
+    /// <summary>
+    /// 打开时默认第一个形象，没有名字时取随机名
+    /// </summary>
+    public override void Show()
     {
+        base.Show();
         SelectRole(0);
         if (string.IsNullOrEmpty(nametex.value))
         {

@@ -171,7 +171,7 @@ public class FightManager
             SurviveManager.SP.CaculateTeamHP(enemies);
         }
         InitBattle();
-        GotoBattle();
+        EnterBattle();
     }
 
     /// <summary>新手引导战斗</summary>
@@ -189,7 +189,7 @@ public class FightManager
             }
         }
         InitBattle();
-        GotoBattle();
+        EnterBattle();
     }
 
     /// <summary>
@@ -233,7 +233,7 @@ public class FightManager
         }
     }
 
-    private void GotoBattle()
+    private void EnterBattle()
     {
         isPvpBattle = true;
         fromState = 1;

@@ -14,7 +14,7 @@ public class SetAtlas : MonoBehaviour
     public void setAtlas()
     {
         CAsset asset;
-        if (UI_2DManagerCs.SP.uiMap.TryGetValue(atlasName, out asset))
+        if (atlasName != null && UI_2DManagerCs.SP.uiMap.TryGetValue(atlasName, out asset))
         {
             UIAtlas atlas = asset.obj as UIAtlas;
             for (int i = 0; i < sprites.Length; i++)

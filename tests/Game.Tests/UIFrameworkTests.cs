@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -26,5 +27,27 @@ public class UIFrameworkTests
         LocalDataManager.DeleteRechargeRecord("r1");
         Assert.DoesNotContain("r1", LocalDataManager.GetAllRechargeRecord());
         Assert.Null(LocalDataManager.GetRechargeRecord("r1"));
+    }
+
+    [Fact]
+    public void Depend_ui_xml_is_parsed_into_DependUI_and_Source()
+    {
+        EngineHost.Reset();
+        GameObject go = GameObject.CreatePlaceholder("UIContainer", typeof(UI_2DManagerCs));
+        UI_2DManagerCs ui = go.GetComponent<UI_2DManagerCs>();
+        string path = Path.Combine(Path.GetTempPath(), "depend_ui_test.xml");
+        File.WriteAllText(path, "<depends><depend name=\"ShopUI\" del=\"1\" state=\"0\">"
+            + "<x name=\"ShopUI\" index=\"0\" state=\"0\" type=\"2\"/>"
+            + "<x name=\"UIAtlasPublicNew\" index=\"1\" state=\"0\" type=\"6\"/></depend></depends>");
+
+        CAsset xml = new CAsset { name = "depend_ui", type = 3, www = new WWW("file://" + path) };
+        ui.SaveLoadFile(xml);
+
+        DependUI dp = ui.uidependMap["ShopUI"];
+        Assert.Equal(2, dp.list.Count);
+        Assert.Equal("UIAtlasPublicNew", dp.list[1].name);
+        Assert.Equal(6, dp.list[1].type);
+        Assert.Equal(1, dp.list[1].del);
+        Assert.Equal(LoadManager.streamingPath + "ui", dp.list[0].url);
     }
 }
