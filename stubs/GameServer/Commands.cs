@@ -124,13 +124,44 @@ namespace GameServerStandIn
         }
         List<object> Fight(Role r, object head, bool stage)
         {
-            // FightManager.Parse layout: [head, [[index, code, hp, maxMp, fightValue]…] (index>0 ours, <=0 enemy), [cmds], star, gift, extra]
-            // extra: stage battles null (or [friendUcode, friendName]); PvP-style [] (survival: [[battleOrder, maxLife]…]).
-            var team = r.BattleDragons.Where(d => (int)d["battleorder"] > 0).Select((d, i) => (object)A(i + 1, d["battledragoncode"], d["totalhp"], 100, 100)).ToList();
+            // FightManager.Parse layout: [head, [[index, code, hp, maxMp, attack]…] (index>0 ours, <0 enemy), [cmds], star, gift, extra]
+            // extra: stage battles null (or [friendUcode, friendName]); PvP-style [[enemyIndex, maxLife]…] (read by survival).
+            var team = r.BattleDragons.Where(d => (int)d["battleorder"] > 0).Select((d, i) => new[] { i + 1, (int)d["battledragoncode"], (int)d["totalhp"], 100, (int)d["totalcommonat"] }).ToList();
             var enemy = Codes("battleDragonConfig").DefaultIfEmpty(1).First();
-            team.Add(A(0, enemy, 500, 100, 50));
+            var row = Row("battleDragonConfig", enemy);
+            team.Add(new[] { -1, enemy, (int)Num(row, "life", 500), 100, (int)Num(row, "commoms_fight", 50) });
+            int star;
+            var cmds = Script(team, out star);
             var gift = O("gold", 100, "count", 0, "pvp_exp", 10, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A());
-            return A(head, team, A(), 3, gift, stage ? null : A());
+            return A(head, L(team), cmds, star, gift, stage ? null : L(team.Where(f => f[0] < 0).Select(f => A(f[0], f[2]))));
+        }
+        /// <summary>
+        /// The battle script: in each round our side then the enemy's, every living fighter in index order hits the first
+        /// living opponent for its attack (or a quarter of the target's max HP when it sends none), until a side is dead
+        /// or 30 rounds pass. Each blow is [id, round, master, 2, 50 (plain attack, Skill_050), 0, 0, [[target, hpAfter, 0, rage, -damage]]].
+        /// star: 3/2/1 by how many of ours died (0, 1, more), 0 if we lost.
+        /// </summary>
+        static List<object> Script(List<int[]> fighters, out int star)
+        {
+            var hp = fighters.ToDictionary(f => f[0], f => f[2]);
+            var rage = fighters.ToDictionary(f => f[0], f => 0);
+            Func<bool, List<int[]>> side = ours => fighters.Where(f => f[0] > 0 == ours && hp[f[0]] > 0).OrderBy(f => Math.Abs(f[0])).ToList();
+            var cmds = new List<object>();
+            for (int round = 1; round <= 30 && side(true).Count > 0 && side(false).Count > 0; round++)
+                foreach (bool ours in new[] { true, false })
+                    foreach (var f in side(ours))
+                    {
+                        var foes = side(!ours);
+                        if (foes.Count == 0) break;
+                        var t = foes[0];
+                        int dmg = Math.Min(hp[t[0]], f[4] > 0 ? f[4] : Math.Max(1, t[2] / 4));
+                        hp[t[0]] -= dmg;
+                        rage[t[0]] = Math.Min(t[3], rage[t[0]] + 10);
+                        cmds.Add(A(cmds.Count + 1, round, f[0], 2, 50, 0, 0, A(A(t[0], hp[t[0]], 0, rage[t[0]], -dmg))));
+                    }
+            int dead = fighters.Count(f => f[0] > 0 && hp[f[0]] <= 0);
+            star = side(false).Count > 0 || side(true).Count == 0 ? 0 : dead == 0 ? 3 : dead == 1 ? 2 : 1;
+            return cmds;
         }
 
         public Commands(GameServer server)
@@ -513,7 +544,7 @@ namespace GameServerStandIn
                 ["guideBattle"] = c => Fight(c.Me, c.I("guancode", 1), false),
                 ["pvpBattle"] = c => Fight(c.Me, 1, false),
                 ["pvpWithUser"] = c => Fight(c.Me, 1, false),
-                ["occupyUser"] = c => Fight(c.Me, 1, false),
+                ["occupyUser"] = c => { var f = Fight(c.Me, 1, false); f[0] = (int)f[3] > 0 ? "W" : "F"; return f; },
                 ["revenge"] = c => Fight(c.Me, 1, false),
                 ["surviveFight"] = c => Fight(c.Me, 1, false),
                 ["rodTarget"] = c => { c.Me.Gold += 50; return A(50, Fight(c.Me, 1, false)); },

@@ -88,12 +88,14 @@ namespace UnityEngine
         public static Type FindType(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            // The game's assemblies are those loaded beside the engine (tests may load a fresh copy of each run).
+            var all = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(EngineHost).Assembly).Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()).Distinct().ToArray();
+            foreach (var asm in all)
             {
                 Type t = asm.GetType(name, false);
                 if (t != null) return t;
             }
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (var asm in all)
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using GameHost;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// One run of the game as the start program (host/) joins it: the server stand-in, a fresh persistent-data folder,
+/// the start scene, and a person's taps and typing (StartScene.Click / Type). Dispose ends the run.
+/// </summary>
+public sealed class StartRun : IDisposable
+{
+    public readonly GameServer Server;
+    public readonly string Persistent;
+
+    public StartRun(Action<GameServer> seed = null)
+    {
+        EngineHost.Reset();
+        EngineHost.LogToConsole = System.Environment.GetEnvironmentVariable("GAME_LOG") != null;
+        Persistent = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Server = StartScene.Start(Persistent);
+        if (seed != null) seed(Server);
+        EngineHost.LoadScene(0);
+    }
+
+    /// <summary>
+    /// Runs a test body (a static method of testClass) as in a new process: the game, the stand-ins, the host and the
+    /// tests are loaded anew, so no static state (singletons) is left over from an earlier run.
+    /// </summary>
+    public static void Fresh(Type testClass, string method)
+    {
+        var process = new FreshProcess(Path.GetDirectoryName(typeof(StartRun).Assembly.Location));
+        Assembly tests = process.LoadFromAssemblyName(typeof(StartRun).Assembly.GetName());
+        MethodInfo body = tests.GetType(testClass.FullName).GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        try { body.Invoke(null, null); }
+        catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+    }
+
+    sealed class FreshProcess : AssemblyLoadContext
+    {
+        readonly string dir;
+        public FreshProcess(string dir) { this.dir = dir; }
+        protected override Assembly Load(AssemblyName name)
+        {
+            string file = Path.Combine(dir, name.Name + ".dll");
+            bool own = new[] { "Game", "Stubs", "Host", "GameServer", typeof(StartRun).Assembly.GetName().Name }.Contains(name.Name);
+            return own && File.Exists(file) ? LoadFromAssemblyPath(file) : null;
+        }
+    }
+
+    public bool Until(Func<bool> cond, float seconds = 30f) { return EngineHost.RunUntil(cond, seconds); }
+    public void Wait(float seconds) { EngineHost.RunFor(seconds); }
+
+    public GameObject Find(string path) { return StartScene.Find(path); }
+    public bool Shown(string path) { GameObject g = Find(path); return g != null && g.activeInHierarchy; }
+    public string Label(string path) { return Find(path).GetComponent<UILabel>().text; }
+
+    public void Click(string path)
+    {
+        string error;
+        GameObject g = StartScene.Find(path, out error);
+        Assert.True(g != null, error);
+        Assert.True(UICamera.Tap(g), "not tappable: " + path);
+        Wait(0.2f);
+    }
+
+    public void Type(string path, string text)
+    {
+        Assert.True(StartScene.Type(path, text), "cannot type into " + path);
+    }
+
+    public int Sent(string name) { return Server.RequestsNamed(name).Count; }
+
+    /// <summary>Runs until the login screen is up (A1, A2 done) and the intro story is skipped if present.</summary>
+    public void ToLoginScreen()
+    {
+        Assert.True(Until(() => Shown("UIContainer/Login_UI(Clone)/ActionBottomRight/BtnPlaye") && Sent("getVersion") > 0), "login screen did not open");
+        Wait(0.5f);
+    }
+
+    public void Dispose()
+    {
+        StartScene.Stop();
+        EngineHost.Reset();
+        try { Directory.Delete(Persistent, true); } catch (IOException) { }
+    }
+}
