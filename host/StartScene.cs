@@ -100,12 +100,15 @@ namespace GameHost
             GameObject cam2d = Child(app, "CameraFor2D", true, "Camera", "Camera2DCs");
             GameObject ngui = Child(app, "NGUICamera", true, "Camera", "UICamera", "AudioSource", "MyAudioSource");
             GameObject light = Child(app, "Light", true, "Light");
-            GameObject bubble = Child(app, "BubbleCamera", true, "Camera");
+            GameObject bubble = Child(cam3d, "BubbleCamera", true, "Camera");
             GameObject protocol = Child(app, "ProtocolCamera", true, "Camera");
             GameObject eventPop = Child(protocol, "EventPop", true, "TweenAlpha");
             Child(eventPop, "Label_Event", true, "UILabel");
             GameObject lead = Child(app, "LeadCamera", true, "Camera");
             GameObject ship = Child(app, "ShipCamera", true, "Camera");
+            // What each camera renders (so which taps its rays reach): bubbles 14, guide and protocol their own.
+            bubble.GetComponent<Camera>().cullingMask = 1 << 14;
+            protocol.GetComponent<Camera>().cullingMask = 1 << 16; lead.GetComponent<Camera>().cullingMask = 1 << 17;
             GameObject mask = Child(app, "EventMask", true); mask.SetActive(false);
             GameObject back = Child(app, "ProtocolBack", true); back.SetActive(false);
             GameObject backSprite = Child(back, "ProtocolBackSprite", true, "ProtocolUI");
@@ -342,8 +345,13 @@ namespace GameHost
         /// <summary>Taps an object as a person would (through the NGUI event camera); false if missing or unreachable.</summary>
         public static bool Click(string path)
         {
-            GameObject go = Find(path);
-            return go != null && UICamera.Tap(go);
+            return Tap(Find(path));
+        }
+
+        /// <summary>A tap on the screen's windows goes through NGUI; one on the world (objects outside GameApp: buildings, their bubbles) through the mouse and the cameras' rays.</summary>
+        public static bool Tap(GameObject go)
+        {
+            return go != null && (go.transform.root.name == "GameApp" ? UICamera.Tap(go) : Input.Tap(go));
         }
 
         /// <summary>Types text into the UIInput of an object.</summary>
@@ -412,7 +420,7 @@ namespace GameHost
                 {
                     GameObject go = Find(rest, out error);
                     if (go == null) output.WriteLine(error);
-                    else if (!UICamera.Tap(go)) output.WriteLine("not tappable now: " + PathOf(go));
+                    else if (!Tap(go)) output.WriteLine("not tappable now: " + PathOf(go));
                     return 0f;
                 }
                 case "type":

@@ -192,6 +192,7 @@ namespace UnityEngine
             QuitRequested = false; LoadedLevel = -1; LoadedLevelName = "";
             Time.ResetTime();
             PlayerPrefs.s_Data = null;
+            Input.s_Pointed = null;
             Application.ClearLogCallback();
         }
     }

@@ -18,6 +18,8 @@ namespace UnityEngine
         internal bool m_InScene = true;
         internal bool m_DontDestroy;
         internal int m_PlaceholderDepth;
+        /// <summary>A bundle's prefab root: it carries only the game scripts its placeholder names (blanks are engine/NGUI parts).</summary>
+        internal bool m_Declared;
         Transform m_Transform;
 
         /// <summary>True on placeholder objects (made up for missing art/prefabs); children made from them keep it.</summary>
@@ -147,7 +149,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = FindComponent(type);
-            if (c == null && isPlaceholder && !m_Destroyed && CanMake(type)) c = AddComponent(type);
+            if (c == null && isPlaceholder && !m_Destroyed && CanMake(type) && (!m_Declared || type.Assembly == typeof(GameObject).Assembly)) c = AddComponent(type);
             return c;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }

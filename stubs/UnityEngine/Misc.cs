@@ -234,7 +234,7 @@ namespace UnityEngine
         public Ray ViewportPointToRay(Vector3 v)
         {
             Vector3 a = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), b = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane + 1f));
-            return new Ray(a, b - a);
+            return new Ray(a, b - a) { m_Camera = this };
         }
         public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
         public void Render() { }
@@ -368,20 +368,33 @@ namespace UnityEngine
     }
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, float maxDistance) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return false; }
+        // No geometry: a ray made by a camera (ScreenPointToRay) hits the object a person points at (Input.Tap), when it is
+        // active, has an enabled collider, and its layer is in both the camera's cullingMask and the layerMask.
+        static bool Hit(Ray ray, out RaycastHit hit, int layerMask)
+        {
+            hit = new RaycastHit();
+            GameObject go = Input.s_Pointed;
+            if (go == null || Time.frameCount > Input.s_DownFrame + 1 || !go.activeInHierarchy || ray.m_Camera == null || !ray.m_Camera.gameObject.activeInHierarchy) return false;
+            int bit = 1 << go.layer;
+            Collider c = go.GetComponent<Collider>();
+            if ((ray.m_Camera.cullingMask & bit) == 0 || (layerMask & bit) == 0 || c == null || !c.enabled) return false;
+            hit.collider = c; hit.point = go.transform.position; hit.distance = Vector3.Distance(ray.origin, hit.point);
+            return true;
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Hit(ray, out hit, -1); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Hit(ray, out hit, -1); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { return Hit(ray, out hit, layerMask); }
+        public static bool Raycast(Ray ray, float maxDistance) { RaycastHit h; return Hit(ray, out h, -1); }
+        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { RaycastHit h; return Hit(ray, out h, layerMask); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, 0f, -1); }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, -1); }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { RaycastHit h; return Hit(ray, out h, layerMask) ? new[] { h } : new RaycastHit[0]; }
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
     }
 
-    // ---- input (no device: nothing is ever pressed or touched) ----
+    // ---- input (no device: only a person's tap on a world object, Input.Tap) ----
     public struct Touch
     {
         public int fingerId { get; set; }
@@ -394,7 +407,21 @@ namespace UnityEngine
     public static class Input
     {
         public static bool multiTouchEnabled { get; set; } = true;
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        internal static GameObject s_Pointed;
+        internal static int s_DownFrame = -10;
+        /// <summary>
+        /// A person's tap on a world object: the mouse button goes down in the next frame and up in the one after, at the
+        /// object's place, and camera rays hit that object (Physics). False if the object is inactive.
+        /// </summary>
+        public static bool Tap(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy) return false;
+            s_Pointed = go; s_DownFrame = Time.frameCount + 1;
+            Camera c = Camera.main;
+            mousePosition = c != null ? c.WorldToScreenPoint(go.transform.position) : new Vector3(Screen.width / 2, Screen.height / 2, 0f);
+            return true;
+        }
+        public static Vector3 mousePosition { get; private set; }
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
@@ -404,9 +431,9 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) { return false; }
         public static bool GetKeyUp(KeyCode k) { return false; }
         public static bool GetKeyDown(string k) { return false; }
-        public static bool GetMouseButton(int b) { return false; }
-        public static bool GetMouseButtonDown(int b) { return false; }
-        public static bool GetMouseButtonUp(int b) { return false; }
+        public static bool GetMouseButton(int b) { return b == 0 && Time.frameCount == s_DownFrame; }
+        public static bool GetMouseButtonDown(int b) { return b == 0 && Time.frameCount == s_DownFrame; }
+        public static bool GetMouseButtonUp(int b) { return b == 0 && Time.frameCount == s_DownFrame + 1; }
         public static bool GetButtonDown(string b) { return false; }
         public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }

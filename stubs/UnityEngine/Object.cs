@@ -106,7 +106,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, false);
             go.m_ActiveSelf = src.m_ActiveSelf; go.layer = src.layer; go.tag = src.tag;
-            go.isPlaceholder = src.isPlaceholder; go.m_PlaceholderDepth = src.m_PlaceholderDepth;
+            go.isPlaceholder = src.isPlaceholder; go.m_PlaceholderDepth = src.m_PlaceholderDepth; go.m_Declared = src.m_Declared;
             map[src] = go;
             Transform st = src.transform, t = go.transform;
             map[st] = t;

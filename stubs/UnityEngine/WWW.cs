@@ -159,6 +159,7 @@ namespace UnityEngine
                 if (m_Main != null) return m_Main;
                 Type asset = m_Types.Find(t => !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject));
                 m_Main = asset != null ? MakeAsset(asset, m_MainName) : GameObject.CreatePlaceholder(m_MainName, true, m_Types.FindAll(t => typeof(Component).IsAssignableFrom(t)).ToArray());
+                if (m_Main is GameObject) ((GameObject)m_Main).m_Declared = true;
                 m_Loaded.Add(m_Main);
                 return m_Main;
             }
