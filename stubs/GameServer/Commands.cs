@@ -591,7 +591,14 @@ namespace GameServerStandIn
                         foreach (JsonData x in c.V["items"]) c.Me.TalentItems.Add(O("num", int.Parse(x["num"].ToString()), "talentname", x["talentname"].ToString()));
                     return Talent(c.Me);
                 },
-                ["resettalenttree"] = c => { c.Me.TalentPoints += c.Me.TalentItems.Sum(x => (int)x["num"]); c.Me.TalentItems.Clear(); return O("usepoint", c.Me.TalentPoints); },
+                ["resettalenttree"] = c =>
+                {
+                    var reset = c.Me.Props.FirstOrDefault(p => (int)p["propcode"] == 173 && (int)p["count"] > 0);
+                    if (reset == null) throw new ServerError(3000);
+                    reset["count"] = (int)reset["count"] - 1;
+                    c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
+                    return O("usepoint", 0);
+                },
                 ["getmedallist"] = c => L(c.Me.Medals),
                 ["buyVip"] = c =>
                 {

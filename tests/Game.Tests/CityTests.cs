@@ -27,25 +27,39 @@ public class CityTests
         run.Wait(1f);
     }
 
-    [Fact] public void Explore() { StartRun.Fresh(typeof(CityTests), nameof(ExploreBody)); }
-    static void ExploreBody()
+    [Fact] public void C4_open_a_factory_and_start_production() { StartRun.Fresh(typeof(CityTests), nameof(C4)); }
+    static void C4()
     {
-        var log = new System.Text.StringBuilder();
         using (var run = new StartRun(SeedCarl))
         {
-            Application.logMessageReceived += (t, st, ty) => { log.Append(ty + ": " + t + (ty == LogType.Exception || ty == LogType.Error ? " @ " + string.Join("\n", st.Split('\n').Take(3)) : "") + "\n"); };
             EnterWorld(run);
-            log.Append("===== ENTERED\n");
-            var w = new System.IO.StringWriter();
-            foreach (var line in System.IO.File.ReadAllLines("/work/tmp/cm/clicks.txt"))
-            {
-                w.WriteLine("> " + line); log.Append("> " + line + "\n");
-                float t = GameHost.StartScene.Execute(line, w);
-                run.Wait(System.Math.Max(0.2f, t));
-                w.WriteLine(GameHost.StartScene.Screen());
-            }
-            System.IO.File.WriteAllText("/work/tmp/cm/run.txt", w.ToString());
-            System.IO.File.WriteAllText("/work/tmp/cm/log.txt", log.ToString());
+            run.Click("build_2");
+            Assert.True(run.Until(() => run.Shown("UIContainer/FactoryUI(Clone)")));
+            Assert.Equal(1, run.Sent("showBulid"));
+            run.Click("FactoryItem1/btnProduction");
+            Assert.True(run.Until(() => run.Sent("startProduct") == 1 && run.Shown("UIContainer/FactoryConfirm(Clone)")));
+            Assert.False(run.Shown("UIContainer/FactoryUI(Clone)"));
+            var start = run.Server.RequestsNamed("startProduct").Single();
+            Assert.Equal(1, run.Sent("radomProduct"));
+            var factory = run.Server.State.RoleByName("Carl").Buildings.First(b => (int)b["bulidingcode"] == 2);
+            Assert.Equal(3, (int)factory["bulidstate"]);
+            Assert.Equal((string)start.Json["productcode"], "" + factory["currentproductid"]);
+        }
+    }
+
+    [Fact] public void C7_warehouse_shows_its_stock_and_capacity() { StartRun.Fresh(typeof(CityTests), nameof(C7)); }
+    static void C7()
+    {
+        using (var run = new StartRun(s => { SeedCarl(s); s.State.RoleByName("Carl").Products.Add(GameServerStandIn.Commands.O("productid", 1, "productcode", 1, "currentvolume", 7)); }))
+        {
+            EnterWorld(run);
+            run.Click("build_8");
+            Assert.True(run.Shown("UIContainer/StorageUI(Clone)"));
+            Assert.Equal(CacheManager.warehouseConfigMap[1].Volume.ToString(), run.Label("StorageUI(Clone)/labNumber"));
+            Assert.Equal("Wood", run.Label("storageItem1(Clone)_0/labGoodsName"));
+            Assert.Equal("X7", run.Label("storageItem1(Clone)_0/labGoodsNumber"));
+            run.Click("StorageUI(Clone)/btnClose");
+            Assert.False(run.Shown("UIContainer/StorageUI(Clone)"));
         }
     }
 }
