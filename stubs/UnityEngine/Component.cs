@@ -181,7 +181,8 @@ namespace UnityEngine
         public Transform Find(string path)
         {
             Transform t = FindRaw(path);
-            if (t != null || !gameObject.isPlaceholder) return t;
+            // a clone's name is never part of a prefab: it is made at run time
+            if (t != null || !gameObject.isPlaceholder || path.Contains("(Clone)")) return t;
             t = this;
             foreach (string part in path.Split('/'))
             {

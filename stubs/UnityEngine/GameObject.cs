@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): GameObject (components, activation, find, messages) and placeholders.
 // Placeholder API (for the host/tests): GameObject.CreatePlaceholder(name, scripts) makes a scene object whose missing
 // parts are made up on demand: null GameObject/Component fields of its scripts get blank children (depth <= PlaceholderMaxDepth),
-// Transform.Find answers missing paths with new children, GetComponent answers a missing concrete component by adding it.
+// Transform.Find answers missing paths with new children (not names of run-time clones), GetComponent answers a missing concrete component by adding it.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -131,7 +131,9 @@ namespace UnityEngine
                 if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { if (f.GetValue(c) == null) f.SetValue(c, Activator.CreateInstance(ft)); continue; }
                 if (ft != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)) continue;
                 if ((f.GetValue(c) as Object) != null) continue;
-                GameObject child = MakeChild(f.Name);
+                // a child the prefab declares under the field's name is the one the field holds
+                Transform named = AllTransforms(m_Transform).Find(t => t != m_Transform && string.Equals(t.gameObject.name, f.Name, StringComparison.OrdinalIgnoreCase));
+                GameObject child = named != null ? named.gameObject : MakeChild(f.Name);
                 f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(ft));
             }
         }
@@ -223,11 +225,13 @@ namespace UnityEngine
         {
             if (name.Contains("/"))
             {
+                // "/a/b" starts at a root object; "a/b" at any object named a
+                bool fromRoot = name.StartsWith("/");
                 string p = name.TrimStart('/');
                 int i = p.IndexOf('/');
                 string rootName = i < 0 ? p : p.Substring(0, i);
                 foreach (GameObject go in EngineHost.AllObjects())
-                    if (go.transform.m_Parent == null && go.name == rootName && go.activeInHierarchy)
+                    if ((!fromRoot || go.transform.m_Parent == null) && go.name == rootName && go.activeInHierarchy)
                     {
                         if (i < 0) return go;
                         Transform t = go.transform.FindRaw(p.Substring(i + 1));

@@ -25,7 +25,11 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { Write(message, LogType.Warning, null); }
         public static void LogError(object message) { Write(message, LogType.Error, null); }
         public static void LogError(object message, Object context) { Write(message, LogType.Error, null); }
-        public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message, LogType.Exception, e.StackTrace); }
+        public static void LogException(Exception e)
+        {
+            while (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException;
+            Write(e.GetType().Name + ": " + e.Message, LogType.Exception, e.StackTrace);
+        }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void DrawLine(Vector3 a, Vector3 b) { }

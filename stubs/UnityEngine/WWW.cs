@@ -2,10 +2,14 @@
 // read as local files, host names mapped by EngineHost.MapHost), WWWForm, AssetBundle (placeholder bundles).
 // Placeholder bundle file (".unity3d"): plain text; line 1 = the main asset's name; following lines = type names:
 // scripts (Components) the prefab carries, or one non-Component asset type (e.g. Font) that mainAsset then is.
+// A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
+// scripts it carries); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
+// those paths (a GameObject, the field's component on them, or a list/array of them); an empty path is the root.
 // Empty/other content => a blank GameObject named after the file.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -135,6 +139,7 @@ namespace UnityEngine
         Object m_Main;
         readonly string m_MainName;
         readonly List<Type> m_Types = new List<Type>();
+        readonly List<string> m_Children = new List<string>();
         readonly List<Object> m_Loaded = new List<Object>();
 
         AssetBundle(string mainName) { m_MainName = mainName; name = mainName; }
@@ -145,6 +150,7 @@ namespace UnityEngine
             var b = new AssetBundle(lines.Length > 0 && lines[0].Trim().Length > 0 ? lines[0].Trim() : fileName);
             for (int i = 1; i < lines.Length; i++)
             {
+                if (lines[i].IndexOf('/') >= 0 || lines[i].IndexOf(':') >= 0) { b.m_Children.Add(lines[i].Trim()); continue; }
                 Type t = EngineHost.FindType(lines[i].Trim());
                 if (t != null && typeof(Object).IsAssignableFrom(t)) b.m_Types.Add(t);
             }
@@ -158,10 +164,67 @@ namespace UnityEngine
             {
                 if (m_Main != null) return m_Main;
                 Type asset = m_Types.Find(t => !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject));
-                m_Main = asset != null ? MakeAsset(asset, m_MainName) : GameObject.CreatePlaceholder(m_MainName, true, m_Types.FindAll(t => typeof(Component).IsAssignableFrom(t)).ToArray());
+                m_Main = asset != null ? MakeAsset(asset, m_MainName) : MakePrefab();
                 m_Loaded.Add(m_Main);
                 return m_Main;
             }
+        }
+
+        // The placeholder prefab: its declared children first (so the root's fields can take them), then the root's scripts, then the field lines.
+        GameObject MakePrefab()
+        {
+            GameObject root = GameObject.CreatePlaceholder(m_MainName, true);
+            var fields = new List<string[]>();
+            foreach (string line in m_Children)
+            {
+                int colon = line.IndexOf(':');
+                GameObject go = ChildAt(root, colon < 0 ? line : line.Substring(0, colon));
+                if (colon < 0) continue;
+                string rest = line.Substring(colon + 1);
+                if (rest.IndexOf('=') >= 0) { fields.Add(new[] { line.Substring(0, colon) }.Concat(rest.Split(new[] { '=' }, 2)).ToArray()); continue; }
+                foreach (string n in rest.Split(','))
+                {
+                    Type t = EngineHost.FindType(n.Trim());
+                    if (t != null && go.FindComponent(t) == null) go.AddComponent(t);
+                }
+            }
+            foreach (Type t in m_Types) if (typeof(Component).IsAssignableFrom(t)) root.AddComponent(t);
+            foreach (string[] f in fields) SetField(root, ChildAt(root, f[0]), f[1].Trim(), f[2].Split(','));
+            return root;
+        }
+
+        // The declared child at a path (made with its parents when missing); declared children have their fields filled as a root's are.
+        static GameObject ChildAt(GameObject root, string path)
+        {
+            Transform t = root.transform;
+            foreach (string part in path.Trim().Trim('/').Split('/'))
+            {
+                string n = part.Trim();
+                if (n.Length == 0) continue;
+                Transform next = t.FindRaw(n);
+                if (next == null) { next = t.gameObject.MakeChild(n).transform; next.gameObject.m_PlaceholderDepth = 0; }
+                t = next;
+            }
+            return t.gameObject;
+        }
+
+        static void SetField(GameObject root, GameObject go, string scriptField, string[] paths)
+        {
+            int dot = scriptField.LastIndexOf('.');
+            Type st = EngineHost.FindType(scriptField.Substring(0, dot).Trim());
+            Component c = st != null ? go.GetComponent(st) : null;
+            System.Reflection.FieldInfo f = c == null ? null : c.GetType().GetField(scriptField.Substring(dot + 1).Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (f == null) return;
+            Type ft = f.FieldType, et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : ft;
+            var values = new List<object>();
+            foreach (string p in paths)
+            {
+                GameObject g = ChildAt(root, p);
+                values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
+            }
+            if (ft.IsArray) { Array a = Array.CreateInstance(et, values.Count); for (int i = 0; i < a.Length; i++) a.SetValue(values[i], i); f.SetValue(c, a); }
+            else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object v in values) l.Add(v); f.SetValue(c, l); }
+            else f.SetValue(c, values[0]);
         }
         static Object MakeAsset(Type t, string n)
         {
