@@ -22,10 +22,11 @@ namespace GameHost
             }
             StartScene.Start(persistent);
             Console.WriteLine("server " + StartScene.Server.BaseUrl + ", data " + EngineHost.DataPath + ", persistent " + EngineHost.PersistentDataPath);
+            bool running = true;   // the game's socket thread reports the server's end after quit: not shown
             if (!EngineHost.LogToConsole)
                 Application.logMessageReceived += (text, stack, type) =>
                 {
-                    if (type == LogType.Error || type == LogType.Exception)
+                    if (running && (type == LogType.Error || type == LogType.Exception))
                         Console.WriteLine(type + ": " + text + (string.IsNullOrEmpty(stack) ? "" : " @ " + stack.Trim().Split('\n')[0].Trim()));
                 };
 
@@ -60,6 +61,7 @@ namespace GameHost
                 if (sleep > 0) Thread.Sleep(TimeSpan.FromSeconds(sleep));
                 else if (sleep < -1) next = clock.Elapsed.TotalSeconds;
             }
+            running = false;
             StartScene.Stop();
             return 0;
         }

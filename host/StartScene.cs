@@ -25,7 +25,8 @@ namespace GameHost
         static readonly string[] World = {
             "World:WorldCs", "SkyScene/Scen/planet", "SkyScene/Scen/mouatain", "SkyScene/Scen/mouatain_02", "SkyScene/Index",
             "GameObject/downleft", "GameObject/topright", "machine/machine_01_0", "machine/machine_01_1", "machine/machine_01_2",
-            "machine/machine_01_3", "machine/machine_01_4", "ProducePos2", "ProducePos13", "ProducePos14", "ProducePos15", "tradePos" };
+            "machine/machine_01_3", "machine/machine_01_4", "ProducePos2", "ProducePos13", "ProducePos14", "ProducePos15", "tradePos",
+            "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point" };   // battle dragons' stand points
         static readonly object[][] Scenes = {
             new object[] { 0, "LoginScene", null },
             new object[] { 1, "loading", new string[0] },
@@ -100,7 +101,7 @@ namespace GameHost
             GameObject cam2d = Child(app, "CameraFor2D", true, "Camera", "Camera2DCs");
             GameObject ngui = Child(app, "NGUICamera", true, "Camera", "UICamera", "AudioSource", "MyAudioSource");
             GameObject light = Child(app, "Light", true, "Light");
-            GameObject bubble = Child(app, "BubbleCamera", true, "Camera");
+            GameObject bubble = Child(cam3d, "BubbleCamera", true, "Camera", "BubbleCamera");   // BubbleManager finds it there
             GameObject protocol = Child(app, "ProtocolCamera", true, "Camera");
             GameObject eventPop = Child(protocol, "EventPop", true, "TweenAlpha");
             Child(eventPop, "Label_Event", true, "UILabel");

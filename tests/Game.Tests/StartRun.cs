@@ -17,6 +17,8 @@ public sealed class StartRun : IDisposable
 {
     public readonly GameServer Server;
     public readonly string Persistent;
+    /// <summary>The errors and exceptions the game logged during the run (text and first stack line).</summary>
+    public readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
 
     public StartRun(Action<GameServer> seed = null)
     {
@@ -24,6 +26,11 @@ public sealed class StartRun : IDisposable
         EngineHost.LogToConsole = System.Environment.GetEnvironmentVariable("GAME_LOG") != null;
         Persistent = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Server = StartScene.Start(Persistent);
+        Application.logMessageReceived += (text, stack, type) =>
+        {
+            if (type == LogType.Error || type == LogType.Exception)
+                lock (Errors) Errors.Add(type + ": " + text + " @ " + (stack ?? "").Trim().Split('\n')[0].Trim());
+        };
         if (seed != null) seed(Server);
         EngineHost.LoadScene(0);
     }

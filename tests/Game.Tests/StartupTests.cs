@@ -162,6 +162,8 @@ public class StartupTests
             Assert.True(run.Until(() => main.tokenLabel.text == "678"));
             Assert.Equal(ConvertGoldLabel.GetConvertedGoldStr(12345), main.coinLabel.text);
             Assert.True(run.Until(() => run.Server.Requests.Any(r => r.Channel == "chat" && r.Method == "chat.login")));
+            run.Wait(12f);   // the world's first polls and the delayed release of cached bundles
+            lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
 
