@@ -36,6 +36,8 @@ public class CityTests
             run.Click("build_2");
             Assert.True(run.Until(() => run.Shown("UIContainer/FactoryUI(Clone)")));
             Assert.Equal(1, run.Sent("showBulid"));
+            Assert.True(run.Shown("FactoryUI(Clone)/Stars/star1"));   // star 1 of 3
+            Assert.False(run.Shown("FactoryUI(Clone)/Stars/star2"));
             run.Click("FactoryItem1/btnProduction");
             Assert.True(run.Until(() => run.Sent("startProduct") == 1 && run.Shown("UIContainer/FactoryConfirm(Clone)")));
             Assert.False(run.Shown("UIContainer/FactoryUI(Clone)"));
