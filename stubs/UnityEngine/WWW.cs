@@ -5,6 +5,8 @@
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
 // those paths (a GameObject, the field's component on them, or a list/array of them); an empty path is the root.
+// A field or property of number, bool, enum or string type takes the literal after '=' ("path: UILabel.text = 0/5",
+// "path: FactoryItem.rule_idx = 1"); with no script named, the GameObject's own member ("path: layer = 14").
 // Empty/other content => a blank GameObject named after the file.
 using System;
 using System.Collections.Generic;
@@ -190,7 +192,7 @@ namespace UnityEngine
                 }
             }
             foreach (Type t in m_Types) if (typeof(Component).IsAssignableFrom(t)) root.AddComponent(t);
-            foreach (string[] f in fields) SetField(root, ChildAt(root, f[0]), f[1].Trim(), f[2].Split(','));
+            foreach (string[] f in fields) SetField(root, ChildAt(root, f[0]), f[1].Trim(), f[2]);
             return root;
         }
 
@@ -209,23 +211,33 @@ namespace UnityEngine
             return t.gameObject;
         }
 
-        static void SetField(GameObject root, GameObject go, string scriptField, string[] paths)
+        static void SetField(GameObject root, GameObject go, string scriptField, string text)
         {
             int dot = scriptField.LastIndexOf('.');
-            Type st = EngineHost.FindType(scriptField.Substring(0, dot).Trim());
-            Component c = st != null ? go.GetComponent(st) : null;
-            System.Reflection.FieldInfo f = c == null ? null : c.GetType().GetField(scriptField.Substring(dot + 1).Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            if (f == null) return;
-            Type ft = f.FieldType, et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : ft;
-            var values = new List<object>();
-            foreach (string p in paths)
+            Type st = dot < 0 ? null : EngineHost.FindType(scriptField.Substring(0, dot).Trim());
+            object c = dot < 0 ? (object)go : st != null ? go.GetComponent(st) : null;
+            const System.Reflection.BindingFlags bf = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+            string name = scriptField.Substring(dot + 1).Trim();
+            System.Reflection.FieldInfo f = c == null ? null : c.GetType().GetField(name, bf);
+            System.Reflection.PropertyInfo p = c == null || f != null ? null : c.GetType().GetProperty(name, bf);
+            if (f == null && (p == null || !p.CanWrite)) return;
+            Type ft = f != null ? f.FieldType : p.PropertyType, et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : ft;
+            object v;
+            if (ft == typeof(string) || ft.IsPrimitive || ft.IsEnum)   // a literal value
+                v = ft.IsEnum ? Enum.Parse(ft, text.Trim()) : Convert.ChangeType(text.Trim(), ft, System.Globalization.CultureInfo.InvariantCulture);
+            else
             {
-                GameObject g = ChildAt(root, p);
-                values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
+                var values = new List<object>();
+                foreach (string path in text.Split(','))
+                {
+                    GameObject g = ChildAt(root, path);
+                    values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
+                }
+                if (ft.IsArray) { Array a = Array.CreateInstance(et, values.Count); for (int i = 0; i < a.Length; i++) a.SetValue(values[i], i); v = a; }
+                else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object o in values) l.Add(o); v = l; }
+                else v = values[0];
             }
-            if (ft.IsArray) { Array a = Array.CreateInstance(et, values.Count); for (int i = 0; i < a.Length; i++) a.SetValue(values[i], i); f.SetValue(c, a); }
-            else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object v in values) l.Add(v); f.SetValue(c, l); }
-            else f.SetValue(c, values[0]);
+            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }
         static Object MakeAsset(Type t, string n)
         {
