@@ -125,6 +125,10 @@ namespace GameHost
             Set(appCs, "uiCamera", ngui.GetComponent<UICamera>());
             Set(appCs, "light", light.GetComponent<Light>());
             Set(appCs, "bubbleCamera", bubble.GetComponent<Camera>());
+            // What each camera draws (and so what a touch ray from it can hit): the protocol and guide cameras only
+            // their own windows, the bubble camera the bubbles' layer 14, the 3D camera the map.
+            protocol.GetComponent<Camera>().cullingMask = lead.GetComponent<Camera>().cullingMask = 0;
+            bubble.GetComponent<Camera>().cullingMask = 1 << 14;
             Set(appCs, "protocolCamera", protocol.GetComponent<Camera>());
             Set(appCs, "leadCamera", lead.GetComponent<Camera>());
             Set(appCs, "ShipCamera", ship.GetComponent<Camera>());
@@ -343,7 +347,18 @@ namespace GameHost
         public static bool Click(string path)
         {
             GameObject go = Find(path);
-            return go != null && UICamera.Tap(go);
+            return go != null && Tap(go);
+        }
+
+        /// <summary>
+        /// A tap: on a window (under GameApp) through NGUI's event camera (UICamera.Tap); on a world object (a map
+        /// building, a dino) as a touch on the screen where it is, which the game's camera scripts ray-cast (EngineHost.Touch).
+        /// </summary>
+        public static bool Tap(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy || go.transform.root.name == "GameApp") return UICamera.Tap(go);
+            EngineHost.Touch(go);
+            return true;
         }
 
         /// <summary>Types text into the UIInput of an object.</summary>
@@ -412,7 +427,7 @@ namespace GameHost
                 {
                     GameObject go = Find(rest, out error);
                     if (go == null) output.WriteLine(error);
-                    else if (!UICamera.Tap(go)) output.WriteLine("not tappable now: " + PathOf(go));
+                    else if (!Tap(go)) output.WriteLine("not tappable now: " + PathOf(go));
                     return 0f;
                 }
                 case "type":

@@ -394,9 +394,12 @@ namespace GameServerStandIn
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
                     var f = St.RoleByUcode(c.S("frienducode"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["outparkingid"] == c.S("outparkingid")) ?? c.Me.Outparkings.First();
-                    var ip = c.Me.Inparkings.First();
+                    // The dino's goal: a free inner trade point at the friend's home. It then waits to be loaded (state 2).
+                    var ip = (f ?? c.Me).Inparkings.FirstOrDefault(i => "" + i["isbusy"] == "0");
+                    if (ip == null) throw new ServerError(3004);
+                    ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
                     op["econdragonid"] = d["econdragonid"]; op["frienducode"] = c.S("frienducode"); op["isbusy"] = 1;
-                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 1;
+                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 2;
                     return A(O("friendname", f == null ? "none" : f.RoleName, "friendtype", f == null ? 0 : f.RoleType),
                         O("outparkingid", op["outparkingid"], "ucode", c.Me.Ucode, "xy", op["xy"], "frienducode", c.S("frienducode")), O("inparkingid", ip["inparkingid"], "xy", ip["xy"]), d);
                 },
@@ -404,8 +407,9 @@ namespace GameServerStandIn
                 {
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["econdragonid"] == "" + d["econdragonid"]) ?? c.Me.Outparkings.First();
-                    var ip = c.Me.Inparkings.First();
+                    var ip = St.Roles.SelectMany(r => r.Inparkings).FirstOrDefault(i => "" + i["inparkingid"] == "" + d["inparkingid"]) ?? c.Me.Inparkings.First();
                     op["econdragonid"] = 0; op["isbusy"] = 0; op["frienducode"] = "none"; d["dragonstate"] = 0;
+                    ip["isbusy"] = 0; ip["econdragonid"] = 0; d["outparkingid"] = 0; d["inparkingid"] = 0;
                     return A(O("econdragonid", d["econdragonid"], "dragonstate", 0, "outparkingid", op["outparkingid"], "inparkingid", ip["inparkingid"]), O("xy", op["xy"]), O("xy", ip["xy"]));
                 },
                 ["buyOutParking"] = c =>

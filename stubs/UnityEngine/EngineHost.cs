@@ -104,9 +104,15 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>A finger on the screen over a world object: pressed in the next frame, lifted in the one after (Input, Physics.Raycast).</summary>
+        internal static GameObject s_TouchTarget;
+        internal static int s_TouchFrames;
+        public static void Touch(GameObject target) { s_TouchTarget = target; s_TouchFrames = 3; }
+
         /// <summary>Runs one frame of deltaTime seconds (scaled by Time.timeScale).</summary>
         public static void Tick(float deltaTime)
         {
+            if (s_TouchFrames > 0 && --s_TouchFrames == 0) s_TouchTarget = null;
             if (s_RequestedOp != null && s_RequestedScene >= 0) { int i = s_RequestedScene; AsyncOperation op = s_RequestedOp; s_RequestedScene = -1; s_RequestedOp = null; LoadScene(i); op.isDone = true; op.progress = 1f; }
             Time.Advance(deltaTime);
             int fixedSteps = 0;
@@ -188,7 +194,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in s_Objects.ToArray()) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
             s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokers.Clear(); s_PendingDestroy.Clear(); s_Delayed.Clear();
-            s_Scenes.Clear(); s_Hosts.Clear(); s_RequestedScene = -1; s_RequestedOp = null;
+            s_Scenes.Clear(); s_Hosts.Clear(); s_RequestedScene = -1; s_RequestedOp = null; s_TouchTarget = null; s_TouchFrames = 0;
             QuitRequested = false; LoadedLevel = -1; LoadedLevelName = "";
             Time.ResetTime();
             PlayerPrefs.s_Data = null;

@@ -325,7 +325,8 @@ namespace UnityEngine
     public struct Ray
     {
         Vector3 m_Origin, m_Direction;
-        public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+        internal Camera m_Camera;   // the camera a screen point was cast from (Physics.Raycast)
+        public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; m_Camera = null; }
         public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
         public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
         public Vector3 GetPoint(float d) { return m_Origin + m_Direction * d; }

@@ -236,7 +236,7 @@ namespace UnityEngine
             Vector3 a = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), b = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane + 1f));
             return new Ray(a, b - a);
         }
-        public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
+        public Ray ScreenPointToRay(Vector3 s) { Ray r = ViewportPointToRay(ScreenToViewportPoint(s)); r.m_Camera = this; return r; }
         public void Render() { }
     }
 
@@ -368,9 +368,21 @@ namespace UnityEngine
     }
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, -1); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Raycast(ray, out hit, maxDistance, -1); }
+        /// <summary>
+        /// Nothing has a shape here: a ray hits only the object under a touch (EngineHost.Touch), when the ray comes
+        /// from a camera whose cullingMask shows that object's layer and layerMask has it. The hit is on its collider.
+        /// </summary>
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
+        {
+            hit = new RaycastHit();
+            GameObject go = EngineHost.s_TouchTarget;
+            if (go == null || !go.activeInHierarchy || ray.m_Camera == null || (ray.m_Camera.cullingMask & layerMask & (1 << go.layer)) == 0) return false;
+            hit.collider = go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>();
+            hit.point = go.transform.position;
+            return true;
+        }
         public static bool Raycast(Ray ray, float maxDistance) { return false; }
         public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
@@ -404,9 +416,10 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) { return false; }
         public static bool GetKeyUp(KeyCode k) { return false; }
         public static bool GetKeyDown(string k) { return false; }
-        public static bool GetMouseButton(int b) { return false; }
-        public static bool GetMouseButtonDown(int b) { return false; }
-        public static bool GetMouseButtonUp(int b) { return false; }
+        // A touch (EngineHost.Touch) is down in its first frame and lifted in its second, at one screen point.
+        public static bool GetMouseButton(int b) { return b == 0 && EngineHost.s_TouchFrames == 2; }
+        public static bool GetMouseButtonDown(int b) { return b == 0 && EngineHost.s_TouchFrames == 2; }
+        public static bool GetMouseButtonUp(int b) { return b == 0 && EngineHost.s_TouchFrames == 1; }
         public static bool GetButtonDown(string b) { return false; }
         public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }

@@ -65,7 +65,7 @@ public sealed class StartRun : IDisposable
         string error;
         GameObject g = StartScene.Find(path, out error);
         Assert.True(g != null, error);
-        Assert.True(UICamera.Tap(g), "not tappable: " + path);
+        Assert.True(StartScene.Tap(g), "not tappable: " + path);
         Wait(0.2f);
     }
 
