@@ -84,7 +84,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", 5, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", 0,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -241,7 +241,7 @@ namespace GameServerStandIn
                 ["getEvaluate"] = c => "none",
                 ["addEvaluate"] = c => "1",
                 ["getAdsWards"] = c => { c.Me.Diamond += 5; return 5; },
-                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 10); return "5/5"; },
+                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 100); c.Me.RankCount += 5; return c.Me.RankCount + "/" + c.Me.Diamond; },
                 ["refreshState"] = c =>
                 {
                     int type = c.I("type");
@@ -560,9 +560,14 @@ namespace GameServerStandIn
                 ["getPVPList"] = c => PvpList(c),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
-                ["getNeedChallRoles"] = c => Null,
-                ["getPvpLog"] = c => Null,
-                ["getFieldLog"] = c => Null,
+                ["getNeedChallRoles"] = c =>
+                {
+                    var l = St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Select(r => O("enemyucode", r.Ucode, "rolename", r.RoleName, "level", r.Level,
+                        "power", 100 * r.BattleDragons.Count, "roletype", r.RoleType, "maxget", r.Gold / 10)).ToList();
+                    return l.Count == 0 ? (object)Null : L(l);
+                },
+                ["getPvpLog"] = c => c.Me.PvpLogs.Count == 0 ? (object)Null : L(c.Me.PvpLogs),
+                ["getFieldLog"] = c => c.Me.FieldLogs.Count == 0 ? (object)Null : L(c.Me.FieldLogs),
                 ["rescind"] = c => Null,
                 ["subagentmoney"] = c => 0,
                 ["subagentSelfmoney"] = c => 0,
