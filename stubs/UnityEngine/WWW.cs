@@ -3,7 +3,7 @@
 // Placeholder bundle file (".unity3d"): plain text; line 1 = the main asset's name; following lines = type names:
 // scripts (Components) the prefab carries, or one non-Component asset type (e.g. Font) that mainAsset then is.
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
-// scripts it carries); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
+// scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
 // those paths (a GameObject, the field's component on them, or a list/array of them); an empty path is the root.
 // Empty/other content => a blank GameObject named after the file.
 using System;
@@ -184,6 +184,7 @@ namespace UnityEngine
                 if (rest.IndexOf('=') >= 0) { fields.Add(new[] { line.Substring(0, colon) }.Concat(rest.Split(new[] { '=' }, 2)).ToArray()); continue; }
                 foreach (string n in rest.Split(','))
                 {
+                    if (n.Trim() == "inactive") { go.SetActive(false); continue; }   // saved hidden (a row template)
                     Type t = EngineHost.FindType(n.Trim());
                     if (t != null && go.FindComponent(t) == null) go.AddComponent(t);
                 }

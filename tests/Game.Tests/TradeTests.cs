@@ -8,8 +8,8 @@ public class TradeTests
     const string FriendTrade = "UIContainer/FriendTradeUI(Clone)";
     const string Knapsack = "UIContainer/TradeKnapsackUI(Clone)";
 
-    // J1 up to the choice of the trade dino: tap the free outer trade point on the map, pick the friend, go on to the
-    // trade dinos. (Sending the dino needs the knapsack's prefab structure: ScrollView/UIGrid holding the items.)
+    // J1: tap the free outer trade point on the map, pick the friend, pick the trade dino and confirm: the route is bound
+    // to the friend's free inner trade point and the dino waits to be loaded.
     [Fact] public void J1_open_a_trade_route_with_a_friend() { StartRun.Fresh(typeof(TradeTests), nameof(J1)); }
     static void J1()
     {
@@ -24,9 +24,19 @@ public class TradeTests
             Assert.False(run.Shown(FriendTrade + "/btnTrade"));
             run.Click(FriendTrade + "/defScrollView/defFriendItem(Clone)_0");
             run.Click(FriendTrade + "/btnTrade");
-            Assert.True(run.Until(() => run.Shown(Knapsack + "/scrollView/Item1(Clone)_0")), "trade dinos did not open");
+            Assert.True(run.Until(() => run.Shown(Knapsack + "/ScrollView/UIGrid/Item1(Clone)_0")), "trade dinos did not open");
             Assert.False(run.Shown(FriendTrade));
-            Assert.Equal(run.Server.State.RoleByName("Bob").Ucode, TraderManager.SP.friend_ucode);
+            run.Wait(0.2f);
+            run.Click(Knapsack + "/ScrollView/UIGrid/Item1(Clone)_0");
+            run.Click(Knapsack + "/child/btnSure");
+            Assert.True(run.Until(() => run.Sent("bindEconLine") == 1 && run.Shown("UIContainer/TradeUI(Clone)")), "route not bound: " + string.Join("\n", run.Errors));
+            var bob = run.Server.State.RoleByName("Bob");
+            var bind = run.Server.RequestsNamed("bindEconLine").Single();
+            Assert.Equal(bob.Ucode, (string)bind.Json["frienducode"]);
+            Assert.Equal(1, (int)bob.Inparkings[0]["isbusy"]);
+            Assert.Equal(2, CacheManager.SP.worldVo.ecDragonDataMap.Values.Single().dragonstate);
+            // (The reward panel that opens by itself meanwhile logs its own errors: not this job's.)
+            lock (run.Errors) Assert.DoesNotContain(run.Errors, e => e.Contains("Trade") || e.Contains("Friend") || e.Contains("Knapsack"));
         }
     }
 }

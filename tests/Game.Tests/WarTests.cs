@@ -13,7 +13,7 @@ public class WarTests
         string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
         var a = s.State.CreateRole(s.State.Register("alice", md5, "", "device-alice").UserId, "Alice", 1);
         var b = s.State.CreateRole(s.State.Register("bob", md5, "", "device-bob").UserId, "Bob", 2);
-        a.Level = b.Level = 30; a.Gold = 50000; a.Diamond = 500;
+        a.Gold = 50000; a.Diamond = 500;
         a.Friends[b.Ucode] = "1"; b.Friends[a.Ucode] = "1";
     }
 
