@@ -107,6 +107,9 @@ namespace GameHost
             Child(eventPop, "Label_Event", true, "UILabel");
             GameObject lead = Child(app, "LeadCamera", true, "Camera");
             GameObject ship = Child(app, "ShipCamera", true, "Camera");
+            // What each camera renders (so which taps its rays reach): bubbles 14, guide and protocol their own.
+            bubble.GetComponent<Camera>().cullingMask = 1 << 14;
+            protocol.GetComponent<Camera>().cullingMask = 1 << 16; lead.GetComponent<Camera>().cullingMask = 1 << 17;
             GameObject mask = Child(app, "EventMask", true); mask.SetActive(false);
             GameObject back = Child(app, "ProtocolBack", true); back.SetActive(false);
             GameObject backSprite = Child(back, "ProtocolBackSprite", true, "ProtocolUI");
@@ -126,10 +129,6 @@ namespace GameHost
             Set(appCs, "uiCamera", ngui.GetComponent<UICamera>());
             Set(appCs, "light", light.GetComponent<Light>());
             Set(appCs, "bubbleCamera", bubble.GetComponent<Camera>());
-            // What each camera draws (and so what a touch ray from it can hit): the protocol and guide cameras only
-            // their own windows, the bubble camera the bubbles' layer 14, the 3D camera the map.
-            protocol.GetComponent<Camera>().cullingMask = lead.GetComponent<Camera>().cullingMask = 0;
-            bubble.GetComponent<Camera>().cullingMask = 1 << 14;
             Set(appCs, "protocolCamera", protocol.GetComponent<Camera>());
             Set(appCs, "leadCamera", lead.GetComponent<Camera>());
             Set(appCs, "ShipCamera", ship.GetComponent<Camera>());
@@ -347,19 +346,13 @@ namespace GameHost
         /// <summary>Taps an object as a person would (through the NGUI event camera); false if missing or unreachable.</summary>
         public static bool Click(string path)
         {
-            GameObject go = Find(path);
-            return go != null && Tap(go);
+            return Tap(Find(path));
         }
 
-        /// <summary>
-        /// A tap: on a window (under GameApp) through NGUI's event camera (UICamera.Tap); on a world object (a map
-        /// building, a dino) as a touch on the screen where it is, which the game's camera scripts ray-cast (EngineHost.Touch).
-        /// </summary>
+        /// <summary>A tap on the screen's windows goes through NGUI; one on the world (objects outside GameApp: buildings, their bubbles) through the mouse and the cameras' rays.</summary>
         public static bool Tap(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy || go.transform.root.name == "GameApp") return UICamera.Tap(go);
-            EngineHost.Touch(go);
-            return true;
+            return go != null && (go.transform.root.name == "GameApp" ? UICamera.Tap(go) : Input.Tap(go));
         }
 
         /// <summary>Types text into the UIInput of an object.</summary>
