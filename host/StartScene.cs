@@ -38,7 +38,7 @@ namespace GameHost
             new object[] { 8, "Army", new[] { "Army:ArmyController" } },
             new object[] { 9, "talent", new[] { "talent:talentCS" } },
             new object[] { 10, "WorldFriendScene", World },
-            new object[] { 11, "store", new string[0] },
+            new object[] { 11, "store", new[] { "store:Store_SceneCs" } },
             new object[] { 12, "package", new[] { "package:Package_SceneCs" } },
             new object[] { 13, "livelife", new[] { "livelife:LiveCLoad" } },
         };
