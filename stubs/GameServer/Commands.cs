@@ -610,9 +610,21 @@ namespace GameServerStandIn
                     string type = g != null && g.ContainsKey("goods_type") ? g["goods_type"] : "";
                     int code = (int)Num(g, "goods_id", 1);
                     object uid;
-                    if (type == "k_1") { var d = St.BattleDragon(c.Me, code, 0); c.Me.BattleDragons.Add(d); uid = A(d); }
-                    else if (type == "k_2") { var d = St.EconDragon(c.Me, code); c.Me.EconDragons.Add(d); uid = A(d); }
-                    else { var p = St.Prop(c.Me, code, num); c.Me.Props.Add(p); uid = A(p["propid"]); }
+                    var dinos = A();
+                    for (int i = 0; i < num && type.StartsWith("k_"); i++)
+                    {
+                        var d = type == "k_1" ? St.BattleDragon(c.Me, code, 0) : St.EconDragon(c.Me, code);
+                        (type == "k_1" ? c.Me.BattleDragons : c.Me.EconDragons).Add(d); dinos.Add(d);
+                    }
+                    if (type.StartsWith("k_")) uid = dinos;
+                    else
+                    {
+                        // bought props stack on the role's prop of the same code
+                        var p = c.Me.Props.FirstOrDefault(x => (int)x["propcode"] == code);
+                        if (p == null) c.Me.Props.Add(p = St.Prop(c.Me, code, 0));
+                        p["count"] = (int)p["count"] + num;
+                        uid = A(p["propid"]);
+                    }
                     return A(O("id", c.I("id"), "uid", uid, "num", num, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond));
                 },
                 ["showofficialactive"] = c => Null,

@@ -29,6 +29,7 @@ public class PackageTests
         run.Click("login/StartLoginBtn");
         Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
         run.Wait(1f);
+        if (run.Shown("RewardUI(Clone)")) run.Click("RewardUI(Clone)/closeBtn");
     }
 }
 public class PackageExplore
@@ -41,7 +42,8 @@ public class PackageExplore
             PackageTests.EnterWorld(run);
             PackageCs_New.PrepareData(1);
             System.Console.WriteLine("SHOWN " + run.Until(() => run.Shown("PackageCs_New(Clone)") && !run.Shown("LoginProgress(Clone)"), 15f));
-            System.Console.WriteLine(GameHost.StartScene.Show(run.Find("GameApp/UIContainer")));
+            run.Wait(1f);
+            System.Console.WriteLine(GameHost.StartScene.Show(run.Find("PackageCs_New(Clone)/grid/item_00001")));
         }
     }
 }
