@@ -31,19 +31,68 @@ public class PackageTests
         run.Wait(1f);
         if (run.Shown("RewardUI(Clone)")) run.Click("RewardUI(Clone)/closeBtn");
     }
-}
-public class PackageExplore
-{
-    [Fact] public void G1x() { StartRun.Fresh(typeof(PackageExplore), nameof(G1)); }
+
+    /// <summary>Taps the main base (building type 7) and waits for the package screen.</summary>
+    public static void OpenPackage(StartRun run)
+    {
+        EnterWorld(run);
+        // the map's camera ray reaches the building's CListener (Camera2DCs)
+        run.Find("build_7").SendMessage("OnMouseUpTemp");
+        Assert.True(run.Until(() => run.Shown(Pkg) && !run.Shown("LoginProgress(Clone)")), "package did not open");
+        run.Wait(0.3f);
+    }
+
+    public const string Pkg = "UIContainer/PackageCs_New(Clone)";
+    const string Center = Pkg + "/Windows/Center/";
+
+    [Fact] public void G1_open_the_package_and_browse_tabs() { StartRun.Fresh(typeof(PackageTests), nameof(G1)); }
     static void G1()
     {
-        using (var run = new StartRun(PackageTests.SeedRex))
+        using (var run = new StartRun(SeedRex))
         {
-            PackageTests.EnterWorld(run);
-            PackageCs_New.PrepareData(1);
-            System.Console.WriteLine("SHOWN " + run.Until(() => run.Shown("PackageCs_New(Clone)") && !run.Shown("LoginProgress(Clone)"), 15f));
-            run.Wait(1f);
-            System.Console.WriteLine(GameHost.StartScene.Show(run.Find("PackageCs_New(Clone)/grid/item_00001")));
+            OpenPackage(run);
+            Assert.Equal(new[] { "92", "94", "91" }, run.Server.RequestsNamed("getPackage").Select(r => (string)r.Json["from"]).Where(f => f != "2" && f != "95").TakeLast(3).ToArray());
+            Assert.Equal("package", EngineHost.LoadedLevelName);
+            Assert.Equal("5,000", run.Label(Pkg + "/label_Gold"));
+            Assert.Equal("Trade dino", run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().objName);
+            run.Click(Center + "Btn_Tabs/Btn_Tabs_Equip");
+            run.Wait(0.2f);
+            Assert.True(run.Shown(Center + "Btn_Tabs/Btn_Tabs_Equip/Selected"));
+            Assert.IsType<EquipVo>(run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().Data);
+            Assert.Equal("Label desc (15119):", run.Label(Pkg + "/label_desc"));
+            run.Click(Center + "Btn_Close");
+            Assert.True(run.Until(() => run.Shown("MainUI(Clone)") && EngineHost.LoadedLevelName == "World2DScene"));
+        }
+    }
+
+    // Rex with a battle dino kept in the package (not in the formation).
+    static void SeedSpareDino(GameServerStandIn.GameServer s)
+    {
+        SeedRex(s);
+        var r = s.State.RoleByName("Rex");
+        r.BattleDragons.Add(s.State.BattleDragon(r, 1, 0));
+    }
+
+    [Fact] public void G2_sell_a_battle_dino() { StartRun.Fresh(typeof(PackageTests), nameof(G2)); }
+    static void G2()
+    {
+        using (var run = new StartRun(SeedSpareDino))
+        {
+            OpenPackage(run);
+            var spare = run.Server.State.RoleByName("Rex").BattleDragons[1];
+            Assert.IsType<BattledragonVo>(run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().Data);
+            run.Click(Pkg + "/grid/item_00000");
+            Assert.True(run.Shown("PackagePopDino_BattleCs_New(Clone)"));
+            run.Click("PackagePopDino_BattleCs_New(Clone)/btn_Sell");
+            Assert.True(run.Shown("PackagePopSellConfirmCs(Clone)"));
+            run.Click("PackagePopSellConfirmCs(Clone)/btn_ok");
+            Assert.True(run.Until(() => run.Shown("PackageInfoDialogCs(Clone)")));
+            var sell = run.Server.RequestsNamed("destoryDragon").Single();
+            Assert.Equal("" + spare["battledragonid"], (string)sell.Json["dragonid"]);
+            Assert.Equal("2", (string)sell.Json["type"]);
+            Assert.Equal("Sb pop info (15044)CSb pop info (15045): 100", run.Label("PackageInfoDialogCs(Clone)/label_info"));
+            Assert.Single(run.Server.State.RoleByName("Rex").BattleDragons);
+            Assert.IsType<EcondragonVo>(run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().Data);
         }
     }
 }
