@@ -471,8 +471,10 @@ namespace GameServerStandIn
                 {
                     var ids = c.S("propids").Split(',');
                     var sold = c.Me.Props.Where(p => ids.Contains("" + p["propid"])).ToList();
-                    foreach (var p in sold) { c.Me.Gold += (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10); c.Me.Props.Remove(p); }
-                    return A(c.Me.Gold, L(sold.Select(p => p["propid"])));
+                    int earned = sold.Sum(p => (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10));
+                    foreach (var p in sold) c.Me.Props.Remove(p);
+                    c.Me.Gold += earned;
+                    return A(earned, L(sold.Select(p => p["propid"])));   // [0]: the gold earned (SellHandbookAllOne adds it)
                 },
                 ["useProp"] = c =>
                 {
@@ -495,8 +497,10 @@ namespace GameServerStandIn
                 {
                     var ids = c.S("equipids").Split(',');
                     var sold = c.Me.Equips.Where(e => ids.Contains("" + e["equipid"])).ToList();
-                    foreach (var e in sold) { c.Me.Gold += (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10); c.Me.Equips.Remove(e); }
-                    return A(c.Me.Gold, L(sold.Select(e => e["equipid"])));
+                    int earned = sold.Sum(e => (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10));
+                    foreach (var e in sold) c.Me.Equips.Remove(e);
+                    c.Me.Gold += earned;
+                    return A(earned, L(sold.Select(e => e["equipid"])));   // [0]: the gold earned (SellEqupAllOne adds it)
                 },
                 ["refleshequip"] = c =>
                 {

@@ -82,9 +82,9 @@ public class PackageTests
             var spare = run.Server.State.RoleByName("Rex").BattleDragons[1];
             Assert.IsType<BattledragonVo>(run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().Data);
             run.Click(Pkg + "/grid/item_00000");
-            Assert.True(run.Shown("PackagePopDino_BattleCs_New(Clone)"));
+            Assert.True(run.Until(() => run.Shown("PackagePopDino_BattleCs_New(Clone)")));
             run.Click("PackagePopDino_BattleCs_New(Clone)/btn_Sell");
-            Assert.True(run.Shown("PackagePopSellConfirmCs(Clone)"));
+            Assert.True(run.Until(() => run.Shown("PackagePopSellConfirmCs(Clone)")));
             run.Click("PackagePopSellConfirmCs(Clone)/btn_ok");
             Assert.True(run.Until(() => run.Shown("PackageInfoDialogCs(Clone)")));
             var sell = run.Server.RequestsNamed("destoryDragon").Single();
@@ -93,6 +93,56 @@ public class PackageTests
             Assert.Equal("Sb pop info (15044)CSb pop info (15045): 100", run.Label("PackageInfoDialogCs(Clone)/label_info"));
             Assert.Single(run.Server.State.RoleByName("Rex").BattleDragons);
             Assert.IsType<EcondragonVo>(run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().Data);
+        }
+    }
+
+    [Fact] public void G4_sell_one_piece_of_gear() { StartRun.Fresh(typeof(PackageTests), nameof(G4)); }
+    static void G4()
+    {
+        using (var run = new StartRun(SeedRex))
+        {
+            OpenPackage(run);
+            run.Click(Center + "Btn_Tabs/Btn_Tabs_Equip");
+            run.Wait(0.2f);
+            run.Click(Pkg + "/grid/item_00000");
+            Assert.True(run.Until(() => run.Shown("PackagePopEquipmentCs(Clone)")));
+            run.Click("PackagePopEquipmentCs(Clone)/btn_sell");
+            Assert.True(run.Until(() => run.Shown("PackageInfoDialogCs(Clone)")));
+            Assert.Single(run.Server.RequestsNamed("saleequip"));
+            Assert.Equal("Sb pop info (15043): 10", run.Label("PackageInfoDialogCs(Clone)/label_info"));
+            Assert.False(run.Shown("PackagePopEquipmentCs(Clone)"));
+            Assert.Empty(run.Server.State.RoleByName("Rex").Equips);
+            Assert.Equal(5010, CacheManager.SP.userVo.Gold);
+            Assert.False(run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().State);   // the slot is empty again
+        }
+    }
+
+    // Rex with a C and a B piece of gear.
+    static void SeedGear(GameServerStandIn.GameServer s)
+    {
+        SeedRex(s);
+        var r = s.State.RoleByName("Rex");
+        r.Equips.Add(s.State.Equip(r, 4));
+    }
+
+    [Fact] public void G4_sell_all_gear_of_the_ticked_qualities_only() { StartRun.Fresh(typeof(PackageTests), nameof(G4All)); }
+    static void G4All()
+    {
+        using (var run = new StartRun(SeedGear))
+        {
+            OpenPackage(run);
+            var r = run.Server.State.RoleByName("Rex");
+            run.Click(Center + "Btn_Tabs/Btn_Tabs_Equip");
+            run.Click(Center + "Btn_One_Sell");
+            Assert.True(run.Shown(Center + "dialog_select_quality"));
+            run.Click(Center + "dialog_select_quality/2_Checked");   // B unticked: only C is sold
+            Assert.False(run.Shown(Center + "dialog_select_quality/2_Checked/Check"));
+            run.Click(Center + "dialog_select_quality/Btn_One_Sell_OK");
+            Assert.True(run.Until(() => run.Shown("PackageInfoDialogCs(Clone)")));
+            Assert.Equal("" + r.Equips.Count, "1");
+            Assert.Equal(4, (int)r.Equips[0]["equipcode"]);
+            Assert.Equal("Sb pop info (15043): 10", run.Label("PackageInfoDialogCs(Clone)/label_info"));
+            Assert.Equal(5010, CacheManager.SP.userVo.Gold);
         }
     }
 }
