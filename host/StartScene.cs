@@ -25,7 +25,8 @@ namespace GameHost
         static readonly string[] World = {
             "World:WorldCs", "SkyScene/Scen/planet", "SkyScene/Scen/mouatain", "SkyScene/Scen/mouatain_02", "SkyScene/Index",
             "GameObject/downleft", "GameObject/topright", "machine/machine_01_0", "machine/machine_01_1", "machine/machine_01_2",
-            "machine/machine_01_3", "machine/machine_01_4", "ProducePos2", "ProducePos13", "ProducePos14", "ProducePos15", "tradePos" };
+            "machine/machine_01_3", "machine/machine_01_4", "ProducePos2", "ProducePos13", "ProducePos14", "ProducePos15", "tradePos",
+            "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point" };   // battle dragons' stand points
         static readonly object[][] Scenes = {
             new object[] { 0, "LoginScene", null },
             new object[] { 1, "loading", new string[0] },
@@ -100,12 +101,15 @@ namespace GameHost
             GameObject cam2d = Child(app, "CameraFor2D", true, "Camera", "Camera2DCs");
             GameObject ngui = Child(app, "NGUICamera", true, "Camera", "UICamera", "AudioSource", "MyAudioSource");
             GameObject light = Child(app, "Light", true, "Light");
-            GameObject bubble = Child(app, "BubbleCamera", true, "Camera");
+            GameObject bubble = Child(cam3d, "BubbleCamera", true, "Camera", "BubbleCamera");   // BubbleManager finds it there
             GameObject protocol = Child(app, "ProtocolCamera", true, "Camera");
             GameObject eventPop = Child(protocol, "EventPop", true, "TweenAlpha");
             Child(eventPop, "Label_Event", true, "UILabel");
             GameObject lead = Child(app, "LeadCamera", true, "Camera");
             GameObject ship = Child(app, "ShipCamera", true, "Camera");
+            // What each camera renders (so which taps its rays reach): bubbles 14, guide and protocol their own.
+            bubble.GetComponent<Camera>().cullingMask = 1 << 14;
+            protocol.GetComponent<Camera>().cullingMask = 1 << 16; lead.GetComponent<Camera>().cullingMask = 1 << 17;
             GameObject mask = Child(app, "EventMask", true); mask.SetActive(false);
             GameObject back = Child(app, "ProtocolBack", true); back.SetActive(false);
             GameObject backSprite = Child(back, "ProtocolBackSprite", true, "ProtocolUI");
@@ -342,8 +346,13 @@ namespace GameHost
         /// <summary>Taps an object as a person would (through the NGUI event camera); false if missing or unreachable.</summary>
         public static bool Click(string path)
         {
-            GameObject go = Find(path);
-            return go != null && UICamera.Tap(go);
+            return Tap(Find(path));
+        }
+
+        /// <summary>A tap on the screen's windows goes through NGUI; one on the world (objects outside GameApp: buildings, their bubbles) through the mouse and the cameras' rays.</summary>
+        public static bool Tap(GameObject go)
+        {
+            return go != null && (go.transform.root.name == "GameApp" ? UICamera.Tap(go) : Input.Tap(go));
         }
 
         /// <summary>Types text into the UIInput of an object.</summary>
@@ -412,7 +421,7 @@ namespace GameHost
                 {
                     GameObject go = Find(rest, out error);
                     if (go == null) output.WriteLine(error);
-                    else if (!UICamera.Tap(go)) output.WriteLine("not tappable now: " + PathOf(go));
+                    else if (!Tap(go)) output.WriteLine("not tappable now: " + PathOf(go));
                     return 0f;
                 }
                 case "type":

@@ -165,6 +165,7 @@ namespace UnityEngine
                 if (m_Main != null) return m_Main;
                 Type asset = m_Types.Find(t => !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject));
                 m_Main = asset != null ? MakeAsset(asset, m_MainName) : MakePrefab();
+                if (m_Main is GameObject) ((GameObject)m_Main).m_Declared = true;
                 m_Loaded.Add(m_Main);
                 return m_Main;
             }
