@@ -36,8 +36,7 @@ public class PackageTests
     public static void OpenPackage(StartRun run)
     {
         EnterWorld(run);
-        // the map's camera ray reaches the building's CListener (Camera2DCs)
-        run.Find("build_7").SendMessage("OnMouseUpTemp");
+        run.Click("build_7");
         Assert.True(run.Until(() => run.Shown(Pkg) && !run.Shown("LoginProgress(Clone)")), "package did not open");
         run.Wait(0.3f);
     }
