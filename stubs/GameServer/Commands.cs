@@ -481,7 +481,17 @@ namespace GameServerStandIn
                     var p = Find(c.Me.Props, "propid", c.S("propid"));
                     p["count"] = Math.Max(0, (int)p["count"] - c.I("count", 1));
                     if ((int)p["count"] == 0) c.Me.Props.Remove(p);
-                    return A(p["propid"], p["count"], A(), A(), A(), A(), A());
+                    // the prop's outputs (propConfig Output1..5 "type,code,amount"): energy and gold are the role's; [2..6] the id made by each (0: none)
+                    var row = Row("propConfig", p["propcode"]);
+                    for (int i = 1; i <= 5; i++)
+                    {
+                        string o; if (row == null || !row.TryGetValue("Output" + i, out o)) continue;
+                        var part = o.Split(',');
+                        int n = part.Length > 2 ? int.Parse(part[2]) : 0;
+                        if (part[0] == "e") c.Me.Explore = Math.Min(c.Me.ExploreMax, c.Me.Explore + n);
+                        else if (part[0] == "g") c.Me.Gold += n;
+                    }
+                    return A(p["propid"], c.I("count", 1), A(0), A(0), A(0), A(0), A(0));
                 },
                 ["compoundMap"] = c => { var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]); },
                 ["updatePropFresh"] = c => "1",

@@ -144,4 +144,58 @@ public class PackageTests
             Assert.Equal(5010, CacheManager.SP.userVo.Gold);
         }
     }
+
+    // Rex with two energy packs (propConfig 12: energy + 5) and 20 energy.
+    static void SeedEnergyPacks(GameServerStandIn.GameServer s)
+    {
+        SeedRex(s);
+        var r = s.State.RoleByName("Rex");
+        r.Props.Add(s.State.Prop(r, 12, 2));
+        r.Explore = 20;
+    }
+
+    static PropVo OpenOtherTabItem(StartRun run)
+    {
+        OpenPackage(run);
+        run.Click(Center + "Btn_Tabs/Btn_Tabs_Other");
+        run.Wait(0.2f);
+        var item = run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>();
+        Assert.Equal("Energy pack", ((PropVo)item.Data).Config.name);
+        run.Click(Pkg + "/grid/item_00000");
+        Assert.True(run.Until(() => run.Shown("PackagePopPropOtherCs(Clone)")));
+        return (PropVo)item.Data;
+    }
+
+    [Fact] public void G5_use_an_energy_pack() { StartRun.Fresh(typeof(PackageTests), nameof(G5)); }
+    static void G5()
+    {
+        using (var run = new StartRun(SeedEnergyPacks))
+        {
+            var pack = OpenOtherTabItem(run);
+            run.Click("PackagePopPropOtherCs(Clone)/btn_Use");
+            Assert.True(run.Until(() => run.Shown("PackageInfoDialogCs(Clone)")));
+            var use = run.Server.RequestsNamed("useProp").Single();
+            Assert.Equal("" + pack.id, (string)use.Json["propid"]);
+            Assert.Equal("Message (15061)Message (15095) + 5", run.Label("PackageInfoDialogCs(Clone)/label_info"));
+            Assert.Equal(25, run.Server.State.RoleByName("Rex").Explore);
+            Assert.Equal(1, pack.num);
+            Assert.False(run.Shown("PackagePopPropOtherCs(Clone)"));
+        }
+    }
+
+    [Fact] public void G6_sell_an_item() { StartRun.Fresh(typeof(PackageTests), nameof(G6)); }
+    static void G6()
+    {
+        using (var run = new StartRun(SeedEnergyPacks))
+        {
+            var pack = OpenOtherTabItem(run);
+            run.Click("PackagePopPropOtherCs(Clone)/btn_Sell");
+            Assert.True(run.Until(() => run.Shown("PackageInfoDialogCs(Clone)")));
+            Assert.Equal("1", (string)run.Server.RequestsNamed("sellProp").Single().Json["count"]);
+            Assert.Equal("Sb pop info (15043): 10", run.Label("PackageInfoDialogCs(Clone)/label_info"));
+            Assert.Equal(5010, run.Server.State.RoleByName("Rex").Gold);
+            Assert.Equal(5010, CacheManager.SP.userVo.Gold);
+            Assert.Equal(1, pack.num);
+        }
+    }
 }
