@@ -493,7 +493,18 @@ namespace GameServerStandIn
                     }
                     return A(p["propid"], c.I("count", 1), A(0), A(0), A(0), A(0), A(0));
                 },
-                ["compoundMap"] = c => { var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]); },
+                ["compoundMap"] = c =>
+                {
+                    // the materials ("propid,num" in mater1..3) are used up; the handbook is made
+                    foreach (var m in new[] { "mater1", "mater2", "mater3" }.Select(k => c.S(k)).Where(v => v.Contains(",")))
+                    {
+                        var part = m.Split(',');
+                        var used = Find(c.Me.Props, "propid", part[0]);
+                        used["count"] = (int)used["count"] - int.Parse(part[1]);
+                        if ((int)used["count"] <= 0) c.Me.Props.Remove(used);
+                    }
+                    var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]);
+                },
                 ["updatePropFresh"] = c => "1",
                 ["updateEquipFresh"] = c => c.I("equipid"),
                 ["saleequip"] = c =>

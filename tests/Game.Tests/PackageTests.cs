@@ -198,4 +198,28 @@ public class PackageTests
             Assert.Equal(1, pack.num);
         }
     }
+
+    [Fact] public void G7_combine_handbook_pieces() { StartRun.Fresh(typeof(PackageTests), nameof(G7)); }
+    static void G7()
+    {
+        // three pieces of material 1 make handbook 20 (propConfig Material1 "1,3")
+        using (var run = new StartRun(s => { SeedRex(s); s.State.RoleByName("Rex").Props[0]["count"] = 3; }))
+        {
+            OpenPackage(run);
+            var r = run.Server.State.RoleByName("Rex");
+            run.Click(Center + "Btn_Tabs/Btn_Tabs_Handbook");
+            run.Wait(0.2f);
+            run.Click(Pkg + "/grid/item_00000");
+            Assert.True(run.Until(() => run.Shown("PackageHandbookCs(Clone)")));
+            Assert.Equal("Handbook A", run.Label("PackageHandbookCs(Clone)/label_Handbook_Name"));
+            Assert.Equal("* 3", run.Label("PackageHandbookCs(Clone)/label_Material_Num"));
+            run.Click("PackageHandbookCs(Clone)/btn_Combine");
+            Assert.True(run.Until(() => run.Shown("PackageInfoDialogCs(Clone)")));
+            Assert.Equal((string)r.Props.Count.ToString(), "1");
+            Assert.Equal(20, (int)r.Props[0]["propcode"]);
+            Assert.Equal("Message (15061)Handbook A * 1", run.Label("PackageInfoDialogCs(Clone)/label_info"));
+            Assert.False(run.Shown("PackageHandbookCs(Clone)"));
+            Assert.Equal("Handbook A", ((PropVo)run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().Data).Config.name);
+        }
+    }
 }
