@@ -21,7 +21,8 @@ namespace GameHost
         /// <summary>The login server's host name in GameAppCs (SERVER_TYPE AMAZON); mapped to the server stand-in.</summary>
         public const string LoginHost = "game-server.example:8080";
 
-        // Build index, scene name, objects ("path" or "path:Script,Script") of each scene (the scene scripts' finds).
+        // Build index, scene name, objects ("path" or "path:Script,Script") of each scene (the scene scripts' finds);
+        // "object.Script.field=Prefix" fills a list field with the object's children named Prefix… (inspector lists).
         static readonly string[] World = {
             "World:WorldCs", "SkyScene/Scen/planet", "SkyScene/Scen/mouatain", "SkyScene/Scen/mouatain_02", "SkyScene/Index",
             "GameObject/downleft", "GameObject/topright", "machine/machine_01_0", "machine/machine_01_1", "machine/machine_01_2",
@@ -30,7 +31,8 @@ namespace GameHost
             new object[] { 0, "LoginScene", null },
             new object[] { 1, "loading", new string[0] },
             new object[] { 2, "World2DScene", World },
-            new object[] { 3, "map", new[] { "Map:Map2dCs" } },
+            new object[] { 3, "map", new[] { "Map2dCs:Map2dCs", "Map2dCs/Chapter1:UISprite,BoxCollider", "Map2dCs/Chapter2:UISprite,BoxCollider",
+                "Map2dCs/Chapter3:UISprite,BoxCollider", "Map2dCs.Map2dCs.chapters=Chapter" } },
             new object[] { 4, "Battle2DScene", new[] { "Battle:BattleCs", "polySurface6", "polySurface7", "hit_1", "hit_2", "ZD_01_005", "AllBattleCamera" } },
             new object[] { 5, "DNA", new string[0] },
             new object[] { 6, "formation", new[] { "Formation:FormationCs" } },
@@ -193,6 +195,14 @@ namespace GameHost
             var roots = new List<GameObject>();
             foreach (string spec in objects)
             {
+                if (spec.Contains("="))
+                {
+                    string[] w = spec.Split('='), f = w[0].Split('.');
+                    GameObject owner = roots.First(r => r.name == f[0]);
+                    var list = owner.transform.Cast<Transform>().Where(t => t.name.StartsWith(w[1])).Select(t => t.gameObject).ToList();
+                    Set(Comp(owner, f[1]), f[2], list);
+                    continue;
+                }
                 string[] parts = spec.Split(':');
                 string[] path = parts[0].Split('/');
                 GameObject go = roots.FirstOrDefault(r => r.name == path[0]) ?? Root(path[0], roots, true);

@@ -122,6 +122,15 @@ namespace GameServerStandIn
             if (r.Diamond < diamond) throw new ServerError(3002);
             r.Gold -= gold; r.Diamond -= diamond;
         }
+        /// <summary>A won battle's gift goes to the role: gold and battle experience, a level for each roleConfig step reached.</summary>
+        void Won(Role r, Dictionary<string, object> gift)
+        {
+            r.Gold += (int)gift["gold"];
+            r.Pvpexp += (int)gift["pvp_exp"];
+            var steps = Row("roleConfig", 1);
+            string[] need = steps != null && steps.ContainsKey("Battle_lvl_exp") ? steps["Battle_lvl_exp"].Split(',') : new string[0];
+            while (r.Level <= need.Length && r.Pvpexp >= int.Parse(need[r.Level - 1])) { r.Pvpexp -= int.Parse(need[r.Level - 1]); r.Level++; }
+        }
         List<object> Fight(Role r, object head, bool stage)
         {
             // FightManager.Parse layout: [head, [[index, code, hp, maxMp, attack]…] (index>0 ours, <0 enemy), [cmds], star, gift, extra]
@@ -228,7 +237,7 @@ namespace GameServerStandIn
                 ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
                 ["buyExplorenum"] = c => { Pay(c.Me, 0, 10); c.Me.Explore = c.Me.ExploreMax; return c.Me.Explore; },
                 ["getOnlineMessage"] = c => A(O("time", 300, "step", c.Me.OnlineStep)),
-                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pveexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
+                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pvpexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
@@ -537,18 +546,45 @@ namespace GameServerStandIn
                 ["addFriendDragon"] = c => { var f = St.RoleByUcode(c.S("friendUcode")); return f != null && f.BattleDragons.Count > 0 ? f.BattleDragons[0] : St.BattleDragon(c.Me, 1, 0); },
                 ["unlockSlot"] = c => { Pay(c.Me, 0, 10); return A(c.I("slotNum"), c.I("battledragonid")); },
                 // ---- exploration and battles ----
-                ["getChaptercodeByUcode"] = c => A(1),
-                ["getInstancesOfChapter"] = c => A(O("instanceid", 1, "chaptercode", 1, "instancecode", 1, "status", 1, "progress", 0, "avgrating", 0)),
-                ["discoverInfo"] = c => { c.Me.Explore = Math.Max(0, c.Me.Explore - 1); return Fight(c.Me, c.I("guancode", 1), true); },
-                ["discoverBattle"] = c => Fight(c.Me, c.I("guancode", 1), true),
-                ["guideBattle"] = c => Fight(c.Me, c.I("guancode", 1), false),
+                ["getChaptercodeByUcode"] = c => L(c.Me.Chapters),
+                ["getInstancesOfChapter"] = c => L(c.Me.Instances.Where(i => "" + i["chaptercode"] == c.S("chaptercode"))),
+                ["discoverInfo"] = c =>
+                {
+                    Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    if (c.Me.Explore <= 0) throw new ServerError(3004);
+                    c.Me.Explore--;
+                    return Fight(c.Me, Codes("guanConfig").DefaultIfEmpty(1).First(), true);
+                },
+                ["discoverBattle"] = c =>
+                {
+                    var f = Fight(c.Me, c.I("guancode", 1), true);
+                    var inst = Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    int star = (int)f[3];
+                    if (star > 0)
+                    {
+                        Won(c.Me, (Dictionary<string, object>)f[4]);
+                        inst["progress"] = Math.Min(10, (int)inst["progress"] + 1);
+                        inst["avgrating"] = Math.Max((int)inst["avgrating"], star * 2);
+                        if ((int)inst["progress"] == 10) inst["status"] = 1;
+                    }
+                    return f;
+                },
+                ["guideBattle"] = c => { var f = Fight(c.Me, c.I("guancode", 1), false); if ((int)f[3] > 0) Won(c.Me, (Dictionary<string, object>)f[4]); return f; },
                 ["pvpBattle"] = c => Fight(c.Me, 1, false),
                 ["pvpWithUser"] = c => Fight(c.Me, 1, false),
                 ["occupyUser"] = c => { var f = Fight(c.Me, 1, false); f[0] = (int)f[3] > 0 ? "W" : "F"; return f; },
                 ["revenge"] = c => Fight(c.Me, 1, false),
                 ["surviveFight"] = c => Fight(c.Me, 1, false),
                 ["rodTarget"] = c => { c.Me.Gold += 50; return A(50, Fight(c.Me, 1, false)); },
-                ["sweepFight"] = c => "none",
+                ["sweepFight"] = c =>
+                {
+                    var inst = Find(c.Me.Instances, "instancecode", c.S("instancecode"));
+                    if (c.Me.Explore < 10) throw new ServerError(3004);
+                    c.Me.Explore -= 10;
+                    var gifts = A();
+                    for (int i = 0; i < 3; i++) { var g = O("gold", 100, "count", 0, "pvp_exp", 10, "DNA", ""); Won(c.Me, g); gifts.Add(g); }
+                    return gifts;
+                },
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
                 ["getDragonCode"] = c => "-1",
                 ["getPvpCdTime"] = c => 0,

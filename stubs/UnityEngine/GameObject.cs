@@ -226,8 +226,10 @@ namespace UnityEngine
                 string p = name.TrimStart('/');
                 int i = p.IndexOf('/');
                 string rootName = i < 0 ? p : p.Substring(0, i);
+                // A leading '/' anchors the path at a root; otherwise its first name may be any object (as Unity finds).
+                bool rooted = name.StartsWith("/");
                 foreach (GameObject go in EngineHost.AllObjects())
-                    if (go.transform.m_Parent == null && go.name == rootName && go.activeInHierarchy)
+                    if ((!rooted || go.transform.m_Parent == null) && go.name == rootName && go.activeInHierarchy)
                     {
                         if (i < 0) return go;
                         Transform t = go.transform.FindRaw(p.Substring(i + 1));

@@ -136,6 +136,7 @@ namespace UnityEngine
         readonly string m_MainName;
         readonly List<Type> m_Types = new List<Type>();
         readonly List<Object> m_Loaded = new List<Object>();
+        readonly List<string> m_Children = new List<string>();   // "path/Child: Script, Script"
 
         AssetBundle(string mainName) { m_MainName = mainName; name = mainName; }
 
@@ -145,6 +146,7 @@ namespace UnityEngine
             var b = new AssetBundle(lines.Length > 0 && lines[0].Trim().Length > 0 ? lines[0].Trim() : fileName);
             for (int i = 1; i < lines.Length; i++)
             {
+                if (lines[i].Contains(":")) { b.m_Children.Add(lines[i].Trim()); continue; }
                 Type t = EngineHost.FindType(lines[i].Trim());
                 if (t != null && typeof(Object).IsAssignableFrom(t)) b.m_Types.Add(t);
             }
@@ -159,6 +161,35 @@ namespace UnityEngine
                 if (m_Main != null) return m_Main;
                 Type asset = m_Types.Find(t => !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject));
                 m_Main = asset != null ? MakeAsset(asset, m_MainName) : GameObject.CreatePlaceholder(m_MainName, true, m_Types.FindAll(t => typeof(Component).IsAssignableFrom(t)).ToArray());
+                var made = new List<Transform>();
+                foreach (string c in m_Children)
+                {
+                    string[] kv = c.Split(':');
+                    Transform t = ((GameObject)m_Main).transform;
+                    foreach (string n in kv[0].Trim().Split('/'))
+                    {
+                        Transform next = null;
+                        for (int k = 0; k < t.childCount && next == null; k++) if (t.GetChild(k).name == n) next = t.GetChild(k);
+                        if (next == null) { next = t.gameObject.MakeChild(n).transform; next.gameObject.m_PlaceholderDepth = 0; }   // declared prefab structure
+                        t = next;
+                    }
+                    foreach (string sn in kv[1].Split(','))
+                    {
+                        Type st = sn.Trim().Length > 0 ? EngineHost.FindType(sn.Trim()) : null;
+                        if (st != null && t.gameObject.GetComponent(st) == null) t.gameObject.AddComponent(st);
+                    }
+                    made.Add(t);
+                }
+                // An inspector list of a component type holds the object's children carrying it.
+                foreach (Transform t in made)
+                    foreach (Component c in t.gameObject.GetComponents<Component>())
+                        foreach (var f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+                        {
+                            var list = f.GetValue(c) as System.Collections.IList;
+                            Type et = f.FieldType.IsGenericType ? f.FieldType.GetGenericArguments()[0] : null;
+                            if (list == null || list.Count > 0 || et == null || !typeof(Component).IsAssignableFrom(et)) continue;
+                            for (int k = 0; k < t.childCount; k++) { Component e = t.GetChild(k).gameObject.FindComponent(et); if (e != null) list.Add(e); }
+                        }
                 m_Loaded.Add(m_Main);
                 return m_Main;
             }
