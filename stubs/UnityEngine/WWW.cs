@@ -162,6 +162,7 @@ namespace UnityEngine
                 Type asset = m_Types.Find(t => !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject));
                 m_Main = asset != null ? MakeAsset(asset, m_MainName) : GameObject.CreatePlaceholder(m_MainName, true, m_Types.FindAll(t => typeof(Component).IsAssignableFrom(t)).ToArray());
                 var made = new List<Transform>();
+                var declared = new List<Transform>();
                 foreach (string c in m_Children)
                 {
                     string[] kv = c.Split(':');
@@ -170,7 +171,7 @@ namespace UnityEngine
                     {
                         Transform next = null;
                         for (int k = 0; k < t.childCount && next == null; k++) if (t.GetChild(k).name == n) next = t.GetChild(k);
-                        if (next == null) { next = t.gameObject.MakeChild(n).transform; next.gameObject.m_PlaceholderDepth = 0; }   // declared prefab structure
+                        if (next == null) { next = t.gameObject.MakeChild(n).transform; next.gameObject.m_PlaceholderDepth = 0; declared.Add(next); }   // declared prefab structure
                         t = next;
                     }
                     foreach (string sn in kv[1].Split(','))
@@ -180,6 +181,8 @@ namespace UnityEngine
                     }
                     made.Add(t);
                 }
+                // Declared children come first, in their order (GetChild(0) is the prefab's first child).
+                for (int k = declared.Count - 1; k >= 0; k--) declared[k].SetAsFirstSibling();
                 // An inspector list of a component type holds the object's children carrying it.
                 foreach (Transform t in made)
                     foreach (Component c in t.gameObject.GetComponents<Component>())
