@@ -29,16 +29,17 @@ public class ExplorationTests
         run.Type("login/login_name_input", "ann");
         run.Type("login/login_passwd_input", "secret1");
         run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
-        run.Wait(1f);
+        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/RewardUI(Clone)"), 60f), "the sign-in window did not open");
+        run.Wait(0.5f);
+        run.Click("RewardUI(Clone)/closeBtn");
+        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)")), "main screen did not show " + GameHost.StartScene.Screen());
     }
 
     /// <summary>From the main screen: the explore button, then chapter 1's stage list.</summary>
     static void OpenChapter1(StartRun run)
     {
         EnterWorld(run);
-        if (System.Environment.GetEnvironmentVariable("DN_NOMAIN") != null) GameAppCs.SP.GotoMap(); else // TEMP
-        run.Click("MainUI(Clone)/Button5");
+        run.Click("MainUI(Clone)/downBtns/right/Button5");
         Assert.True(run.Until(() => run.Shown(Map) && run.Sent("getChaptercodeByUcode") > 0));
         run.Wait(0.5f);
         run.Click("Map2dCs/Chapter1");
