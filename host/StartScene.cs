@@ -362,7 +362,8 @@ namespace GameHost
         /// <summary>A tap on the screen's windows goes through NGUI; one on the world (objects outside GameApp: buildings, their bubbles) through the mouse and the cameras' rays.</summary>
         public static bool Tap(GameObject go)
         {
-            return go != null && (go.transform.root.name == "GameApp" ? UICamera.Tap(go) : Input.Tap(go));
+            // NGUI delivers taps on UI and on scene objects that listen for NGUI events (the map's chapters); others get the mouse.
+            return go != null && (go.transform.root.name == "GameApp" || go.GetComponents<UIEventListener>().Length > 0 ? UICamera.Tap(go) : Input.Tap(go));
         }
 
         /// <summary>Types text into the UIInput of an object.</summary>
