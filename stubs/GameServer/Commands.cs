@@ -122,6 +122,15 @@ namespace GameServerStandIn
             if (r.Diamond < diamond) throw new ServerError(3002);
             r.Gold -= gold; r.Diamond -= diamond;
         }
+        /// <summary>A won battle's gift goes to the role: gold and battle experience, a level for each roleConfig step reached.</summary>
+        void Won(Role r, Dictionary<string, object> gift)
+        {
+            r.Gold += (int)gift["gold"];
+            r.Pvpexp += (int)gift["pvp_exp"];
+            var steps = Row("roleConfig", 1);
+            string[] need = steps != null && steps.ContainsKey("Battle_lvl_exp") ? steps["Battle_lvl_exp"].Split(',') : new string[0];
+            while (r.Level <= need.Length && r.Pvpexp >= int.Parse(need[r.Level - 1])) { r.Pvpexp -= int.Parse(need[r.Level - 1]); r.Level++; }
+        }
         List<object> Fight(Role r, object head, bool stage)
         {
             // FightManager.Parse layout: [head, [[index, code, hp, maxMp, attack]…] (index>0 ours, <0 enemy), [cmds], star, gift, extra]
@@ -228,7 +237,7 @@ namespace GameServerStandIn
                 ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
                 ["buyExplorenum"] = c => { Pay(c.Me, 0, 10); c.Me.Explore = c.Me.ExploreMax; return c.Me.Explore; },
                 ["getOnlineMessage"] = c => A(O("time", 300, "step", c.Me.OnlineStep)),
-                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pveexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
+                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pvpexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
@@ -475,17 +484,40 @@ namespace GameServerStandIn
                 {
                     var ids = c.S("propids").Split(',');
                     var sold = c.Me.Props.Where(p => ids.Contains("" + p["propid"])).ToList();
-                    foreach (var p in sold) { c.Me.Gold += (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10); c.Me.Props.Remove(p); }
-                    return A(c.Me.Gold, L(sold.Select(p => p["propid"])));
+                    int earned = sold.Sum(p => (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10));
+                    foreach (var p in sold) c.Me.Props.Remove(p);
+                    c.Me.Gold += earned;
+                    return A(earned, L(sold.Select(p => p["propid"])));   // [0]: the gold earned (SellHandbookAllOne adds it)
                 },
                 ["useProp"] = c =>
                 {
                     var p = Find(c.Me.Props, "propid", c.S("propid"));
                     p["count"] = Math.Max(0, (int)p["count"] - c.I("count", 1));
                     if ((int)p["count"] == 0) c.Me.Props.Remove(p);
-                    return A(p["propid"], p["count"], A(), A(), A(), A(), A());
+                    // the prop's outputs (propConfig Output1..5 "type,code,amount"): energy and gold are the role's; [2..6] the id made by each (0: none)
+                    var row = Row("propConfig", p["propcode"]);
+                    for (int i = 1; i <= 5; i++)
+                    {
+                        string o; if (row == null || !row.TryGetValue("Output" + i, out o)) continue;
+                        var part = o.Split(',');
+                        int n = part.Length > 2 ? int.Parse(part[2]) : 0;
+                        if (part[0] == "e") c.Me.Explore = Math.Min(c.Me.ExploreMax, c.Me.Explore + n);
+                        else if (part[0] == "g") c.Me.Gold += n;
+                    }
+                    return A(p["propid"], c.I("count", 1), A(0), A(0), A(0), A(0), A(0));
                 },
-                ["compoundMap"] = c => { var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]); },
+                ["compoundMap"] = c =>
+                {
+                    // the materials ("propid,num" in mater1..3) are used up; the handbook is made
+                    foreach (var m in new[] { "mater1", "mater2", "mater3" }.Select(k => c.S(k)).Where(v => v.Contains(",")))
+                    {
+                        var part = m.Split(',');
+                        var used = Find(c.Me.Props, "propid", part[0]);
+                        used["count"] = (int)used["count"] - int.Parse(part[1]);
+                        if ((int)used["count"] <= 0) c.Me.Props.Remove(used);
+                    }
+                    var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]);
+                },
                 ["updatePropFresh"] = c => "1",
                 ["updateEquipFresh"] = c => c.I("equipid"),
                 ["saleequip"] = c =>
@@ -499,8 +531,10 @@ namespace GameServerStandIn
                 {
                     var ids = c.S("equipids").Split(',');
                     var sold = c.Me.Equips.Where(e => ids.Contains("" + e["equipid"])).ToList();
-                    foreach (var e in sold) { c.Me.Gold += (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10); c.Me.Equips.Remove(e); }
-                    return A(c.Me.Gold, L(sold.Select(e => e["equipid"])));
+                    int earned = sold.Sum(e => (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10));
+                    foreach (var e in sold) c.Me.Equips.Remove(e);
+                    c.Me.Gold += earned;
+                    return A(earned, L(sold.Select(e => e["equipid"])));   // [0]: the gold earned (SellEqupAllOne adds it)
                 },
                 ["refleshequip"] = c =>
                 {
@@ -541,18 +575,45 @@ namespace GameServerStandIn
                 ["addFriendDragon"] = c => { var f = St.RoleByUcode(c.S("friendUcode")); return f != null && f.BattleDragons.Count > 0 ? f.BattleDragons[0] : St.BattleDragon(c.Me, 1, 0); },
                 ["unlockSlot"] = c => { Pay(c.Me, 0, 10); return A(c.I("slotNum"), c.I("battledragonid")); },
                 // ---- exploration and battles ----
-                ["getChaptercodeByUcode"] = c => A(1),
-                ["getInstancesOfChapter"] = c => A(O("instanceid", 1, "chaptercode", 1, "instancecode", 1, "status", 1, "progress", 0, "avgrating", 0)),
-                ["discoverInfo"] = c => { c.Me.Explore = Math.Max(0, c.Me.Explore - 1); return Fight(c.Me, c.I("guancode", 1), true); },
-                ["discoverBattle"] = c => Fight(c.Me, c.I("guancode", 1), true),
-                ["guideBattle"] = c => Fight(c.Me, c.I("guancode", 1), false),
+                ["getChaptercodeByUcode"] = c => L(c.Me.Chapters),
+                ["getInstancesOfChapter"] = c => L(c.Me.Instances.Where(i => "" + i["chaptercode"] == c.S("chaptercode"))),
+                ["discoverInfo"] = c =>
+                {
+                    Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    if (c.Me.Explore <= 0) throw new ServerError(3004);
+                    c.Me.Explore--;
+                    return Fight(c.Me, Codes("guanConfig").DefaultIfEmpty(1).First(), true);
+                },
+                ["discoverBattle"] = c =>
+                {
+                    var f = Fight(c.Me, c.I("guancode", 1), true);
+                    var inst = Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    int star = (int)f[3];
+                    if (star > 0)
+                    {
+                        Won(c.Me, (Dictionary<string, object>)f[4]);
+                        inst["progress"] = Math.Min(10, (int)inst["progress"] + 1);
+                        inst["avgrating"] = Math.Max((int)inst["avgrating"], star * 2);
+                        if ((int)inst["progress"] == 10) inst["status"] = 1;
+                    }
+                    return f;
+                },
+                ["guideBattle"] = c => { var f = Fight(c.Me, c.I("guancode", 1), false); if ((int)f[3] > 0) Won(c.Me, (Dictionary<string, object>)f[4]); return f; },
                 ["pvpBattle"] = c => Fight(c.Me, 1, false),
                 ["pvpWithUser"] = c => Fight(c.Me, 1, false),
                 ["occupyUser"] = c => { var f = Fight(c.Me, 1, false); f[0] = (int)f[3] > 0 ? "W" : "F"; return f; },
                 ["revenge"] = c => Fight(c.Me, 1, false),
                 ["surviveFight"] = c => Fight(c.Me, 1, false),
                 ["rodTarget"] = c => { c.Me.Gold += 50; return A(50, Fight(c.Me, 1, false)); },
-                ["sweepFight"] = c => "none",
+                ["sweepFight"] = c =>
+                {
+                    var inst = Find(c.Me.Instances, "instancecode", c.S("instancecode"));
+                    if (c.Me.Explore < 10) throw new ServerError(3004);
+                    c.Me.Explore -= 10;
+                    var gifts = A();
+                    for (int i = 0; i < 3; i++) { var g = O("gold", 100, "count", 0, "pvp_exp", 10, "DNA", ""); Won(c.Me, g); gifts.Add(g); }
+                    return gifts;
+                },
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
                 ["getDragonCode"] = c => "-1",
                 ["getPvpCdTime"] = c => 0,
@@ -626,9 +687,21 @@ namespace GameServerStandIn
                     string type = g != null && g.ContainsKey("goods_type") ? g["goods_type"] : "";
                     int code = (int)Num(g, "goods_id", 1);
                     object uid;
-                    if (type == "k_1") { var d = St.BattleDragon(c.Me, code, 0); c.Me.BattleDragons.Add(d); uid = A(d); }
-                    else if (type == "k_2") { var d = St.EconDragon(c.Me, code); c.Me.EconDragons.Add(d); uid = A(d); }
-                    else { var p = St.Prop(c.Me, code, num); c.Me.Props.Add(p); uid = A(p["propid"]); }
+                    var dinos = A();
+                    for (int i = 0; i < num && type.StartsWith("k_"); i++)
+                    {
+                        var d = type == "k_1" ? St.BattleDragon(c.Me, code, 0) : St.EconDragon(c.Me, code);
+                        (type == "k_1" ? c.Me.BattleDragons : c.Me.EconDragons).Add(d); dinos.Add(d);
+                    }
+                    if (type.StartsWith("k_")) uid = dinos;
+                    else
+                    {
+                        // bought props stack on the role's prop of the same code
+                        var p = c.Me.Props.FirstOrDefault(x => (int)x["propcode"] == code);
+                        if (p == null) c.Me.Props.Add(p = St.Prop(c.Me, code, 0));
+                        p["count"] = (int)p["count"] + num;
+                        uid = A(p["propid"]);
+                    }
                     return A(O("id", c.I("id"), "uid", uid, "num", num, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond));
                 },
                 ["showofficialactive"] = c => Null,
