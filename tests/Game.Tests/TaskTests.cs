@@ -1,0 +1,101 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Tasks and activities L1–L7, run as the start program runs the game (StartRun).
+public class TaskTests
+{
+    const string Main = "GameApp/UIContainer/MainUI(Clone)";
+
+    static void SeedAlice(GameServerStandIn.GameServer s)
+    {
+        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
+        var a = s.State.Register("alice", md5, "alice@example.com", "device-alice");
+        var r = s.State.CreateRole(a.UserId, "Alice", 1);
+        r.IsSign = 0;
+    }
+
+    /// <summary>Logs in as alice (seeded, then changed by seed) and waits for the main screen.</summary>
+    internal static StartRun World(Action<GameServerStandIn.Role> seed = null)
+    {
+        var run = new StartRun(s => { SeedAlice(s); if (seed != null) seed(s.State.RoleByName("Alice")); });
+        run.ToLoginScreen();
+        run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
+        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
+        run.Type("login/login_name_input", "alice");
+        run.Type("login/login_passwd_input", "secret1");
+        run.Click("login/StartLoginBtn");
+        Assert.True(run.Until(() => run.Shown(Main), 60f), "main screen did not open");
+        run.Wait(2f);
+        return run;
+    }
+
+    [Fact] public void L1_claim_the_finished_main_task() { StartRun.Fresh(typeof(TaskTests), nameof(L1)); }
+    static void L1()
+    {
+        using (var run = World(r => r.Tasks[0]["process"] = "3"))
+        {
+            // A finished task opens the task list by itself after login.
+            Assert.True(run.Until(() => run.Shown("TaskUI(Clone)/mainTask/MComplateBtn")));
+            Assert.Equal("3/3", run.Label("TaskUI(Clone)/mainTask/MMissionCount"));
+            run.Click("TaskUI(Clone)/mainTask/MComplateBtn");
+            Assert.True(run.Until(() => run.Label("TaskUI(Clone)/mainTask/MMissionCount") == "0/3"));
+            Assert.Equal("1", (string)run.Server.RequestsNamed("taskComplete").Single().Json["taskcode"]);
+            Assert.Equal(5100, run.Server.State.RoleByName("Alice").Gold);
+            run.Click("TaskUI(Clone)/CloseBtn");
+            Assert.False(run.Shown("GameApp/UIContainer/TaskUI(Clone)"));
+            lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
+        }
+    }
+
+    [Fact] public void L3_open_the_first_liveness_chest() { StartRun.Fresh(typeof(TaskTests), nameof(L3)); }
+    static void L3()
+    {
+        using (var run = World(r => r.Active["role_active_num"] = 30))
+        {
+            run.Click(Main + "/TopLeftAnchor/LivenessBtn");
+            Assert.True(run.Until(() => run.Shown("RewardActive(Clone)/Activetoday") && run.Label("RewardActive(Clone)/Activetoday") == "30/100"));
+            run.Click("RewardActive(Clone)/ABox0");
+            Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)/back/item(Clone)")));
+            Assert.Equal("Material", run.Label("ShowGoods(Clone)/back/item(Clone)/name"));
+            Assert.Equal("1", (string)run.Server.RequestsNamed("receiveBox").Single().Json["box"]);
+            Assert.Equal(1, run.Server.State.RoleByName("Alice").Active["box_1"]);
+            lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
+        }
+    }
+
+    // Too few points: the chest shows what it holds and nothing is sent.
+    [Fact] public void L3_a_chest_without_enough_points_shows_its_rewards() { StartRun.Fresh(typeof(TaskTests), nameof(L3Preview)); }
+    static void L3Preview()
+    {
+        using (var run = World())
+        {
+            run.Click(Main + "/TopLeftAnchor/LivenessBtn");
+            run.Click("RewardActive(Clone)/ABox1");
+            Assert.True(run.Until(() => run.Shown("popForIcons(Clone)/paren/pa(Clone)")));
+            Assert.Equal("*2", run.Label("popForIcons(Clone)/paren/pa(Clone)/Label_Num"));
+            Assert.Equal(0, run.Sent("receiveBox"));
+            run.Click("popForIcons(Clone)/Close");
+            Assert.Null(run.Find("GameApp/UIContainer/popForIcons(Clone)"));
+        }
+    }
+
+    [Fact] public void Explore() { StartRun.Fresh(typeof(TaskTests), nameof(ExploreBody)); }
+    static void ExploreBody()
+    {
+        using (var run = World(r => { r.Active["role_active_num"] = 30; }))
+        {
+            lock (run.Errors) run.Errors.Clear();
+            Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception) Console.WriteLine("STACK " + st); };
+            foreach (string line in System.IO.File.ReadAllLines("/tmp/lo-steps.txt"))
+            {
+                Console.WriteLine("> " + line);
+                float w = GameHost.StartScene.Execute(line, Console.Out);
+                run.Wait(Math.Max(w, 0.3f));
+                lock (run.Errors) { foreach (var e in run.Errors) Console.WriteLine("ERR " + e); run.Errors.Clear(); }
+            }
+            Console.WriteLine("SENT " + string.Join(" ", run.Server.Requests.Select(r => r.Method)));
+        }
+    }
+}
