@@ -81,10 +81,33 @@ public class TaskTests
         }
     }
 
+    [Fact] public void L5_daily_sign_in_and_the_three_day_gift() { StartRun.Fresh(typeof(TaskTests), nameof(L5)); }
+    static void L5()
+    {
+        using (var run = World(r => { r.IsSign = 1; r.SignTime = 2; }))
+        {
+            // Not signed today: the sign-in page opens by itself on world entry.
+            const string Sign = "RewardUI(Clone)/signView";
+            Assert.True(run.Until(() => run.Shown(Sign + "/signBtn")));
+            Assert.False(run.Shown("RewardUI(Clone)/activityView"));
+            Assert.Equal("2", run.Label(Sign + "/signDays"));
+            Assert.False(run.Find(Sign + "/gift3").GetComponent<UIButton>().isEnabled);
+            run.Click(Sign + "/signBtn");
+            Assert.True(run.Until(() => run.Label(Sign + "/signDays") == "3"));
+            Assert.False(run.Find(Sign + "/signBtn").GetComponent<UIButton>().isEnabled);
+            Assert.True(run.Find(Sign + "/gift3").GetComponent<UIButton>().isEnabled);
+            run.Click(Sign + "/gift3");
+            Assert.True(run.Until(() => !run.Find(Sign + "/gift3").GetComponent<UIButton>().isEnabled));
+            Assert.Equal("3", (string)run.Server.RequestsNamed("downsigningift").Single().Json["daytype"]);
+            Assert.Equal(3, run.Server.State.RoleByName("Alice").SignTime);
+            lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
+        }
+    }
+
     [Fact] public void Explore() { StartRun.Fresh(typeof(TaskTests), nameof(ExploreBody)); }
     static void ExploreBody()
     {
-        using (var run = World(r => { r.Active["role_active_num"] = 30; }))
+        using (var run = World(r => { r.IsSign = 1; }))
         {
             lock (run.Errors) run.Errors.Clear();
             Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception) Console.WriteLine("STACK " + st); };
