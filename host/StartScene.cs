@@ -94,6 +94,7 @@ namespace GameHost
             var roots = new List<GameObject>();
             GameObject app = Root("GameApp", roots, false, "AudioSource");
             Component appCs = Add(app, "GameAppCs");
+            Add(app, "ExceptionCatch");   // error and crash report upload
 
             GameObject ui = Child(app, "UIContainer", false);
             Component uiMgr = Add(ui, "UI_2DManagerCs");
@@ -444,11 +445,15 @@ namespace GameHost
                     output.WriteLine("wait <seconds>");
                     return 0f;
                 }
+                case "pause":
+                case "resume":
+                    EngineHost.ApplicationPause(cmd == "pause");   // the app to the background and back
+                    return 0f;
                 case "quit":
                     Application.Quit();
                     return 0f;
                 default:
-                    output.WriteLine("commands: click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit");
+                    output.WriteLine("commands: click PATH | type PATH TEXT | show [PATH] | wait SECONDS | pause | resume | quit");
                     return 0f;
             }
         }

@@ -38,6 +38,7 @@ public class TimeIni : MonoBehaviour
         if (sp == null)
         {
             sp = this;
+            DontDestroyOnLoad(gameObject);
         }
     }
 

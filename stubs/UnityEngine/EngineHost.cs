@@ -7,6 +7,7 @@
 //   PersistentDataPath / DataPath / StreamingAssetsPath / Platform   what Application answers.
 //   MapHost(host, "127.0.0.1:port")   WWW sends http(s) requests for that host (or "host:port") there; other
 //                             hosts fail unless loopback or AllowUnmappedHosts.
+//   ApplicationPause(paused)  the app goes to the background (true) or comes back (false): OnApplicationPause to all scripts.
 //   QuitRequested             set by Application.Quit.     Reset()  clears all objects, scenes and state (tests).
 //   RunFor(seconds) / RunUntil(cond, timeout)  tick with a fixed step; while a WWW is pending they sleep in real time.
 using System;
@@ -105,6 +106,12 @@ namespace UnityEngine
         }
 
         /// <summary>Runs one frame of deltaTime seconds (scaled by Time.timeScale).</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (MonoBehaviour b in s_Behaviours.ToArray())
+                if (!b.m_Destroyed && b.gameObject.activeInHierarchy) { object r; b.CallMethod("OnApplicationPause", new object[] { paused }, out r); }
+        }
+
         public static void Tick(float deltaTime)
         {
             if (s_RequestedOp != null && s_RequestedScene >= 0) { int i = s_RequestedScene; AsyncOperation op = s_RequestedOp; s_RequestedScene = -1; s_RequestedOp = null; LoadScene(i); op.isDone = true; op.progress = 1f; }

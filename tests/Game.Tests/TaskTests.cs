@@ -103,22 +103,4 @@ public class TaskTests
             lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
-
-    [Fact] public void Explore() { StartRun.Fresh(typeof(TaskTests), nameof(ExploreBody)); }
-    static void ExploreBody()
-    {
-        using (var run = World(r => { r.IsSign = 1; }))
-        {
-            lock (run.Errors) run.Errors.Clear();
-            Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception) Console.WriteLine("STACK " + st); };
-            foreach (string line in System.IO.File.ReadAllLines("/tmp/lo-steps.txt"))
-            {
-                Console.WriteLine("> " + line);
-                float w = GameHost.StartScene.Execute(line, Console.Out);
-                run.Wait(Math.Max(w, 0.3f));
-                lock (run.Errors) { foreach (var e in run.Errors) Console.WriteLine("ERR " + e); run.Errors.Clear(); }
-            }
-            Console.WriteLine("SENT " + string.Join(" ", run.Server.Requests.Select(r => r.Method)));
-        }
-    }
 }
