@@ -104,6 +104,7 @@ namespace GameHost
             GameObject protocol = Child(app, "ProtocolCamera", true, "Camera");
             GameObject eventPop = Child(protocol, "EventPop", true, "TweenAlpha");
             Child(eventPop, "Label_Event", true, "UILabel");
+            eventPop.SetActive(false);     // the live-event banner shows when an event comes
             GameObject lead = Child(app, "LeadCamera", true, "Camera");
             GameObject ship = Child(app, "ShipCamera", true, "Camera");
             GameObject mask = Child(app, "EventMask", true); mask.SetActive(false);
@@ -396,7 +397,7 @@ namespace GameHost
         }
 
         /// <summary>
-        /// Runs one command line: click PATH | type PATH TEXT | show [PATH] | wait SECONDS (returns the seconds to wait)
+        /// Runs one command line: click PATH | type PATH TEXT | key NAME | show [PATH] | wait SECONDS (returns the seconds to wait)
         /// | quit. Writes what the person sees to output.
         /// </summary>
         public static float Execute(string line, TextWriter output)
@@ -443,11 +444,19 @@ namespace GameHost
                     output.WriteLine("wait <seconds>");
                     return 0f;
                 }
+                case "key":
+                {
+                    // A device key, e.g. the Android Back key (Escape).
+                    KeyCode k;
+                    if (Enum.TryParse(rest, true, out k)) EngineHost.PressKey(k);
+                    else output.WriteLine("key Escape | Menu | Return");
+                    return 0f;
+                }
                 case "quit":
                     Application.Quit();
                     return 0f;
                 default:
-                    output.WriteLine("commands: click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit");
+                    output.WriteLine("commands: click PATH | type PATH TEXT | key NAME | show [PATH] | wait SECONDS | quit");
                     return 0f;
             }
         }

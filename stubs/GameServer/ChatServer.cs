@@ -141,6 +141,14 @@ namespace GameServerStandIn
 
         List<Client> Others(Client c) { lock (clients) return clients.Where(o => o != c && o.Ucode != "").ToList(); }
 
+        /// <summary>A live event the server announces (marquee): chat.notice {code, data} to every logged-in client.</summary>
+        public void Notice(int code, params string[] data)
+        {
+            List<Client> to;
+            lock (clients) to = clients.Where(o => o.Ucode != "").ToList();
+            foreach (var o in to) Send(o, "chat.notice", Commands.O("code", code, "data", data.Cast<object>().ToList()));
+        }
+
         static string Str(JsonData d, string k) { return d != null && d.IsObject && d.Keys.Contains(k) && d[k] != null ? d[k].ToString() : ""; }
 
         // The ChatModel as the client reads it (NetModel.cs), with the sender filled in and time = ms since 1970.

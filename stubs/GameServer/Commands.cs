@@ -84,7 +84,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", 5, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", 5, "bullyucode", "none", "buyexplorenumcount", r.BuyExploreLeft,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -226,7 +226,16 @@ namespace GameServerStandIn
                 ["randomname"] = c => "Player" + St.NewId(),
                 ["storeUpgrade"] = c => { Pay(c.Me, c.S("currencytype") == "0" ? 1000 : 0, c.S("currencytype") == "1" ? 10 : 0); return LoginArray(c.Me); },
                 ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
-                ["buyExplorenum"] = c => { Pay(c.Me, 0, 10); c.Me.Explore = c.Me.ExploreMax; return c.Me.Explore; },
+                // Energy refill for 200 diamonds (taken from the unstable ones first, as the client counts); 1: no buys left, 2: too few diamonds.
+                ["buyExplorenum"] = c =>
+                {
+                    var r = c.Me;
+                    if (r.BuyExploreLeft <= 0) return 1;
+                    if (r.Diamond + r.Undiamond < 200) return 2;
+                    int u = Math.Min(r.Undiamond, 200); r.Undiamond -= u; r.Diamond -= 200 - u;
+                    r.BuyExploreLeft--; r.Explore = r.ExploreMax;
+                    return r.Explore;
+                },
                 ["getOnlineMessage"] = c => A(O("time", 300, "step", c.Me.OnlineStep)),
                 ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pveexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
@@ -238,9 +247,9 @@ namespace GameServerStandIn
                 },
                 ["getSkipTimes"] = c => c.Me.SkipTimes,
                 ["reduceOneSkipTimes"] = c => c.Me.SkipTimes = Math.Max(0, c.Me.SkipTimes - 1),
-                ["getEvaluate"] = c => "none",
-                ["addEvaluate"] = c => "1",
-                ["getAdsWards"] = c => { c.Me.Diamond += 5; return 5; },
+                ["getEvaluate"] = c => c.Me.Evaluated,
+                ["addEvaluate"] = c => { c.Me.Evaluated = 1; return "1"; },
+                ["getAdsWards"] = c => { c.Me.Undiamond += 5; return 5; },
                 ["buyChallgeCount"] = c => { Pay(c.Me, 0, 10); return "5/5"; },
                 ["refreshState"] = c =>
                 {

@@ -73,6 +73,9 @@ namespace UnityEngine
         /// <summary>When false (default), WWW to an http host that is neither mapped nor loopback fails ("Cannot resolve destination host").</summary>
         public static bool AllowUnmappedHosts;
         public static void MapHost(string hostName, string hostAndPort) { s_Hosts[hostName] = hostAndPort; }
+        /// <summary>Keys a person pressed (e.g. the Android Back key, Escape): Input.GetKeyDown answers true during the next frame.</summary>
+        internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+        public static void PressKey(KeyCode k) { s_KeysDown.Add(k); }
         internal static string MapUrl(string url)
         {
             Uri u;
@@ -126,6 +129,7 @@ namespace UnityEngine
                 mb.RunInvokes();
             }
             ForRunning(true, "LateUpdate");
+            s_KeysDown.Clear();
             StepCoroutines(true);
             for (int i = s_Delayed.Count - 1; i >= 0; i--)
                 if (Time.time >= s_Delayed[i].Value) { Object.Destroy(s_Delayed[i].Key); s_Delayed.RemoveAt(i); }

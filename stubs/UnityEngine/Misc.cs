@@ -401,7 +401,7 @@ namespace UnityEngine
         public static float GetAxis(string axisName) { return 0f; }
         public static float GetAxisRaw(string axisName) { return 0f; }
         public static bool GetKey(KeyCode k) { return false; }
-        public static bool GetKeyDown(KeyCode k) { return false; }
+        public static bool GetKeyDown(KeyCode k) { return EngineHost.s_KeysDown.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return false; }
         public static bool GetKeyDown(string k) { return false; }
         public static bool GetMouseButton(int b) { return false; }

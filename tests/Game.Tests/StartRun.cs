@@ -74,6 +74,9 @@ public sealed class StartRun : IDisposable
         Assert.True(StartScene.Type(path, text), "cannot type into " + path);
     }
 
+    /// <summary>Presses a device key (e.g. Escape, the Android Back key) and lets a frame pass.</summary>
+    public void Key(KeyCode k) { EngineHost.PressKey(k); Wait(0.2f); }
+
     public int Sent(string name) { return Server.RequestsNamed(name).Count; }
 
     /// <summary>Runs until the login screen is up (A1, A2 done) and the intro story is skipped if present.</summary>
