@@ -236,7 +236,7 @@ namespace GameServerStandIn
                     r.BuyExploreLeft--; r.Explore = r.ExploreMax;
                     return r.Explore;
                 },
-                ["getOnlineMessage"] = c => A(O("time", 300, "step", c.Me.OnlineStep)),
+                ["getOnlineMessage"] = c => A(O("time", c.Me.OnlineWait, "step", c.Me.OnlineStep)),
                 ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pveexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
@@ -653,7 +653,7 @@ namespace GameServerStandIn
                 ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; c.Me.Gold += 100; return c.Me.Active; },
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
-                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
+                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.OnlineWait = 300; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
                 ["getActivityByUcode"] = c => A(),
                 ["recevieActivityGift"] = c => O("index", c.I("index"), "code", Codes("giftConfig").DefaultIfEmpty(1).First()),
                 // ---- seven-day event ----

@@ -29,6 +29,120 @@ public class MainScreenTests
         run.Wait(1f);
     }
 
+    [Fact] public void B1_main_screen_shows_the_role_and_the_menu_toggles() { StartRun.Fresh(typeof(MainScreenTests), nameof(B1)); }
+    static void B1()
+    {
+        using (var run = new StartRun(SeedAlice))
+        {
+            Enter(run);
+            Assert.True(run.Sent("getExploreNum") > 0 && run.Sent("getRoleExp") > 0);
+            Assert.Equal("12,345", run.Label(Main + "/coinLabel"));
+            Assert.Equal("678", run.Label(Main + "/tokenLabel"));
+            Assert.Equal("30/30", run.Label(Main + "/exploreLabel"));
+            Assert.Equal("1", run.Label(Main + "/levelLabel"));
+            Assert.StartsWith("Time ", run.Label(Main + "/wordTime"));
+            run.Click(Main + "/arrowButton2");
+            Assert.True(run.Until(() => !run.Shown(Main + "/downBtns/down")), "the menu did not fold away");
+            run.Wait(0.7f);
+            run.Click(Main + "/arrowButton2");
+            Assert.True(run.Until(() => run.Shown(Main + "/downBtns/down")), "the menu did not come back");
+        }
+    }
+
+    [Fact] public void B2_buy_energy_for_diamonds_when_it_runs_out() { StartRun.Fresh(typeof(MainScreenTests), nameof(B2)); }
+    static void B2()
+    {
+        using (var run = new StartRun(s => { SeedAlice(s); s.State.RoleByName("Alice").Explore = 0; }))
+        {
+            Enter(run);
+            Assert.Equal("0/30", run.Label(Main + "/exploreLabel"));
+            run.Click(Main + "/plusButton2");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)/SpecObj")));
+            run.Click("SpecObj/surebtn");
+            Assert.True(run.Until(() => run.Label(Main + "/exploreLabel") == "30/30"));
+            Assert.Equal("2", (string)run.Server.RequestsNamed("buyExplorenum").Single().Json["type"]);
+            Assert.Equal("478", run.Label(Main + "/tokenLabel"));
+            Assert.Equal(478, run.Server.State.RoleByName("Alice").Diamond);
+            Assert.False(run.Shown(Main + "/plusButton2"));
+        }
+    }
+
+    // A guest (no account name) whose role "Guest" exists on this device.
+    static void SeedGuest(GameServerStandIn.GameServer s)
+    {
+        var a = s.State.AccountByDevice(SystemInfo.deviceUniqueIdentifier);
+        s.State.CreateRole(a.UserId, "Guest", 1).IsSign = 0;
+    }
+
+    [Fact] public void B3_guest_binds_an_account_from_the_profile() { StartRun.Fresh(typeof(MainScreenTests), nameof(B3)); }
+    static void B3()
+    {
+        using (var run = new StartRun(SeedGuest))
+        {
+            run.ToLoginScreen();
+            run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
+            run.Click("Login_Desc_UI(Clone)/NoRegister_Btn");
+            Assert.True(run.Until(() => run.Shown(Main), 60f), "main screen did not open");
+            run.Click(Main + "/playerIcon");
+            Assert.True(run.Until(() => run.Shown("PopUser(Clone)/countView/bind")));
+            run.Click("PopUser(Clone)/countView/bind");
+            Assert.True(run.Until(() => run.Shown("UserSetting(Clone)/userreg")));
+            run.Type("userreg/account", "carol");
+            run.Type("userreg/pwd", "pass1");
+            run.Type("userreg/pwdConfirm", "pass1");
+            run.Type("userreg/email", "carol@example.com");
+            run.Click("userreg/bind");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
+            Assert.Equal("carol", (string)run.Server.RequestsNamed("bindRegister").Single().Json["loginName"]);
+            Assert.Equal("carol", run.Server.State.AccountByDevice(SystemInfo.deviceUniqueIdentifier) == null ? null : run.Server.State.AccountByName("carol").LoginName);
+            Assert.Equal(CacheManager.languageConfigMap["5413"].Desc, run.Find("popForForma(Clone)").GetComponent<popForForma>().detail.text);
+            Assert.Equal("carol", PlayerPrefs.GetString("PlayerUName"));
+            run.Click("popForForma(Clone)/sureBtn");
+            Assert.True(EngineHost.QuitRequested);
+        }
+    }
+
+    [Fact] public void B4_settings_turn_music_off_and_change_language() { StartRun.Fresh(typeof(MainScreenTests), nameof(B4)); }
+    static void B4()
+    {
+        using (var run = new StartRun(SeedAlice))
+        {
+            Enter(run);
+            run.Click(Main + "/playerIcon");
+            Assert.True(run.Until(() => run.Shown("PopUser(Clone)")));
+            run.Click("PopUser(Clone)/setBtn");
+            Assert.True(run.Shown("PopUser(Clone)/userView") && !run.Shown("PopUser(Clone)/countView"));
+            var music = GameAppCs.SP.uiCamera.transform.parent.GetComponent<AudioSource>();
+            Assert.True(music.volume > 0);
+            run.Click("userView/backSound");
+            Assert.Equal(0f, music.volume);
+            Assert.Equal(CacheManager.languageConfigMap["5400"].Desc, run.Find("userView/backSound").GetComponent<ToggBtn>().labe.text);
+            int before = FontManager.SP.nowLanguageType;
+            run.Click("userView/English_Btn");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
+            Assert.Equal(3, FontManager.SP.nowLanguageType);
+            run.Click("popForForma(Clone)/closeBtn");
+            Assert.Equal(before, FontManager.SP.nowLanguageType);
+        }
+    }
+
+    [Fact] public void B6_online_reward_is_claimed_when_the_time_is_up() { StartRun.Fresh(typeof(MainScreenTests), nameof(B6)); }
+    static void B6()
+    {
+        using (var run = new StartRun(s => { SeedAlice(s); s.State.RoleByName("Alice").OnlineWait = 0; }))
+        {
+            Enter(run);
+            run.Click(Main + "/TopLeftAnchor/OnlineRewardBtn");
+            Assert.True(run.Until(() => run.Shown("RewardOnlineReward(Clone)")));
+            run.Click("RewardOnlineReward(Clone)/getBtn");
+            Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)")));
+            Assert.Equal("1", (string)run.Server.RequestsNamed("completeOnline").Single().Json["step"]);
+            Assert.Equal(2, run.Server.State.RoleByName("Alice").OnlineStep);
+            Assert.True(run.Until(() => run.Label(Main + "/coinLabel") == "12,445"));
+            Assert.False(run.Shown("RewardOnlineReward(Clone)"));
+        }
+    }
+
     [Fact] public void B5_back_key_asks_then_quits() { StartRun.Fresh(typeof(MainScreenTests), nameof(B5)); }
     static void B5()
     {
