@@ -1,5 +1,5 @@
 // Stand-in for the NGUI kit: tweens (UITweener, TweenAlpha, TweenPosition, TweenScale, TweenColor,
-// TweenRotation) and UIPlayTween. A tween moves its value from 'from' to 'to' over 'duration' seconds
+// TweenRotation) and UIPlayTween (playDirection Forward, Reverse or Toggle). A tween moves its value from 'from' to 'to' over 'duration' seconds
 // (after 'delay') in Update with Time.deltaTime, then disables itself and runs onFinished.
 using System.Collections.Generic;
 using UnityEngine;
@@ -175,9 +175,13 @@ public class TweenRotation : UITweener
 }
 
 /// <summary>Plays the tweens of tweenTarget (or of its own object) on click or by Play, then runs onFinished.</summary>
+namespace AnimationOrTween { public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 } }
+
 public class UIPlayTween : MonoBehaviour
 {
     public GameObject tweenTarget;
+    /// <summary>Forward plays as asked, Reverse the other way, Toggle turns each tween's direction round.</summary>
+    public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
     public int tweenGroup;
     public bool includeChildren;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -195,8 +199,9 @@ public class UIPlayTween : MonoBehaviour
         {
             if (tw.tweenGroup != tweenGroup) continue;
             mActive++;
-            tw.Play(forward);
-            EventDelegate.Add(tw.onFinished, OnFinished, true);
+            EventDelegate.Add(tw.onFinished, OnFinished, true);    // before playing, as NGUI: a tween already at its end finishes at once
+            int pd = forward ? (int)playDirection : -(int)playDirection;
+            if (pd == 0) tw.Toggle(); else tw.Play(pd > 0);
         }
     }
 

@@ -43,7 +43,7 @@ public class MainScreenTests
             Assert.StartsWith("Time ", run.Label(Main + "/wordTime"));
             run.Click(Main + "/arrowButton2");
             Assert.True(run.Until(() => !run.Shown(Main + "/downBtns/down")), "the menu did not fold away");
-            run.Wait(0.7f);
+            System.Threading.Thread.Sleep(700);     // the arrow ignores taps within 0.6 s (of the clock) of the last toggle
             run.Click(Main + "/arrowButton2");
             Assert.True(run.Until(() => run.Shown(Main + "/downBtns/down")), "the menu did not come back");
         }
@@ -196,7 +196,13 @@ public class MainScreenTests
         {
             Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception || ty == LogType.Error) log.Append(ty + ": " + t + "\n" + st + "\n"); };
             Enter(run);
+            var mc = run.Find("MainUI(Clone)").GetComponent<MainCs>();
+            var arrow = run.Find(Main + "/arrowButton2");
+            log.Append("arrow field==found " + (mc.arrowButton2 == arrow) + " tweens " + arrow.GetComponentsInChildren<UIPlayTween>().Length + " listener " + (arrow.GetComponent<UIEventListener>() != null) + " target " + GameHost.StartScene.PathOf(arrow.GetComponentsInChildren<UIPlayTween>()[0].tweenTarget) + " tw " + arrow.GetComponentsInChildren<UIPlayTween>()[0].tweenTarget.GetComponents<UITweener>().Length + "\n");
+            run.Click(Main + "/arrowButton2");
             run.Wait(3f);
+            log.Append("index=" + typeof(MainCs).GetField("index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mc) + " pt.onFinished=" + arrow.GetComponentsInChildren<UIPlayTween>()[0].onFinished.Count + " down active " + run.Find(Main + "/downBtns/down").activeSelf + " tw enabled " + run.Find(Main + "/downBtns/down").GetComponent<TweenPosition>().enabled + " f " + run.Find(Main + "/downBtns/down").GetComponent<TweenPosition>().tweenFactor + " twOnF " + run.Find(Main + "/downBtns/down").GetComponent<TweenPosition>().onFinished.Count + "\n");
+            log.Append("a=" + typeof(MainCs).GetField("a", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mc) + "\n");
             System.IO.File.WriteAllText("/tmp/b-errs.txt", log.ToString());
             System.IO.File.WriteAllText("/tmp/b-show.txt", GameHost.StartScene.Screen() + "\n" + GameHost.StartScene.Show());
         }
