@@ -84,7 +84,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", 5, "bullyucode", "none", "buyexplorenumcount", r.BuyExploreLeft,
+                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", r.BuyExploreLeft,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -121,6 +121,15 @@ namespace GameServerStandIn
             if (r.Gold < gold) throw new ServerError(3001);
             if (r.Diamond < diamond) throw new ServerError(3002);
             r.Gold -= gold; r.Diamond -= diamond;
+        }
+        /// <summary>A won battle's gift goes to the role: gold and battle experience, a level for each roleConfig step reached.</summary>
+        void Won(Role r, Dictionary<string, object> gift)
+        {
+            r.Gold += (int)gift["gold"];
+            r.Pvpexp += (int)gift["pvp_exp"];
+            var steps = Row("roleConfig", 1);
+            string[] need = steps != null && steps.ContainsKey("Battle_lvl_exp") ? steps["Battle_lvl_exp"].Split(',') : new string[0];
+            while (r.Level <= need.Length && r.Pvpexp >= int.Parse(need[r.Level - 1])) { r.Pvpexp -= int.Parse(need[r.Level - 1]); r.Level++; }
         }
         List<object> Fight(Role r, object head, bool stage)
         {
@@ -237,7 +246,7 @@ namespace GameServerStandIn
                     return r.Explore;
                 },
                 ["getOnlineMessage"] = c => A(O("time", c.Me.OnlineWait, "step", c.Me.OnlineStep)),
-                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pveexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
+                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pvpexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
@@ -250,7 +259,7 @@ namespace GameServerStandIn
                 ["getEvaluate"] = c => c.Me.Evaluated,
                 ["addEvaluate"] = c => { c.Me.Evaluated = 1; return "1"; },
                 ["getAdsWards"] = c => { c.Me.Undiamond += 5; return 5; },
-                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 10); return "5/5"; },
+                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 100); c.Me.RankCount += 5; return c.Me.RankCount + "/" + c.Me.Diamond; },
                 ["refreshState"] = c =>
                 {
                     int type = c.I("type");
@@ -403,9 +412,12 @@ namespace GameServerStandIn
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
                     var f = St.RoleByUcode(c.S("frienducode"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["outparkingid"] == c.S("outparkingid")) ?? c.Me.Outparkings.First();
-                    var ip = c.Me.Inparkings.First();
+                    // The dino's goal: a free inner trade point at the friend's home. It then waits to be loaded (state 2).
+                    var ip = (f ?? c.Me).Inparkings.FirstOrDefault(i => "" + i["isbusy"] == "0");
+                    if (ip == null) throw new ServerError(3004);
+                    ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
                     op["econdragonid"] = d["econdragonid"]; op["frienducode"] = c.S("frienducode"); op["isbusy"] = 1;
-                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 1;
+                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 2;
                     return A(O("friendname", f == null ? "none" : f.RoleName, "friendtype", f == null ? 0 : f.RoleType),
                         O("outparkingid", op["outparkingid"], "ucode", c.Me.Ucode, "xy", op["xy"], "frienducode", c.S("frienducode")), O("inparkingid", ip["inparkingid"], "xy", ip["xy"]), d);
                 },
@@ -413,8 +425,9 @@ namespace GameServerStandIn
                 {
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["econdragonid"] == "" + d["econdragonid"]) ?? c.Me.Outparkings.First();
-                    var ip = c.Me.Inparkings.First();
+                    var ip = St.Roles.SelectMany(r => r.Inparkings).FirstOrDefault(i => "" + i["inparkingid"] == "" + d["inparkingid"]) ?? c.Me.Inparkings.First();
                     op["econdragonid"] = 0; op["isbusy"] = 0; op["frienducode"] = "none"; d["dragonstate"] = 0;
+                    ip["isbusy"] = 0; ip["econdragonid"] = 0; d["outparkingid"] = 0; d["inparkingid"] = 0;
                     return A(O("econdragonid", d["econdragonid"], "dragonstate", 0, "outparkingid", op["outparkingid"], "inparkingid", ip["inparkingid"]), O("xy", op["xy"]), O("xy", ip["xy"]));
                 },
                 ["buyOutParking"] = c =>
@@ -546,18 +559,45 @@ namespace GameServerStandIn
                 ["addFriendDragon"] = c => { var f = St.RoleByUcode(c.S("friendUcode")); return f != null && f.BattleDragons.Count > 0 ? f.BattleDragons[0] : St.BattleDragon(c.Me, 1, 0); },
                 ["unlockSlot"] = c => { Pay(c.Me, 0, 10); return A(c.I("slotNum"), c.I("battledragonid")); },
                 // ---- exploration and battles ----
-                ["getChaptercodeByUcode"] = c => A(1),
-                ["getInstancesOfChapter"] = c => A(O("instanceid", 1, "chaptercode", 1, "instancecode", 1, "status", 1, "progress", 0, "avgrating", 0)),
-                ["discoverInfo"] = c => { c.Me.Explore = Math.Max(0, c.Me.Explore - 1); return Fight(c.Me, c.I("guancode", 1), true); },
-                ["discoverBattle"] = c => Fight(c.Me, c.I("guancode", 1), true),
-                ["guideBattle"] = c => Fight(c.Me, c.I("guancode", 1), false),
+                ["getChaptercodeByUcode"] = c => L(c.Me.Chapters),
+                ["getInstancesOfChapter"] = c => L(c.Me.Instances.Where(i => "" + i["chaptercode"] == c.S("chaptercode"))),
+                ["discoverInfo"] = c =>
+                {
+                    Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    if (c.Me.Explore <= 0) throw new ServerError(3004);
+                    c.Me.Explore--;
+                    return Fight(c.Me, Codes("guanConfig").DefaultIfEmpty(1).First(), true);
+                },
+                ["discoverBattle"] = c =>
+                {
+                    var f = Fight(c.Me, c.I("guancode", 1), true);
+                    var inst = Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    int star = (int)f[3];
+                    if (star > 0)
+                    {
+                        Won(c.Me, (Dictionary<string, object>)f[4]);
+                        inst["progress"] = Math.Min(10, (int)inst["progress"] + 1);
+                        inst["avgrating"] = Math.Max((int)inst["avgrating"], star * 2);
+                        if ((int)inst["progress"] == 10) inst["status"] = 1;
+                    }
+                    return f;
+                },
+                ["guideBattle"] = c => { var f = Fight(c.Me, c.I("guancode", 1), false); if ((int)f[3] > 0) Won(c.Me, (Dictionary<string, object>)f[4]); return f; },
                 ["pvpBattle"] = c => Fight(c.Me, 1, false),
                 ["pvpWithUser"] = c => Fight(c.Me, 1, false),
                 ["occupyUser"] = c => { var f = Fight(c.Me, 1, false); f[0] = (int)f[3] > 0 ? "W" : "F"; return f; },
                 ["revenge"] = c => Fight(c.Me, 1, false),
                 ["surviveFight"] = c => Fight(c.Me, 1, false),
                 ["rodTarget"] = c => { c.Me.Gold += 50; return A(50, Fight(c.Me, 1, false)); },
-                ["sweepFight"] = c => "none",
+                ["sweepFight"] = c =>
+                {
+                    var inst = Find(c.Me.Instances, "instancecode", c.S("instancecode"));
+                    if (c.Me.Explore < 10) throw new ServerError(3004);
+                    c.Me.Explore -= 10;
+                    var gifts = A();
+                    for (int i = 0; i < 3; i++) { var g = O("gold", 100, "count", 0, "pvp_exp", 10, "DNA", ""); Won(c.Me, g); gifts.Add(g); }
+                    return gifts;
+                },
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
                 ["getDragonCode"] = c => "-1",
                 ["getPvpCdTime"] = c => 0,
@@ -565,9 +605,14 @@ namespace GameServerStandIn
                 ["getPVPList"] = c => PvpList(c),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
-                ["getNeedChallRoles"] = c => Null,
-                ["getPvpLog"] = c => Null,
-                ["getFieldLog"] = c => Null,
+                ["getNeedChallRoles"] = c =>
+                {
+                    var l = St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Select(r => O("enemyucode", r.Ucode, "rolename", r.RoleName, "level", r.Level,
+                        "power", 100 * r.BattleDragons.Count, "roletype", r.RoleType, "maxget", r.Gold / 10)).ToList();
+                    return l.Count == 0 ? (object)Null : L(l);
+                },
+                ["getPvpLog"] = c => c.Me.PvpLogs.Count == 0 ? (object)Null : L(c.Me.PvpLogs),
+                ["getFieldLog"] = c => c.Me.FieldLogs.Count == 0 ? (object)Null : L(c.Me.FieldLogs),
                 ["rescind"] = c => Null,
                 ["subagentmoney"] = c => 0,
                 ["subagentSelfmoney"] = c => 0,
@@ -600,7 +645,14 @@ namespace GameServerStandIn
                         foreach (JsonData x in c.V["items"]) c.Me.TalentItems.Add(O("num", int.Parse(x["num"].ToString()), "talentname", x["talentname"].ToString()));
                     return Talent(c.Me);
                 },
-                ["resettalenttree"] = c => { c.Me.TalentPoints += c.Me.TalentItems.Sum(x => (int)x["num"]); c.Me.TalentItems.Clear(); return O("usepoint", c.Me.TalentPoints); },
+                ["resettalenttree"] = c =>
+                {
+                    var reset = c.Me.Props.FirstOrDefault(p => (int)p["propcode"] == 173 && (int)p["count"] > 0);
+                    if (reset == null) throw new ServerError(3000);
+                    reset["count"] = (int)reset["count"] - 1;
+                    c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
+                    return O("usepoint", 0);
+                },
                 ["getmedallist"] = c => L(c.Me.Medals),
                 ["buyVip"] = c =>
                 {
