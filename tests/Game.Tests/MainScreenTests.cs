@@ -188,6 +188,21 @@ public class MainScreenTests
         }
     }
 
+    [Fact] public void B10_watch_an_ad_for_diamonds() { StartRun.Fresh(typeof(MainScreenTests), nameof(B10)); }
+    static void B10()
+    {
+        using (var run = new StartRun(SeedAlice))
+        {
+            Enter(run);
+            run.Click("NoticeUI(Clone)/closeBtn");
+            run.Click("AdBox");
+            Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)")));
+            Assert.Equal(1, run.Sent("getAdsWards"));
+            Assert.Equal(5, run.Server.State.RoleByName("Alice").Undiamond);
+            Assert.Equal(5, CacheManager.SP.userVo.Diamond_Ustable);
+        }
+    }
+
     [Fact] public void Explore() { StartRun.Fresh(typeof(MainScreenTests), nameof(ExploreBody)); }
     static void ExploreBody()
     {
