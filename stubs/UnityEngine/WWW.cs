@@ -5,7 +5,7 @@
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
 // those paths (a GameObject, the field's component on them, or a list/array of them), or to a value (number, enum, text:
-// "path: Script.field = 2"); an empty path is the root.
+// "path: Script.field = 2"); an empty path is the root. A line "layer N" puts the prefab (and its children) on layer N.
 // Empty/other content => a blank GameObject named after the file.
 using System;
 using System.Collections.Generic;
@@ -141,6 +141,7 @@ namespace UnityEngine
         readonly string m_MainName;
         readonly List<Type> m_Types = new List<Type>();
         readonly List<string> m_Children = new List<string>();
+        int m_Layer;
         readonly List<Object> m_Loaded = new List<Object>();
 
         AssetBundle(string mainName) { m_MainName = mainName; name = mainName; }
@@ -151,6 +152,7 @@ namespace UnityEngine
             var b = new AssetBundle(lines.Length > 0 && lines[0].Trim().Length > 0 ? lines[0].Trim() : fileName);
             for (int i = 1; i < lines.Length; i++)
             {
+                if (lines[i].StartsWith("layer ")) { b.m_Layer = int.Parse(lines[i].Substring(6).Trim()); continue; }
                 if (lines[i].IndexOf('/') >= 0 || lines[i].IndexOf(':') >= 0) { b.m_Children.Add(lines[i].Trim()); continue; }
                 Type t = EngineHost.FindType(lines[i].Trim());
                 if (t != null && typeof(Object).IsAssignableFrom(t)) b.m_Types.Add(t);
@@ -176,6 +178,7 @@ namespace UnityEngine
         GameObject MakePrefab()
         {
             GameObject root = GameObject.CreatePlaceholder(m_MainName, true);
+            root.layer = m_Layer;
             var fields = new List<string[]>();
             foreach (string line in m_Children)
             {

@@ -67,6 +67,24 @@ public class MainScreenTests
         }
     }
 
+    [Fact] public void B2_energy_purchase_refused_for_too_few_diamonds() { StartRun.Fresh(typeof(MainScreenTests), nameof(B2Poor)); }
+    static void B2Poor()
+    {
+        using (var run = new StartRun(s => { SeedAlice(s); var r = s.State.RoleByName("Alice"); r.Explore = 0; r.Diamond = 50; }))
+        {
+            Enter(run);
+            run.Click(Main + "/plusButton2");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)/SpecObj")));
+            run.Click("SpecObj/surebtn");
+            Assert.True(run.Until(() => run.Sent("buyExplorenum") == 1 && run.Shown("popForForma(Clone)/nowTipobj")));
+            run.Wait(1f);
+            Assert.True(run.Shown("popForForma(Clone)"));
+            Assert.Equal(CacheManager.languageConfigMap["5367"].Desc, run.Find("popForForma(Clone)").GetComponent<popForForma>().detail.text);
+            Assert.Equal("0/30", run.Label(Main + "/exploreLabel"));
+            Assert.Equal("50", run.Label(Main + "/tokenLabel"));
+        }
+    }
+
     // A guest (no account name) whose role "Guest" exists on this device.
     static void SeedGuest(GameServerStandIn.GameServer s)
     {
@@ -188,6 +206,24 @@ public class MainScreenTests
         }
     }
 
+    [Fact] public void B9_rate_the_game_from_the_bubble() { StartRun.Fresh(typeof(MainScreenTests), nameof(B9)); }
+    static void B9()
+    {
+        using (var run = new StartRun(s => { SeedAlice(s); s.State.RoleByName("Alice").Level = 10; }))
+        {
+            Enter(run);
+            run.Click("NoticeUI(Clone)/closeBtn");
+            Assert.True(run.Until(() => run.Shown("taskPopCreateEvalue")), "no rating bubble");
+            run.Click("taskPopCreateEvalue");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
+            Assert.Equal(CacheManager.languageConfigMap["5525"].Desc, run.Find("popForForma(Clone)").GetComponent<popForForma>().detail.text);
+            run.Click("popForForma(Clone)/sureBtn");
+            Assert.True(run.Until(() => run.Sent("addEvaluate") == 1));
+            Assert.Equal(1, run.Server.State.RoleByName("Alice").Evaluated);
+            Assert.Null(run.Find("taskPopCreateEvalue"));
+        }
+    }
+
     [Fact] public void B10_watch_an_ad_for_diamonds() { StartRun.Fresh(typeof(MainScreenTests), nameof(B10)); }
     static void B10()
     {
@@ -200,26 +236,6 @@ public class MainScreenTests
             Assert.Equal(1, run.Sent("getAdsWards"));
             Assert.Equal(5, run.Server.State.RoleByName("Alice").Undiamond);
             Assert.Equal(5, CacheManager.SP.userVo.Diamond_Ustable);
-        }
-    }
-
-    [Fact] public void Explore() { StartRun.Fresh(typeof(MainScreenTests), nameof(ExploreBody)); }
-    static void ExploreBody()
-    {
-        var log = new System.Text.StringBuilder();
-        using (var run = new StartRun(SeedAlice))
-        {
-            Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception || ty == LogType.Error) log.Append(ty + ": " + t + "\n" + st + "\n"); };
-            Enter(run);
-            var mc = run.Find("MainUI(Clone)").GetComponent<MainCs>();
-            var arrow = run.Find(Main + "/arrowButton2");
-            log.Append("arrow field==found " + (mc.arrowButton2 == arrow) + " tweens " + arrow.GetComponentsInChildren<UIPlayTween>().Length + " listener " + (arrow.GetComponent<UIEventListener>() != null) + " target " + GameHost.StartScene.PathOf(arrow.GetComponentsInChildren<UIPlayTween>()[0].tweenTarget) + " tw " + arrow.GetComponentsInChildren<UIPlayTween>()[0].tweenTarget.GetComponents<UITweener>().Length + "\n");
-            run.Click(Main + "/arrowButton2");
-            run.Wait(3f);
-            log.Append("index=" + typeof(MainCs).GetField("index", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mc) + " pt.onFinished=" + arrow.GetComponentsInChildren<UIPlayTween>()[0].onFinished.Count + " down active " + run.Find(Main + "/downBtns/down").activeSelf + " tw enabled " + run.Find(Main + "/downBtns/down").GetComponent<TweenPosition>().enabled + " f " + run.Find(Main + "/downBtns/down").GetComponent<TweenPosition>().tweenFactor + " twOnF " + run.Find(Main + "/downBtns/down").GetComponent<TweenPosition>().onFinished.Count + "\n");
-            log.Append("a=" + typeof(MainCs).GetField("a", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mc) + "\n");
-            System.IO.File.WriteAllText("/tmp/b-errs.txt", log.ToString());
-            System.IO.File.WriteAllText("/tmp/b-show.txt", GameHost.StartScene.Screen() + "\n" + GameHost.StartScene.Show());
         }
     }
 }
