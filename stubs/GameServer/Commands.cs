@@ -424,7 +424,7 @@ namespace GameServerStandIn
                 },
                 // ---- friends ----
                 ["showFriend"] = c => FriendList(c.Me),
-                ["refreshFrindState"] = c => FriendList(c.Me),
+                ["refreshFrindState"] = c => L(FriendList(c.Me).Where(f => (string)((Dictionary<string, object>)f)["invade"] == "0")),
                 ["searchRadomRole"] = c => L(St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Take(10).Select(r => St.Friend(c.Me, r, "0"))),
                 ["searchFriendByRoleName"] = c => L(St.Roles.Where(r => r != c.Me && (c.S("rolename") == "" || r.RoleName.Contains(c.S("rolename")))).Take(10).Select(r => St.Friend(c.Me, r, "0"))),
                 ["applyFriend"] = c =>
