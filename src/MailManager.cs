@@ -131,7 +131,7 @@ public class MailManager{
 
 			string _locType = GameAppCs.SP.GetLocalizeStr();
 			string _currentDesc = CacheManager.languageConfigMap[_locType + 10557].Desc;
-			UI_2DManagerCs.SP.MsgBox(_locType,true,false);
+			UI_2DManagerCs.SP.MsgBox(_currentDesc,true,false);
 		}
 
 		ui.updateMailItems();

@@ -107,7 +107,7 @@ namespace GameServerStandIn
                     {
                         var role = server.State.RoleByToken(Str(data, "token"));
                         if (role != null) { c.Ucode = role.Ucode; c.RoleName = role.RoleName; }
-                        Send(c, "chat.loginReturn", Commands.O("messages", server.State.RecentChat(), "systemMessages", new List<object>(), "status", role != null ? "ok" : "fail"));
+                        Send(c, "chat.loginReturn", Commands.O("messages", server.State.RecentChat(), "systemMessages", server.State.SystemMessages.Cast<object>().ToList(), "status", role != null ? "ok" : "fail"));
                         break;
                     }
                 case "chat.room":

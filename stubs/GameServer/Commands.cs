@@ -283,7 +283,7 @@ namespace GameServerStandIn
                 {
                     var to = St.RoleByUcode(c.S("friend_ucode")) ?? St.RoleByName(c.S("friend_ucode"));
                     if (to == null) return A("0");
-                    to.Mails.Add(O("roleid", c.Me.RoleId, "title", c.S("title"), "text", c.S("text"), "readable", "0", "date", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "mailid", (long)St.NewId(), "istag", "0"));
+                    to.Mails.Add(O("roleid", c.Me.RoleName, "title", B64(c.S("title")), "text", B64(c.S("text")), "readable", "0", "date", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "mailid", (long)St.NewId(), "istag", "0"));
                     return A("1");
                 },
                 ["readMail"] = c => { foreach (var m in c.Me.Mails.Where(m => "" + m["mailid"] == c.S("mailid"))) m["readable"] = "1"; return Null; },
@@ -674,6 +674,9 @@ namespace GameServerStandIn
                 ["ios_order"] = c => O("failCode", "fail", "result", "0,0"),
             };
         }
+
+        /// <summary>Mail title and text as the client reads them: Base64 of the UTF-8 text; "roleid" is the sender's role name (shown as "from", the reply address).</summary>
+        public static string B64(string s) { return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(s)); }
 
         List<object> Bottles(Role r, int fill, int delta)
         {

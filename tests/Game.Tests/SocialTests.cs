@@ -17,6 +17,7 @@ public class SocialTests
         var bob = s.State.CreateRole(s.State.Register("bob", md5, "", "d-bob").UserId, "Bob", 2);
         s.State.CreateRole(s.State.Register("carol", md5, "", "d-carol").UserId, "Carol", 3);
         alice.Friends[bob.Ucode] = "1"; bob.Friends[alice.Ucode] = "1";
+        bob.Token = "token-bob";
     }
 
     static StartRun LogIn(System.Action<GameServerStandIn.GameServer> more = null)
@@ -127,6 +128,203 @@ public class SocialTests
             run.Click(Friend + "/blackBtnCancel");
             Assert.True(run.Until(() => run.Find("blackScrollView/blackFriendItem(Clone)_0") == null));
             Assert.False(R(run, "Alice").Friends.ContainsKey(R(run, "Carol").Ucode));
+        }
+    }
+
+    [Fact] public void I6_visit_a_friend_and_return() { StartRun.Fresh(typeof(SocialTests), nameof(I6)); }
+    static void I6()
+    {
+        using (var run = LogIn())
+        {
+            OpenFriends(run);
+            run.Click("defScrollView/defFriendItem(Clone)_0");
+            run.Click(Friend + "/defBtnVisit");
+            Assert.True(run.Until(() => run.Shown("UIContainer/FriendHomeUI(Clone)"), 60f), "friend home did not open");
+            Assert.Equal("WorldFriendScene", EngineHost.LoadedLevelName);
+            Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("refreshGame").Single().Json["friendcode"]);
+            Assert.Equal("Bob", run.Label("FriendHomeUI(Clone)/friends_name"));
+            run.Click("FriendHomeUI(Clone)/returnBtn");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "World2DScene" && run.Shown(Main), 60f), "did not return home");
+        }
+    }
+
+    [Fact] public void I7_challenge_a_friend() { StartRun.Fresh(typeof(SocialTests), nameof(I7)); }
+    static void I7()
+    {
+        using (var run = LogIn())
+        {
+            OpenFriends(run);
+            run.Click("defScrollView/defFriendItem(Clone)_0");
+            run.Click(Friend + "/defBtnLearnFrom");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "Battle2DScene", 60f), "no fight");
+            Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("pvpBattle").Single().Json["enemyucode"]);
+        }
+    }
+
+    const string Mail = "UIContainer/MailUI(Clone)";
+    static void MailFromBob(GameServerStandIn.GameServer s)
+    {
+        var C = GameServerStandIn.Commands.B64("Hello Alice");
+        s.State.RoleByName("Alice").Mails.Add(GameServerStandIn.Commands.O("roleid", "Bob", "title", GameServerStandIn.Commands.B64("Hi"), "text", C,
+            "readable", "0", "date", "2024-05-06 07:08:09", "mailid", 77L, "istag", "0"));
+    }
+
+    static void OpenMail(StartRun run)
+    {
+        Tap("mailInfo");
+        Assert.True(run.Until(() => run.Shown(Mail) && run.Sent("receiveMail") >= 2), "mail screen did not open");
+        run.Wait(0.5f);
+    }
+
+    [Fact] public void I8_player_card_from_a_mail() { StartRun.Fresh(typeof(SocialTests), nameof(I8)); }
+    static void I8()
+    {
+        using (var run = LogIn(MailFromBob))
+        {
+            OpenMail(run);
+            run.Click("defMailItem1(Clone)/mail_opening");
+            run.Click(Mail + "/readInfoBtn");
+            Assert.True(run.Until(() => run.Shown("UIContainer/FriendInfo(Clone)")), "player card did not open");
+            Assert.Equal("Bob", (string)run.Server.RequestsNamed("getRoleMessage").Last().Json["rolename"]);
+            Assert.Equal("Bob", run.Label("FriendInfo(Clone)/labName"));
+        }
+    }
+
+    [Fact] public void I9_read_star_and_delete_mail() { StartRun.Fresh(typeof(SocialTests), nameof(I9)); }
+    static void I9()
+    {
+        using (var run = LogIn(MailFromBob))
+        {
+            OpenMail(run);
+            run.Click("defMailItem1(Clone)/mail_opening");
+            Assert.Equal("Hello Alice", run.Label(Mail + "/readLabText"));
+            Assert.Equal("Hi", run.Label(Mail + "/readLabHead"));
+            Assert.Equal("Bob", run.Label(Mail + "/readLabFrom"));
+            Assert.True(run.Until(() => (string)R(run, "Alice").Mails[0]["readable"] == "1"));
+            run.Click(Mail + "/readBackBtn");
+            run.Click("defMailItem1(Clone)/mail_check");
+            run.Click(Mail + "/defMailSaveBtn");
+            Assert.True(run.Until(() => run.Find("starMailItem1(Clone)") != null), "mail not starred");
+            Assert.Equal("1", (string)R(run, "Alice").Mails[0]["istag"]);
+            run.Click(Mail + "/mailStarBtn");
+            run.Click("starMailItem1(Clone)/mail_check");
+            run.Click(Mail + "/starMailDeleteBtn");
+            Assert.True(run.Until(() => run.Find("starMailItem1(Clone)") == null), "mail not deleted");
+            Assert.Empty(R(run, "Alice").Mails);
+        }
+    }
+
+    [Fact] public void I10_write_and_reply_to_mail() { StartRun.Fresh(typeof(SocialTests), nameof(I10)); }
+    static void I10()
+    {
+        using (var run = LogIn(MailFromBob))
+        {
+            OpenMail(run);
+            run.Click("defMailItem1(Clone)/mail_opening");
+            run.Click(Mail + "/readReplyBtn");
+            Assert.Equal("Bob", run.Find(Mail + "/writeIptName").GetComponent<UIInput>().value);
+            run.Type(Mail + "/writeIptTitle", "Re: Hi");
+            run.Type(Mail + "/wirteText", "Hello Bob");
+            Assert.True(run.Until(() => run.Shown(Mail + "/writeSendBtn")));
+            run.Click(Mail + "/writeSendBtn");
+            Assert.True(run.Until(() => R(run, "Bob").Mails.Count == 1));
+            Assert.Equal("", run.Find(Mail + "/writeIptTitle").GetComponent<UIInput>().value);
+            var m = R(run, "Bob").Mails[0];
+            Assert.Equal("Alice", m["roleid"]);
+            Assert.Equal(GameServerStandIn.Commands.B64("Hello Bob"), m["text"]);
+        }
+    }
+
+    [Fact] public void I10_mail_to_an_unknown_player_is_refused() { StartRun.Fresh(typeof(SocialTests), nameof(I10Unknown)); }
+    static void I10Unknown()
+    {
+        using (var run = LogIn())
+        {
+            OpenMail(run);
+            run.Click(Mail + "/mailWriteBtn");
+            run.Type(Mail + "/writeIptName", "Nobody");
+            run.Type(Mail + "/writeIptTitle", "Hi");
+            run.Type(Mail + "/wirteText", "Hello");
+            Assert.True(run.Until(() => run.Shown(Mail + "/writeSendBtn")));
+            run.Click(Mail + "/writeSendBtn");
+            Assert.True(run.Until(() => run.Shown("UIContainer/DinoMessage(Clone)")), "no message");
+            Assert.Equal(CacheManager.languageConfigMap[GameAppCs.SP.GetLocalizeStr() + "10557"].Desc, run.Label("DinoMessage(Clone)/msgLabel"));
+            Assert.Equal("Hi", run.Find(Mail + "/writeIptTitle").GetComponent<UIInput>().value);
+        }
+    }
+
+    /// <summary>Bob's device on the chat socket (frames: 4-byte big-endian length + UTF-8 JSON).</summary>
+    sealed class ChatPeer : System.IDisposable
+    {
+        readonly System.Net.Sockets.TcpClient tcp;
+        public readonly System.Collections.Concurrent.ConcurrentQueue<string> Got = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        public ChatPeer(StartRun run, string token)
+        {
+            tcp = new System.Net.Sockets.TcpClient("127.0.0.1", run.Server.ChatPort);
+            new System.Threading.Thread(() =>
+            {
+                var s = tcp.GetStream();
+                try
+                {
+                    while (true)
+                    {
+                        var h = Read(s, 4); if (h == null) return;
+                        var b = Read(s, (h[0] << 24) | (h[1] << 16) | (h[2] << 8) | h[3]); if (b == null) return;
+                        Got.Enqueue(System.Text.Encoding.UTF8.GetString(b));
+                    }
+                }
+                catch (System.Exception) { }
+            }) { IsBackground = true }.Start();
+            Send("chat.login", "{\"token\":\"" + token + "\"}");
+            Assert.True(run.Until(() => Got.Any(g => g.Contains("chat.loginReturn"))));
+        }
+        static byte[] Read(System.IO.Stream s, int n)
+        {
+            var b = new byte[n];
+            for (int got = 0; got < n;) { int k = s.Read(b, got, n - got); if (k <= 0) return null; got += k; }
+            return b;
+        }
+        public void Send(string cmd, string data)
+        {
+            var b = System.Text.Encoding.UTF8.GetBytes("{\"cmd\":\"" + cmd + "\",\"data\":" + data + "}");
+            var f = new byte[] { (byte)(b.Length >> 24), (byte)(b.Length >> 16), (byte)(b.Length >> 8), (byte)b.Length }.Concat(b).ToArray();
+            tcp.GetStream().Write(f, 0, f.Length);
+        }
+        public void Dispose() { tcp.Close(); }
+    }
+
+    const string Chat = "UIContainer/ChatUI(Clone)";
+    static string[] Lines(StartRun run, string view)
+    {
+        return run.Find(Chat + "/" + view).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<ChatItems>().content.text).ToArray();
+    }
+    static void OpenChat(StartRun run)
+    {
+        Assert.True(run.Until(() => run.Server.Requests.Any(r => r.Method == "chat.login")));
+        Tap("chatInfo");
+        Assert.True(run.Until(() => run.Shown(Chat)), "chat did not open");
+        run.Wait(0.3f);
+    }
+
+    [Fact] public void I11_world_chat() { StartRun.Fresh(typeof(SocialTests), nameof(I11)); }
+    static void I11()
+    {
+        using (var run = LogIn())
+        using (var bob = new ChatPeer(run, "token-bob"))
+        {
+            OpenChat(run);
+            run.Type(Chat + "/inputContent", "Hello world");
+            run.Click(Chat + "/btnSend");
+            Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "own line not shown");
+            Assert.Equal("[00ff00]Alice:[-] Hello world", Lines(run, "worldView")[0]);
+            Assert.Equal(GameServerStandIn.Commands.B64("Hello world"), (string)run.Server.RequestsNamed("chat.room").Single().Json["message"]);
+            Assert.True(run.Until(() => bob.Got.Any(g => g.Contains("\"chat.room\""))));
+            Assert.False(run.Find(Chat + "/btnSend").GetComponent<BoxCollider>().enabled);
+            bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("Hi Alice") + "\"}");
+            Assert.True(run.Until(() => Lines(run, "worldView").Length == 2), "Bob's line not shown");
+            Assert.Contains("[00ff00]Bob:[-] Hi Alice", Lines(run, "worldView"));
+            System.Console.WriteLine(GameHost.StartScene.Show(run.Find(Chat)));
+            System.Console.WriteLine(GameHost.StartScene.Show(run.Find(Main)));
         }
     }
 }
