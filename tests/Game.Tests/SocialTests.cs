@@ -112,6 +112,21 @@ public class SocialTests
         }
     }
 
+    [Fact] public void I4_a_friend_on_a_trade_route_cannot_be_deleted() { StartRun.Fresh(typeof(SocialTests), nameof(I4Bound)); }
+    static void I4Bound()
+    {
+        using (var run = LogIn(s => s.State.RoleByName("Alice").Outparkings[0]["frienducode"] = s.State.RoleByName("Bob").Ucode))
+        {
+            OpenFriends(run);
+            run.Click("defScrollView/defFriendItem(Clone)_0");
+            run.Click(Friend + "/defBtnDelete");
+            Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")), "no notice");
+            Assert.Equal(CacheManager.languageConfigMap["10268"].Desc, run.Label("popForForma(Clone)/detail"));
+            Assert.Equal(0, run.Sent("deletefriend"));
+            Assert.Equal("Bob", run.Label("defScrollView/defFriendItem(Clone)_0/friends_name"));
+        }
+    }
+
     [Fact] public void I5_black_list_by_name_and_back() { StartRun.Fresh(typeof(SocialTests), nameof(I5)); }
     static void I5()
     {
@@ -323,8 +338,54 @@ public class SocialTests
             bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("Hi Alice") + "\"}");
             Assert.True(run.Until(() => Lines(run, "worldView").Length == 2), "Bob's line not shown");
             Assert.Contains("[00ff00]Bob:[-] Hi Alice", Lines(run, "worldView"));
-            System.Console.WriteLine(GameHost.StartScene.Show(run.Find(Chat)));
-            System.Console.WriteLine(GameHost.StartScene.Show(run.Find(Main)));
+        }
+    }
+
+    [Fact] public void I12_private_chat() { StartRun.Fresh(typeof(SocialTests), nameof(I12)); }
+    static void I12()
+    {
+        using (var run = LogIn())
+        using (var bob = new ChatPeer(run, "token-bob"))
+        {
+            OpenChat(run);
+            run.Click(Chat + "/btnPerson");
+            run.Type(Chat + "/inputContent", "/Bob:psst");
+            run.Click(Chat + "/btnSend");
+            Assert.True(run.Until(() => Lines(run, "personView").Length == 1), "own private line not shown");
+            Assert.Equal("[ff00ff]To Bob:[-] psst", Lines(run, "personView")[0]);
+            Assert.True(run.Until(() => bob.Got.Any(g => g.Contains("\"chat.toUserName\"") && g.Contains(GameServerStandIn.Commands.B64("psst")))));
+            bob.Send("chat.toUserName", "{\"toRoleName\":\"Alice\",\"message\":\"" + GameServerStandIn.Commands.B64("yo") + "\"}");
+            Assert.True(run.Until(() => Lines(run, "personView").Length == 2), "Bob's private line not shown");
+            Assert.Contains("[ff00ff]Bob:[-] yo", Lines(run, "personView"));
+            Assert.Empty(Lines(run, "worldView"));
+        }
+    }
+
+    [Fact] public void I12_private_line_without_a_name_is_not_sent() { StartRun.Fresh(typeof(SocialTests), nameof(I12NoName)); }
+    static void I12NoName()
+    {
+        using (var run = LogIn())
+        {
+            OpenChat(run);
+            run.Click(Chat + "/btnPerson");
+            run.Type(Chat + "/inputContent", "psst");
+            run.Click(Chat + "/btnSend");
+            Assert.Equal(CacheManager.languageConfigMap[GameAppCs.SP.GetLocalizeStr() + "15372"].Desc, run.Label("ShowInfo/item(Clone)/labCont"));
+            Assert.Equal(0, run.Sent("chat.toUserName"));
+            Assert.True(run.Find(Chat + "/btnSend").GetComponent<BoxCollider>().enabled);
+        }
+    }
+
+    [Fact] public void I13_system_messages() { StartRun.Fresh(typeof(SocialTests), nameof(I13)); }
+    static void I13()
+    {
+        using (var run = LogIn(s => s.State.SystemMessages.Add(GameServerStandIn.Commands.O("content", "Maintenance at noon", "turnTime", 30, "time", 1700000000000L,
+            "sendDate", 1700000000000L, "beginDate", 0, "endDate", 0, "contentType", "1"))))
+        {
+            OpenChat(run);
+            run.Click(Chat + "/btnSystem");
+            Assert.True(run.Until(() => Lines(run, "systemView").Length == 1), "system notice not shown");
+            Assert.Equal("[ff8900]System:[-] Maintenance at noon", Lines(run, "systemView")[0]);
         }
     }
 }
