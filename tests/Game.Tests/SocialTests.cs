@@ -22,8 +22,9 @@ public class SocialTests
 
     static StartRun LogIn(System.Action<GameServerStandIn.GameServer> more = null)
     {
-        if (System.Environment.GetEnvironmentVariable("ILOG") != null) { var w = new System.IO.StreamWriter(System.Environment.GetEnvironmentVariable("ILOG"), true) { AutoFlush = true }; System.Console.SetOut(w); Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception) w.WriteLine("  @ " + st); }; }
+        if (System.Environment.GetEnvironmentVariable("ILOG") != null) { var w = new System.IO.StreamWriter(System.Environment.GetEnvironmentVariable("ILOG"), true) { AutoFlush = true }; System.Console.SetOut(w); }
         var run = new StartRun(s => { Seed(s); if (more != null) more(s); });
+        if (System.Environment.GetEnvironmentVariable("ILOG") != null) Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception) System.Console.WriteLine("  @ " + st); };
         run.ToLoginScreen();
         run.Click(Login + "/BtnAccount");
         run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
@@ -338,6 +339,22 @@ public class SocialTests
             bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("Hi Alice") + "\"}");
             Assert.True(run.Until(() => Lines(run, "worldView").Length == 2), "Bob's line not shown");
             Assert.Contains("[00ff00]Bob:[-] Hi Alice", Lines(run, "worldView"));
+        }
+    }
+
+    [Fact] public void I11_world_lines_from_a_blacked_player_are_dropped() { StartRun.Fresh(typeof(SocialTests), nameof(I11Black)); }
+    static void I11Black()
+    {
+        using (var run = LogIn(s => s.State.RoleByName("Alice").Friends[s.State.RoleByName("Bob").Ucode] = "2"))
+        using (var bob = new ChatPeer(run, "token-bob"))
+        {
+            OpenChat(run);
+            bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("spam") + "\"}");
+            run.Type(Chat + "/inputContent", "Hello world");
+            run.Click(Chat + "/btnSend");
+            Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "own line not shown");
+            run.Wait(0.5f);
+            Assert.Equal(new[] { "[00ff00]Alice:[-] Hello world" }, Lines(run, "worldView"));
         }
     }
 
