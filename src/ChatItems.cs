@@ -70,6 +70,7 @@ public class ChatItems : MonoBehaviour
             return;
         }
         ChatManager.SP.talkName = m_Name;
-        infoPop.SetActive(!infoPop.activeSelf);
+        if (infoPop.activeSelf) infoPop.SetActive(false);
+        else ChatManager.SP.ShowLastInfo(infoPop);
     }
 }

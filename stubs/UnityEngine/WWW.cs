@@ -3,7 +3,8 @@
 // Placeholder bundle file (".unity3d"): plain text; line 1 = the main asset's name; following lines = type names:
 // scripts (Components) the prefab carries, or one non-Component asset type (e.g. Font) that mainAsset then is.
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
-// scripts it carries); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
+// scripts it carries; the word "inactive" there leaves the child inactive, as a template row or a closed popup is);
+// "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
 // those paths (a GameObject, the field's component on them, or a list/array of them); an empty path is the root.
 // Empty/other content => a blank GameObject named after the file.
 using System;
@@ -184,6 +185,7 @@ namespace UnityEngine
                 if (rest.IndexOf('=') >= 0) { fields.Add(new[] { line.Substring(0, colon) }.Concat(rest.Split(new[] { '=' }, 2)).ToArray()); continue; }
                 foreach (string n in rest.Split(','))
                 {
+                    if (n.Trim() == "inactive") { go.SetActive(false); continue; }
                     Type t = EngineHost.FindType(n.Trim());
                     if (t != null && go.FindComponent(t) == null) go.AddComponent(t);
                 }
@@ -224,7 +226,14 @@ namespace UnityEngine
             }
             if (ft.IsArray) { Array a = Array.CreateInstance(et, values.Count); for (int i = 0; i < a.Length; i++) a.SetValue(values[i], i); f.SetValue(c, a); }
             else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object v in values) l.Add(v); f.SetValue(c, l); }
-            else f.SetValue(c, values[0]);
+            else
+            {
+                // a blank child made up for the field before this line set it is not part of the prefab
+                Object made = f.GetValue(c) as Object;
+                GameObject mg = made is GameObject ? (GameObject)made : made is Component ? ((Component)made).gameObject : null;
+                f.SetValue(c, values[0]);
+                if (mg != null && mg.m_PlaceholderDepth > 0 && mg.transform.parent == go.transform) Object.DestroyImmediate(mg);
+            }
         }
         static Object MakeAsset(Type t, string n)
         {

@@ -8,7 +8,7 @@ public class SocialTests
     const string Login = "UIContainer/Login_UI(Clone)";
     const string Main = "GameApp/UIContainer/MainUI(Clone)";
 
-    // Alice (account "alice"/"secret1") with a friend Bob; Carol is a stranger.
+    // Alice (account "alice"/"secret1") with a friend Bob (whose device can join the chat); Carol is a stranger.
     static void Seed(GameServerStandIn.GameServer s)
     {
         string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
@@ -16,6 +16,8 @@ public class SocialTests
         var alice = s.State.CreateRole(a.UserId, "Alice", 1);
         var bob = s.State.CreateRole(s.State.Register("bob", md5, "", "d-bob").UserId, "Bob", 2);
         s.State.CreateRole(s.State.Register("carol", md5, "", "d-carol").UserId, "Carol", 3);
+        alice.IsSign = 0;   // signed in today: no sign-in reward window over the main screen
+        alice.Tasks.Clear();   // past the newbie tasks (main tasks 1-24 hide the chat strip)
         alice.Friends[bob.Ucode] = "1"; bob.Friends[alice.Ucode] = "1";
         bob.Token = "token-bob";
     }
@@ -36,14 +38,13 @@ public class SocialTests
         return run;
     }
 
-    static void Tap(string m) { var mc = Object.FindObjectOfType<MainCs>(); typeof(MainCs).GetMethod(m, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(mc, new object[] { mc.gameObject }); }
 
     const string Friend = "UIContainer/FriendUI(Clone)";
     static GameServerStandIn.Role R(StartRun run, string name) { return run.Server.State.RoleByName(name); }
 
     static void OpenFriends(StartRun run)
     {
-        Tap("communityInfo");
+        run.Click("Button3");
         Assert.True(run.Until(() => run.Shown(Friend)), "friend screen did not open");
         run.Wait(0.5f);
     }
@@ -187,7 +188,7 @@ public class SocialTests
 
     static void OpenMail(StartRun run)
     {
-        Tap("mailInfo");
+        run.Click("MailButton");
         Assert.True(run.Until(() => run.Shown(Mail) && run.Sent("receiveMail") >= 2), "mail screen did not open");
         run.Wait(0.5f);
     }
@@ -203,6 +204,26 @@ public class SocialTests
             Assert.True(run.Until(() => run.Shown("UIContainer/FriendInfo(Clone)")), "player card did not open");
             Assert.Equal("Bob", (string)run.Server.RequestsNamed("getRoleMessage").Last().Json["rolename"]);
             Assert.Equal("Bob", run.Label("FriendInfo(Clone)/labName"));
+        }
+    }
+
+    [Fact] public void I8_player_card_from_a_chat_line() { StartRun.Fresh(typeof(SocialTests), nameof(I8Chat)); }
+    static void I8Chat()
+    {
+        using (var run = LogIn())
+        using (var bob = new ChatPeer(run, "token-bob"))
+        {
+            OpenChat(run);
+            bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("anyone?") + "\"}");
+            Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "Bob's world line not shown");
+            run.Wait(0.2f);
+            const string Line = Chat + "/winWorld/worldView/worldItem1(Clone)";
+            run.Click(Line);
+            run.Click(Line + "/content/infoPop/btnInfo");
+            Assert.True(run.Until(() => run.Shown("UIContainer/FriendInfo(Clone)")), "player card did not open");
+            Assert.Equal("Bob", (string)run.Server.RequestsNamed("getRoleMessage").Last().Json["rolename"]);
+            Assert.Equal("Bob", run.Label("FriendInfo(Clone)/labName"));
+            Assert.False(run.Shown(Line + "/content/infoPop"));
         }
     }
 
@@ -312,12 +333,12 @@ public class SocialTests
     const string Chat = "UIContainer/ChatUI(Clone)";
     static string[] Lines(StartRun run, string view)
     {
-        return run.Find(Chat + "/" + view).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<ChatItems>().content.text).ToArray();
+        return run.Find(Chat + "/win" + char.ToUpper(view[0]) + view.Substring(1, view.Length - 5) + "/" + view).transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<ChatItems>().content.text).ToArray();
     }
     static void OpenChat(StartRun run)
     {
         Assert.True(run.Until(() => run.Server.Requests.Any(r => r.Method == "chat.login")));
-        Tap("chatInfo");
+        run.Click(Main + "/BottomLeftAnchor/Chat");
         Assert.True(run.Until(() => run.Shown(Chat)), "chat did not open");
         run.Wait(0.3f);
     }
@@ -339,6 +360,9 @@ public class SocialTests
             bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("Hi Alice") + "\"}");
             Assert.True(run.Until(() => Lines(run, "worldView").Length == 2), "Bob's line not shown");
             Assert.Contains("[00ff00]Bob:[-] Hi Alice", Lines(run, "worldView"));
+            var strip = run.Find(Main + "/BottomLeftAnchor/Chat/chatScrollView").transform.Cast<Transform>().Select(t => t.GetComponent<UILabel>().text).ToList();
+            Assert.Contains("[00ff00]Bob:[-] Hi Alice", strip);
+            Assert.Equal(2, strip.Count);
         }
     }
 
@@ -365,7 +389,17 @@ public class SocialTests
         using (var bob = new ChatPeer(run, "token-bob"))
         {
             OpenChat(run);
-            run.Click(Chat + "/btnPerson");
+            bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("anyone?") + "\"}");
+            Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "Bob's world line not shown");
+            run.Wait(0.2f);
+            const string Line = Chat + "/winWorld/worldView/worldItem1(Clone)";
+            run.Click(Line);
+            var chat = run.Find(Line + "/content/infoPop/btnChat");
+            Assert.True(run.Until(() => chat.GetComponent<BoxCollider>().enabled), "Bob not shown online");
+            Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("chat.checkUser").Last().Json["userIds"]);
+            run.Click(Line + "/content/infoPop/btnChat");
+            Assert.True(run.Shown(Chat + "/winPerson"));
+            Assert.Equal("/Bob:", run.Find(Chat + "/inputContent").GetComponent<UIInput>().value);
             run.Type(Chat + "/inputContent", "/Bob:psst");
             run.Click(Chat + "/btnSend");
             Assert.True(run.Until(() => Lines(run, "personView").Length == 1), "own private line not shown");
@@ -374,7 +408,6 @@ public class SocialTests
             bob.Send("chat.toUserName", "{\"toRoleName\":\"Alice\",\"message\":\"" + GameServerStandIn.Commands.B64("yo") + "\"}");
             Assert.True(run.Until(() => Lines(run, "personView").Length == 2), "Bob's private line not shown");
             Assert.Contains("[ff00ff]Bob:[-] yo", Lines(run, "personView"));
-            Assert.Empty(Lines(run, "worldView"));
         }
     }
 
