@@ -84,7 +84,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", 5, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", 0,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -241,7 +241,7 @@ namespace GameServerStandIn
                 ["getEvaluate"] = c => "none",
                 ["addEvaluate"] = c => "1",
                 ["getAdsWards"] = c => { c.Me.Diamond += 5; return 5; },
-                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 10); return "5/5"; },
+                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 100); c.Me.RankCount += 5; return c.Me.RankCount + "/" + c.Me.Diamond; },
                 ["refreshState"] = c =>
                 {
                     int type = c.I("type");
@@ -394,9 +394,12 @@ namespace GameServerStandIn
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
                     var f = St.RoleByUcode(c.S("frienducode"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["outparkingid"] == c.S("outparkingid")) ?? c.Me.Outparkings.First();
-                    var ip = c.Me.Inparkings.First();
+                    // The dino's goal: a free inner trade point at the friend's home. It then waits to be loaded (state 2).
+                    var ip = (f ?? c.Me).Inparkings.FirstOrDefault(i => "" + i["isbusy"] == "0");
+                    if (ip == null) throw new ServerError(3004);
+                    ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
                     op["econdragonid"] = d["econdragonid"]; op["frienducode"] = c.S("frienducode"); op["isbusy"] = 1;
-                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 1;
+                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 2;
                     return A(O("friendname", f == null ? "none" : f.RoleName, "friendtype", f == null ? 0 : f.RoleType),
                         O("outparkingid", op["outparkingid"], "ucode", c.Me.Ucode, "xy", op["xy"], "frienducode", c.S("frienducode")), O("inparkingid", ip["inparkingid"], "xy", ip["xy"]), d);
                 },
@@ -404,8 +407,9 @@ namespace GameServerStandIn
                 {
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["econdragonid"] == "" + d["econdragonid"]) ?? c.Me.Outparkings.First();
-                    var ip = c.Me.Inparkings.First();
+                    var ip = St.Roles.SelectMany(r => r.Inparkings).FirstOrDefault(i => "" + i["inparkingid"] == "" + d["inparkingid"]) ?? c.Me.Inparkings.First();
                     op["econdragonid"] = 0; op["isbusy"] = 0; op["frienducode"] = "none"; d["dragonstate"] = 0;
+                    ip["isbusy"] = 0; ip["econdragonid"] = 0; d["outparkingid"] = 0; d["inparkingid"] = 0;
                     return A(O("econdragonid", d["econdragonid"], "dragonstate", 0, "outparkingid", op["outparkingid"], "inparkingid", ip["inparkingid"]), O("xy", op["xy"]), O("xy", ip["xy"]));
                 },
                 ["buyOutParking"] = c =>
@@ -556,9 +560,14 @@ namespace GameServerStandIn
                 ["getPVPList"] = c => PvpList(c),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
-                ["getNeedChallRoles"] = c => Null,
-                ["getPvpLog"] = c => Null,
-                ["getFieldLog"] = c => Null,
+                ["getNeedChallRoles"] = c =>
+                {
+                    var l = St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Select(r => O("enemyucode", r.Ucode, "rolename", r.RoleName, "level", r.Level,
+                        "power", 100 * r.BattleDragons.Count, "roletype", r.RoleType, "maxget", r.Gold / 10)).ToList();
+                    return l.Count == 0 ? (object)Null : L(l);
+                },
+                ["getPvpLog"] = c => c.Me.PvpLogs.Count == 0 ? (object)Null : L(c.Me.PvpLogs),
+                ["getFieldLog"] = c => c.Me.FieldLogs.Count == 0 ? (object)Null : L(c.Me.FieldLogs),
                 ["rescind"] = c => Null,
                 ["subagentmoney"] = c => 0,
                 ["subagentSelfmoney"] = c => 0,
@@ -591,7 +600,14 @@ namespace GameServerStandIn
                         foreach (JsonData x in c.V["items"]) c.Me.TalentItems.Add(O("num", int.Parse(x["num"].ToString()), "talentname", x["talentname"].ToString()));
                     return Talent(c.Me);
                 },
-                ["resettalenttree"] = c => { c.Me.TalentPoints += c.Me.TalentItems.Sum(x => (int)x["num"]); c.Me.TalentItems.Clear(); return O("usepoint", c.Me.TalentPoints); },
+                ["resettalenttree"] = c =>
+                {
+                    var reset = c.Me.Props.FirstOrDefault(p => (int)p["propcode"] == 173 && (int)p["count"] > 0);
+                    if (reset == null) throw new ServerError(3000);
+                    reset["count"] = (int)reset["count"] - 1;
+                    c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
+                    return O("usepoint", 0);
+                },
                 ["getmedallist"] = c => L(c.Me.Medals),
                 ["buyVip"] = c =>
                 {
