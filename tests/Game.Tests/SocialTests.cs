@@ -24,9 +24,7 @@ public class SocialTests
 
     static StartRun LogIn(System.Action<GameServerStandIn.GameServer> more = null)
     {
-        if (System.Environment.GetEnvironmentVariable("ILOG") != null) { var w = new System.IO.StreamWriter(System.Environment.GetEnvironmentVariable("ILOG"), true) { AutoFlush = true }; System.Console.SetOut(w); }
         var run = new StartRun(s => { Seed(s); if (more != null) more(s); });
-        if (System.Environment.GetEnvironmentVariable("ILOG") != null) Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception) System.Console.WriteLine("  @ " + st); };
         run.ToLoginScreen();
         run.Click(Login + "/BtnAccount");
         run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
@@ -37,7 +35,6 @@ public class SocialTests
         run.Wait(1f);
         return run;
     }
-
 
     const string Friend = "UIContainer/FriendUI(Clone)";
     static GameServerStandIn.Role R(StartRun run, string name) { return run.Server.State.RoleByName(name); }
@@ -400,6 +397,10 @@ public class SocialTests
             run.Click(Line + "/content/infoPop/btnChat");
             Assert.True(run.Shown(Chat + "/winPerson"));
             Assert.Equal("/Bob:", run.Find(Chat + "/inputContent").GetComponent<UIInput>().value);
+            const string List = Chat + "/winPerson/friendList";
+            run.Click(List + "/ArrowBtn");
+            Assert.True(run.Until(() => run.Shown(List + "/parentView/view/itemGrid/friend_00000")), "Bob not listed online");
+            Assert.Equal("Bob", run.Label(List + "/parentView/view/itemGrid/friend_00000/friendName"));
             run.Type(Chat + "/inputContent", "/Bob:psst");
             run.Click(Chat + "/btnSend");
             Assert.True(run.Until(() => Lines(run, "personView").Length == 1), "own private line not shown");
