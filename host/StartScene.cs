@@ -41,7 +41,7 @@ namespace GameHost
             new object[] { 8, "Army", new[] { "Army:ArmyController" } },
             new object[] { 9, "talent", new[] { "talent:talentCS" } },
             new object[] { 10, "WorldFriendScene", World },
-            new object[] { 11, "store", new string[0] },
+            new object[] { 11, "store", new[] { "store:Store_SceneCs" } },
             new object[] { 12, "package", new[] { "package:Package_SceneCs" } },
             new object[] { 13, "livelife", new[] { "livelife:LiveCLoad" } },
         };
@@ -96,6 +96,7 @@ namespace GameHost
             var roots = new List<GameObject>();
             GameObject app = Root("GameApp", roots, false, "AudioSource");
             Component appCs = Add(app, "GameAppCs");
+            Add(app, "ExceptionCatch");   // error and crash report upload
 
             GameObject ui = Child(app, "UIContainer", false);
             Component uiMgr = Add(ui, "UI_2DManagerCs");
@@ -463,11 +464,15 @@ namespace GameHost
                     output.WriteLine("wait <seconds>");
                     return 0f;
                 }
+                case "pause":
+                case "resume":
+                    EngineHost.ApplicationPause(cmd == "pause");   // the app to the background and back
+                    return 0f;
                 case "quit":
                     Application.Quit();
                     return 0f;
                 default:
-                    output.WriteLine("commands: click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit");
+                    output.WriteLine("commands: click PATH | type PATH TEXT | show [PATH] | wait SECONDS | pause | resume | quit");
                     return 0f;
             }
         }

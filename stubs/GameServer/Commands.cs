@@ -484,17 +484,40 @@ namespace GameServerStandIn
                 {
                     var ids = c.S("propids").Split(',');
                     var sold = c.Me.Props.Where(p => ids.Contains("" + p["propid"])).ToList();
-                    foreach (var p in sold) { c.Me.Gold += (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10); c.Me.Props.Remove(p); }
-                    return A(c.Me.Gold, L(sold.Select(p => p["propid"])));
+                    int earned = sold.Sum(p => (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10));
+                    foreach (var p in sold) c.Me.Props.Remove(p);
+                    c.Me.Gold += earned;
+                    return A(earned, L(sold.Select(p => p["propid"])));   // [0]: the gold earned (SellHandbookAllOne adds it)
                 },
                 ["useProp"] = c =>
                 {
                     var p = Find(c.Me.Props, "propid", c.S("propid"));
                     p["count"] = Math.Max(0, (int)p["count"] - c.I("count", 1));
                     if ((int)p["count"] == 0) c.Me.Props.Remove(p);
-                    return A(p["propid"], p["count"], A(), A(), A(), A(), A());
+                    // the prop's outputs (propConfig Output1..5 "type,code,amount"): energy and gold are the role's; [2..6] the id made by each (0: none)
+                    var row = Row("propConfig", p["propcode"]);
+                    for (int i = 1; i <= 5; i++)
+                    {
+                        string o; if (row == null || !row.TryGetValue("Output" + i, out o)) continue;
+                        var part = o.Split(',');
+                        int n = part.Length > 2 ? int.Parse(part[2]) : 0;
+                        if (part[0] == "e") c.Me.Explore = Math.Min(c.Me.ExploreMax, c.Me.Explore + n);
+                        else if (part[0] == "g") c.Me.Gold += n;
+                    }
+                    return A(p["propid"], c.I("count", 1), A(0), A(0), A(0), A(0), A(0));
                 },
-                ["compoundMap"] = c => { var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]); },
+                ["compoundMap"] = c =>
+                {
+                    // the materials ("propid,num" in mater1..3) are used up; the handbook is made
+                    foreach (var m in new[] { "mater1", "mater2", "mater3" }.Select(k => c.S(k)).Where(v => v.Contains(",")))
+                    {
+                        var part = m.Split(',');
+                        var used = Find(c.Me.Props, "propid", part[0]);
+                        used["count"] = (int)used["count"] - int.Parse(part[1]);
+                        if ((int)used["count"] <= 0) c.Me.Props.Remove(used);
+                    }
+                    var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]);
+                },
                 ["updatePropFresh"] = c => "1",
                 ["updateEquipFresh"] = c => c.I("equipid"),
                 ["saleequip"] = c =>
@@ -508,8 +531,10 @@ namespace GameServerStandIn
                 {
                     var ids = c.S("equipids").Split(',');
                     var sold = c.Me.Equips.Where(e => ids.Contains("" + e["equipid"])).ToList();
-                    foreach (var e in sold) { c.Me.Gold += (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10); c.Me.Equips.Remove(e); }
-                    return A(c.Me.Gold, L(sold.Select(e => e["equipid"])));
+                    int earned = sold.Sum(e => (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10));
+                    foreach (var e in sold) c.Me.Equips.Remove(e);
+                    c.Me.Gold += earned;
+                    return A(earned, L(sold.Select(e => e["equipid"])));   // [0]: the gold earned (SellEqupAllOne adds it)
                 },
                 ["refleshequip"] = c =>
                 {
@@ -662,9 +687,21 @@ namespace GameServerStandIn
                     string type = g != null && g.ContainsKey("goods_type") ? g["goods_type"] : "";
                     int code = (int)Num(g, "goods_id", 1);
                     object uid;
-                    if (type == "k_1") { var d = St.BattleDragon(c.Me, code, 0); c.Me.BattleDragons.Add(d); uid = A(d); }
-                    else if (type == "k_2") { var d = St.EconDragon(c.Me, code); c.Me.EconDragons.Add(d); uid = A(d); }
-                    else { var p = St.Prop(c.Me, code, num); c.Me.Props.Add(p); uid = A(p["propid"]); }
+                    var dinos = A();
+                    for (int i = 0; i < num && type.StartsWith("k_"); i++)
+                    {
+                        var d = type == "k_1" ? St.BattleDragon(c.Me, code, 0) : St.EconDragon(c.Me, code);
+                        (type == "k_1" ? c.Me.BattleDragons : c.Me.EconDragons).Add(d); dinos.Add(d);
+                    }
+                    if (type.StartsWith("k_")) uid = dinos;
+                    else
+                    {
+                        // bought props stack on the role's prop of the same code
+                        var p = c.Me.Props.FirstOrDefault(x => (int)x["propcode"] == code);
+                        if (p == null) c.Me.Props.Add(p = St.Prop(c.Me, code, 0));
+                        p["count"] = (int)p["count"] + num;
+                        uid = A(p["propid"]);
+                    }
                     return A(O("id", c.I("id"), "uid", uid, "num", num, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond));
                 },
                 ["showofficialactive"] = c => Null,
