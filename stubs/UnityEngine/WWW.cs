@@ -238,7 +238,11 @@ namespace UnityEngine
                 else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object o in values) l.Add(o); v = l; }
                 else v = values[0];
             }
+            // a blank child made up for the field before this line set it is not part of the prefab
+            Object made = (f != null ? f.GetValue(c) : p.CanRead ? p.GetValue(c) : null) as Object;
+            GameObject mg = made is GameObject ? (GameObject)made : made is Component ? ((Component)made).gameObject : null;
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+            if (mg != null && !ReferenceEquals(made, v) && mg.m_PlaceholderDepth > 0 && mg.transform.parent == go.transform) Object.DestroyImmediate(mg);
         }
         static Object MakeAsset(Type t, string n)
         {
