@@ -84,7 +84,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvpgiftstate", r.PvpGiftState, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", 0,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -556,7 +556,7 @@ namespace GameServerStandIn
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
                 ["getDragonCode"] = c => "-1",
                 ["getPvpCdTime"] = c => 0,
-                ["getPvpGift"] = c => "1",
+                ["getPvpGift"] = c => { c.Me.PvpGiftState = -c.Me.PvpGiftState; return "1"; },
                 ["getPVPList"] = c => PvpList(c),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),

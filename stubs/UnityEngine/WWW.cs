@@ -4,7 +4,7 @@
 // scripts (Components) the prefab carries, or one non-Component asset type (e.g. Font) that mainAsset then is.
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
-// those paths (a GameObject, the field's component on them, or a list/array of them); an empty path is the root.
+// those paths (a GameObject, the field's component on them, or a list/array of them; a Color is written "r g b a"); an empty path is the root.
 // Empty/other content => a blank GameObject named after the file.
 using System;
 using System.Collections.Generic;
@@ -221,6 +221,7 @@ namespace UnityEngine
             var values = new List<object>();
             foreach (string p in paths)
             {
+                if (et == typeof(Color)) { float[] v = p.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f)); continue; }
                 GameObject g = ChildAt(root, p);
                 values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
             }
