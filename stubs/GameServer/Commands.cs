@@ -84,7 +84,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", r.PvpGiftState, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvpgiftstate", r.PvpGiftState, "isoccupy", r.Bully == "none" ? 0 : 1, "occupysec", r.BullySince, "occupyucode", r.Bully, "rankcount", r.RankCount, "bullyucode", r.Bully, "buyexplorenumcount", 0,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -104,7 +104,7 @@ namespace GameServerStandIn
             if (r.Token == null) r.Token = Guid.NewGuid().ToString("N");
             return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(r.EconDragons), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
                 L(r.BattleDragons), L(r.Medals), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
-                O("exploreLimt", r.ExploreMax), O("bullyname", "none"), Talent(r));
+                O("exploreLimt", r.ExploreMax), O("bullyname", r.Bully == "none" ? "none" : St.RoleByUcode(r.Bully).RoleName), Talent(r));
         }
         List<object> FriendList(Role r)
         {
@@ -241,9 +241,10 @@ namespace GameServerStandIn
                 ["getRoleMessage"] = c =>
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
+                    long occupied = c.Me.Bully == t.Ucode ? Math.Min(86400, GameState.Now - c.Me.BullySince) : 0;   // the occupier's hold on the asker
                     return O("rolename", t.RoleName, "ucode", t.Ucode, "level", t.Level, "fighting", 100, "medal", A(), "ranking", St.Roles.IndexOf(t) + 1,
-                        "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", 0,
-                        "remainOccupySecs", 0, "lostMoney", 0, "occupyLevel", 0, "isrobbed", 0);
+                        "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", occupied,
+                        "remainOccupySecs", c.Me.Bully == t.Ucode ? 86400 - occupied : 0, "lostMoney", 0, "occupyLevel", c.Me.Bully == t.Ucode ? c.Me.Level : 0, "isrobbed", 0);
                 },
                 ["getSkipTimes"] = c => c.Me.SkipTimes,
                 ["reduceOneSkipTimes"] = c => c.Me.SkipTimes = Math.Max(0, c.Me.SkipTimes - 1),
@@ -615,7 +616,7 @@ namespace GameServerStandIn
                     return gifts;
                 },
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
-                ["getDragonCode"] = c => "-1",
+                ["getDragonCode"] = c => { var o = St.RoleByUcode(c.S("ucode")); return o == null || o.BattleDragons.Count == 0 ? (object)"-1" : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])); },
                 ["getPvpCdTime"] = c => 0,
                 ["getPvpGift"] = c => { c.Me.PvpGiftState = -c.Me.PvpGiftState; return "1"; },
                 ["getPVPList"] = c => PvpList(c),
@@ -629,9 +630,16 @@ namespace GameServerStandIn
                 },
                 ["getPvpLog"] = c => c.Me.PvpLogs.Count == 0 ? (object)Null : L(c.Me.PvpLogs),
                 ["getFieldLog"] = c => c.Me.FieldLogs.Count == 0 ? (object)Null : L(c.Me.FieldLogs),
-                ["rescind"] = c => Null,
+                ["rescind"] = c =>
+                {
+                    if (c.Me.Bully == "none") return Null;
+                    long held = GameState.Now - c.Me.BullySince;
+                    var r = O("occupygain", (int)(c.Me.Level * held * 0.07), "controlsec", held, "occupysec", c.Me.BullySince, "occupyucode", c.Me.Bully);
+                    c.Me.Bully = "none"; c.Me.Gold += (int)r["occupygain"];
+                    return r;
+                },
                 ["subagentmoney"] = c => 0,
-                ["subagentSelfmoney"] = c => 0,
+                ["subagentSelfmoney"] = c => { int share = c.Me.Bully == "none" ? 0 : c.Me.Level * 10; c.Me.Gold += share; return share; },   // the occupied role's share
                 // ---- DNA lab ----
                 ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", 10),
                 ["charge"] = c => { Pay(c.Me, 50, 0); return Bottles(c.Me, 5, -50); },

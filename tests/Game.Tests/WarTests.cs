@@ -28,4 +28,165 @@ public class WarTests
         run.Click("login/StartLoginBtn");
         Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
     }
+
+    const string War = "UIContainer/warMessage(Clone)";
+
+    // Alice past the guide (no main task) at level 30, so Combat and the territory tab are open; Bob her friend; Dan (level 28, no friend)
+    // a territory target. The daily sign-in is done (no reward popup).
+    static void SeedWar(GameServerStandIn.GameServer s)
+    {
+        SeedFriends(s);
+        var a = s.State.RoleByName("Alice");
+        a.Level = 30; a.Tasks.Clear(); a.IsSign = 0;
+        var d = s.State.CreateRole(s.State.Register("dan", "x", "", "device-dan").UserId, "Dan", 0);
+        d.Level = 28; d.Gold = 9000;
+    }
+
+    /// <summary>Logs in and opens the war center with MainUI's Button6.</summary>
+    static void OpenWar(StartRun run)
+    {
+        LogIn(run);
+        run.Click("MainUI(Clone)/downBtns/right/Button6");
+        Assert.True(run.Until(() => run.Shown(War)), "war center did not open: " + string.Join("\n", run.Errors));
+    }
+
+    [Fact] public void K1_open_the_war_center() { StartRun.Fresh(typeof(WarTests), nameof(K1)); }
+    static void K1()
+    {
+        using (var run = new StartRun(SeedWar))
+        {
+            OpenWar(run);
+            foreach (string c in new[] { "getPVPList", "getPvpCdTime", "getPvpLog", "getFieldLog", "strategy", "rank" }) Assert.Equal(1, run.Sent(c));
+            Assert.Equal("5/10", run.Label(War + "/MainCompetition/explabel"));
+            Assert.Equal("Bob", run.Label(War + "/MainCompetition/node/everyrole1/rolename"));
+            Assert.Equal("num_02_001", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 1st
+            run.Click(War + "/ButtonRankCom");
+            Assert.True(run.Shown(War + "/MainRanking") && !run.Shown(War + "/MainCompetition"));
+            Assert.True(run.Until(() => run.Shown(War + "/MainRanking/leftUp/LUp2")));
+            Assert.Equal("Dan", run.Label(War + "/MainRanking/leftUp/LUp2/rolename"));
+            run.Click(War + "/Close");
+            Assert.False(run.Shown(War));
+            lock (run.Errors) Assert.Empty(run.Errors);
+        }
+    }
+
+    [Fact] public void K2_challenge_an_arena_opponent() { StartRun.Fresh(typeof(WarTests), nameof(K2)); }
+    static void K2()
+    {
+        using (var run = new StartRun(SeedWar))
+        {
+            OpenWar(run);
+            run.Click(War + "/MainCompetition/node/everyrole1");
+            Assert.True(run.Shown("UIContainer/popForForma(Clone)"));
+            Assert.EndsWith(" Bob", run.Label("popForForma(Clone)/detail"));
+            run.Click("popForForma(Clone)/sureBtn");
+            Assert.True(run.Until(() => run.Sent("pvpWithUser") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle");
+            Assert.Equal(run.Server.State.RoleByName("Bob").Ucode, (string)run.Server.RequestsNamed("pvpWithUser")[0].Json["enemyucode"]);
+            Assert.Equal(4, CacheManager.SP.userVo.ChallgeCount);
+        }
+    }
+
+    [Fact] public void K3_buy_more_arena_challenges() { StartRun.Fresh(typeof(WarTests), nameof(K3)); }
+    static void K3()
+    {
+        using (var run = new StartRun(s => { SeedWar(s); s.State.RoleByName("Alice").RankCount = 0; }))
+        {
+            OpenWar(run);
+            Assert.Equal("0/10", run.Label(War + "/MainCompetition/explabel"));
+            run.Click(War + "/MainCompetition/plusBtn");
+            Assert.True(run.Shown("UIContainer/popForForma(Clone)"));
+            run.Click("popForForma(Clone)/sureBtn");
+            Assert.True(run.Until(() => run.Label(War + "/MainCompetition/explabel") == "5/10"));
+            Assert.Equal(1, run.Sent("buyChallgeCount"));
+            Assert.Equal(400, run.Server.State.RoleByName("Alice").Diamond);
+            Assert.Equal(400, CacheManager.SP.userVo.Diamond);
+            Assert.False(run.Shown("UIContainer/popForForma(Clone)"));
+        }
+    }
+
+    [Fact] public void K4_claim_the_arena_rank_reward() { StartRun.Fresh(typeof(WarTests), nameof(K4)); }
+    static void K4()
+    {
+        using (var run = new StartRun(s => { SeedWar(s); s.State.RoleByName("Alice").PvpGiftState = 1; }))
+        {
+            OpenWar(run);
+            run.Click(War + "/MainCompetition/receiveBtn");
+            Assert.True(run.Shown("UIContainer/reward(Clone)") && !run.Shown(War));
+            Assert.True(run.Until(() => run.Label("reward(Clone)/nexttime") == "00:00:00"));   // the 1st place's reward waits
+            run.Click("reward(Clone)/receiveBtn");
+            Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)/back/item(Clone)")));
+            var gift = run.Server.RequestsNamed("getPvpGift").Single();
+            Assert.Equal("5005", (string)gift.Json["code"]);
+            Assert.Equal("*6", run.Label("ShowGoods(Clone)/back/item(Clone)/item/Label_Num"));
+            Assert.Equal(-1, run.Server.State.RoleByName("Alice").PvpGiftState);
+            run.Click("reward(Clone)/close");
+            Assert.True(run.Shown(War) && !run.Shown("UIContainer/reward(Clone)"));
+        }
+    }
+
+    [Fact] public void K5_revenge_from_the_battle_reports() { StartRun.Fresh(typeof(WarTests), nameof(K5)); }
+    static void K5()
+    {
+        using (var run = new StartRun(s =>
+        {
+            SeedWar(s);
+            var a = s.State.RoleByName("Alice"); string bob = s.State.RoleByName("Bob").Ucode;
+            a.PvpLogs.Add(GameServerStandIn.Commands.O("startdate", "2026-01-02 10:00:00", "enemyucode", bob, "enemyrname", "Bob", "result", 0, "active", 0, "rank", 2));
+            a.FieldLogs.Add(GameServerStandIn.Commands.O("startdate", "2026-01-01 10:00:00", "enemyucode", bob, "enemyrname", "Bob", "result", 0, "active", 0, "times", 1, "type", "1", "logCode", "77"));
+        }))
+        {
+            OpenWar(run);
+            run.Click(War + "/ButtonReport");
+            var arena = run.Find(War + "/MainReport/gridCompe").GetComponentsInChildren<record>();
+            var terr = run.Find(War + "/MainReport/gridCompe").GetComponentsInChildren<TerrRecord>();
+            Assert.Equal("Bob", Assert.Single(arena).enemyName.text);
+            Assert.Equal("1", Assert.Single(terr).timesLabel.text);
+            Assert.True(GameHost.StartScene.Tap(terr[0].revengeBtn));
+            Assert.True(run.Until(() => run.Sent("revenge") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no territory revenge");
+            Assert.Equal("77", (string)run.Server.RequestsNamed("revenge")[0].Json["logCode"]);
+        }
+    }
+
+    [Fact] public void K6_territory_find_targets_and_occupy() { StartRun.Fresh(typeof(WarTests), nameof(K6)); }
+    static void K6()
+    {
+        using (var run = new StartRun(SeedWar))
+        {
+            OpenWar(run);
+            run.Click(War + "/ButtonTerritory");
+            run.Click(War + "/MainTerritory/sceneOne/searchBtn");
+            string row = War + "/MainTerritory/sceneTwo/grid/rolesel0";
+            Assert.True(run.Until(() => run.Shown(row)), "no targets");
+            Assert.False(run.Shown(War + "/MainTerritory/sceneOne"));
+            Assert.Equal("Dan", run.Label(row + "/rolename"));      // Bob is a friend: not a target
+            Assert.Equal("900", run.Label(row + "/maxget"));
+            run.Click(row + "/occupyBtn");
+            Assert.True(run.Until(() => run.Sent("occupyUser") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle");
+            Assert.Equal(run.Server.State.RoleByName("Dan").Ucode, (string)run.Server.RequestsNamed("occupyUser")[0].Json["enemyucode"]);
+        }
+    }
+
+    [Fact] public void K7_break_free_when_occupied() { StartRun.Fresh(typeof(WarTests), nameof(K7)); }
+    static void K7()
+    {
+        using (var run = new StartRun(s =>
+        {
+            SeedWar(s);
+            var a = s.State.RoleByName("Alice");
+            a.Bully = s.State.RoleByName("Dan").Ucode; a.BullySince = GameServerStandIn.GameState.Now - 3600;
+        }))
+        {
+            OpenWar(run);
+            string three = War + "/MainTerritory/sceneThree";
+            Assert.True(run.Until(() => run.Shown(three) && run.Label(three + "/roleName") == "Dan"), "occupier not shown");
+            int shown = int.Parse(run.Label(three + "/money")), gold = CacheManager.SP.userVo.Gold;
+            Assert.InRange(shown, 7560, 7600);   // level 30 × ~3600 s × 0.07
+            run.Click(three + "/cancle");
+            Assert.True(run.Until(() => run.Sent("rescind") == 1));
+            Assert.True(run.Shown(War + "/MainTerritory/sceneOne") && !run.Shown(three));
+            Assert.Equal(gold + shown, CacheManager.SP.userVo.Gold);
+            Assert.Equal("none", CacheManager.SP.userVo.bullyucode);
+            Assert.Equal("none", run.Server.State.RoleByName("Alice").Bully);
+        }
+    }
 }
