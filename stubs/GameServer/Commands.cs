@@ -266,7 +266,9 @@ namespace GameServerStandIn
                 ["refreshGame"] = c =>
                 {
                     var f = St.RoleByUcode(c.S("friendcode")) ?? c.Me;
-                    return A(O("isoccupy", 0, "occupysec", 0, "occupydragon", A(), "occupyucode", "none", "occupyurolename", "none"), Fresh(f.Buildings),
+                    var o = St.RoleByUcode(f.Bully);   // the friend's occupier
+                    return A(O("isoccupy", o == null ? 0 : 1, "occupysec", o == null ? 0 : f.BullySince, "occupydragon", o == null ? A() : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])),
+                        "occupyucode", f.Bully, "occupyurolename", o == null ? "none" : o.RoleName), Fresh(f.Buildings),
                         L(f.EconDragons), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
                 },
                 ["getPackage"] = c =>
@@ -638,7 +640,14 @@ namespace GameServerStandIn
                     c.Me.Bully = "none"; c.Me.Gold += (int)r["occupygain"];
                     return r;
                 },
-                ["subagentmoney"] = c => 0,
+                ["subagentmoney"] = c =>   // the occupier collects rent from the role it occupies
+                {
+                    string tok; c.R.Form.TryGetValue("token", out tok);
+                    var me = St.RoleByToken(tok ?? "") ?? c.Me; var f = St.RoleByUcode(c.S("ucode"));   // "ucode" names the occupied role here
+                    int rent = f != null && f.Bully == me.Ucode ? f.Level * 10 : 0;
+                    me.Gold += rent;
+                    return rent;
+                },
                 ["subagentSelfmoney"] = c => { int share = c.Me.Bully == "none" ? 0 : c.Me.Level * 10; c.Me.Gold += share; return share; },   // the occupied role's share
                 // ---- DNA lab ----
                 ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", 10),
