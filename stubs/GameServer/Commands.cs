@@ -85,7 +85,7 @@ namespace GameServerStandIn
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
                 "pvpgiftstate", r.PvpGiftState, "isoccupy", r.Bully == "none" ? 0 : 1, "occupysec", r.BullySince, "occupyucode", r.Bully, "rankcount", r.RankCount, "bullyucode", r.Bully, "buyexplorenumcount", 0,
-                "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
+                "pvptime", 0, "isreceive", r.ShareTaken ? 1 : 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
         List<object> Fresh(List<Dictionary<string, object>> builds)
@@ -637,10 +637,16 @@ namespace GameServerStandIn
                     if (c.Me.Bully == "none") return Null;
                     long held = GameState.Now - c.Me.BullySince;
                     var r = O("occupygain", (int)(c.Me.Level * held * 0.07), "controlsec", held, "occupysec", c.Me.BullySince, "occupyucode", c.Me.Bully);
-                    c.Me.Bully = "none"; c.Me.Gold += (int)r["occupygain"];
+                    c.Me.Bully = "none"; c.Me.ShareTaken = false; c.Me.Gold += (int)r["occupygain"];
                     return r;
                 },
-                ["subagentmoney"] = c =>   // the occupier collects rent from the role it occupies
+                ["subagentmoney"] = c =>   // the occupied role's commission, once
+                {
+                    int share = c.Me.Bully == "none" || c.Me.ShareTaken ? 0 : c.Me.Level * 10;
+                    c.Me.Gold += share; c.Me.ShareTaken |= share > 0;
+                    return share;
+                },
+                ["subagentSelfmoney"] = c =>   // the occupier collects rent from the role it occupies
                 {
                     string tok; c.R.Form.TryGetValue("token", out tok);
                     var me = St.RoleByToken(tok ?? "") ?? c.Me; var f = St.RoleByUcode(c.S("ucode"));   // "ucode" names the occupied role here
@@ -648,7 +654,6 @@ namespace GameServerStandIn
                     me.Gold += rent;
                     return rent;
                 },
-                ["subagentSelfmoney"] = c => { int share = c.Me.Bully == "none" ? 0 : c.Me.Level * 10; c.Me.Gold += share; return share; },   // the occupied role's share
                 // ---- DNA lab ----
                 ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", 10),
                 ["charge"] = c => { Pay(c.Me, 50, 0); return Bottles(c.Me, 5, -50); },

@@ -83,6 +83,10 @@ public class WarTests
             Assert.True(run.Until(() => run.Sent("pvpWithUser") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle");
             Assert.Equal(run.Server.State.RoleByName("Bob").Ucode, (string)run.Server.RequestsNamed("pvpWithUser")[0].Json["enemyucode"]);
             Assert.Equal(4, CacheManager.SP.userVo.ChallgeCount);
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopPvpUp(Clone)")), "no result");   // won
+            run.Click("PopPvpUp(Clone)/close");
+            Assert.True(run.Until(() => run.Shown(War) && EngineHost.LoadedLevelName == "World2DScene"), "war center not reopened");
+            Assert.Equal(2, run.Sent("getPVPList"));
         }
     }
 
@@ -187,6 +191,74 @@ public class WarTests
             Assert.Equal(gold + shown, CacheManager.SP.userVo.Gold);
             Assert.Equal("none", CacheManager.SP.userVo.bullyucode);
             Assert.Equal("none", run.Server.State.RoleByName("Alice").Bully);
+        }
+    }
+
+    // K8: the occupied role's commission from the bubble over the occupier's dinos on its own map.
+    [Fact] public void K8_territory_commission_when_occupied() { StartRun.Fresh(typeof(WarTests), nameof(K8)); }
+    static void K8()
+    {
+        using (var run = new StartRun(s =>
+        {
+            SeedWar(s);
+            var a = s.State.RoleByName("Alice");
+            a.Bully = s.State.RoleByName("Dan").Ucode; a.BullySince = GameServerStandIn.GameState.Now - 3600;
+        }))
+        {
+            LogIn(run);
+            Assert.True(run.Until(() => run.Find("machine/machine_01_0/worldBubble") != null), "no bubble");
+            Assert.Equal(run.Server.State.RoleByName("Dan").Ucode, (string)run.Server.RequestsNamed("getDragonCode").Single().Json["ucode"]);
+            int gold = CacheManager.SP.userVo.Gold;
+            run.Click("machine/machine_01_0/worldBubble");
+            Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal(1, run.Sent("subagentmoney"));
+            Assert.EndsWith(" 300", run.Label("popForForma(Clone)/detail"));
+            Assert.Equal(gold + 300, CacheManager.SP.userVo.Gold);
+            Assert.Equal(50300, run.Server.State.RoleByName("Alice").Gold);
+            Assert.Null(run.Find("machine/machine_01_0/worldBubble"));
+        }
+    }
+
+    /// <summary>Visits friend Bob (occupied by the named role) from the friend list and taps the bubble over his occupier's dinos.</summary>
+    static void TapFriendBubble(StartRun run)
+    {
+        LogIn(run);
+        run.Click("MainUI(Clone)/downBtns/right/Button3");
+        Assert.True(run.Until(() => run.Shown("defScrollView/defFriendItem(Clone)_0")), "friend list did not open");
+        run.Click("defScrollView/defFriendItem(Clone)_0");
+        run.Click("FriendUI(Clone)/defBtnVisit");
+        Assert.True(run.Until(() => run.Find("machine/machine_01_0/friendBubble") != null, 60f), "no bubble at Bob's");
+        run.Wait(1f);
+        run.Click("machine/machine_01_0/friendBubble");
+    }
+
+    static System.Action<GameServerStandIn.GameServer> BobOccupiedBy(string occupier)
+    {
+        return s => { SeedWar(s); var b = s.State.RoleByName("Bob"); b.Bully = s.State.RoleByName(occupier).Ucode; b.BullySince = GameServerStandIn.GameState.Now - 600; };
+    }
+
+    [Fact] public void K8_territory_rent_from_an_occupied_friend() { StartRun.Fresh(typeof(WarTests), nameof(K8Rent)); }
+    static void K8Rent()
+    {
+        using (var run = new StartRun(BobOccupiedBy("Alice")))
+        {
+            TapFriendBubble(run);
+            Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal(run.Server.State.RoleByName("Bob").Ucode, (string)run.Server.RequestsNamed("subagentSelfmoney").Single().Json["ucode"]);
+            Assert.EndsWith(" 10", run.Label("popForForma(Clone)/detail"));   // Bob's level 1 × 10
+            Assert.Equal(50010, run.Server.State.RoleByName("Alice").Gold);
+        }
+    }
+
+    [Fact] public void K8_rob_a_friend_occupied_by_another() { StartRun.Fresh(typeof(WarTests), nameof(K8Rob)); }
+    static void K8Rob()
+    {
+        using (var run = new StartRun(BobOccupiedBy("Dan")))
+        {
+            TapFriendBubble(run);
+            Assert.True(run.Until(() => run.Sent("rodTarget") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle: " + EngineHost.LoadedLevelName + run.Sent("rodTarget") + string.Join("\n", run.Errors));
+            Assert.Equal(4f, FightManager.SP.PvpBattleValue.x);
+            Assert.Equal(50, warReportData.SP.RobRewardMoney);
         }
     }
 }
