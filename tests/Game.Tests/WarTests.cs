@@ -261,4 +261,36 @@ public class WarTests
             Assert.Equal(50, warReportData.SP.RobRewardMoney);
         }
     }
+
+    // K6: with no one but friends to occupy, the search says so (key 5252) and the search page stays.
+    [Fact] public void K6_no_territory_targets() { StartRun.Fresh(typeof(WarTests), nameof(K6None)); }
+    static void K6None()
+    {
+        using (var run = new StartRun(s => { SeedWar(s); s.State.Roles.Remove(s.State.RoleByName("Dan")); }))
+        {
+            OpenWar(run);
+            run.Click(War + "/ButtonTerritory");
+            run.Click(War + "/MainTerritory/sceneOne/searchBtn");
+            Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal(CacheManager.languageConfigMap["5252"].Desc, run.Label("popForForma(Clone)/detail"));
+            Assert.True(run.Shown(War + "/MainTerritory/sceneOne/searchBtn"));
+        }
+    }
+
+    // K3: buying challenges needs more than 10 diamonds: with 10, a notice (key 5376) and nothing is bought.
+    [Fact] public void K3_too_few_diamonds_to_buy_challenges() { StartRun.Fresh(typeof(WarTests), nameof(K3Poor)); }
+    static void K3Poor()
+    {
+        using (var run = new StartRun(s => { SeedWar(s); var a = s.State.RoleByName("Alice"); a.RankCount = 0; a.Diamond = 10; }))
+        {
+            OpenWar(run);
+            run.Click(War + "/MainCompetition/plusBtn");
+            Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal(CacheManager.languageConfigMap["5376"].Desc, run.Label("popForForma(Clone)/detail"));
+            run.Click("popForForma(Clone)/sureBtn");
+            run.Wait(0.5f);
+            Assert.Equal(0, run.Sent("buyChallgeCount"));
+            Assert.Equal("0/10", run.Label(War + "/MainCompetition/explabel"));
+        }
+    }
 }
