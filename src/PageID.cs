@@ -4,6 +4,6 @@
 public enum PageID
 {
     dinoPage = 1,
-    goodsPage = 2,
+    goodsPage = 0,
     equipPage = 3
 }

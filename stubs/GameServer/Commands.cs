@@ -224,7 +224,9 @@ namespace GameServerStandIn
                 {
                     if (St.AccountById(c.S("userId")) == null) throw new ServerError(2003);
                     if (St.RoleByName(c.S("rolename")) != null) throw new ServerError(2004);
-                    return LoginArray(St.RoleOfUser(c.S("userId")) ?? St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)));
+                    var made = St.RoleOfUser(c.S("userId"));
+                    if (made == null) { made = St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)); St.SetMainTask(made, GameState.FirstGuideTask); }
+                    return LoginArray(made);
                 },
                 ["loginGame"] = c =>
                 {
@@ -713,7 +715,8 @@ namespace GameServerStandIn
                 {
                     var t = Find(c.Me.Tasks, "taskcode", c.S("taskcode"));
                     c.Me.Gold += (int)Num(Row("giftConfig", (int)Num(Row("taskConfig", t["taskcode"]), "gift_code", 1)), "gold", 0);
-                    if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
+                    if ((int)t["type"] == 0 && Row("taskConfig", (int)t["taskcode"] + 1) != null) St.SetMainTask(c.Me, (int)t["taskcode"] + 1);   // the main line goes on
+                    else if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
                     return L(c.Me.Tasks);
                 },
                 ["addTaskProcess"] = c =>

@@ -56,7 +56,7 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in EngineHost.AllObjects())
-                if (go.activeInHierarchy) { Component c = go.GetComponent(type); if (c != null) return c; }
+                if (go.activeInHierarchy) { Component c = go.FindComponent(type); if (c != null) return c; }   // only existing parts, never made up
             return null;
         }
         public static T FindObjectOfType<T>() where T : Object { return FindObjectOfType(typeof(T)) as T; }
