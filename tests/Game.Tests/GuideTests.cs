@@ -56,4 +56,62 @@ public class GuideTests
             Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
+
+    /// <summary>Logs in as ann (ExplorationTests.SeedExplorer) whose main task is the guide task code; waits for the task window.</summary>
+    static void EnterAtGuideTask(StartRun run)
+    {
+        run.ToLoginScreen();
+        run.Click(Login + "/BtnAccount");
+        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
+        run.Type("login/login_name_input", "ann");
+        run.Type("login/login_passwd_input", "secret1");
+        run.Click("login/StartLoginBtn");
+        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/TaskUI(Clone)"), 60f), "no task window " + GameHost.StartScene.Screen());
+    }
+    static System.Action<GameServerStandIn.GameServer> AtTask(int code, int level)
+    {
+        return s => { ExplorationTests.SeedExplorer(s); var r = s.State.RoleByName("Ann"); s.State.SetMainTask(r, code); r.Level = level; };
+    }
+
+    // Guide 4 (main task 16): the trade centre shows see-through; tapping it fights guide battle 5000; the result
+    // screen's return button leads back to the town, where the task window opens with its claim lit.
+    [Fact] public void N1_guide_4_fights_its_guide_battle_and_is_claimed() { StartRun.Fresh(typeof(GuideTests), nameof(N1Battle)); }
+    static void N1Battle()
+    {
+        using (var run = new StartRun(AtTask(16, 1)))
+        {
+            EnterAtGuideTask(run);
+            run.Click("TaskUI(Clone)/CloseBtn");
+            Assert.True(run.Until(() => NewbieGuideManager.Instance.newbieGuideID == 4 && run.Shown("build_12_x")), "guide 4 did not start");
+            Assert.True(HandShown());
+            run.Click("build_12_x");
+            Assert.True(run.Until(() => run.Shown("BattleOverUI(Clone)/Panel/Win/retButton"), 60f), "no result screen");
+            Assert.Equal("5000", run.Server.RequestsNamed("guideBattle").Single().Json["guancode"].ToString());
+            Assert.Equal("Battle2DScene", EngineHost.LoadedLevelName);
+            run.Wait(0.5f);
+            run.Click("BattleOverUI(Clone)/Panel/Win/retButton");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "World2DScene" && run.Shown("UIContainer/TaskUI(Clone)")), "no task window in town");
+            Assert.True(run.Until(() => run.Find("TaskUI(Clone)/mainTask/MComplateBtn").GetComponent<BoxCollider>().enabled));
+            run.Click("TaskUI(Clone)/mainTask/MComplateBtn");
+            Assert.True(run.Until(() => run.Sent("taskComplete") == 1 && CacheManager.SP.taskVo.mainTask.taskcode == 17));
+            Assert.Equal(17, (int)run.Server.State.RoleByName("Ann").Tasks.Single(t => (int)t["type"] == 0)["taskcode"]);
+        }
+    }
+
+    // Guide 12 (main task 24) waits for level 5: at level 4 closing the task window starts no guide.
+    [Fact] public void N1_a_later_guide_waits_for_its_level() { StartRun.Fresh(typeof(GuideTests), nameof(N1Level)); }
+    static void N1Level()
+    {
+        using (var run = new StartRun(AtTask(24, 4)))
+        {
+            EnterAtGuideTask(run);
+            Assert.Equal("Tutorial 12", run.Label("TaskUI(Clone)/mainTask/MMissionTitle"));
+            run.Click("TaskUI(Clone)/CloseBtn");
+            Assert.True(run.Until(() => run.Sent("getPackage") >= 6 && !run.Shown("UIContainer/TaskUI(Clone)")));
+            run.Wait(1f);
+            Assert.False(NewbieGuideManager.Instance.isGuide);
+            Assert.Equal(0, NewbieGuideManager.Instance.newbieGuideID);
+            Assert.False(run.Shown("UIContainer/NewbieGuideDesc(Clone)"));
+        }
+    }
 }
