@@ -107,7 +107,7 @@ namespace GameServerStandIn
                     {
                         var role = server.State.RoleByToken(Str(data, "token"));
                         if (role != null) { c.Ucode = role.Ucode; c.RoleName = role.RoleName; }
-                        Send(c, "chat.loginReturn", Commands.O("messages", server.State.RecentChat(), "systemMessages", new List<object>(), "status", role != null ? "ok" : "fail"));
+                        Send(c, "chat.loginReturn", Commands.O("messages", server.State.RecentChat(), "systemMessages", server.State.SystemMessages.Cast<object>().ToList(), "status", role != null ? "ok" : "fail"));
                         break;
                     }
                 case "chat.room":
@@ -140,6 +140,14 @@ namespace GameServerStandIn
         }
 
         List<Client> Others(Client c) { lock (clients) return clients.Where(o => o != c && o.Ucode != "").ToList(); }
+
+        /// <summary>A live event the server announces (marquee): chat.notice {code, data} to every logged-in client.</summary>
+        public void Notice(int code, params string[] data)
+        {
+            List<Client> to;
+            lock (clients) to = clients.Where(o => o.Ucode != "").ToList();
+            foreach (var o in to) Send(o, "chat.notice", Commands.O("code", code, "data", data.Cast<object>().ToList()));
+        }
 
         static string Str(JsonData d, string k) { return d != null && d.IsObject && d.Keys.Contains(k) && d[k] != null ? d[k].ToString() : ""; }
 

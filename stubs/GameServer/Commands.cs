@@ -84,7 +84,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", r.BuyExploreLeft,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -237,8 +237,17 @@ namespace GameServerStandIn
                 ["randomname"] = c => "Player" + St.NewId(),
                 ["storeUpgrade"] = c => { Pay(c.Me, c.S("currencytype") == "0" ? 1000 : 0, c.S("currencytype") == "1" ? 10 : 0); return LoginArray(c.Me); },
                 ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
-                ["buyExplorenum"] = c => { Pay(c.Me, 0, 10); c.Me.Explore = c.Me.ExploreMax; return c.Me.Explore; },
-                ["getOnlineMessage"] = c => A(O("time", 300, "step", c.Me.OnlineStep)),
+                // Energy refill for 200 diamonds (taken from the unstable ones first, as the client counts); 1: no buys left, 2: too few diamonds.
+                ["buyExplorenum"] = c =>
+                {
+                    var r = c.Me;
+                    if (r.BuyExploreLeft <= 0) return 1;
+                    if (r.Diamond + r.Undiamond < 200) return 2;
+                    int u = Math.Min(r.Undiamond, 200); r.Undiamond -= u; r.Diamond -= 200 - u;
+                    r.BuyExploreLeft--; r.Explore = r.ExploreMax;
+                    return r.Explore;
+                },
+                ["getOnlineMessage"] = c => A(O("time", c.Me.OnlineWait, "step", c.Me.OnlineStep)),
                 ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pvpexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
@@ -249,9 +258,9 @@ namespace GameServerStandIn
                 },
                 ["getSkipTimes"] = c => c.Me.SkipTimes,
                 ["reduceOneSkipTimes"] = c => c.Me.SkipTimes = Math.Max(0, c.Me.SkipTimes - 1),
-                ["getEvaluate"] = c => "none",
-                ["addEvaluate"] = c => "1",
-                ["getAdsWards"] = c => { c.Me.Diamond += 5; return 5; },
+                ["getEvaluate"] = c => c.Me.Evaluated,
+                ["addEvaluate"] = c => { c.Me.Evaluated = 1; return "1"; },
+                ["getAdsWards"] = c => { c.Me.Undiamond += 5; return 5; },
                 ["buyChallgeCount"] = c => { Pay(c.Me, 0, 100); c.Me.RankCount += 5; return c.Me.RankCount + "/" + c.Me.Diamond; },
                 ["refreshState"] = c =>
                 {
@@ -294,7 +303,7 @@ namespace GameServerStandIn
                 {
                     var to = St.RoleByUcode(c.S("friend_ucode")) ?? St.RoleByName(c.S("friend_ucode"));
                     if (to == null) return A("0");
-                    to.Mails.Add(O("roleid", c.Me.RoleId, "title", c.S("title"), "text", c.S("text"), "readable", "0", "date", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "mailid", (long)St.NewId(), "istag", "0"));
+                    to.Mails.Add(O("roleid", c.Me.RoleName, "title", B64(c.S("title")), "text", B64(c.S("text")), "readable", "0", "date", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "mailid", (long)St.NewId(), "istag", "0"));
                     return A("1");
                 },
                 ["readMail"] = c => { foreach (var m in c.Me.Mails.Where(m => "" + m["mailid"] == c.S("mailid"))) m["readable"] = "1"; return Null; },
@@ -439,7 +448,7 @@ namespace GameServerStandIn
                 },
                 // ---- friends ----
                 ["showFriend"] = c => FriendList(c.Me),
-                ["refreshFrindState"] = c => FriendList(c.Me),
+                ["refreshFrindState"] = c => L(FriendList(c.Me).Where(f => (string)((Dictionary<string, object>)f)["invade"] == "0")),
                 ["searchRadomRole"] = c => L(St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Take(10).Select(r => St.Friend(c.Me, r, "0"))),
                 ["searchFriendByRoleName"] = c => L(St.Roles.Where(r => r != c.Me && (c.S("rolename") == "" || r.RoleName.Contains(c.S("rolename")))).Take(10).Select(r => St.Friend(c.Me, r, "0"))),
                 ["applyFriend"] = c =>
@@ -736,7 +745,7 @@ namespace GameServerStandIn
                 ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; c.Me.Gold += 100; return c.Me.Active; },
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
-                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
+                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.OnlineWait = 300; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
                 ["getActivityByUcode"] = c => A(),
                 ["recevieActivityGift"] = c => O("index", c.I("index"), "code", Codes("giftConfig").DefaultIfEmpty(1).First()),
                 // ---- seven-day event ----
@@ -766,6 +775,9 @@ namespace GameServerStandIn
                 ["ios_order"] = c => O("failCode", "fail", "result", "0,0"),
             };
         }
+
+        /// <summary>Mail title and text as the client reads them: Base64 of the UTF-8 text; "roleid" is the sender's role name (shown as "from", the reply address).</summary>
+        public static string B64(string s) { return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(s)); }
 
         List<object> Bottles(Role r, int fill, int delta)
         {
