@@ -9,7 +9,7 @@
 //                             hosts fail unless loopback or AllowUnmappedHosts.
 //   ApplicationPause(paused)  the app goes to the background (true) or comes back (false): OnApplicationPause to all scripts.
 //   QuitRequested             set by Application.Quit.     Reset()  clears all objects, scenes and state (tests).
-//   RunFor(seconds) / RunUntil(cond, timeout)  tick with a fixed step; while a WWW is pending they sleep in real time.
+//   RunFor(seconds) / RunUntil(cond, timeout)  tick with a fixed step; a pending WWW is waited for in real time first.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -190,7 +190,10 @@ namespace UnityEngine
         }
         static void TickPaced()
         {
-            if (s_PendingWww > 0) System.Threading.Thread.Sleep((int)(Step * 1000f));
+            // The network's time is not the game's: a pending request is waited for in real time (up to 10 s)
+            // before the frame, so a slow reply doesn't let game time run on.
+            var clock = Stopwatch.StartNew();
+            while (s_PendingWww > 0 && clock.ElapsedMilliseconds < 10000) System.Threading.Thread.Sleep(1);
             Tick(Step);
         }
 
