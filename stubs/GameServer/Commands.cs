@@ -84,8 +84,8 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", r.BuyExploreLeft,
-                "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
+                "pvpgiftstate", r.PvpGiftState, "isoccupy", r.Bully == "none" ? 0 : 1, "occupysec", r.BullySince, "occupyucode", r.Bully, "rankcount", r.RankCount, "bullyucode", r.Bully, "buyexplorenumcount", r.BuyExploreLeft,
+                "pvptime", 0, "isreceive", r.ShareTaken ? 1 : 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
         List<object> Fresh(List<Dictionary<string, object>> builds)
@@ -104,7 +104,7 @@ namespace GameServerStandIn
             if (r.Token == null) r.Token = Guid.NewGuid().ToString("N");
             return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(r.EconDragons), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
                 L(r.BattleDragons), L(r.Medals), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
-                O("exploreLimt", r.ExploreMax), O("bullyname", "none"), Talent(r));
+                O("exploreLimt", r.ExploreMax), O("bullyname", r.Bully == "none" ? "none" : St.RoleByUcode(r.Bully).RoleName), Talent(r));
         }
         List<object> FriendList(Role r)
         {
@@ -252,9 +252,10 @@ namespace GameServerStandIn
                 ["getRoleMessage"] = c =>
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
+                    long occupied = c.Me.Bully == t.Ucode ? Math.Min(86400, GameState.Now - c.Me.BullySince) : 0;   // the occupier's hold on the asker
                     return O("rolename", t.RoleName, "ucode", t.Ucode, "level", t.Level, "fighting", 100, "medal", A(), "ranking", St.Roles.IndexOf(t) + 1,
-                        "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", 0,
-                        "remainOccupySecs", 0, "lostMoney", 0, "occupyLevel", 0, "isrobbed", 0);
+                        "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", occupied,
+                        "remainOccupySecs", c.Me.Bully == t.Ucode ? 86400 - occupied : 0, "lostMoney", 0, "occupyLevel", c.Me.Bully == t.Ucode ? c.Me.Level : 0, "isrobbed", 0);
                 },
                 ["getSkipTimes"] = c => c.Me.SkipTimes,
                 ["reduceOneSkipTimes"] = c => c.Me.SkipTimes = Math.Max(0, c.Me.SkipTimes - 1),
@@ -276,7 +277,9 @@ namespace GameServerStandIn
                 ["refreshGame"] = c =>
                 {
                     var f = St.RoleByUcode(c.S("friendcode")) ?? c.Me;
-                    return A(O("isoccupy", 0, "occupysec", 0, "occupydragon", A(), "occupyucode", "none", "occupyurolename", "none"), Fresh(f.Buildings),
+                    var o = St.RoleByUcode(f.Bully);   // the friend's occupier
+                    return A(O("isoccupy", o == null ? 0 : 1, "occupysec", o == null ? 0 : f.BullySince, "occupydragon", o == null ? A() : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])),
+                        "occupyucode", f.Bully, "occupyurolename", o == null ? "none" : o.RoleName), Fresh(f.Buildings),
                         L(f.EconDragons), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
                 },
                 ["getPackage"] = c =>
@@ -626,9 +629,9 @@ namespace GameServerStandIn
                     return gifts;
                 },
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
-                ["getDragonCode"] = c => "-1",
+                ["getDragonCode"] = c => { var o = St.RoleByUcode(c.S("ucode")); return o == null || o.BattleDragons.Count == 0 ? (object)"-1" : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])); },
                 ["getPvpCdTime"] = c => 0,
-                ["getPvpGift"] = c => "1",
+                ["getPvpGift"] = c => { c.Me.PvpGiftState = -c.Me.PvpGiftState; return "1"; },
                 ["getPVPList"] = c => PvpList(c),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
@@ -640,9 +643,28 @@ namespace GameServerStandIn
                 },
                 ["getPvpLog"] = c => c.Me.PvpLogs.Count == 0 ? (object)Null : L(c.Me.PvpLogs),
                 ["getFieldLog"] = c => c.Me.FieldLogs.Count == 0 ? (object)Null : L(c.Me.FieldLogs),
-                ["rescind"] = c => Null,
-                ["subagentmoney"] = c => 0,
-                ["subagentSelfmoney"] = c => 0,
+                ["rescind"] = c =>
+                {
+                    if (c.Me.Bully == "none") return Null;
+                    long held = GameState.Now - c.Me.BullySince;
+                    var r = O("occupygain", (int)(c.Me.Level * held * 0.07), "controlsec", held, "occupysec", c.Me.BullySince, "occupyucode", c.Me.Bully);
+                    c.Me.Bully = "none"; c.Me.ShareTaken = false; c.Me.Gold += (int)r["occupygain"];
+                    return r;
+                },
+                ["subagentmoney"] = c =>   // the occupied role's commission, once
+                {
+                    int share = c.Me.Bully == "none" || c.Me.ShareTaken ? 0 : c.Me.Level * 10;
+                    c.Me.Gold += share; c.Me.ShareTaken |= share > 0;
+                    return share;
+                },
+                ["subagentSelfmoney"] = c =>   // the occupier collects rent from the role it occupies
+                {
+                    string tok; c.R.Form.TryGetValue("token", out tok);
+                    var me = St.RoleByToken(tok ?? "") ?? c.Me; var f = St.RoleByUcode(c.S("ucode"));   // "ucode" names the occupied role here
+                    int rent = f != null && f.Bully == me.Ucode ? f.Level * 10 : 0;
+                    me.Gold += rent;
+                    return rent;
+                },
                 // ---- DNA lab ----
                 ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", 10),
                 ["charge"] = c => { Pay(c.Me, 50, 0); return Bottles(c.Me, 5, -50); },
