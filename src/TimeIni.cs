@@ -42,6 +42,12 @@ public class TimeIni : MonoBehaviour
         }
     }
 
+    /// <summary>换场景后，之前场景的对时回包不算本场景的请求结果（时间保留）</summary>
+    void OnLevelWasLoaded(int level)
+    {
+        isRequestOver = false;
+    }
+
     /// <summary>
     /// 当前服务器时间（秒）：上次同步的值加上同步后本地经过的秒数
     /// </summary>

@@ -3,7 +3,7 @@
 //   Tick(dt)                  runs one frame: scene switch asked last frame, FixedUpdate, Start, Update, coroutines,
 //                             Invoke, LateUpdate, end-of-frame coroutines, destroys, then a scene load asked by LoadLevel.
 //   RegisterScene(i, name, build) / LoadScene(i|name)   the scene table (LoadScene destroys every root not kept by
-//                             DontDestroyOnLoad, then runs build).  Application.LoadLevel* ask for it at end of frame.
+//                             DontDestroyOnLoad, then runs build, then OnLevelWasLoaded to all scripts).  Application.LoadLevel* ask for it at end of frame.
 //   PersistentDataPath / DataPath / StreamingAssetsPath / Platform   what Application answers.
 //   MapHost(host, "127.0.0.1:port")   WWW sends http(s) requests for that host (or "host:port") there; other
 //                             hosts fail unless loopback or AllowUnmappedHosts.
@@ -60,9 +60,13 @@ namespace UnityEngine
             KeyValuePair<string, Action> scene;
             if (!s_Scenes.TryGetValue(index, out scene)) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
             foreach (GameObject go in RootObjects()) if (!go.m_DontDestroy) go.DestroyNow();
+            bool first = LoadedLevel < 0;
             LoadedLevel = index; LoadedLevelName = scene.Key;
             Time.timeSinceLevelLoad = 0f;
             if (scene.Value != null) scene.Value();
+            // after a scene change (not the first scene) every active script hears OnLevelWasLoaded(index)
+            if (!first) foreach (MonoBehaviour b in s_Behaviours.ToArray())
+                if (!b.m_Destroyed && b.gameObject.activeInHierarchy) { object r; b.CallMethod("OnLevelWasLoaded", new object[] { index }, out r); }
         }
         internal static int SceneIndex(string name) { foreach (var kv in s_Scenes) if (kv.Value.Key == name) return kv.Key; return -1; }
         internal static void RequestScene(int index, AsyncOperation op)
