@@ -103,7 +103,7 @@ namespace GameServerStandIn
         {
             if (r.Token == null) r.Token = Guid.NewGuid().ToString("N");
             return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(r.EconDragons), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
-                L(r.BattleDragons), L(r.Medals), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
+                L(r.BattleDragons), St.MedalList(r), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
                 O("exploreLimt", r.ExploreMax), O("bullyname", "none"), Talent(r));
         }
         List<object> FriendList(Role r)
@@ -669,13 +669,14 @@ namespace GameServerStandIn
                     c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
                     return O("usepoint", 0);
                 },
-                ["getmedallist"] = c => L(c.Me.Medals),
+                ["getmedallist"] = c => St.MedalList(c.Me),
                 ["buyVip"] = c =>
                 {
-                    Pay(c.Me, 0, 50);
-                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == c.S("medal"));
-                    c.Me.Medals.Add(O("duesec", 30 * 86400, "price", 50, "state", 1, "medal", c.S("medal"), "startsec", GameState.Now));
-                    return L(c.Me.Medals);
+                    string medal = c.S("medal");
+                    Pay(c.Me, 0, GameState.MedalPrice(medal));
+                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == medal);
+                    c.Me.Medals.Add(O("duesec", medal.EndsWith("_30D") ? 30 * 86400 : 0, "price", GameState.MedalPrice(medal), "state", 1, "medal", medal, "startsec", GameState.Now));
+                    return St.MedalList(c.Me);
                 },
                 ["getLimitNum"] = c => 99,
                 ["buyGoods"] = c =>

@@ -237,6 +237,11 @@ namespace UnityEngine
                 if (ft.IsArray) { Array a = Array.CreateInstance(et, values.Count); for (int i = 0; i < a.Length; i++) a.SetValue(values[i], i); v = a; }
                 else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object o in values) l.Add(o); v = l; }
                 else v = values[0];
+                // the blank child filled in for the field gives way to the objects the line names
+                object old = f != null ? f.GetValue(c) : null;
+                GameObject blank = old is Component ? ((Component)old).gameObject : old as GameObject;
+                if (blank != null && blank.m_PlaceholderDepth > 0 && blank.transform.parent == go.transform
+                    && !values.Any(o => (o is Component ? ((Component)o).gameObject : o as GameObject) == blank)) blank.DestroyNow();
             }
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }
