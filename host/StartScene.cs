@@ -27,7 +27,8 @@ namespace GameHost
             "World:WorldCs", "SkyScene/Scen/planet", "SkyScene/Scen/mouatain", "SkyScene/Scen/mouatain_02", "SkyScene/Index",
             "GameObject/downleft", "GameObject/topright", "machine/machine_01_0", "machine/machine_01_1", "machine/machine_01_2",
             "machine/machine_01_3", "machine/machine_01_4", "ProducePos2", "ProducePos13", "ProducePos14", "ProducePos15", "tradePos",
-            "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point" };   // battle dragons' stand points
+            "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point",   // battle dragons' stand points
+            "AdBox:AdManager,BoxCollider" };   // the tappable ad object (watch an ad for diamonds)
         static readonly object[][] Scenes = {
             new object[] { 0, "LoginScene", null },
             new object[] { 1, "loading", new string[0] },
@@ -108,6 +109,7 @@ namespace GameHost
             GameObject protocol = Child(app, "ProtocolCamera", true, "Camera");
             GameObject eventPop = Child(protocol, "EventPop", true, "TweenAlpha");
             Child(eventPop, "Label_Event", true, "UILabel");
+            eventPop.SetActive(false);     // the live-event banner shows when an event comes
             GameObject lead = Child(app, "LeadCamera", true, "Camera");
             GameObject ship = Child(app, "ShipCamera", true, "Camera");
             // What each camera renders (so which taps its rays reach): bubbles 14, guide and protocol their own.
@@ -417,8 +419,8 @@ namespace GameHost
         }
 
         /// <summary>
-        /// Runs one command line: click PATH | type PATH TEXT | show [PATH] | wait SECONDS (returns the seconds to wait)
-        /// | quit. Writes what the person sees to output.
+        /// Runs one command line: click PATH | type PATH TEXT | key NAME | show [PATH] | wait SECONDS (returns the seconds to wait)
+        /// | pause | resume | quit. Writes what the person sees to output.
         /// </summary>
         public static float Execute(string line, TextWriter output)
         {
@@ -464,6 +466,14 @@ namespace GameHost
                     output.WriteLine("wait <seconds>");
                     return 0f;
                 }
+                case "key":
+                {
+                    // A device key, e.g. the Android Back key (Escape).
+                    KeyCode k;
+                    if (Enum.TryParse(rest, true, out k)) EngineHost.PressKey(k);
+                    else output.WriteLine("key Escape | Menu | Return");
+                    return 0f;
+                }
                 case "pause":
                 case "resume":
                     EngineHost.ApplicationPause(cmd == "pause");   // the app to the background and back
@@ -472,7 +482,7 @@ namespace GameHost
                     Application.Quit();
                     return 0f;
                 default:
-                    output.WriteLine("commands: click PATH | type PATH TEXT | show [PATH] | wait SECONDS | pause | resume | quit");
+                    output.WriteLine("commands: click PATH | type PATH TEXT | key NAME | show [PATH] | wait SECONDS | pause | resume | quit");
                     return 0f;
             }
         }
