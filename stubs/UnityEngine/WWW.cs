@@ -244,11 +244,7 @@ namespace UnityEngine
                 if (blank != null && blank.m_PlaceholderDepth > 0 && blank.transform.parent == go.transform
                     && !values.Any(o => (o is Component ? ((Component)o).gameObject : o as GameObject) == blank)) blank.DestroyNow();
             }
-            // a blank child made up for the field before this line set it is not part of the prefab
-            Object made = (f != null ? f.GetValue(c) : p.CanRead ? p.GetValue(c) : null) as Object;
-            GameObject mg = made is GameObject ? (GameObject)made : made is Component ? ((Component)made).gameObject : null;
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
-            if (mg != null && !ReferenceEquals(made, v) && mg.m_PlaceholderDepth > 0 && mg.transform.parent == go.transform) Object.DestroyImmediate(mg);
         }
         static Object MakeAsset(Type t, string n)
         {
