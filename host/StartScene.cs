@@ -27,7 +27,8 @@ namespace GameHost
             "World:WorldCs", "SkyScene/Scen/planet", "SkyScene/Scen/mouatain", "SkyScene/Scen/mouatain_02", "SkyScene/Index",
             "GameObject/downleft", "GameObject/topright", "machine/machine_01_0", "machine/machine_01_1", "machine/machine_01_2",
             "machine/machine_01_3", "machine/machine_01_4", "ProducePos2", "ProducePos13", "ProducePos14", "ProducePos15", "tradePos",
-            "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point" };   // battle dragons' stand points
+            "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point",   // battle dragons' stand points
+            "TradeMovePoing1", "TradeMovePoing2" };   // the way a sent trade dino walks off the map
         static readonly object[][] Scenes = {
             new object[] { 0, "LoginScene", null },
             new object[] { 1, "loading", new string[0] },

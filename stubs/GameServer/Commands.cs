@@ -99,10 +99,26 @@ namespace GameServerStandIn
                 b["duesec"] = (int)Math.Max(0, Convert.ToInt64(b["startsec"]) + (int)b["waitsec"] - GameState.Now);
             return b;
         }
+        /// <summary>Trade dinos as sent: one on a trip (state 4) counts down from startsec + waitsec; at its end it is at the
+        /// friend's home with the income (3) if it carries a gain, else back home waiting to be loaded (2).</summary>
+        List<Dictionary<string, object>> Trips(List<Dictionary<string, object>> dinos)
+        {
+            foreach (var d in dinos.Where(x => (int)x["dragonstate"] == 4 && x.ContainsKey("startsec")))
+            {
+                d["duesec"] = (int)Math.Max(0, Convert.ToInt64(d["startsec"]) + (int)d["waitsec"] - GameState.Now);
+                if ((int)d["duesec"] == 0) d["dragonstate"] = d.ContainsKey("gain") && Convert.ToInt64(d["gain"]) > 0 ? 3 : 2;
+            }
+            return dinos;
+        }
+        void Trip(Dictionary<string, object> d, long gain)
+        {
+            d["dragonstate"] = 4; d["gain"] = gain; d["startsec"] = GameState.Now;
+            d["waitsec"] = d["duesec"] = (int)Num(Row("tradeDragonConfig", d["econdragoncode"]), "Rest_tm", 60);
+        }
         List<object> LoginArray(Role r)
         {
             if (r.Token == null) r.Token = Guid.NewGuid().ToString("N");
-            return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(r.EconDragons), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
+            return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(Trips(r.EconDragons)), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
                 L(r.BattleDragons), L(r.Medals), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
                 O("exploreLimt", r.ExploreMax), O("bullyname", "none"), Talent(r));
         }
@@ -258,7 +274,7 @@ namespace GameServerStandIn
                     object p1 = type == 1 ? A(O("emailcount", me.Mails.Count(m => "" + m["readable"] == "0")))
                         : type == 2 ? A(O("friendcount", me.Friends.Count(f => f.Value == "0")))
                         : type == 3 ? L(me.Buildings.Where(b => new[] { 2, 13, 14, 15 }.Contains((int)b["bulidingcode"])).Select(b => O("bulidingcode", b["bulidingcode"], "duesec", Fresh(b)["duesec"], "state", b["bulidstate"])))
-                        : type == 4 ? L(me.EconDragons.Select(d => O("dragonstate", d["dragonstate"], "econdragonid", d["econdragonid"], "duesec", d["duesec"])))
+                        : type == 4 ? L(Trips(me.EconDragons).Select(d => O("dragonstate", d["dragonstate"], "econdragonid", d["econdragonid"], "duesec", d["duesec"])))
                         : (object)A();
                     return A(O("type", type), p1);
                 },
@@ -266,7 +282,7 @@ namespace GameServerStandIn
                 {
                     var f = St.RoleByUcode(c.S("friendcode")) ?? c.Me;
                     return A(O("isoccupy", 0, "occupysec", 0, "occupydragon", A(), "occupyucode", "none", "occupyurolename", "none"), Fresh(f.Buildings),
-                        L(f.EconDragons), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
+                        L(Trips(f.EconDragons)), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
                 },
                 ["getPackage"] = c =>
                 {
@@ -336,7 +352,8 @@ namespace GameServerStandIn
                 {
                     var d = new Dictionary<string, object>();
                     int n = Math.Max(1, sv.Table("productConfig").Count);
-                    for (int i = 1; i <= n; i++) d["" + i] = Num(Row("productConfig", i), "Base_price", 10);
+                    // The market factor on each product's base price (the client multiplies; 1.0 = the base price).
+                    for (int i = 1; i <= n; i++) d["" + i] = 1.0;
                     return d;
                 },
                 ["startProduct"] = c =>
@@ -377,13 +394,20 @@ namespace GameServerStandIn
                     return O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]);
                 },
                 ["destoryEconDragon"] = c => { var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); c.Me.EconDragons.Remove(d); return O("econdragonid", d["econdragonid"]); },
-                ["refleshEconDragon"] = c => L(c.Me.EconDragons.Select(d => O("econdragonVo", d, "friendname", "none", "friendtype", 0))),
+                ["refleshEconDragon"] = c => L(Trips(c.Me.EconDragons).Select(d =>
+                {
+                    // the friend: whose inner trade point the dino's route goes to
+                    var f = St.Roles.FirstOrDefault(r => r != c.Me && r.Inparkings.Any(i => "" + i["inparkingid"] == "" + d["inparkingid"]));
+                    return O("econdragonVo", d, "friendname", f == null ? "none" : f.RoleName, "friendtype", f == null ? 0 : f.RoleType);
+                })),
                 ["dragonEat"] = c => { var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); d["duesec"] = 0; return O("econdragonid", d["econdragonid"], "duesec", 0); },
                 ["dragonCollectCoin"] = c =>
                 {
+                    // The income the dino carried (the gain sent with its load); then it rests on its way home.
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
-                    c.Me.Gold += 100; d["dragonstate"] = 0;
-                    return A(O("gold", c.Me.Gold, "pveexp", c.Me.Pveexp), O("econdragoncode", d["econdragoncode"], "econdragonid", d["econdragonid"], "gain", 100));
+                    long gain = d.ContainsKey("gain") ? Convert.ToInt64(d["gain"]) : 0;
+                    c.Me.Gold += (int)gain; Trip(d, 0);
+                    return A(O("gold", c.Me.Gold, "pveexp", c.Me.Pveexp), O("econdragoncode", d["econdragoncode"], "econdragonid", d["econdragonid"], "gain", gain));
                 },
                 ["dragonLoadAndSend"] = c =>
                 {
@@ -394,7 +418,7 @@ namespace GameServerStandIn
                             var p = c.Me.Products.FirstOrDefault(o => "" + o["productcode"] == x["productcode"].ToString());
                             if (p != null) p["currentvolume"] = Math.Max(0, (int)p["currentvolume"] - int.Parse(x["productnum"].ToString()));
                         }
-                    d["dragonstate"] = 2;
+                    Trip(d, c.I("gain"));
                     return A(d, L(c.Me.Products));
                 },
                 ["dragonQuickEndRest"] = c => { Pay(c.Me, 0, c.I("diamond")); var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); d["duesec"] = 0; d["dragonstate"] = 0; return A(O("diamond", c.Me.Diamond), O("econdragonid", d["econdragonid"])); },

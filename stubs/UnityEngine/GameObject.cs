@@ -122,7 +122,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string className) { return AddComponent(EngineHost.FindType(className)); }
 
-        void FillPlaceholderFields(Component c)
+        internal void FillPlaceholderFields(Component c)
         {
             if (m_PlaceholderDepth >= PlaceholderMaxDepth) return;
             foreach (FieldInfo f in SerializedFields(c.GetType()))

@@ -190,8 +190,12 @@ namespace UnityEngine
                     if (t != null && go.FindComponent(t) == null) go.AddComponent(t);
                 }
             }
+            // the root's scripts take their field lines first; only the fields still empty then get blank children
+            root.isPlaceholder = false;
             foreach (Type t in m_Types) if (typeof(Component).IsAssignableFrom(t)) root.AddComponent(t);
+            root.isPlaceholder = true;
             foreach (string[] f in fields) SetField(root, ChildAt(root, f[0]), f[1].Trim(), f[2].Split(','));
+            foreach (Component c in root.m_Components.ToArray()) if (!(c is Transform)) root.FillPlaceholderFields(c);
             return root;
         }
 

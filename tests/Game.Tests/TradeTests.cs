@@ -39,4 +39,39 @@ public class TradeTests
             lock (run.Errors) Assert.DoesNotContain(run.Errors, e => e.Contains("Trade") || e.Contains("Friend") || e.Contains("Knapsack"));
         }
     }
+
+    /// <summary>Alice and Bob are friends; Alice's trade dino holds a route to Bob's inner trade point in the given state,
+    /// and Alice's store holds 500 wood and 300 stone.</summary>
+    static void SeedRoute(GameServerStandIn.GameServer s, int state)
+    {
+        WarTests.SeedFriends(s);
+        var a = s.State.RoleByName("Alice"); var b = s.State.RoleByName("Bob");
+        var d = a.EconDragons[0]; var op = a.Outparkings[0]; var ip = b.Inparkings[0];
+        ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
+        op["isbusy"] = 1; op["econdragonid"] = d["econdragonid"]; op["frienducode"] = b.Ucode;
+        d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = state;
+        a.Products.Add(GameServerStandIn.Commands.O("productid", 1, "productcode", 1, "currentvolume", 500));
+        a.Products.Add(GameServerStandIn.Commands.O("productid", 2, "productcode", 2, "currentvolume", 300));
+    }
+
+    [Fact] public void Explore() { StartRun.Fresh(typeof(TradeTests), nameof(ExploreBody)); }
+    static void ExploreBody()
+    {
+        using (var run = new StartRun(s => SeedRoute(s, 2)))
+        {
+            try { WarTests.LogIn(run); } finally { System.IO.File.WriteAllText("/tmp/j2-err.txt", string.Join("\n", run.Errors)); }
+            run.Until(() => run.Shown("RewardUI(Clone)/closeBtn"), 10f);
+            run.Click("RewardUI(Clone)/closeBtn");
+            run.Click("dino_2_s");
+            run.Until(() => run.Shown("UIContainer/TradeUI(Clone)"), 5f);
+            run.Wait(0.5f);
+            run.Click("TradeUI(Clone)/StorageScrollView/StorageUIGrid/StorageGoods1(Clone)_0/btnMy");
+            run.Click("TradeUI(Clone)/BackUp/BtnAdd");
+            run.Wait(0.3f);
+            System.IO.File.WriteAllText("/tmp/j2-scene0.txt", GameHost.StartScene.Show() + "\nERR:\n" + string.Join("\n", run.Errors));
+            run.Click("TradeUI(Clone)/BackUp/BtnDeparture");
+            run.Wait(12f);
+            System.IO.File.WriteAllText("/tmp/j2-scene.txt", GameHost.StartScene.Show() + "\nERR:\n" + string.Join("\n", run.Errors));
+        }
+    }
 }
