@@ -282,7 +282,9 @@ namespace GameServerStandIn
                 {
                     var f = St.RoleByUcode(c.S("friendcode")) ?? c.Me;
                     return A(O("isoccupy", 0, "occupysec", 0, "occupydragon", A(), "occupyucode", "none", "occupyurolename", "none"), Fresh(f.Buildings),
-                        L(Trips(f.EconDragons)), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
+                        // the home's trade dinos: its own and those whose routes end at its inner trade points
+                        L(Trips(f.EconDragons).Concat(St.Roles.Where(r => r != f).SelectMany(r => Trips(r.EconDragons))
+                            .Where(d => f.Inparkings.Any(i => "" + i["inparkingid"] == "" + d["inparkingid"])))), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
                 },
                 ["getPackage"] = c =>
                 {
