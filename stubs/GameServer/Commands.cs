@@ -84,7 +84,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", r.BuyExploreLeft,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -251,8 +251,17 @@ namespace GameServerStandIn
                 ["randomname"] = c => "Player" + St.NewId(),
                 ["storeUpgrade"] = c => { Pay(c.Me, c.S("currencytype") == "0" ? 1000 : 0, c.S("currencytype") == "1" ? 10 : 0); return LoginArray(c.Me); },
                 ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
-                ["buyExplorenum"] = c => { Pay(c.Me, 0, 10); c.Me.Explore = c.Me.ExploreMax; return c.Me.Explore; },
-                ["getOnlineMessage"] = c => A(O("time", 300, "step", c.Me.OnlineStep)),
+                // Energy refill for 200 diamonds (taken from the unstable ones first, as the client counts); 1: no buys left, 2: too few diamonds.
+                ["buyExplorenum"] = c =>
+                {
+                    var r = c.Me;
+                    if (r.BuyExploreLeft <= 0) return 1;
+                    if (r.Diamond + r.Undiamond < 200) return 2;
+                    int u = Math.Min(r.Undiamond, 200); r.Undiamond -= u; r.Diamond -= 200 - u;
+                    r.BuyExploreLeft--; r.Explore = r.ExploreMax;
+                    return r.Explore;
+                },
+                ["getOnlineMessage"] = c => A(O("time", c.Me.OnlineWait, "step", c.Me.OnlineStep)),
                 ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pvpexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
@@ -263,9 +272,9 @@ namespace GameServerStandIn
                 },
                 ["getSkipTimes"] = c => c.Me.SkipTimes,
                 ["reduceOneSkipTimes"] = c => c.Me.SkipTimes = Math.Max(0, c.Me.SkipTimes - 1),
-                ["getEvaluate"] = c => "none",
-                ["addEvaluate"] = c => "1",
-                ["getAdsWards"] = c => { c.Me.Diamond += 5; return 5; },
+                ["getEvaluate"] = c => c.Me.Evaluated,
+                ["addEvaluate"] = c => { c.Me.Evaluated = 1; return "1"; },
+                ["getAdsWards"] = c => { c.Me.Undiamond += 5; return 5; },
                 ["buyChallgeCount"] = c => { Pay(c.Me, 0, 100); c.Me.RankCount += 5; return c.Me.RankCount + "/" + c.Me.Diamond; },
                 ["refreshState"] = c =>
                 {
@@ -759,7 +768,7 @@ namespace GameServerStandIn
                 ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; c.Me.Gold += 100; return c.Me.Active; },
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
-                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
+                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.OnlineWait = 300; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
                 ["getActivityByUcode"] = c => A(),
                 ["recevieActivityGift"] = c => O("index", c.I("index"), "code", Codes("giftConfig").DefaultIfEmpty(1).First()),
                 // ---- seven-day event ----
