@@ -119,7 +119,7 @@ namespace GameServerStandIn
         {
             if (r.Token == null) r.Token = Guid.NewGuid().ToString("N");
             return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(Trips(r.EconDragons)), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
-                L(r.BattleDragons), L(r.Medals), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
+                L(r.BattleDragons), St.MedalList(r), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
                 O("exploreLimt", r.ExploreMax), O("bullyname", r.Bully == "none" ? "none" : St.RoleByUcode(r.Bully).RoleName), Talent(r));
         }
         List<object> FriendList(Role r)
@@ -240,7 +240,9 @@ namespace GameServerStandIn
                 {
                     if (St.AccountById(c.S("userId")) == null) throw new ServerError(2003);
                     if (St.RoleByName(c.S("rolename")) != null) throw new ServerError(2004);
-                    return LoginArray(St.RoleOfUser(c.S("userId")) ?? St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)));
+                    var made = St.RoleOfUser(c.S("userId"));
+                    if (made == null) { made = St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)); St.SetMainTask(made, GameState.FirstGuideTask); }
+                    return LoginArray(made);
                 },
                 ["loginGame"] = c =>
                 {
@@ -726,13 +728,14 @@ namespace GameServerStandIn
                     c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
                     return O("usepoint", 0);
                 },
-                ["getmedallist"] = c => L(c.Me.Medals),
+                ["getmedallist"] = c => St.MedalList(c.Me),
                 ["buyVip"] = c =>
                 {
-                    Pay(c.Me, 0, 50);
-                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == c.S("medal"));
-                    c.Me.Medals.Add(O("duesec", 30 * 86400, "price", 50, "state", 1, "medal", c.S("medal"), "startsec", GameState.Now));
-                    return L(c.Me.Medals);
+                    string medal = c.S("medal");
+                    Pay(c.Me, 0, GameState.MedalPrice(medal));
+                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == medal);
+                    c.Me.Medals.Add(O("duesec", medal.EndsWith("_30D") ? 30 * 86400 : 0, "price", GameState.MedalPrice(medal), "state", 1, "medal", medal, "startsec", GameState.Now));
+                    return St.MedalList(c.Me);
                 },
                 ["getLimitNum"] = c => 99,
                 ["buyGoods"] = c =>
@@ -770,7 +773,8 @@ namespace GameServerStandIn
                 {
                     var t = Find(c.Me.Tasks, "taskcode", c.S("taskcode"));
                     c.Me.Gold += (int)Num(Row("giftConfig", (int)Num(Row("taskConfig", t["taskcode"]), "gift_code", 1)), "gold", 0);
-                    if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
+                    if ((int)t["type"] == 0 && Row("taskConfig", (int)t["taskcode"] + 1) != null) St.SetMainTask(c.Me, (int)t["taskcode"] + 1);   // the main line goes on
+                    else if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
                     return L(c.Me.Tasks);
                 },
                 ["addTaskProcess"] = c =>
