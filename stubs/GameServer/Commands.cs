@@ -413,7 +413,7 @@ namespace GameServerStandIn
                     var f = St.RoleByUcode(c.S("frienducode"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["outparkingid"] == c.S("outparkingid")) ?? c.Me.Outparkings.First();
                     // The dino's goal: a free inner trade point at the friend's home. It then waits to be loaded (state 2).
-                    var ip = (f ?? c.Me).Inparkings.FirstOrDefault(i => "" + i["isbusy"] == "0");
+                    var ip = (f ?? c.Me).Inparkings.Where((p, i) => GameState.Open(f ?? c.Me, i)).FirstOrDefault(i => "" + i["isbusy"] == "0");
                     if (ip == null) throw new ServerError(3004);
                     ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
                     op["econdragonid"] = d["econdragonid"]; op["frienducode"] = c.S("frienducode"); op["isbusy"] = 1;

@@ -159,6 +159,8 @@ public class SocialTests
             Assert.Equal("Bob", run.Label("FriendHomeUI(Clone)/friends_name"));
             run.Click("FriendHomeUI(Clone)/returnBtn");
             Assert.True(run.Until(() => EngineHost.LoadedLevelName == "World2DScene" && run.Shown(Main), 60f), "did not return home");
+            run.Wait(1f);
+            lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
 

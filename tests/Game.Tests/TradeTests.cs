@@ -16,6 +16,7 @@ public class TradeTests
         using (var run = new StartRun(WarTests.SeedFriends))
         {
             WarTests.LogIn(run);
+            run.Wait(1f);   // the map shows the open trade points only (WorldCs.GetPark)
             run.Click("build_17");
             Assert.True(run.Until(() => run.Shown(FriendTrade + "/defScrollView/defFriendItem(Clone)_0")), "friend trade screen did not open");
             Assert.Equal("Bob", run.Label(FriendTrade + "/defScrollView/defFriendItem(Clone)_0/friends_name"));
