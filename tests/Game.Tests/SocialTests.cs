@@ -173,7 +173,40 @@ public class SocialTests
             run.Click("defScrollView/defFriendItem(Clone)_0");
             run.Click(Friend + "/defBtnLearnFrom");
             Assert.True(run.Until(() => EngineHost.LoadedLevelName == "Battle2DScene", 60f), "no fight");
-            Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("pvpBattle").Single().Json["enemyucode"]);
+            var sent = run.Server.RequestsNamed("pvpBattle").Single().Json;
+            Assert.Equal(R(run, "Bob").Ucode, (string)sent["enemyucode"]);
+            Assert.Equal(R(run, "Alice").Ucode, (string)sent["ucode"]);
+            // The fight plays to its end; the win popup shows the player and power, without the rank block (a friend fight).
+            const string Pop = "UIContainer/PopPvpUp(Clone)";
+            Assert.True(run.Until(() => run.Shown(Pop), 60f), "no result popup: " + string.Join("\n", run.Errors));
+            Assert.Equal("Alice", run.Label(Pop + "/Views/Rolename"));
+            Assert.Equal("100", run.Label(Pop + "/Views/PowerNum"));
+            Assert.False(run.Shown(Pop + "/Views/general"));
+            Assert.True(run.Shown(Pop + "/close"));
+            run.Click(Pop + "/close");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "World2DScene" && run.Shown(Main), 60f), "did not return home");
+            run.Wait(1f);
+            // (BattleCs.Start logs its own "…prompt" trace as an error on every fight.)
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
+        }
+    }
+
+    [Fact] public void I7_a_lost_challenge_shows_the_lose_popup() { StartRun.Fresh(typeof(SocialTests), nameof(I7Lost)); }
+    static void I7Lost()
+    {
+        using (var run = LogIn(s => s.State.RoleByName("Alice").BattleDragons[0]["totalhp"] = 1))
+        {
+            OpenFriends(run);
+            run.Click("defScrollView/defFriendItem(Clone)_0");
+            run.Click(Friend + "/defBtnLearnFrom");
+            const string Pop = "UIContainer/PopPvpDown(Clone)";
+            Assert.True(run.Until(() => run.Shown(Pop), 60f), "no result popup: " + string.Join("\n", run.Errors));
+            Assert.False(run.Shown("UIContainer/PopPvpUp(Clone)"));
+            Assert.Equal(CacheManager.languageConfigMap["5181"].Desc, run.Label(Pop + "/close/Label"));
+            run.Click(Pop + "/close");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "World2DScene" && run.Shown(Main), 60f), "did not return home");
+            run.Wait(1f);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
         }
     }
 
