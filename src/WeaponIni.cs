@@ -6,7 +6,7 @@ using LitJson;
 /// </summary>
 public class WeaponIni
 {
-    /// <summary>刷新装备铺: free 为免费刷新 (buyType -1), 否则花钻石 (buyType 1)</summary>
+    /// <summary>刷新装备铺: free 为免费刷新 (buyType 0), 否则花钻石 (buyType 1)</summary>
     public void ConnServer(bool free)
     {
         StringBuilder sb = new StringBuilder();
@@ -15,7 +15,7 @@ public class WeaponIni
         writer.WritePropertyName("ucode");
         writer.Write(CacheManager.SP.userVo.ucode);
         writer.WritePropertyName("buyType");
-        writer.Write(free ? "-1" : "1");
+        writer.Write(free ? "0" : "1");
         writer.WritePropertyName("newGuide");
         writer.Write(NewbieGuideManager.Instance.isGuide && NewbieGuideManager.Instance.newbieGuideID == 6 ? "1" : "0");
         writer.WriteObjectEnd();

@@ -29,6 +29,7 @@ namespace GameServerStandIn
         /// <summary>Reply names that differ from the request's method.</summary>
         static readonly Dictionary<string, string> ReplyName = new Dictionary<string, string> { { "areaget", "areaGet" }, { "bindRegister", "bind" } };
         const string Null = "null";
+        const int EquipRefreshCost = 10, DnaChargeGold = 50, DnaFillDiamond = 5;
 
         public static Dictionary<string, object> O(params object[] kv)
         {
@@ -500,15 +501,29 @@ namespace GameServerStandIn
                 },
                 ["refleshequip"] = c =>
                 {
-                    var l = Codes("equipConfig");
-                    if (l.Count == 0) l.Add(1);
-                    return A(A("" + l[0], "" + l[Math.Min(1, l.Count - 1)], "" + l[Math.Min(2, l.Count - 1)]), O("equipcount", c.Me.Equips.Count), 10);
+                    // buyType -1 shows the shop (a new list the first time), 0 a free refresh (while any are left), 1 a refresh
+                    // paid with diamonds. Three hits "type|code|bought"; [1] the counters the shop shows.
+                    string type = c.S("buyType");
+                    if (type == "1") Pay(c.Me, 0, EquipRefreshCost);
+                    else if (type == "0" && c.Me.EquipRefreshes <= 0) return A(A());
+                    else if (type == "0") c.Me.EquipRefreshes--;
+                    if (type != "-1" || c.Me.ShopHits.Count == 0)
+                    {
+                        var rows = sv.Table("equipConfig");
+                        var rnd = new Random();
+                        c.Me.ShopHits = Enumerable.Range(0, 3).Select(i => rows.Count == 0 ? null : rows[rnd.Next(rows.Count)]).Select(r => r == null ? "1|1|0" : r["type"] + "|" + r["code"] + "|0").ToList();
+                    }
+                    return A(L(c.Me.ShopHits), O("equipcount", c.Me.EquipRefreshes, "gold", c.Me.Gold, "diamond", c.Me.Diamond), EquipRefreshCost);
                 },
                 ["buyequip"] = c =>
                 {
+                    int index = c.I("index");
+                    if (index < 0 || index >= c.Me.ShopHits.Count || c.Me.ShopHits[index].Split('|')[1] != c.S("equipcode")) throw new ServerError(3000);
                     var e = St.Equip(c.Me, c.I("equipcode", 1));
                     Pay(c.Me, (int)Num(Row("equipConfig", e["equipcode"]), "buy_gold", 0), 0);
                     c.Me.Equips.Add(e);
+                    var hit = c.Me.ShopHits[index].Split('|');
+                    c.Me.ShopHits[index] = hit[0] + "|" + hit[1] + "|1";
                     return A(O("gold", c.Me.Gold), e);
                 },
                 ["bindequip"] = c =>
@@ -563,22 +578,44 @@ namespace GameServerStandIn
                 ["subagentmoney"] = c => 0,
                 ["subagentSelfmoney"] = c => 0,
                 // ---- DNA lab ----
-                ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", 10),
-                ["charge"] = c => { Pay(c.Me, 50, 0); return Bottles(c.Me, 5, -50); },
-                ["fillin"] = c => { Pay(c.Me, 0, 5); return Bottles(c.Me, 10, -5); },
+                ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", c.Me.FillsToday),
+                // charge (gold) and fillin (diamonds) fill every bottle: [1, 12 types, 12 amounts, gold/diamond change], [0] when short.
+                ["charge"] = c => c.Me.Gold < DnaChargeGold ? A(0) : Bottles(c.Me, DnaChargeGold, 0),
+                ["fillin"] = c => c.Me.Diamond < DnaFillDiamond ? A(0) : Bottles(c.Me, 0, DnaFillDiamond),
                 ["collect"] = c =>
                 {
-                    for (int i = 0; i < 12; i++) { c.Me.Dna[c.Me.BottleTypes[i] - 1] += c.Me.BottleNums[i]; c.Me.BottleNums[i] = 0; }
+                    for (int i = 0; i < 12; i++) { if (c.Me.BottleTypes[i] >= 0) c.Me.Dna[c.Me.BottleTypes[i]] += c.Me.BottleNums[i]; c.Me.BottleTypes[i] = -1; c.Me.BottleNums[i] = 0; }
                     return L(c.Me.Dna);
                 },
-                ["convert"] = c => A(0, c.I("type", 1), 10, 1),
+                // 1000 DNA of a kind become DNA of the next kind: [gained, type, gold change, level], [-1] when short.
+                ["convert"] = c =>
+                {
+                    int type = c.I("type");
+                    if (type < 0 || type + 1 >= c.Me.Dna.Length || c.Me.Dna[type] < 1000) return A(-1);
+                    c.Me.Dna[type] -= 1000; c.Me.Dna[type + 1] += 100;
+                    return A(100, type, 0, 0);
+                },
                 ["hatchDino"] = c =>
                 {
-                    var d = St.BattleDragon(c.Me, c.I("dragonCode", 1), 0);
-                    c.Me.BattleDragons.Add(d);
-                    return A(1, string.Join(",", c.Me.Dna), d["battledragonid"], c.I("type"));
+                    int type = c.I("type"), cost = c.I("dnaNum");
+                    if (type < 0 || type >= c.Me.Dna.Length || c.Me.Dna[type] < cost) return A(0);
+                    c.Me.Dna[type] -= cost;
+                    var d = c.I("isFighter") == 1 ? St.BattleDragon(c.Me, c.I("dragonCode", 1), 0) : St.EconDragon(c.Me, c.I("dragonCode", 1));
+                    (c.I("isFighter") == 1 ? c.Me.BattleDragons : c.Me.EconDragons).Add(d);
+                    return A(1, string.Join(",", c.Me.Dna), d.ContainsKey("battledragonid") ? d["battledragonid"] : d["econdragonid"], type);
                 },
-                ["lotteryDnaBook"] = c => Null,
+                // A draw (type 0 one hand, 1 ten) for the chosen professions (dnaType1..3, 0 none), priced by how many are
+                // chosen: [[identify code, quality]…], "8000" when the gold is short.
+                ["lotteryDnaBook"] = c =>
+                {
+                    int picks = new[] { c.I("dnaType1"), c.I("dnaType2"), c.I("dnaType3") }.Count(t => t > 0);
+                    int n = c.I("type") == 1 ? 10 : 1, price = new[] { 3000, 3400, 4000, 5000 }[picks] * n;
+                    if (c.Me.Gold < price) return "8000";
+                    c.Me.Gold -= price;
+                    var rnd = new Random();
+                    var books = Codes("identifyConfig").DefaultIfEmpty(1).ToList();
+                    return L(Enumerable.Range(0, n).Select(i => A(books[rnd.Next(books.Count)], new[] { "c", "b", "a" }[rnd.Next(3)])));
+                },
                 // ---- behaviour: time, talents, medals, shop, tasks ----
                 ["getCurrentSec"] = c => GameState.Now,
                 ["getCurrentDate"] = c => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
@@ -675,10 +712,11 @@ namespace GameServerStandIn
             };
         }
 
-        List<object> Bottles(Role r, int fill, int delta)
+        List<object> Bottles(Role r, int gold, int diamond)
         {
-            for (int i = 0; i < 12; i++) r.BottleNums[i] = fill;
-            var l = A(1); l.AddRange(L(r.BottleTypes)); l.AddRange(L(r.BottleNums)); l.Add(delta);
+            Pay(r, gold, diamond);
+            for (int i = 0; i < 12; i++) { r.BottleTypes[i] = i % 3; r.BottleNums[i] = 50 / (i % 3 + 1); }
+            var l = A(1); l.AddRange(L(r.BottleTypes)); l.AddRange(L(r.BottleNums)); l.Add(-(gold + diamond));
             return l;
         }
 
