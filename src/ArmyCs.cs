@@ -1,10 +1,12 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using LitJson;
 using UnityEngine;
 
 /// <summary>
-/// 军队界面：浏览战斗恐龙，查看属性、升品，给装备栏穿装备
+/// 军队界面：浏览战斗恐龙，查看属性、升品，装备栏（按装备类型1..3）穿脱装备、解锁装备栏
 /// </summary>
 public class ArmyCs : UIBaiscCs
 {
@@ -13,8 +15,9 @@ public class ArmyCs : UIBaiscCs
 
     //当前恐龙
     public BattledragonVo vo;
-    //右侧装备列表
+    //右侧装备列表（未穿戴的装备，格子为PageItemCs）
     public GameObject rightEqp;
+    public UIGrid eqpGrid;
 
     public UILabel dragonName;
     public UILabel levelLabel;
@@ -24,13 +27,18 @@ public class ArmyCs : UIBaiscCs
     public UILabel speedLabel;
     //升品后预计属性
     public UILabel nextLabel;
+    //升品花费
+    public UILabel costLabel;
     public GameObject leftBtn;
     public GameObject rightBtn;
     public GameObject upgradeBtn;
     public GameObject eqpBtn;
     public GameObject closeBtn;
+    //装备栏，下标+1为装备类型（slot_order），子物体"Label"显示装备名，"Lock"为未解锁
+    public List<GameObject> slots = new List<GameObject>();
 
     private List<BattledragonVo> dragons = new List<BattledragonVo>();
+    private List<GameObject> eqpItems = new List<GameObject>();
     private int index;
 
     void Awake()
@@ -53,6 +61,10 @@ public class ArmyCs : UIBaiscCs
         UIEventListener.Get(upgradeBtn).onClick = OnClik;
         UIEventListener.Get(eqpBtn).onClick = OnClik;
         UIEventListener.Get(closeBtn).onClick = OnClik;
+        for (int i = 0; i < slots.Count; i++)
+        {
+            UIEventListener.Get(slots[i]).onClick = OnSlotClik;
+        }
     }
 
     void OnEnable()
@@ -62,11 +74,12 @@ public class ArmyCs : UIBaiscCs
     }
 
     /// <summary>
-    /// 刷新恐龙列表和当前恐龙
+    /// 刷新恐龙列表、当前恐龙、装备栏和装备列表
     /// </summary>
     public void ShowDrag()
     {
-        dragons = CacheManager.SP.worldVo.dragonDataMap.Values.OrderBy(o => o.battledragonid).ToList();
+        WorldVo world = CacheManager.SP.worldVo;
+        dragons = world.dragonDataMap.Values.OrderBy(o => o.battleorder).Concat(world.pkgdragonDataMap.Values.OrderBy(o => o.battledragonid)).ToList();
         if (dragons.Count == 0)
         {
             vo = null;
@@ -86,15 +99,70 @@ public class ArmyCs : UIBaiscCs
         defLabel.text = vo.TotalCommonDF.ToString();
         speedLabel.text = vo.TotalSpeed.ToString();
         nextLabel.text = string.Empty;
+        ShowSlots();
+        ShowEqpList();
         HttpSendManager.SP.SendIsUpdateDragon(vo);
+        GameAppCs.SP.SendHttpMsg(GameAppCs.SP.registerHttpServicePath, "EquipAction.showFelement", DragonJson(), true, false, string.Empty);
+    }
+
+    private string DragonJson()
+    {
+        StringBuilder sb = new StringBuilder();
+        JsonWriter writer = new JsonWriter(sb);
+        writer.WriteObjectStart();
+        writer.WritePropertyName("ucode");
+        writer.Write(CacheManager.SP.userVo.ucode);
+        writer.WritePropertyName("battledragonid");
+        writer.Write(vo.battledragonid.ToString());
+        writer.WriteObjectEnd();
+        return sb.ToString();
+    }
+
+    //当前恐龙身上某类型的装备
+    private EquipVo WornEqp(int type)
+    {
+        return CacheManager.SP.worldVo.weaponsGet.FirstOrDefault(o => vo.equips.Contains(o.equipid) && o.Config.type == type);
+    }
+
+    private void ShowSlots()
+    {
+        for (int i = 0; i < slots.Count; i++)
+        {
+            EquipVo eqp = WornEqp(i + 1);
+            slots[i].transform.Find("Lock").gameObject.SetActive(i >= vo.slotnum);
+            slots[i].transform.Find("Label").GetComponent<UILabel>().text = eqp == null ? string.Empty : eqp.Config.name;
+        }
+    }
+
+    //未穿戴的装备
+    private void ShowEqpList()
+    {
+        for (int i = 0; i < eqpItems.Count; i++)
+        {
+            Destroy(eqpItems[i]);
+        }
+        eqpItems.Clear();
+        GameObject org = UI_2DManagerCs.SP.uiMap[PageItemCs.NAME].obj as GameObject;
+        foreach (EquipVo eqp in CacheManager.SP.worldVo.weaponsGet.Where(o => o.isbind == 0))
+        {
+            GameObject obj = NGUITools.AddChild(eqpGrid.gameObject, org);
+            obj.name = "eqp" + eqp.equipid;
+            PageItemCs item = obj.GetComponent<PageItemCs>();
+            item.Type = 3;
+            item.Data = eqp;
+            item.InitLoad();
+            UIEventListener.Get(obj).onClick = OnEqpClik;
+            eqpItems.Add(obj);
+        }
+        eqpGrid.Reposition();
     }
 
     /// <summary>
-    /// 装备类型对应的装备栏序号（1起）；没有选中恐龙返回0
+    /// 装备类型对应的装备栏序号（1起）；栏位未解锁或已穿同类型装备返回0
     /// </summary>
     public int CheckEqp(int type)
     {
-        if (vo == null)
+        if (vo == null || type > vo.slotnum || WornEqp(type) != null)
         {
             return 0;
         }
@@ -103,19 +171,35 @@ public class ArmyCs : UIBaiscCs
 
     private void Replace(BattledragonVo dragon)
     {
-        CacheManager.SP.worldVo.dragonDataMap[dragon.battledragonid] = dragon;
+        WorldVo world = CacheManager.SP.worldVo;
+        (world.dragonDataMap.ContainsKey(dragon.battledragonid) ? world.dragonDataMap : world.pkgdragonDataMap)[dragon.battledragonid] = dragon;
         vo = dragon;
         ShowDrag();
     }
 
     public void Eqp_Succeed(BattledragonVo dragon)
     {
-        Replace(dragon);
+        foreach (EquipVo eqp in CacheManager.SP.worldVo.weaponsGet)
+        {
+            if (dragon.equips.Contains(eqp.equipid))
+            {
+                eqp.isbind = 1;
+            }
+            else if (vo != null && vo.battledragonid == dragon.battledragonid && vo.equips.Contains(eqp.equipid))
+            {
+                eqp.isbind = 0;
+            }
+        }
+        GameAppCs.SP.Ui2dManager.HidenUIByName2(PopEqpCs.NAME);
         rightEqp.SetActive(false);
+        Replace(dragon);
     }
 
     public void SellEquip_Succeed(EquipVo equipVo)
     {
+        CacheManager.SP.worldVo.weaponsGet.RemoveAll(o => o.equipid == equipVo.equipid);
+        GameAppCs.SP.Ui2dManager.HidenUIByName2(PopEqpCs.NAME);
+        HttpSendManager.SP.getRoleExp();
         ShowDrag();
     }
 
@@ -132,11 +216,12 @@ public class ArmyCs : UIBaiscCs
     }
 
     /// <summary>
-    /// 能否升品：flag大于0可升
+    /// 能否升品：flag大于0可升，gold/diamond为花费
     /// </summary>
     public void IsUpgradeDragon_Succeed(int flag, int gold, int diamond)
     {
         upgradeBtn.GetComponent<UIButton>().isEnabled = flag > 0;
+        costLabel.text = ConvertGoldLabel.GetConvertedGoldStr(gold);
     }
 
     public void UpgradeDragon_Succeed(JsonData jsonData)
@@ -148,8 +233,56 @@ public class ArmyCs : UIBaiscCs
 
     public void OnUnlockSlotSucced(JsonData jsonData)
     {
+        int slot = int.Parse(jsonData[0].ToString());
+        BattledragonVo dragon = dragons.Find(o => o.battledragonid == int.Parse(jsonData[1].ToString()));
+        if (dragon != null && dragon.slotnum < slot)
+        {
+            dragon.slotnum = slot;
+        }
         HttpSendManager.SP.getRoleExp();
         ShowDrag();
+    }
+
+    //点装备列表：弹出装备详情（穿戴/出售）
+    private void OnEqpClik(GameObject obj)
+    {
+        EquipVo eqp = obj.GetComponent<PageItemCs>().Data as EquipVo;
+        UI_2DManagerCs.SP.ShowUIByName2(PageItemCs1.NAME);
+        PopEqpCs.SetShowData(eqp, PopEqpCs.PopEquipFrom.Army);
+        GameAppCs.SP.Ui2dManager.ShowUIByName2(PopEqpCs.NAME, true, 7);
+    }
+
+    //点装备栏：未解锁的询问解锁，已穿的卸下，空的打开装备列表
+    private void OnSlotClik(GameObject obj)
+    {
+        if (vo == null)
+        {
+            return;
+        }
+        int slot = slots.IndexOf(obj) + 1;
+        if (slot > vo.slotnum)
+        {
+            string lang = GameAppCs.SP.GetLocalizeStr();
+            ArrayList al = new ArrayList();
+            al.Add("d");
+            al.Add(slot);
+            al.Add(vo.battledragonid);
+            al.Add(string.Format(CacheManager.languageConfigMap[lang + "5610"].Desc, slot));
+            al.Add(CacheManager.languageConfigMap[lang + "5181"].Desc);
+            al.Add(CacheManager.languageConfigMap[lang + "5182"].Desc);
+            al.Add("Army_Unlock_EqpBar");
+            GameAppCs.SP.Ui2dManager.ShowUIByName2(popForForma.NAME, true, 7, true, al);
+            return;
+        }
+        EquipVo eqp = WornEqp(slot);
+        if (eqp != null)
+        {
+            HttpSendManager.SP.SendBindEquip(vo.battledragonid, eqp, slot);
+        }
+        else
+        {
+            rightEqp.SetActive(true);
+        }
     }
 
     private void OnClik(GameObject obj)

@@ -26,8 +26,10 @@ public class BattledragonVo
     public int TotalSpecDF;
     public int TotalSpeed;
     public int TotalStoreEnerge;
+    //已解锁的装备栏数
+    public int slotnum;
     //身上装备的 equipid
-    private List<int> equips = new List<int>();
+    public List<int> equips = new List<int>();
 
     public int cgameobjid;
     public bool isInited;
@@ -43,7 +45,7 @@ public class BattledragonVo
     /// <summary>
     /// 键: battledragonid, battledragoncode, battledragonlevel, battleorder, leader, isweave, skill1, skill2,
     /// strategy, totalhp, totalcommonat, totalcommondf, totalroungat, totalroungdf, totalspecat, totalspecdf,
-    /// totalspeed, totalstoreenerge, equips (equipid 数组). battledragoncode 必须在 battleDragonConfigMap 中.
+    /// totalspeed, totalstoreenerge, slotnum, equips (equipid 数组). battledragoncode 必须在 battleDragonConfigMap 中.
     /// </summary>
     public static BattledragonVo Clone(JsonData js)
     {
@@ -66,6 +68,7 @@ public class BattledragonVo
         vo.TotalSpecDF = ToInt(js, "totalspecdf");
         vo.TotalSpeed = ToInt(js, "totalspeed");
         vo.TotalStoreEnerge = ToInt(js, "totalstoreenerge");
+        vo.slotnum = ToInt(js, "slotnum");
         JsonData eq = js["equips"];
         for (int i = 0; i < eq.Count; i++)
         {

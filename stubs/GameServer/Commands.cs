@@ -526,21 +526,34 @@ namespace GameServerStandIn
                     c.Me.ShopHits[index] = hit[0] + "|" + hit[1] + "|1";
                     return A(O("gold", c.Me.Gold), e);
                 },
+                // equiparr [{isbind, equipid, slot_order}]: 1 puts the gear on the dragon, 0 takes it off; the dragon comes back.
                 ["bindequip"] = c =>
                 {
                     var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
-                    if (c.V.Keys.Contains("equiparr"))
-                        foreach (JsonData x in c.V["equiparr"])
-                        {
-                            var e = c.Me.Equips.FirstOrDefault(o => "" + o["equipid"] == x["equipid"].ToString());
-                            if (e != null) { e["isbind"] = int.Parse(x["isbind"].ToString()); e["battledragonid"] = x["isbind"].ToString() == "1" ? d["battledragonid"] : 0; }
-                        }
+                    foreach (JsonData x in c.V["equiparr"])
+                    {
+                        var e = Find(c.Me.Equips, "equipid", x["equipid"].ToString());
+                        bool on = x["isbind"].ToString() == "1";
+                        if (on && (int)e["isbind"] == 1) throw new ServerError(3004);
+                        e["isbind"] = on ? 1 : 0; e["battledragonid"] = on ? d["battledragonid"] : 0;
+                    }
                     d["equips"] = L(c.Me.Equips.Where(e => "" + e["battledragonid"] == "" + d["battledragonid"]).Select(e => e["equipid"]));
                     return d;
                 },
-                ["isUpgrade"] = c => A(0, 0, 0),
-                ["Upgrade"] = c => { var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid")); d["battledragonlevel"] = (int)d["battledragonlevel"] + 1; return d; },
-                ["showFelement"] = c => L(c.Me.BattleDragons),
+                // Upgrading a dragon costs its level × 100 gold: [can, gold, diamond]; Upgrade raises the level and the totals.
+                ["isUpgrade"] = c =>
+                {
+                    var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
+                    int gold = UpgradeGold(d);
+                    return A(c.Me.Gold >= gold ? 1 : 0, gold, 0);
+                },
+                ["Upgrade"] = c =>
+                {
+                    var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
+                    Pay(c.Me, UpgradeGold(d), 0);
+                    return Upgraded(d, d);
+                },
+                ["showFelement"] = c => A(Upgraded(Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid")), null)),
                 // ---- army ----
                 ["setcaptain"] = c =>
                 {
@@ -550,7 +563,13 @@ namespace GameServerStandIn
                 ["setteam"] = c => A(SetOrder(c, c.S("battledragonid"), c.I("battleorder"))),
                 ["setteamEx"] = c => A(SetOrder(c, c.S("battledragonid0"), c.I("battleorder0")), 0, SetOrder(c, c.S("battledragonid1"), c.I("battleorder1"))),
                 ["addFriendDragon"] = c => { var f = St.RoleByUcode(c.S("friendUcode")); return f != null && f.BattleDragons.Count > 0 ? f.BattleDragons[0] : St.BattleDragon(c.Me, 1, 0); },
-                ["unlockSlot"] = c => { Pay(c.Me, 0, 10); return A(c.I("slotNum"), c.I("battledragonid")); },
+                ["unlockSlot"] = c =>
+                {
+                    var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
+                    Pay(c.Me, 0, 10);
+                    d["slotnum"] = Math.Max((int)d["slotnum"], c.I("slotNum"));
+                    return A(d["slotnum"], d["battledragonid"]);
+                },
                 // ---- exploration and battles ----
                 ["getChaptercodeByUcode"] = c => A(1),
                 ["getInstancesOfChapter"] = c => A(O("instanceid", 1, "chaptercode", 1, "instancecode", 1, "status", 1, "progress", 0, "avgrating", 0)),
@@ -718,6 +737,17 @@ namespace GameServerStandIn
             for (int i = 0; i < 12; i++) { r.BottleTypes[i] = i % 3; r.BottleNums[i] = 50 / (i % 3 + 1); }
             var l = A(1); l.AddRange(L(r.BottleTypes)); l.AddRange(L(r.BottleNums)); l.Add(-(gold + diamond));
             return l;
+        }
+
+        static int UpgradeGold(Dictionary<string, object> d) { return (int)d["battledragonlevel"] * 100; }
+
+        /// <summary>The dragon one level up (totals +10%), written into into (null: a copy).</summary>
+        static Dictionary<string, object> Upgraded(Dictionary<string, object> d, Dictionary<string, object> into)
+        {
+            var n = into ?? new Dictionary<string, object>(d);
+            n["battledragonlevel"] = (int)d["battledragonlevel"] + 1;
+            foreach (var k in d.Keys.Where(k => k.StartsWith("total")).ToList()) n[k] = (int)d[k] * 11 / 10;
+            return n;
         }
 
         object IdSet(Ctx c, bool delete)
