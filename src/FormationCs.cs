@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// 布阵场景脚本（物体"Formation"）：背包恐龙放到9个阵位，阵上恐龙互换位置，开始战斗
+/// 布阵场景脚本（物体"Formation"）：背包恐龙放到9个阵位（子物体Pos1..Pos9），阵上恐龙互换位置，
+/// 再点一次选中的阵上恐龙设为队长，开始战斗
 /// </summary>
 public class FormationCs : MonoBehaviour
 {
@@ -13,9 +14,9 @@ public class FormationCs : MonoBehaviour
     //背包恐龙数量
     public UILabel bagCountLable;
     //阵位1..9
-    public List<Transform> posList = new List<Transform>();
+    private List<Transform> posList = new List<Transform>();
     public Transform bagParent;
-    //恐龙条目模板（子物体"Label"为名字）
+    //恐龙条目模板（子物体"Label"为名字，"Captain"为队长标记）
     public GameObject itemOrg;
     public float bagSpace = 2f;
 
@@ -37,6 +38,10 @@ public class FormationCs : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        for (int i = 1; i <= 9; i++)
+        {
+            posList.Add(transform.Find("Pos" + i));
+        }
     }
 
     void OnDestroy()
@@ -54,6 +59,7 @@ public class FormationCs : MonoBehaviour
             UIEventListener.Get(posList[i].gameObject).onClick = OnPosClick;
         }
         SetCap();
+        GameAppCs.SP.Ui2dManager.ShowUIByName2(FormationUICs.NAME, true, 5);
     }
 
     /// <summary>
@@ -109,6 +115,7 @@ public class FormationCs : MonoBehaviour
         obj.name = "dragon" + vo.battledragonid;
         obj.transform.position = pos;
         obj.transform.Find("Label").GetComponent<UILabel>().text = vo.Config.dragon_name;
+        obj.transform.Find("Captain").gameObject.SetActive(vo.leader == 1);
         UIEventListener.Get(obj).onClick = OnDragonClick;
         objs.Add(obj);
         objVo[obj] = vo;
@@ -142,6 +149,14 @@ public class FormationCs : MonoBehaviour
     private void OnDragonClick(GameObject obj)
     {
         BattledragonVo vo = objVo[obj];
+        if (chooseObj == obj && vo.battleorder > 0)
+        {
+            //设为队长，回复后刷新
+            HttpSendManager.SP.SendSetCaptain(vo.battledragonid);
+            chooseObj = null;
+            StartCoroutine(WaitCaptain(vo.battledragonid));
+            return;
+        }
         if (chooseObj != null && chooseObj != obj && objVo[chooseObj].battleorder > 0 && vo.battleorder > 0)
         {
             //阵上两只恐龙互换
@@ -159,6 +174,16 @@ public class FormationCs : MonoBehaviour
         {
             formationUI.GetComponent<FormationUICs>().ShowChooseObjData(vo.Config.dragon_name, vo.Strategy.ToString());
         }
+    }
+
+    private IEnumerator WaitCaptain(int id)
+    {
+        Dictionary<int, BattledragonVo> map = CacheManager.SP.worldVo.dragonDataMap;
+        while (!map.ContainsKey(id) || map[id].leader != 1)
+        {
+            yield return null;
+        }
+        SetCap();
     }
 
     private void OnPosClick(GameObject obj)
