@@ -32,7 +32,7 @@ public class ArmyCs : UIBaiscCs
     public GameObject leftBtn;
     public GameObject rightBtn;
     public GameObject upgradeBtn;
-    public GameObject eqpBtn;
+    public GameObject bagBtn;
     public GameObject closeBtn;
     //装备栏，下标+1为装备类型（slot_order），子物体"Label"显示装备名，"Lock"为未解锁
     public List<GameObject> slots = new List<GameObject>();
@@ -59,7 +59,7 @@ public class ArmyCs : UIBaiscCs
         UIEventListener.Get(leftBtn).onClick = OnClik;
         UIEventListener.Get(rightBtn).onClick = OnClik;
         UIEventListener.Get(upgradeBtn).onClick = OnClik;
-        UIEventListener.Get(eqpBtn).onClick = OnClik;
+        UIEventListener.Get(bagBtn).onClick = OnClik;
         UIEventListener.Get(closeBtn).onClick = OnClik;
         for (int i = 0; i < slots.Count; i++)
         {
@@ -247,7 +247,7 @@ public class ArmyCs : UIBaiscCs
     private void OnEqpClik(GameObject obj)
     {
         EquipVo eqp = obj.GetComponent<PageItemCs>().Data as EquipVo;
-        UI_2DManagerCs.SP.ShowUIByName2(PageItemCs1.NAME);
+        UI_2DManagerCs.SP.ShowUIByName2(PageItemCs1.NAME, false);
         PopEqpCs.SetShowData(eqp, PopEqpCs.PopEquipFrom.Army);
         GameAppCs.SP.Ui2dManager.ShowUIByName2(PopEqpCs.NAME, true, 7);
     }
@@ -303,7 +303,7 @@ public class ArmyCs : UIBaiscCs
                 HttpSendManager.SP.SendUpdateDragon(vo);
             }
         }
-        else if (obj == eqpBtn)
+        else if (obj == bagBtn)
         {
             rightEqp.SetActive(!rightEqp.activeSelf);
         }

@@ -4,7 +4,8 @@
 // scripts (Components) the prefab carries, or one non-Component asset type (e.g. Font) that mainAsset then is.
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
-// those paths (a GameObject, the field's component on them, or a list/array of them); an empty path is the root.
+// those paths (a GameObject, the field's component on them, or a list/array of them; none: the field stays empty); an empty
+// path is the root.
 // Empty/other content => a blank GameObject named after the file.
 using System;
 using System.Collections.Generic;
@@ -215,6 +216,7 @@ namespace UnityEngine
             Component c = st != null ? go.GetComponent(st) : null;
             System.Reflection.FieldInfo f = c == null ? null : c.GetType().GetField(scriptField.Substring(dot + 1).Trim(), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
             if (f == null) return;
+            if (paths.All(p => p.Trim() == "")) { f.SetValue(c, null); return; }   // "Script.field =": left empty in the prefab
             Type ft = f.FieldType, et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : ft;
             var values = new List<object>();
             foreach (string p in paths)
