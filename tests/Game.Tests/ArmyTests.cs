@@ -1,0 +1,120 @@
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+// Army, formation and equipment jobs E1–E6, run as the start program runs the game (StartRun).
+public class ArmyTests
+{
+    const string Army = "UIContainer/Army(Clone)";
+
+    /// <summary>Seeds a role "Alice" (signed in today, level 20) and logs in up to the main screen; returns the role.</summary>
+    public static Role EnterWorld(StartRun run, System.Action<Role> seed = null)
+    {
+        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
+        var a = run.Server.State.Register("alice", md5, "alice@example.com", "device-alice");
+        Role r = run.Server.State.CreateRole(a.UserId, "Alice", 1);
+        r.IsSign = 0; r.Level = 20;
+        if (seed != null) seed(r);
+        run.ToLoginScreen();
+        run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
+        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
+        run.Type("login/login_name_input", "alice");
+        run.Type("login/login_passwd_input", "secret1");
+        run.Click("login/StartLoginBtn");
+        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
+        run.Wait(0.5f);
+        return r;
+    }
+
+    static void OpenArmy(StartRun run)
+    {
+        run.Click("MainUI(Clone)/downBtns/right/Button7");
+        Assert.True(run.Until(() => run.Shown(Army)), "army did not open");
+        run.Wait(0.5f);
+    }
+
+    [Fact] public void E1_open_the_army_shows_the_battle_dino_and_its_gear() { StartRun.Fresh(typeof(ArmyTests), nameof(E1)); }
+    static void E1()
+    {
+        using (var run = new StartRun())
+        {
+            Role r = EnterWorld(run);
+            OpenArmy(run);
+            Assert.Equal("Army", EngineHost.LoadedLevelName);
+            var pkg = run.Server.RequestsNamed("getPackage").Last(q => (string)q.Json["from"] == "2");
+            Assert.Equal("2", (string)pkg.Json["type"]);
+            Assert.Equal("Battle dino", run.Label(Army + "/dragonName"));
+            Assert.Equal("1000", run.Label(Army + "/hpLabel"));
+            run.Click(Army + "/bagBtn");
+            Assert.True(run.Shown(Army + "/rightEqp/eqpGrid/eqp" + r.Equips[0]["equipid"]));
+        }
+    }
+
+    [Fact] public void E2_upgrade_a_battle_dino() { StartRun.Fresh(typeof(ArmyTests), nameof(E2)); }
+    static void E2()
+    {
+        using (var run = new StartRun())
+        {
+            Role r = EnterWorld(run);
+            OpenArmy(run);
+            Assert.True(run.Until(() => run.Label(Army + "/nextLabel") == "1100/110/110/110"));
+            Assert.Equal("100", run.Label(Army + "/costLabel"));
+            run.Click(Army + "/upgradeBtn");
+            Assert.True(run.Until(() => run.Label(Army + "/levelLabel") == "2"));
+            Assert.Equal("1100", run.Label(Army + "/hpLabel"));
+            Assert.Equal(4900, r.Gold);
+            Assert.True(run.Until(() => CacheManager.SP.userVo.Gold == 4900));
+        }
+    }
+
+    [Fact] public void E3_equip_then_sell_gear() { StartRun.Fresh(typeof(ArmyTests), nameof(E3)); }
+    static void E3()
+    {
+        using (var run = new StartRun())
+        {
+            Role r = EnterWorld(run, x => x.Equips.Add(run.Server.State.Equip(x, 2)));
+            OpenArmy(run);
+            string worn = "" + r.Equips[0]["equipid"], sold = "" + r.Equips[1]["equipid"];
+            run.Click(Army + "/bagBtn");
+            run.Click("rightEqp/eqpGrid/eqp" + worn);
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopEqpCs(Clone)")));
+            Assert.StartsWith("装备名称 Gear 1", run.Label("PopEqpCs(Clone)/labeldeta/Right_Label1"));
+            run.Click("PopEqpCs(Clone)/btns/eqpBtn");
+            Assert.True(run.Until(() => run.Label(Army + "/slots/slot1/Label") == "Gear 1"));
+            Assert.False(run.Shown("UIContainer/PopEqpCs(Clone)"));
+            Assert.Equal(r.BattleDragons[0]["battledragonid"], r.Equips[0]["battledragonid"]);
+            Assert.Null(run.Find("rightEqp/eqpGrid/eqp" + worn));
+
+            run.Click(Army + "/bagBtn");
+            run.Click("rightEqp/eqpGrid/eqp" + sold);
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopEqpCs(Clone)")));
+            run.Click("PopEqpCs(Clone)/btns/sellBtn");
+            Assert.True(run.Until(() => run.Find("rightEqp/eqpGrid/eqp" + sold) == null));
+            Assert.Equal(5010, r.Gold);
+            Assert.Single(r.Equips);
+            Assert.True(run.Until(() => CacheManager.SP.userVo.Gold == 5010));
+        }
+    }
+
+    [Fact] public void E4_unlock_an_equipment_slot() { StartRun.Fresh(typeof(ArmyTests), nameof(E4)); }
+    static void E4()
+    {
+        using (var run = new StartRun())
+        {
+            Role r = EnterWorld(run);
+            OpenArmy(run);
+            Assert.True(run.Shown(Army + "/slots/slot2/Lock"));
+            run.Click(Army + "/slots/slot2");
+            Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal("解锁第2个装备栏？", run.Label("popForForma(Clone)/detail"));
+            run.Click("popForForma(Clone)/sureBtn");
+            Assert.True(run.Until(() => !run.Shown(Army + "/slots/slot2/Lock")));
+            Assert.True(run.Shown(Army + "/slots/slot3/Lock"));
+            var q = run.Server.RequestsNamed("unlockSlot").Single();
+            Assert.Equal("2", (string)q.Json["slotNum"]);
+            Assert.Equal(2, (int)r.BattleDragons[0]["slotnum"]);
+            Assert.Equal(190, r.Diamond);
+        }
+    }
+}
