@@ -6,16 +6,16 @@ using LitJson;
 /// </summary>
 public class WeaponOpe
 {
-    /// <summary>买下装备铺第 index 件 (装备编号 equipcode), 回复 buyequip</summary>
-    public void BuyWeapon(int index, int equipcode)
+    /// <summary>买下装备铺里类型为 type、编号为 equipcode 的装备, 回复 buyequip</summary>
+    public void BuyWeapon(int type, int equipcode)
     {
         StringBuilder sb = new StringBuilder();
         JsonWriter writer = new JsonWriter(sb);
         writer.WriteObjectStart();
         writer.WritePropertyName("ucode");
         writer.Write(CacheManager.SP.userVo.ucode);
-        writer.WritePropertyName("index");
-        writer.Write(index + "");
+        writer.WritePropertyName("type");
+        writer.Write(type + "");
         writer.WritePropertyName("equipcode");
         writer.Write(equipcode + "");
         writer.WriteObjectEnd();

@@ -517,8 +517,9 @@ namespace GameServerStandIn
                 },
                 ["buyequip"] = c =>
                 {
-                    int index = c.I("index");
-                    if (index < 0 || index >= c.Me.ShopHits.Count || c.Me.ShopHits[index].Split('|')[1] != c.S("equipcode")) throw new ServerError(3000);
+                    // the first offer not yet bought with this type and code
+                    int index = c.Me.ShopHits.FindIndex(h => h == c.S("type") + "|" + c.S("equipcode") + "|0");
+                    if (index < 0) throw new ServerError(3000);
                     var e = St.Equip(c.Me, c.I("equipcode", 1));
                     Pay(c.Me, (int)Num(Row("equipConfig", e["equipcode"]), "buy_gold", 0), 0);
                     c.Me.Equips.Add(e);

@@ -117,4 +117,35 @@ public class ArmyTests
             Assert.Equal(190, r.Diamond);
         }
     }
+
+    [Fact] public void E6_equipment_shop_buy_and_refresh() { StartRun.Fresh(typeof(ArmyTests), nameof(E6)); }
+    static void E6()
+    {
+        const string Shop = "UIContainer/EquipBuy(Clone)";
+        using (var run = new StartRun())
+        {
+            Role r = EnterWorld(run);
+            run.Click("build_11");
+            Assert.True(run.Until(() => run.Shown(Shop + "/eqpPanel/threePage/item1")), "shop did not open");
+            Assert.Equal("equipment", EngineHost.LoadedLevelName);
+            Assert.Equal("3", run.Label(Shop + "/freeTime"));
+            string[] hit = r.ShopHits[0].Split('|');
+            run.Click(Shop + "/eqpPanel/threePage/item1");
+            Assert.True(run.Until(() => run.Shown("UIContainer/EquipPop(Clone)")));
+            run.Click("EquipPop(Clone)/btn_buy");
+            Assert.True(run.Until(() => r.Equips.Count == 2));
+            Assert.Equal(hit[1], "" + r.Equips[1]["equipcode"]);
+            Assert.Equal(hit[0] + "|" + hit[1] + "|1", r.ShopHits[0]);
+            Assert.Equal(4900, r.Gold);
+            Assert.True(run.Until(() => run.Label(Shop + "/money") == "4,900"));
+            Assert.True(run.Shown(Shop + "/eqpPanel/threePage/item1/stamp"));
+
+            run.Click("EquipPop(Clone)/btn_Close");
+            run.Click(Shop + "/refreshBtn");
+            Assert.True(run.Until(() => run.Server.RequestsNamed("refleshequip").Count == 2));
+            Assert.Equal("0", (string)run.Server.RequestsNamed("refleshequip")[1].Json["buyType"]);
+            Assert.True(run.Until(() => run.Label(Shop + "/freeTime") == "2"));
+            Assert.Equal(2, r.EquipRefreshes);
+        }
+    }
 }
