@@ -349,10 +349,14 @@ namespace GameHost
             return Tap(Find(path));
         }
 
-        /// <summary>A tap on the screen's windows goes through NGUI; one on the world (objects outside GameApp: buildings, their bubbles) through the mouse and the cameras' rays.</summary>
+        /// <summary>
+        /// A tap on the screen's windows, or on a scene object that listens to NGUI (a scene camera's UICamera reaches it,
+        /// e.g. the formation's dinos), goes through NGUI; one on the world (objects outside GameApp: buildings, their
+        /// bubbles) through the mouse and the cameras' rays.
+        /// </summary>
         public static bool Tap(GameObject go)
         {
-            return go != null && (go.transform.root.name == "GameApp" ? UICamera.Tap(go) : Input.Tap(go));
+            return go != null && (go.transform.root.name == "GameApp" || go.GetComponents<UIEventListener>().Length > 0 ? UICamera.Tap(go) : Input.Tap(go));
         }
 
         /// <summary>Types text into the UIInput of an object.</summary>

@@ -562,7 +562,9 @@ namespace GameServerStandIn
                     return A(c.I("battledragonid"));
                 },
                 ["setteam"] = c => A(SetOrder(c, c.S("battledragonid"), c.I("battleorder"))),
-                ["setteamEx"] = c => A(SetOrder(c, c.S("battledragonid0"), c.I("battleorder0")), 0, SetOrder(c, c.S("battledragonid1"), c.I("battleorder1"))),
+                // two dragons change places, or one moves to an empty place (battledragonid1 0)
+                ["setteamEx"] = c => c.S("battledragonid1") == "0" ? A(SetOrder(c, c.S("battledragonid0"), c.I("battleorder0")), 0)
+                    : A(SetOrder(c, c.S("battledragonid0"), c.I("battleorder0")), 0, SetOrder(c, c.S("battledragonid1"), c.I("battleorder1"))),
                 ["addFriendDragon"] = c => { var f = St.RoleByUcode(c.S("friendUcode")); return f != null && f.BattleDragons.Count > 0 ? f.BattleDragons[0] : St.BattleDragon(c.Me, 1, 0); },
                 ["unlockSlot"] = c =>
                 {

@@ -8,13 +8,16 @@ public class ArmyTests
 {
     const string Army = "UIContainer/Army(Clone)";
 
-    /// <summary>Seeds a role "Alice" (signed in today, level 20) and logs in up to the main screen; returns the role.</summary>
+    /// <summary>
+    /// Seeds a role "Alice" (signed in today, level 20, past the guide tasks: every function unlocked by level) and logs
+    /// in up to the main screen; returns the role.
+    /// </summary>
     public static Role EnterWorld(StartRun run, System.Action<Role> seed = null)
     {
         string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
         var a = run.Server.State.Register("alice", md5, "alice@example.com", "device-alice");
         Role r = run.Server.State.CreateRole(a.UserId, "Alice", 1);
-        r.IsSign = 0; r.Level = 20;
+        r.IsSign = 0; r.Level = 20; r.Tasks[0]["taskcode"] = 0;
         if (seed != null) seed(r);
         run.ToLoginScreen();
         run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
@@ -146,6 +149,39 @@ public class ArmyTests
             Assert.Equal("0", (string)run.Server.RequestsNamed("refleshequip")[1].Json["buyType"]);
             Assert.True(run.Until(() => run.Label(Shop + "/freeTime") == "2"));
             Assert.Equal(2, r.EquipRefreshes);
+        }
+    }
+
+    [Fact] public void E5_place_a_dino_and_make_it_captain() { StartRun.Fresh(typeof(ArmyTests), nameof(E5)); }
+    static void E5()
+    {
+        using (var run = new StartRun())
+        {
+            Role r = EnterWorld(run, x => x.BattleDragons.Add(run.Server.State.BattleDragon(x, 1, 0)));
+            var second = r.BattleDragons[1];
+            string dino = "dragon" + second["battledragonid"];
+            run.Click("MainUI(Clone)/downBtns/right/Button6");
+            Assert.True(run.Until(() => run.Shown("UIContainer/warMessage(Clone)")), "arena did not open");
+            run.Click("adjustBtn");
+            Assert.True(run.Until(() => run.Shown(dino) && run.Shown("UIContainer/FormationUI(Clone)")), "formation did not open");
+            Assert.Equal("1", run.Label("Formation/bagCountLable"));
+
+            run.Click(dino);
+            Assert.Equal("Battle dino", run.Label("FormationUI(Clone)/chooseName"));
+            run.Click("Formation/Pos2");
+            Assert.True(run.Until(() => run.Label("Formation/bagCountLable") == "0"));
+            Assert.Equal(2, (int)second["battleorder"]);
+            Assert.Equal(run.Find("Formation/Pos2").transform.position, run.Find(dino).transform.position);
+
+            run.Click(dino);
+            run.Click(dino);
+            Assert.True(run.Until(() => run.Find(dino) != null && run.Shown(dino + "/Captain")));
+            Assert.Equal(1, (int)second["leader"]);
+            Assert.Equal(0, (int)r.BattleDragons[0]["leader"]);
+            Assert.False(run.Shown("dragon" + r.BattleDragons[0]["battledragonid"] + "/Captain"));
+
+            run.Click("FormationUI(Clone)/readyBtn");
+            Assert.True(run.Until(() => run.Shown(Army)), "army did not open");
         }
     }
 }

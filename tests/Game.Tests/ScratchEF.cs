@@ -11,7 +11,7 @@ public class ScratchEF
     {
         var log = new System.Text.StringBuilder();
         Application.logMessageReceived += (t, s, ty) => { if (ty == LogType.Error || ty == LogType.Exception) log.AppendLine(ty + ": " + t + " @ " + s); };
-        using (var run = new StartRun(s => { var a = s.State.Register("alice", "x", "a@x", "d"); var r = s.State.CreateRole(a.UserId, "Alice", 1); r.IsSign = 0; r.Level = 20; }))
+        using (var run = new StartRun(s => { var a = s.State.Register("alice", "x", "a@x", "d"); var r = s.State.CreateRole(a.UserId, "Alice", 1); r.IsSign = 0; r.Level = 20; r.Tasks[0]["taskcode"] = 0; r.BattleDragons.Add(s.State.BattleDragon(r, 1, 0)); }))
         {
             run.ToLoginScreen();
             run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
@@ -27,7 +27,7 @@ public class ScratchEF
             var script = File.Exists("/tmp/efscript.txt") ? File.ReadAllLines("/tmp/efscript.txt") : new string[0];
             foreach (var line in script)
             {
-                if (line.StartsWith("call ")) { var n = line.Substring(5); if (n=="army") HttpSendManager.SP.SendGotoArmy(true); if (n=="dna") HttpSendManager.SP.SendGoDna(true); if (n=="equip") HttpSendManager.SP.SendRefleshequip(); if (n=="formation") GameAppCs.SP.GotoFormation(); if (n=="dbg") { var pe = GameObject.Find("PopEqpCs(Clone)"); if (pe != null) { var pc = pe.GetComponent<PopEqpCs>(); log.AppendLine("eqpBtn=" + (pc.eqpBtn == null ? "null" : GameHost.StartScene.PathOf(pc.eqpBtn.gameObject)) + " listener=" + (GameObject.Find("PopEqpCs(Clone)/btns/eqpBtn").GetComponent<UIEventListener>() != null)); } foreach (var g in EngineHost.RootObjects()) log.AppendLine("root " + g.name + " " + g.activeSelf); var ui = GameObject.Find("GameApp/UIContainer"); foreach (Transform t in ui.transform) log.AppendLine(t.name + " active=" + t.gameObject.activeSelf + " scale=" + t.localScale.x); } run.Wait(2); log.AppendLine(GameHost.StartScene.Screen()); continue; }
+                if (line.StartsWith("call ")) { var n = line.Substring(5); if (n=="army") HttpSendManager.SP.SendGotoArmy(true); if (n=="dna") HttpSendManager.SP.SendGoDna(true); if (n=="equip") HttpSendManager.SP.SendRefleshequip(); if (n=="formation") GameAppCs.SP.GotoFormation(); if (n=="fdbg") { log.AppendLine("formationUI=" + (FormationCs.Instance == null ? "noinst" : (FormationCs.Instance.formationUI == null ? "null" : FormationCs.Instance.formationUI.name))); } if (n=="dbg") { var pe = GameObject.Find("PopEqpCs(Clone)"); if (pe != null) { var pc = pe.GetComponent<PopEqpCs>(); log.AppendLine("eqpBtn=" + (pc.eqpBtn == null ? "null" : GameHost.StartScene.PathOf(pc.eqpBtn.gameObject)) + " listener=" + (GameObject.Find("PopEqpCs(Clone)/btns/eqpBtn").GetComponent<UIEventListener>() != null)); } foreach (var g in EngineHost.RootObjects()) log.AppendLine("root " + g.name + " " + g.activeSelf); var ui = GameObject.Find("GameApp/UIContainer"); foreach (Transform t in ui.transform) log.AppendLine(t.name + " active=" + t.gameObject.activeSelf + " scale=" + t.localScale.x); } run.Wait(2); log.AppendLine(GameHost.StartScene.Screen()); continue; }
                 log.AppendLine("> " + line);
                 var sw = new StringWriter();
                 float w = GameHost.StartScene.Execute(line, sw);
