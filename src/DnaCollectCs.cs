@@ -30,6 +30,7 @@ public class DnaCollectCs : MonoBehaviour
 
     void OnEnable()
     {
+        tipPop.gameObject.SetActive(false);
         ini();
         setPeronInfo();
     }

@@ -1,0 +1,67 @@
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+// DNA lab jobs F1–F4, run as the start program runs the game (StartRun).
+public class DnaTests
+{
+    const string Book = "UIContainer/DNABook(Clone)";
+
+    static void OpenLab(StartRun run)
+    {
+        run.Click("MainUI(Clone)/downBtns/down/DNABtn");
+        Assert.True(run.Until(() => run.Shown(Book)), "DNA lab did not open");
+        run.Wait(0.3f);
+    }
+
+    [Fact] public void F1_open_the_dna_lab() { StartRun.Fresh(typeof(DnaTests), nameof(F1)); }
+    static void F1()
+    {
+        using (var run = new StartRun())
+        {
+            ArmyTests.EnterWorld(run, r => r.Dna = new[] { 2000, 500, 100, 7 });
+            OpenLab(run);
+            Assert.Equal("DNA", EngineHost.LoadedLevelName);
+            Assert.Equal(2, run.Sent("getDnaandbookData"));
+            run.Click(Book + "/tabs/collect");
+            Assert.Equal("2,000", run.Label(Book + "/DnaCollectCs/dna/dna4"));
+            Assert.Equal("7", run.Label(Book + "/DnaCollectCs/dna/dna1"));
+            Assert.False(run.Shown(Book + "/DnaCollectCs/bottles/bottle1"));
+        }
+    }
+
+    [Fact] public void F4_charge_collect_and_convert_dna() { StartRun.Fresh(typeof(DnaTests), nameof(F4)); }
+    static void F4()
+    {
+        using (var run = new StartRun())
+        {
+            Role r = ArmyTests.EnterWorld(run, x => x.Dna = new[] { 2000, 500, 100, 10 });
+            OpenLab(run);
+            run.Click(Book + "/tabs/collect");
+            run.Click(Book + "/DnaCollectCs/chargeBtn");
+            Assert.True(run.Until(() => run.Shown(Book + "/DnaCollectCs/bottles/bottle12")));
+            Assert.Equal("50", run.Label(Book + "/DnaCollectCs/bottles/bottle1/num"));
+            Assert.Equal(4950, r.Gold);
+            Assert.Equal("4,950", run.Label(Book + "/DnaCollectCs/money"));
+
+            run.Click(Book + "/DnaCollectCs/collectBtn");
+            Assert.True(run.Until(() => run.Shown(Book + "/DnaCollectCs/tipPop")));
+            Assert.Equal("200", run.Label("tipPop/green"));
+            Assert.Equal("64", run.Label("tipPop/purle"));
+            Assert.Equal("2,200", run.Label(Book + "/DnaCollectCs/dna/dna4"));
+            Assert.False(run.Shown(Book + "/DnaCollectCs/bottles/bottle1"));
+            Assert.Equal(new[] { 2200, 600, 164, 10 }, r.Dna);
+            run.Click("tipPop/close");
+            Assert.False(run.Shown(Book + "/DnaCollectCs/tipPop"));
+
+            run.Click(Book + "/tabs/convert");
+            run.Click(Book + "/DnaTransformCs/convert1");
+            Assert.True(run.Until(() => run.Shown(Book + "/DnaTransformCs/resultPanel")));
+            Assert.Equal("+100", run.Label(Book + "/DnaTransformCs/resultPanel/resultLabel"));
+            Assert.Equal("1,200", run.Label(Book + "/DnaTransformCs/dna/dna4"));
+            Assert.Equal("700", run.Label(Book + "/DnaTransformCs/dna/dna3"));
+            Assert.Equal(new[] { 1200, 700, 164, 10 }, r.Dna);
+        }
+    }
+}
