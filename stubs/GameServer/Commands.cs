@@ -600,7 +600,7 @@ namespace GameServerStandIn
                 ["subagentmoney"] = c => 0,
                 ["subagentSelfmoney"] = c => 0,
                 // ---- DNA lab ----
-                ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", c.Me.FillsToday),
+                ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), string.Join(",", c.Me.BookStates), c.Me.FillsToday),
                 // charge (gold) and fillin (diamonds) fill every bottle: [1, 12 types, 12 amounts, gold/diamond change], [0] when short.
                 ["charge"] = c => c.Me.Gold < DnaChargeGold ? A(0) : Bottles(c.Me, DnaChargeGold, 0),
                 ["fillin"] = c => c.Me.Diamond < DnaFillDiamond ? A(0) : Bottles(c.Me, 0, DnaFillDiamond),
@@ -619,9 +619,11 @@ namespace GameServerStandIn
                 },
                 ["hatchDino"] = c =>
                 {
-                    int type = c.I("type"), cost = c.I("dnaNum");
-                    if (type < 0 || type >= c.Me.Dna.Length || c.Me.Dna[type] < cost) return A(0);
-                    c.Me.Dna[type] -= cost;
+                    // the cost comes from the category's DNA of that kind first, then from the shared
+                    int type = c.I("type"), cost = c.I("dnaNum"), own = 4 * c.I("dragonType") + type;
+                    if (type < 0 || type > 3 || own >= c.Me.Dna.Length || c.Me.Dna[type] + c.Me.Dna[own] < cost) return A(0);
+                    int fromOwn = Math.Min(cost, c.Me.Dna[own]);
+                    c.Me.Dna[own] -= fromOwn; c.Me.Dna[type] -= cost - fromOwn;
                     var d = c.I("isFighter") == 1 ? St.BattleDragon(c.Me, c.I("dragonCode", 1), 0) : St.EconDragon(c.Me, c.I("dragonCode", 1));
                     (c.I("isFighter") == 1 ? c.Me.BattleDragons : c.Me.EconDragons).Add(d);
                     return A(1, string.Join(",", c.Me.Dna), d.ContainsKey("battledragonid") ? d["battledragonid"] : d["econdragonid"], type);

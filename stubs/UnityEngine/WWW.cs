@@ -4,8 +4,8 @@
 // scripts (Components) the prefab carries, or one non-Component asset type (e.g. Font) that mainAsset then is.
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
-// those paths (a GameObject, the field's component on them, or a list/array of them; none: the field stays empty); an empty
-// path is the root.
+// those paths (a GameObject, the field's component on them, or a list/array of them; none: the field stays empty; colours
+// are written #RRGGBB); an empty path is the root.
 // Empty/other content => a blank GameObject named after the file.
 using System;
 using System.Collections.Generic;
@@ -222,6 +222,7 @@ namespace UnityEngine
             var values = new List<object>();
             foreach (string p in paths)
             {
+                if (et == typeof(Color)) { values.Add(Hex(p.Trim())); continue; }   // a colour value, #RRGGBB
                 GameObject g = ChildAt(root, p);
                 values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
             }
@@ -229,6 +230,12 @@ namespace UnityEngine
             else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object v in values) l.Add(v); f.SetValue(c, l); }
             else f.SetValue(c, values[0]);
         }
+        static Color Hex(string h)
+        {
+            Func<int, float> part = i => Convert.ToInt32(h.Substring(1 + 2 * i, 2), 16) / 255f;
+            return new Color(part(0), part(1), part(2));
+        }
+
         static Object MakeAsset(Type t, string n)
         {
             Object o = t == typeof(Texture) || t == typeof(Texture2D) ? new Texture2D(2, 2) : (Object)Activator.CreateInstance(t, true);

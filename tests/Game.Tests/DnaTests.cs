@@ -20,7 +20,7 @@ public class DnaTests
     {
         using (var run = new StartRun())
         {
-            ArmyTests.EnterWorld(run, r => r.Dna = new[] { 2000, 500, 100, 7 });
+            ArmyTests.EnterWorld(run, r => r.Dna = new[] { 2000, 500, 100, 7, 0, 0, 0, 0 });
             OpenLab(run);
             Assert.Equal("DNA", EngineHost.LoadedLevelName);
             Assert.Equal(2, run.Sent("getDnaandbookData"));
@@ -36,7 +36,7 @@ public class DnaTests
     {
         using (var run = new StartRun())
         {
-            Role r = ArmyTests.EnterWorld(run, x => x.Dna = new[] { 2000, 500, 100, 10 });
+            Role r = ArmyTests.EnterWorld(run, x => x.Dna = new[] { 2000, 500, 100, 10, 0, 0, 0, 0 });
             OpenLab(run);
             run.Click(Book + "/tabs/collect");
             run.Click(Book + "/DnaCollectCs/chargeBtn");
@@ -51,7 +51,7 @@ public class DnaTests
             Assert.Equal("64", run.Label("tipPop/purle"));
             Assert.Equal("2,200", run.Label(Book + "/DnaCollectCs/dna/dna4"));
             Assert.False(run.Shown(Book + "/DnaCollectCs/bottles/bottle1"));
-            Assert.Equal(new[] { 2200, 600, 164, 10 }, r.Dna);
+            Assert.Equal(new[] { 2200, 600, 164, 10, 0, 0, 0, 0 }, r.Dna);
             run.Click("tipPop/close");
             Assert.False(run.Shown(Book + "/DnaCollectCs/tipPop"));
 
@@ -61,7 +61,34 @@ public class DnaTests
             Assert.Equal("+100", run.Label(Book + "/DnaTransformCs/resultPanel/resultLabel"));
             Assert.Equal("1,200", run.Label(Book + "/DnaTransformCs/dna/dna4"));
             Assert.Equal("700", run.Label(Book + "/DnaTransformCs/dna/dna3"));
-            Assert.Equal(new[] { 1200, 700, 164, 10 }, r.Dna);
+            Assert.Equal(new[] { 1200, 700, 164, 10, 0, 0, 0, 0 }, r.Dna);
+        }
+    }
+
+    [Fact] public void F2_hatch_a_dinosaur() { StartRun.Fresh(typeof(DnaTests), nameof(F2)); }
+    static void F2()
+    {
+        const string Sub = Book + "/DnaDinosSubCs";
+        using (var run = new StartRun())
+        {
+            Role r = ArmyTests.EnterWorld(run, x => x.Dna = new[] { 2000, 500, 100, 10, 30, 0, 0, 0 });
+            OpenLab(run);
+            run.Click(Book + "/DnaDinosCs/cat1");
+            Assert.True(run.Until(() => run.Shown(Sub + "/CenterAnchor/ScrollPanel/UIGrid/DnaDinosSubItemCs(Clone)_0")));
+            Assert.Equal("Dino book", run.Label("DnaDinosSubItemCs(Clone)_0/FirstPage/NameLabel"));
+            Assert.Equal("4/4", run.Label(Sub + "/dinoNumLabel"));
+            run.Click(Sub + "/CenterAnchor/ScrollPanel/UIGrid/DnaDinosSubItemCs(Clone)_0");
+            run.Click(Sub + "/btns/do1");
+            Assert.True(run.Until(() => run.Shown("UIContainer/DinoPop(Clone)")));
+            Assert.Equal("Battle dino", run.Label("DinoPop(Clone)/dragName"));
+            Assert.Equal("100", run.Label("DinoPop(Clone)/dnaNum"));
+            run.Click("DinoPop(Clone)/Incubation");
+            Assert.True(run.Until(() => r.BattleDragons.Count == 2));
+            var q = run.Server.RequestsNamed("hatchDino").Single();
+            Assert.Equal("1", q.Json["isFighter"].ToString());
+            Assert.Equal(new[] { 1930, 500, 100, 10, 0, 0, 0, 0 }, r.Dna);
+            Assert.True(run.Until(() => run.Label(Sub + "/dna/dna4") == "1,930"));
+            Assert.True(run.Until(() => !run.Shown("UIContainer/DinoPop(Clone)"), 10f));
         }
     }
 }
