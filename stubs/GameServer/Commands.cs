@@ -85,7 +85,7 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", 5, "bullyucode", "none", "buyexplorenumcount", 0,
+                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", 0,
                 "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
@@ -122,6 +122,15 @@ namespace GameServerStandIn
             if (r.Gold < gold) throw new ServerError(3001);
             if (r.Diamond < diamond) throw new ServerError(3002);
             r.Gold -= gold; r.Diamond -= diamond;
+        }
+        /// <summary>A won battle's gift goes to the role: gold and battle experience, a level for each roleConfig step reached.</summary>
+        void Won(Role r, Dictionary<string, object> gift)
+        {
+            r.Gold += (int)gift["gold"];
+            r.Pvpexp += (int)gift["pvp_exp"];
+            var steps = Row("roleConfig", 1);
+            string[] need = steps != null && steps.ContainsKey("Battle_lvl_exp") ? steps["Battle_lvl_exp"].Split(',') : new string[0];
+            while (r.Level <= need.Length && r.Pvpexp >= int.Parse(need[r.Level - 1])) { r.Pvpexp -= int.Parse(need[r.Level - 1]); r.Level++; }
         }
         List<object> Fight(Role r, object head, bool stage)
         {
@@ -229,7 +238,7 @@ namespace GameServerStandIn
                 ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
                 ["buyExplorenum"] = c => { Pay(c.Me, 0, 10); c.Me.Explore = c.Me.ExploreMax; return c.Me.Explore; },
                 ["getOnlineMessage"] = c => A(O("time", 300, "step", c.Me.OnlineStep)),
-                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pveexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
+                ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pvpexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
@@ -242,7 +251,7 @@ namespace GameServerStandIn
                 ["getEvaluate"] = c => "none",
                 ["addEvaluate"] = c => "1",
                 ["getAdsWards"] = c => { c.Me.Diamond += 5; return 5; },
-                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 10); return "5/5"; },
+                ["buyChallgeCount"] = c => { Pay(c.Me, 0, 100); c.Me.RankCount += 5; return c.Me.RankCount + "/" + c.Me.Diamond; },
                 ["refreshState"] = c =>
                 {
                     int type = c.I("type");
@@ -395,9 +404,12 @@ namespace GameServerStandIn
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
                     var f = St.RoleByUcode(c.S("frienducode"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["outparkingid"] == c.S("outparkingid")) ?? c.Me.Outparkings.First();
-                    var ip = c.Me.Inparkings.First();
+                    // The dino's goal: a free inner trade point at the friend's home. It then waits to be loaded (state 2).
+                    var ip = (f ?? c.Me).Inparkings.FirstOrDefault(i => "" + i["isbusy"] == "0");
+                    if (ip == null) throw new ServerError(3004);
+                    ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
                     op["econdragonid"] = d["econdragonid"]; op["frienducode"] = c.S("frienducode"); op["isbusy"] = 1;
-                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 1;
+                    d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = 2;
                     return A(O("friendname", f == null ? "none" : f.RoleName, "friendtype", f == null ? 0 : f.RoleType),
                         O("outparkingid", op["outparkingid"], "ucode", c.Me.Ucode, "xy", op["xy"], "frienducode", c.S("frienducode")), O("inparkingid", ip["inparkingid"], "xy", ip["xy"]), d);
                 },
@@ -405,8 +417,9 @@ namespace GameServerStandIn
                 {
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["econdragonid"] == "" + d["econdragonid"]) ?? c.Me.Outparkings.First();
-                    var ip = c.Me.Inparkings.First();
+                    var ip = St.Roles.SelectMany(r => r.Inparkings).FirstOrDefault(i => "" + i["inparkingid"] == "" + d["inparkingid"]) ?? c.Me.Inparkings.First();
                     op["econdragonid"] = 0; op["isbusy"] = 0; op["frienducode"] = "none"; d["dragonstate"] = 0;
+                    ip["isbusy"] = 0; ip["econdragonid"] = 0; d["outparkingid"] = 0; d["inparkingid"] = 0;
                     return A(O("econdragonid", d["econdragonid"], "dragonstate", 0, "outparkingid", op["outparkingid"], "inparkingid", ip["inparkingid"]), O("xy", op["xy"]), O("xy", ip["xy"]));
                 },
                 ["buyOutParking"] = c =>
@@ -472,17 +485,40 @@ namespace GameServerStandIn
                 {
                     var ids = c.S("propids").Split(',');
                     var sold = c.Me.Props.Where(p => ids.Contains("" + p["propid"])).ToList();
-                    foreach (var p in sold) { c.Me.Gold += (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10); c.Me.Props.Remove(p); }
-                    return A(c.Me.Gold, L(sold.Select(p => p["propid"])));
+                    int earned = sold.Sum(p => (int)p["count"] * (int)Num(Row("propConfig", p["propcode"]), "Sale_gold", 10));
+                    foreach (var p in sold) c.Me.Props.Remove(p);
+                    c.Me.Gold += earned;
+                    return A(earned, L(sold.Select(p => p["propid"])));   // [0]: the gold earned (SellHandbookAllOne adds it)
                 },
                 ["useProp"] = c =>
                 {
                     var p = Find(c.Me.Props, "propid", c.S("propid"));
                     p["count"] = Math.Max(0, (int)p["count"] - c.I("count", 1));
                     if ((int)p["count"] == 0) c.Me.Props.Remove(p);
-                    return A(p["propid"], p["count"], A(), A(), A(), A(), A());
+                    // the prop's outputs (propConfig Output1..5 "type,code,amount"): energy and gold are the role's; [2..6] the id made by each (0: none)
+                    var row = Row("propConfig", p["propcode"]);
+                    for (int i = 1; i <= 5; i++)
+                    {
+                        string o; if (row == null || !row.TryGetValue("Output" + i, out o)) continue;
+                        var part = o.Split(',');
+                        int n = part.Length > 2 ? int.Parse(part[2]) : 0;
+                        if (part[0] == "e") c.Me.Explore = Math.Min(c.Me.ExploreMax, c.Me.Explore + n);
+                        else if (part[0] == "g") c.Me.Gold += n;
+                    }
+                    return A(p["propid"], c.I("count", 1), A(0), A(0), A(0), A(0), A(0));
                 },
-                ["compoundMap"] = c => { var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]); },
+                ["compoundMap"] = c =>
+                {
+                    // the materials ("propid,num" in mater1..3) are used up; the handbook is made
+                    foreach (var m in new[] { "mater1", "mater2", "mater3" }.Select(k => c.S(k)).Where(v => v.Contains(",")))
+                    {
+                        var part = m.Split(',');
+                        var used = Find(c.Me.Props, "propid", part[0]);
+                        used["count"] = (int)used["count"] - int.Parse(part[1]);
+                        if ((int)used["count"] <= 0) c.Me.Props.Remove(used);
+                    }
+                    var p = St.Prop(c.Me, c.I("propcode", 1), 1); c.Me.Props.Add(p); return A(p["propid"]);
+                },
                 ["updatePropFresh"] = c => "1",
                 ["updateEquipFresh"] = c => c.I("equipid"),
                 ["saleequip"] = c =>
@@ -496,8 +532,10 @@ namespace GameServerStandIn
                 {
                     var ids = c.S("equipids").Split(',');
                     var sold = c.Me.Equips.Where(e => ids.Contains("" + e["equipid"])).ToList();
-                    foreach (var e in sold) { c.Me.Gold += (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10); c.Me.Equips.Remove(e); }
-                    return A(c.Me.Gold, L(sold.Select(e => e["equipid"])));
+                    int earned = sold.Sum(e => (int)Num(Row("equipConfig", e["equipcode"]), "sale_gold", 10));
+                    foreach (var e in sold) c.Me.Equips.Remove(e);
+                    c.Me.Gold += earned;
+                    return A(earned, L(sold.Select(e => e["equipid"])));   // [0]: the gold earned (SellEqupAllOne adds it)
                 },
                 ["refleshequip"] = c =>
                 {
@@ -574,18 +612,45 @@ namespace GameServerStandIn
                     return A(d["slotnum"], d["battledragonid"]);
                 },
                 // ---- exploration and battles ----
-                ["getChaptercodeByUcode"] = c => A(1),
-                ["getInstancesOfChapter"] = c => A(O("instanceid", 1, "chaptercode", 1, "instancecode", 1, "status", 1, "progress", 0, "avgrating", 0)),
-                ["discoverInfo"] = c => { c.Me.Explore = Math.Max(0, c.Me.Explore - 1); return Fight(c.Me, c.I("guancode", 1), true); },
-                ["discoverBattle"] = c => Fight(c.Me, c.I("guancode", 1), true),
-                ["guideBattle"] = c => Fight(c.Me, c.I("guancode", 1), false),
+                ["getChaptercodeByUcode"] = c => L(c.Me.Chapters),
+                ["getInstancesOfChapter"] = c => L(c.Me.Instances.Where(i => "" + i["chaptercode"] == c.S("chaptercode"))),
+                ["discoverInfo"] = c =>
+                {
+                    Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    if (c.Me.Explore <= 0) throw new ServerError(3004);
+                    c.Me.Explore--;
+                    return Fight(c.Me, Codes("guanConfig").DefaultIfEmpty(1).First(), true);
+                },
+                ["discoverBattle"] = c =>
+                {
+                    var f = Fight(c.Me, c.I("guancode", 1), true);
+                    var inst = Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    int star = (int)f[3];
+                    if (star > 0)
+                    {
+                        Won(c.Me, (Dictionary<string, object>)f[4]);
+                        inst["progress"] = Math.Min(10, (int)inst["progress"] + 1);
+                        inst["avgrating"] = Math.Max((int)inst["avgrating"], star * 2);
+                        if ((int)inst["progress"] == 10) inst["status"] = 1;
+                    }
+                    return f;
+                },
+                ["guideBattle"] = c => { var f = Fight(c.Me, c.I("guancode", 1), false); if ((int)f[3] > 0) Won(c.Me, (Dictionary<string, object>)f[4]); return f; },
                 ["pvpBattle"] = c => Fight(c.Me, 1, false),
                 ["pvpWithUser"] = c => Fight(c.Me, 1, false),
                 ["occupyUser"] = c => { var f = Fight(c.Me, 1, false); f[0] = (int)f[3] > 0 ? "W" : "F"; return f; },
                 ["revenge"] = c => Fight(c.Me, 1, false),
                 ["surviveFight"] = c => Fight(c.Me, 1, false),
                 ["rodTarget"] = c => { c.Me.Gold += 50; return A(50, Fight(c.Me, 1, false)); },
-                ["sweepFight"] = c => "none",
+                ["sweepFight"] = c =>
+                {
+                    var inst = Find(c.Me.Instances, "instancecode", c.S("instancecode"));
+                    if (c.Me.Explore < 10) throw new ServerError(3004);
+                    c.Me.Explore -= 10;
+                    var gifts = A();
+                    for (int i = 0; i < 3; i++) { var g = O("gold", 100, "count", 0, "pvp_exp", 10, "DNA", ""); Won(c.Me, g); gifts.Add(g); }
+                    return gifts;
+                },
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
                 ["getDragonCode"] = c => "-1",
                 ["getPvpCdTime"] = c => 0,
@@ -593,9 +658,14 @@ namespace GameServerStandIn
                 ["getPVPList"] = c => PvpList(c),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
-                ["getNeedChallRoles"] = c => Null,
-                ["getPvpLog"] = c => Null,
-                ["getFieldLog"] = c => Null,
+                ["getNeedChallRoles"] = c =>
+                {
+                    var l = St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Select(r => O("enemyucode", r.Ucode, "rolename", r.RoleName, "level", r.Level,
+                        "power", 100 * r.BattleDragons.Count, "roletype", r.RoleType, "maxget", r.Gold / 10)).ToList();
+                    return l.Count == 0 ? (object)Null : L(l);
+                },
+                ["getPvpLog"] = c => c.Me.PvpLogs.Count == 0 ? (object)Null : L(c.Me.PvpLogs),
+                ["getFieldLog"] = c => c.Me.FieldLogs.Count == 0 ? (object)Null : L(c.Me.FieldLogs),
                 ["rescind"] = c => Null,
                 ["subagentmoney"] = c => 0,
                 ["subagentSelfmoney"] = c => 0,
@@ -678,9 +748,21 @@ namespace GameServerStandIn
                     string type = g != null && g.ContainsKey("goods_type") ? g["goods_type"] : "";
                     int code = (int)Num(g, "goods_id", 1);
                     object uid;
-                    if (type == "k_1") { var d = St.BattleDragon(c.Me, code, 0); c.Me.BattleDragons.Add(d); uid = A(d); }
-                    else if (type == "k_2") { var d = St.EconDragon(c.Me, code); c.Me.EconDragons.Add(d); uid = A(d); }
-                    else { var p = St.Prop(c.Me, code, num); c.Me.Props.Add(p); uid = A(p["propid"]); }
+                    var dinos = A();
+                    for (int i = 0; i < num && type.StartsWith("k_"); i++)
+                    {
+                        var d = type == "k_1" ? St.BattleDragon(c.Me, code, 0) : St.EconDragon(c.Me, code);
+                        (type == "k_1" ? c.Me.BattleDragons : c.Me.EconDragons).Add(d); dinos.Add(d);
+                    }
+                    if (type.StartsWith("k_")) uid = dinos;
+                    else
+                    {
+                        // bought props stack on the role's prop of the same code
+                        var p = c.Me.Props.FirstOrDefault(x => (int)x["propcode"] == code);
+                        if (p == null) c.Me.Props.Add(p = St.Prop(c.Me, code, 0));
+                        p["count"] = (int)p["count"] + num;
+                        uid = A(p["propid"]);
+                    }
                     return A(O("id", c.I("id"), "uid", uid, "num", num, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond));
                 },
                 ["showofficialactive"] = c => Null,
