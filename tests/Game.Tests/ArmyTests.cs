@@ -139,8 +139,9 @@ public class ArmyTests
             Assert.True(run.Until(() => r.Equips.Count == 2));
             Assert.Equal(hit[1], "" + r.Equips[1]["equipcode"]);
             Assert.Equal(hit[0] + "|" + hit[1] + "|1", r.ShopHits[0]);
-            Assert.Equal(4900, r.Gold);
-            Assert.True(run.Until(() => run.Label(Shop + "/money") == "4,900"));
+            int gold = 5000 - (int)CacheManager.equipConfigMap[int.Parse(hit[1])].buy_gold;
+            Assert.Equal(gold, r.Gold);
+            Assert.True(run.Until(() => run.Label(Shop + "/money") == ConvertGoldLabel.GetConvertedGoldStr(gold)));
             Assert.True(run.Shown(Shop + "/eqpPanel/threePage/item1/stamp"));
 
             run.Click("EquipPop(Clone)/btn_Close");
