@@ -5,7 +5,7 @@
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector
 // field of that script to the objects at those paths (a GameObject, the field's component on them, or a list/array of them;
-// none: the field stays empty; colours are written #RRGGBB); an empty path is the root.
+// none: the field stays empty; colours are written #RRGGBB, 2D vectors "x y"); an empty path is the root.
 // Empty/other content => a blank GameObject named after the file.
 using System;
 using System.Collections.Generic;
@@ -224,6 +224,7 @@ namespace UnityEngine
             foreach (string p in paths)
             {
                 if (et == typeof(Color)) { values.Add(Hex(p.Trim())); continue; }   // a colour value, #RRGGBB
+                if (et == typeof(Vector2)) { float[] v = p.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Vector2(v[0], v[1])); continue; }
                 GameObject g = ChildAt(root, p);
                 values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
             }

@@ -91,4 +91,31 @@ public class DnaTests
             Assert.True(run.Until(() => !run.Shown("UIContainer/DinoPop(Clone)"), 10f));
         }
     }
+
+    [Fact] public void F3_dna_extraction_for_a_chosen_profession() { StartRun.Fresh(typeof(DnaTests), nameof(F3)); }
+    static void F3()
+    {
+        const string Ext = Book + "/dinoextract/selectExt";
+        using (var run = new StartRun())
+        {
+            Role r = ArmyTests.EnterWorld(run);
+            OpenLab(run);
+            run.Click(Book + "/tabs/extract");
+            Assert.Equal("3,000", run.Label(Ext + "/singleMoney"));
+            run.Click(Ext + "/sel1");
+            Assert.True(run.Shown(Book + "/dinoextract/everydino"));
+            Assert.Equal("Guard", run.Label("everydino/icon2/Label"));
+            run.Click("everydino/icon2");
+            Assert.False(run.Shown(Book + "/dinoextract/everydino"));
+            Assert.Equal("3,400", run.Label(Ext + "/singleMoney"));
+            run.Click(Ext + "/singleBtn");
+            Assert.True(run.Until(() => run.Shown("UIContainer/ShowGoods(Clone)")), "the draw was not shown");
+            var q = run.Server.RequestsNamed("lotteryDnaBook").Single();
+            Assert.Equal("2", q.Json["dnaType1"].ToString());
+            Assert.Equal("0", q.Json["type"].ToString());
+            Assert.Equal("Dino book", run.Label("ShowGoods(Clone)/back/item(Clone)/name"));
+            Assert.Equal(1600, r.Gold);
+            Assert.Equal("1,600", run.Label(Book + "/dinoextract/coin"));
+        }
+    }
 }
