@@ -185,4 +185,54 @@ public class ArmyTests
             Assert.True(run.Until(() => run.Shown(Army)), "army did not open");
         }
     }
+
+    // Rule: a dino wears one piece of gear of each type; a second of the same type is not sent to the server.
+    [Fact] public void A_second_gear_of_the_same_type_is_refused() { StartRun.Fresh(typeof(ArmyTests), nameof(SameType)); }
+    static void SameType()
+    {
+        using (var run = new StartRun())
+        {
+            Role r = EnterWorld(run, x =>
+            {
+                x.Equips.Add(run.Server.State.Equip(x, 1));
+                x.Equips[0]["isbind"] = 1; x.Equips[0]["battledragonid"] = x.BattleDragons[0]["battledragonid"];
+                x.BattleDragons[0]["equips"] = new System.Collections.Generic.List<object> { x.Equips[0]["equipid"] };
+            });
+            OpenArmy(run);
+            Assert.Equal("Gear 1", run.Label(Army + "/slots/slot1/Label"));
+            string other = "" + r.Equips[1]["equipid"];
+            run.Click(Army + "/bagBtn");
+            run.Click("rightEqp/eqpGrid/eqp" + other);
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopEqpCs(Clone)")));
+            run.Click("PopEqpCs(Clone)/btns/eqpBtn");
+            Assert.False(run.Shown("UIContainer/PopEqpCs(Clone)"));
+            run.Wait(0.5f);
+            Assert.Equal(0, run.Sent("bindequip"));
+            Assert.Equal(0, (int)r.Equips[1]["isbind"]);
+            Assert.True(run.Shown("rightEqp/eqpGrid/eqp" + other));
+        }
+    }
+
+    // Rule: with no free refresh left the shop asks to pay diamonds (5192) and a confirmed refresh is paid.
+    [Fact] public void Refresh_without_free_refreshes_is_paid_after_asking() { StartRun.Fresh(typeof(ArmyTests), nameof(PaidRefresh)); }
+    static void PaidRefresh()
+    {
+        const string Shop = "UIContainer/EquipBuy(Clone)";
+        using (var run = new StartRun())
+        {
+            Role r = EnterWorld(run, x => x.EquipRefreshes = 0);
+            run.Click("build_11");
+            Assert.True(run.Until(() => run.Shown(Shop + "/eqpPanel/threePage/item1")), "shop did not open");
+            Assert.Equal("10", run.Label(Shop + "/nextTime"));
+            run.Click(Shop + "/refreshBtn");
+            Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal(string.Format(CacheManager.languageConfigMap["5192"].Desc, 10), run.Label("popForForma(Clone)/detail"));
+            Assert.Equal(1, run.Sent("refleshequip"));
+            run.Click("popForForma(Clone)/sureBtn");
+            Assert.True(run.Until(() => run.Sent("refleshequip") == 2));
+            Assert.Equal("1", (string)run.Server.RequestsNamed("refleshequip")[1].Json["buyType"]);
+            Assert.True(run.Until(() => r.Diamond == 190 && CacheManager.SP.userVo.Diamond == 190));
+            Assert.True(run.Until(() => run.Label(Shop + "/power") == "190"));
+        }
+    }
 }

@@ -118,4 +118,22 @@ public class DnaTests
             Assert.Equal("1,600", run.Label(Book + "/dinoextract/coin"));
         }
     }
+
+    // Rule: charging the bottles with less gold than the charge costs is refused: the player is told (5193) and nothing changes.
+    [Fact] public void Charging_without_enough_gold_is_refused() { StartRun.Fresh(typeof(DnaTests), nameof(ChargeShort)); }
+    static void ChargeShort()
+    {
+        using (var run = new StartRun())
+        {
+            Role r = ArmyTests.EnterWorld(run, x => x.Gold = 20);
+            OpenLab(run);
+            run.Click(Book + "/tabs/collect");
+            run.Click(Book + "/DnaCollectCs/chargeBtn");
+            Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal(CacheManager.languageConfigMap["5193"].Desc, run.Label("popForForma(Clone)/detail"));
+            Assert.False(run.Shown(Book + "/DnaCollectCs/bottles/bottle1"));
+            Assert.Equal(20, r.Gold);
+            Assert.Equal("20", run.Label(Book + "/DnaCollectCs/money"));
+        }
+    }
 }
