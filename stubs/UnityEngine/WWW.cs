@@ -5,7 +5,7 @@
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector
 // field of that script to the objects at those paths (a GameObject, the field's component on them, or a list/array of them;
-// none: the field stays empty; colours are written #RRGGBB, 2D vectors "x y"); an empty path is the root.
+// "null": the field stays empty; colours are written #RRGGBB, 2D vectors "x y"); an empty path is the root.
 // A field or property of number, bool, enum or string type takes the literal after '=' ("path: UILabel.text = 0/5",
 // "path: FactoryItem.rule_idx = 1"); with no script named, the GameObject's own member ("path: layer = 14").
 // Empty/other content => a blank GameObject named after the file.
@@ -227,7 +227,7 @@ namespace UnityEngine
             object v;
             if (ft == typeof(string) || ft.IsPrimitive || ft.IsEnum)   // a literal value
                 v = ft.IsEnum ? Enum.Parse(ft, text.Trim()) : Convert.ChangeType(text.Trim(), ft, System.Globalization.CultureInfo.InvariantCulture);
-            else if (text.Trim() == "") v = null;   // "Script.field =": left empty in the prefab
+            else if (text.Trim() == "null") v = null;   // "Script.field = null": left empty in the prefab
             else
             {
                 var values = new List<object>();
@@ -242,7 +242,11 @@ namespace UnityEngine
                 else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object o in values) l.Add(o); v = l; }
                 else v = values[0];
             }
+            // a blank child made up for the field before this line set it is not part of the prefab
+            Object made = (f != null ? f.GetValue(c) : p.CanRead ? p.GetValue(c) : null) as Object;
+            GameObject mg = made is GameObject ? (GameObject)made : made is Component ? ((Component)made).gameObject : null;
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+            if (mg != null && !ReferenceEquals(made, v) && mg.m_PlaceholderDepth > 0 && mg.transform.parent == go.transform) Object.DestroyImmediate(mg);
         }
         static Color Hex(string h)
         {
