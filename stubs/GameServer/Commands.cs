@@ -85,8 +85,8 @@ namespace GameServerStandIn
             return O("roleid", r.RoleId, "ucode", r.Ucode, "rolecode", 1, "rolename", r.RoleName, "pveexp", r.Pveexp, "pvpexp", r.Pvpexp, "honor", r.Honor,
                 "gold", r.Gold, "diamond", r.Diamond, "undiamond", r.Undiamond, "level", r.Level, "bulidmapexpandcode", r.BulidMapExpand,
                 "parkingmapexpandcode", r.ParkingMapExpand, "explorenum", r.Explore, "roletype", r.RoleType, "signtime", r.SignTime, "issign", r.IsSign, "strategy", 100,
-                "pvpgiftstate", 0, "isoccupy", 0, "occupysec", 0, "occupyucode", "none", "rankcount", r.RankCount, "bullyucode", "none", "buyexplorenumcount", r.BuyExploreLeft,
-                "pvptime", 0, "isreceive", 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
+                "pvpgiftstate", r.PvpGiftState, "isoccupy", r.Bully == "none" ? 0 : 1, "occupysec", r.BullySince, "occupyucode", r.Bully, "rankcount", r.RankCount, "bullyucode", r.Bully, "buyexplorenumcount", r.BuyExploreLeft,
+                "pvptime", 0, "isreceive", r.ShareTaken ? 1 : 0, "typelistsign", r.SignGifts == "" ? "null" : r.SignGifts);
         }
         object Talent(Role r) { return O("usepoint", r.TalentPoints, "items", L(r.TalentItems)); }
         List<object> Fresh(List<Dictionary<string, object>> builds)
@@ -100,12 +100,28 @@ namespace GameServerStandIn
                 b["duesec"] = (int)Math.Max(0, Convert.ToInt64(b["startsec"]) + (int)b["waitsec"] - GameState.Now);
             return b;
         }
+        /// <summary>Trade dinos as sent: one on a trip (state 4) counts down from startsec + waitsec; at its end it is at the
+        /// friend's home with the income (3) if it carries a gain, else back home waiting to be loaded (2).</summary>
+        List<Dictionary<string, object>> Trips(List<Dictionary<string, object>> dinos)
+        {
+            foreach (var d in dinos.Where(x => (int)x["dragonstate"] == 4 && x.ContainsKey("startsec")))
+            {
+                d["duesec"] = (int)Math.Max(0, Convert.ToInt64(d["startsec"]) + (int)d["waitsec"] - GameState.Now);
+                if ((int)d["duesec"] == 0) d["dragonstate"] = d.ContainsKey("gain") && Convert.ToInt64(d["gain"]) > 0 ? 3 : 2;
+            }
+            return dinos;
+        }
+        void Trip(Dictionary<string, object> d, long gain)
+        {
+            d["dragonstate"] = 4; d["gain"] = gain; d["startsec"] = GameState.Now;
+            d["waitsec"] = d["duesec"] = (int)Num(Row("tradeDragonConfig", d["econdragoncode"]), "Rest_tm", 60);
+        }
         List<object> LoginArray(Role r)
         {
             if (r.Token == null) r.Token = Guid.NewGuid().ToString("N");
-            return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(r.EconDragons), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
-                L(r.BattleDragons), L(r.Medals), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
-                O("exploreLimt", r.ExploreMax), O("bullyname", "none"), Talent(r));
+            return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(Trips(r.EconDragons)), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
+                L(r.BattleDragons), St.MedalList(r), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
+                O("exploreLimt", r.ExploreMax), O("bullyname", r.Bully == "none" ? "none" : St.RoleByUcode(r.Bully).RoleName), Talent(r));
         }
         List<object> FriendList(Role r)
         {
@@ -225,7 +241,9 @@ namespace GameServerStandIn
                 {
                     if (St.AccountById(c.S("userId")) == null) throw new ServerError(2003);
                     if (St.RoleByName(c.S("rolename")) != null) throw new ServerError(2004);
-                    return LoginArray(St.RoleOfUser(c.S("userId")) ?? St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)));
+                    var made = St.RoleOfUser(c.S("userId"));
+                    if (made == null) { made = St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)); St.SetMainTask(made, GameState.FirstGuideTask); }
+                    return LoginArray(made);
                 },
                 ["loginGame"] = c =>
                 {
@@ -251,9 +269,10 @@ namespace GameServerStandIn
                 ["getRoleMessage"] = c =>
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
+                    long occupied = c.Me.Bully == t.Ucode ? Math.Min(86400, GameState.Now - c.Me.BullySince) : 0;   // the occupier's hold on the asker
                     return O("rolename", t.RoleName, "ucode", t.Ucode, "level", t.Level, "fighting", 100, "medal", A(), "ranking", St.Roles.IndexOf(t) + 1,
-                        "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", 0,
-                        "remainOccupySecs", 0, "lostMoney", 0, "occupyLevel", 0, "isrobbed", 0);
+                        "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", occupied,
+                        "remainOccupySecs", c.Me.Bully == t.Ucode ? 86400 - occupied : 0, "lostMoney", 0, "occupyLevel", c.Me.Bully == t.Ucode ? c.Me.Level : 0, "isrobbed", 0);
                 },
                 ["getSkipTimes"] = c => c.Me.SkipTimes,
                 ["reduceOneSkipTimes"] = c => c.Me.SkipTimes = Math.Max(0, c.Me.SkipTimes - 1),
@@ -268,15 +287,19 @@ namespace GameServerStandIn
                     object p1 = type == 1 ? A(O("emailcount", me.Mails.Count(m => "" + m["readable"] == "0")))
                         : type == 2 ? A(O("friendcount", me.Friends.Count(f => f.Value == "0")))
                         : type == 3 ? L(me.Buildings.Where(b => new[] { 2, 13, 14, 15 }.Contains((int)b["bulidingcode"])).Select(b => O("bulidingcode", b["bulidingcode"], "duesec", Fresh(b)["duesec"], "state", b["bulidstate"])))
-                        : type == 4 ? L(me.EconDragons.Select(d => O("dragonstate", d["dragonstate"], "econdragonid", d["econdragonid"], "duesec", d["duesec"])))
+                        : type == 4 ? L(Trips(me.EconDragons).Select(d => O("dragonstate", d["dragonstate"], "econdragonid", d["econdragonid"], "duesec", d["duesec"])))
                         : (object)A();
                     return A(O("type", type), p1);
                 },
                 ["refreshGame"] = c =>
                 {
                     var f = St.RoleByUcode(c.S("friendcode")) ?? c.Me;
-                    return A(O("isoccupy", 0, "occupysec", 0, "occupydragon", A(), "occupyucode", "none", "occupyurolename", "none"), Fresh(f.Buildings),
-                        L(f.EconDragons), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
+                    var o = St.RoleByUcode(f.Bully);   // the friend's occupier
+                    return A(O("isoccupy", o == null ? 0 : 1, "occupysec", o == null ? 0 : f.BullySince, "occupydragon", o == null ? A() : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])),
+                        "occupyucode", f.Bully, "occupyurolename", o == null ? "none" : o.RoleName), Fresh(f.Buildings),
+                        // the home's trade dinos: its own and those whose routes end at its inner trade points
+                        L(Trips(f.EconDragons).Concat(St.Roles.Where(r => r != f).SelectMany(r => Trips(r.EconDragons))
+                            .Where(d => f.Inparkings.Any(i => "" + i["inparkingid"] == "" + d["inparkingid"])))), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
                 },
                 ["getPackage"] = c =>
                 {
@@ -346,7 +369,8 @@ namespace GameServerStandIn
                 {
                     var d = new Dictionary<string, object>();
                     int n = Math.Max(1, sv.Table("productConfig").Count);
-                    for (int i = 1; i <= n; i++) d["" + i] = Num(Row("productConfig", i), "Base_price", 10);
+                    // The market factor on each product's base price (the client multiplies; 1.0 = the base price).
+                    for (int i = 1; i <= n; i++) d["" + i] = 1.0;
                     return d;
                 },
                 ["startProduct"] = c =>
@@ -387,13 +411,20 @@ namespace GameServerStandIn
                     return O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]);
                 },
                 ["destoryEconDragon"] = c => { var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); c.Me.EconDragons.Remove(d); return O("econdragonid", d["econdragonid"]); },
-                ["refleshEconDragon"] = c => L(c.Me.EconDragons.Select(d => O("econdragonVo", d, "friendname", "none", "friendtype", 0))),
+                ["refleshEconDragon"] = c => L(Trips(c.Me.EconDragons).Select(d =>
+                {
+                    // the friend: whose inner trade point the dino's route goes to
+                    var f = St.Roles.FirstOrDefault(r => r != c.Me && r.Inparkings.Any(i => "" + i["inparkingid"] == "" + d["inparkingid"]));
+                    return O("econdragonVo", d, "friendname", f == null ? "none" : f.RoleName, "friendtype", f == null ? 0 : f.RoleType);
+                })),
                 ["dragonEat"] = c => { var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); d["duesec"] = 0; return O("econdragonid", d["econdragonid"], "duesec", 0); },
                 ["dragonCollectCoin"] = c =>
                 {
+                    // The income the dino carried (the gain sent with its load); then it rests on its way home.
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
-                    c.Me.Gold += 100; d["dragonstate"] = 0;
-                    return A(O("gold", c.Me.Gold, "pveexp", c.Me.Pveexp), O("econdragoncode", d["econdragoncode"], "econdragonid", d["econdragonid"], "gain", 100));
+                    long gain = d.ContainsKey("gain") ? Convert.ToInt64(d["gain"]) : 0;
+                    c.Me.Gold += (int)gain; Trip(d, 0);
+                    return A(O("gold", c.Me.Gold, "pveexp", c.Me.Pveexp), O("econdragoncode", d["econdragoncode"], "econdragonid", d["econdragonid"], "gain", gain));
                 },
                 ["dragonLoadAndSend"] = c =>
                 {
@@ -404,7 +435,7 @@ namespace GameServerStandIn
                             var p = c.Me.Products.FirstOrDefault(o => "" + o["productcode"] == x["productcode"].ToString());
                             if (p != null) p["currentvolume"] = Math.Max(0, (int)p["currentvolume"] - int.Parse(x["productnum"].ToString()));
                         }
-                    d["dragonstate"] = 2;
+                    Trip(d, c.I("gain"));
                     return A(d, L(c.Me.Products));
                 },
                 ["dragonQuickEndRest"] = c => { Pay(c.Me, 0, c.I("diamond")); var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); d["duesec"] = 0; d["dragonstate"] = 0; return A(O("diamond", c.Me.Diamond), O("econdragonid", d["econdragonid"])); },
@@ -661,9 +692,9 @@ namespace GameServerStandIn
                     return gifts;
                 },
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
-                ["getDragonCode"] = c => "-1",
+                ["getDragonCode"] = c => { var o = St.RoleByUcode(c.S("ucode")); return o == null || o.BattleDragons.Count == 0 ? (object)"-1" : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])); },
                 ["getPvpCdTime"] = c => 0,
-                ["getPvpGift"] = c => "1",
+                ["getPvpGift"] = c => { c.Me.PvpGiftState = -c.Me.PvpGiftState; return "1"; },
                 ["getPVPList"] = c => PvpList(c),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
@@ -675,9 +706,28 @@ namespace GameServerStandIn
                 },
                 ["getPvpLog"] = c => c.Me.PvpLogs.Count == 0 ? (object)Null : L(c.Me.PvpLogs),
                 ["getFieldLog"] = c => c.Me.FieldLogs.Count == 0 ? (object)Null : L(c.Me.FieldLogs),
-                ["rescind"] = c => Null,
-                ["subagentmoney"] = c => 0,
-                ["subagentSelfmoney"] = c => 0,
+                ["rescind"] = c =>
+                {
+                    if (c.Me.Bully == "none") return Null;
+                    long held = GameState.Now - c.Me.BullySince;
+                    var r = O("occupygain", (int)(c.Me.Level * held * 0.07), "controlsec", held, "occupysec", c.Me.BullySince, "occupyucode", c.Me.Bully);
+                    c.Me.Bully = "none"; c.Me.ShareTaken = false; c.Me.Gold += (int)r["occupygain"];
+                    return r;
+                },
+                ["subagentmoney"] = c =>   // the occupied role's commission, once
+                {
+                    int share = c.Me.Bully == "none" || c.Me.ShareTaken ? 0 : c.Me.Level * 10;
+                    c.Me.Gold += share; c.Me.ShareTaken |= share > 0;
+                    return share;
+                },
+                ["subagentSelfmoney"] = c =>   // the occupier collects rent from the role it occupies
+                {
+                    string tok; c.R.Form.TryGetValue("token", out tok);
+                    var me = St.RoleByToken(tok ?? "") ?? c.Me; var f = St.RoleByUcode(c.S("ucode"));   // "ucode" names the occupied role here
+                    int rent = f != null && f.Bully == me.Ucode ? f.Level * 10 : 0;
+                    me.Gold += rent;
+                    return rent;
+                },
                 // ---- DNA lab ----
                 ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), string.Join(",", c.Me.BookStates), c.Me.FillsToday),
                 // charge (gold) and fillin (diamonds) fill every bottle: [1, 12 types, 12 amounts, gold/diamond change], [0] when short.
@@ -739,13 +789,14 @@ namespace GameServerStandIn
                     c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
                     return O("usepoint", 0);
                 },
-                ["getmedallist"] = c => L(c.Me.Medals),
+                ["getmedallist"] = c => St.MedalList(c.Me),
                 ["buyVip"] = c =>
                 {
-                    Pay(c.Me, 0, 50);
-                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == c.S("medal"));
-                    c.Me.Medals.Add(O("duesec", 30 * 86400, "price", 50, "state", 1, "medal", c.S("medal"), "startsec", GameState.Now));
-                    return L(c.Me.Medals);
+                    string medal = c.S("medal");
+                    Pay(c.Me, 0, GameState.MedalPrice(medal));
+                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == medal);
+                    c.Me.Medals.Add(O("duesec", medal.EndsWith("_30D") ? 30 * 86400 : 0, "price", GameState.MedalPrice(medal), "state", 1, "medal", medal, "startsec", GameState.Now));
+                    return St.MedalList(c.Me);
                 },
                 ["getLimitNum"] = c => 99,
                 ["buyGoods"] = c =>
@@ -783,7 +834,8 @@ namespace GameServerStandIn
                 {
                     var t = Find(c.Me.Tasks, "taskcode", c.S("taskcode"));
                     c.Me.Gold += (int)Num(Row("giftConfig", (int)Num(Row("taskConfig", t["taskcode"]), "gift_code", 1)), "gold", 0);
-                    if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
+                    if ((int)t["type"] == 0 && Row("taskConfig", (int)t["taskcode"] + 1) != null) St.SetMainTask(c.Me, (int)t["taskcode"] + 1);   // the main line goes on
+                    else if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
                     return L(c.Me.Tasks);
                 },
                 ["addTaskProcess"] = c =>

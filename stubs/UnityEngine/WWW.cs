@@ -5,7 +5,7 @@
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector
 // field of that script to the objects at those paths (a GameObject, the field's component on them, or a list/array of them;
-// "null": the field stays empty; colours are written #RRGGBB, 2D vectors "x y"); an empty path is the root.
+// "null": the field stays empty; a Color is written "r g b a", a Vector2 "x y"); an empty path is the root.
 // A field or property of number, bool, enum or string type takes the literal after '=' ("path: UILabel.text = 0/5",
 // "path: FactoryItem.rule_idx = 1"); with no script named, the GameObject's own member ("path: layer = 14").
 // Empty/other content => a blank GameObject named after the file.
@@ -233,7 +233,7 @@ namespace UnityEngine
                 var values = new List<object>();
                 foreach (string path in text.Split(','))
                 {
-                    if (et == typeof(Color)) { values.Add(Hex(path.Trim())); continue; }   // a colour value, #RRGGBB
+                    if (et == typeof(Color)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f)); continue; }
                     if (et == typeof(Vector2)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Vector2(n[0], n[1])); continue; }
                     GameObject g = ChildAt(root, path);
                     values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
@@ -241,19 +241,14 @@ namespace UnityEngine
                 if (ft.IsArray) { Array a = Array.CreateInstance(et, values.Count); for (int i = 0; i < a.Length; i++) a.SetValue(values[i], i); v = a; }
                 else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object o in values) l.Add(o); v = l; }
                 else v = values[0];
+                // the blank child filled in for the field gives way to the objects the line names
+                object old = f != null ? f.GetValue(c) : null;
+                GameObject blank = old is Component ? ((Component)old).gameObject : old as GameObject;
+                if (blank != null && blank.m_PlaceholderDepth > 0 && blank.transform.parent == go.transform
+                    && !values.Any(o => (o is Component ? ((Component)o).gameObject : o as GameObject) == blank)) blank.DestroyNow();
             }
-            // a blank child made up for the field before this line set it is not part of the prefab
-            Object made = (f != null ? f.GetValue(c) : p.CanRead ? p.GetValue(c) : null) as Object;
-            GameObject mg = made is GameObject ? (GameObject)made : made is Component ? ((Component)made).gameObject : null;
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
-            if (mg != null && !ReferenceEquals(made, v) && mg.m_PlaceholderDepth > 0 && mg.transform.parent == go.transform) Object.DestroyImmediate(mg);
         }
-        static Color Hex(string h)
-        {
-            Func<int, float> part = i => Convert.ToInt32(h.Substring(1 + 2 * i, 2), 16) / 255f;
-            return new Color(part(0), part(1), part(2));
-        }
-
         static Object MakeAsset(Type t, string n)
         {
             Object o = t == typeof(Texture) || t == typeof(Texture2D) ? new Texture2D(2, 2) : (Object)Activator.CreateInstance(t, true);
