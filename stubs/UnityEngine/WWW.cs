@@ -3,8 +3,9 @@
 // Placeholder bundle file (".unity3d"): plain text; line 1 = the main asset's name; following lines = type names:
 // scripts (Components) the prefab carries, or one non-Component asset type (e.g. Font) that mainAsset then is.
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
-// scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
-// those paths (a GameObject, the field's component on them, or a list/array of them; a Color is written "r g b a"); an empty path is the root.
+// scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector
+// field of that script to the objects at those paths (a GameObject, the field's component on them, or a list/array of them;
+// "null": the field stays empty; a Color is written "r g b a", a Vector2 "x y"); an empty path is the root.
 // A field or property of number, bool, enum or string type takes the literal after '=' ("path: UILabel.text = 0/5",
 // "path: FactoryItem.rule_idx = 1"); with no script named, the GameObject's own member ("path: layer = 14").
 // Empty/other content => a blank GameObject named after the file.
@@ -226,12 +227,14 @@ namespace UnityEngine
             object v;
             if (ft == typeof(string) || ft.IsPrimitive || ft.IsEnum)   // a literal value
                 v = ft.IsEnum ? Enum.Parse(ft, text.Trim()) : Convert.ChangeType(text.Trim(), ft, System.Globalization.CultureInfo.InvariantCulture);
+            else if (text.Trim() == "null") v = null;   // "Script.field = null": left empty in the prefab
             else
             {
                 var values = new List<object>();
                 foreach (string path in text.Split(','))
                 {
                     if (et == typeof(Color)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f)); continue; }
+                    if (et == typeof(Vector2)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Vector2(n[0], n[1])); continue; }
                     GameObject g = ChildAt(root, path);
                     values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
                 }
