@@ -146,7 +146,7 @@ public class TradeTests
             TapDino(run);
             const string Route = "UIContainer/TradeRouteUI(Clone)";
             Assert.True(run.Until(() => run.Shown(Route + "/timeLab")), "trip screen did not open: " + string.Join("\n", run.Errors));
-            Assert.StartsWith("0 : 59 : ", run.Label(Route + "/timeLab"));
+            Assert.Matches(@"^(1 : 0 : 0|0 : 59 : \d+)$", run.Label(Route + "/timeLab"));   // an hour, counting down
             Assert.Equal("Bob", run.Label(Route + "/nameFriend"));
             Assert.Equal("Alice", run.Label(Route + "/nameMy"));
             Assert.True(run.Shown("dino_2_s/BubbleTime(Clone)"));
