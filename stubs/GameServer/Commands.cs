@@ -708,7 +708,18 @@ namespace GameServerStandIn
                 ["queryTaskByType"] = c => L(c.Me.Tasks),
                 ["checkTaskAdd"] = c => L(c.Me.Tasks),
                 ["tasktouchOff"] = c => L(c.Me.Tasks),
-                ["randomTask"] = c => L(c.Me.Tasks),
+                ["randomTask"] = c =>
+                {
+                    // A new random task (type 1) from taskConfig, one the role lacks; isAll "1" fills up to three.
+                    foreach (var code in Codes("taskConfig").Where(k => !c.Me.Tasks.Any(t => "" + t["taskcode"] == "" + k)).ToList())
+                    {
+                        if (c.Me.Tasks.Count(t => (int)t["type"] != 0) >= 3) break;
+                        string[] cause = (Row("taskConfig", code)["cause"] ?? "").Split(',');
+                        c.Me.Tasks.Add(O("type", 1, "process", "0", "taskcode", code, "order", "" + c.Me.Tasks.Count, "totalProcess", cause.Length > 1 ? cause[1] : "1"));
+                        if (c.S("isAll") != "1") break;
+                    }
+                    return L(c.Me.Tasks);
+                },
                 ["taskComplete"] = c =>
                 {
                     var t = Find(c.Me.Tasks, "taskcode", c.S("taskcode"));

@@ -3,7 +3,7 @@
 // Placeholder bundle file (".unity3d"): plain text; line 1 = the main asset's name; following lines = type names:
 // scripts (Components) the prefab carries, or one non-Component asset type (e.g. Font) that mainAsset then is.
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
-// scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
+// scripts it carries; the word "inactive" among them: saved hidden; "layer N": its layer); "path: Script.field = path1, path2" sets an inspector field of that script to the objects at
 // those paths (a GameObject, the field's component on them, or a list/array of them); an empty path is the root.
 // Empty/other content => a blank GameObject named after the file.
 using System;
@@ -186,6 +186,7 @@ namespace UnityEngine
                 foreach (string n in rest.Split(','))
                 {
                     if (n.Trim() == "inactive") { go.SetActive(false); continue; }   // saved hidden (a row template)
+                    if (n.Trim().StartsWith("layer ")) { go.layer = int.Parse(n.Trim().Substring(6)); continue; }   // the object's layer (which cameras' rays reach it)
                     Type t = EngineHost.FindType(n.Trim());
                     if (t != null && go.FindComponent(t) == null) go.AddComponent(t);
                 }

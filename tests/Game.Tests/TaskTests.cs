@@ -49,6 +49,25 @@ public class TaskTests
         }
     }
 
+    [Fact] public void L2_tap_the_task_bubble_for_a_random_task() { StartRun.Fresh(typeof(TaskTests), nameof(L2)); }
+    static void L2()
+    {
+        using (var run = World())
+        {
+            // The bubble sits on a building; a tap asks for a random task and opens the task list's random page.
+            Assert.True(run.Until(() => run.Find("taskPop") != null));
+            run.Click("taskPop");
+            Assert.True(run.Until(() => run.Shown("TaskUI(Clone)/ranTask/misson0/task_title")));
+            Assert.Equal("Busy town", run.Label("TaskUI(Clone)/ranTask/misson0/task_title"));
+            Assert.Equal("0/5", run.Label("TaskUI(Clone)/ranTask/misson0/task_count"));
+            Assert.False(run.Shown("TaskUI(Clone)/ranTask/misson1"));
+            Assert.Null(run.Find("taskPop"));
+            Assert.Equal("0", (string)run.Server.RequestsNamed("randomTask").Single().Json["isAll"]);
+            Assert.Contains(run.Server.State.RoleByName("Alice").Tasks, t => (int)t["taskcode"] == 2 && (int)t["type"] == 1);
+            lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
+        }
+    }
+
     [Fact] public void L3_open_the_first_liveness_chest() { StartRun.Fresh(typeof(TaskTests), nameof(L3)); }
     static void L3()
     {
