@@ -704,7 +704,8 @@ namespace GameServerStandIn
                     }
                     return A(O("id", c.I("id"), "uid", uid, "num", num, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond));
                 },
-                ["showofficialactive"] = c => Null,
+                ["showofficialactive"] = c => St.Activities.Count == 0 ? (object)Null
+                    : L(St.Activities.Select(a => { var x = new Dictionary<string, object>(a); x["imgurl"] = sv.BaseUrl + a["imgurl"]; return x; })),
                 ["queryTaskByType"] = c => L(c.Me.Tasks),
                 ["checkTaskAdd"] = c => L(c.Me.Tasks),
                 ["tasktouchOff"] = c => L(c.Me.Tasks),
@@ -745,8 +746,16 @@ namespace GameServerStandIn
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
                 ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
-                ["getActivityByUcode"] = c => A(),
-                ["recevieActivityGift"] = c => O("index", c.I("index"), "code", Codes("giftConfig").DefaultIfEmpty(1).First()),
+                // each tier of the activity: claimable (1) until claimed (-1), with its gift code
+                ["getActivityByUcode"] = c => L(Tiers(c.S("id")).Select((g, i) => O("index", i + 1, "status", c.Me.ActivityClaims.Contains(c.S("id") + ":" + (i + 1)) ? -1 : 1, "giftCode", g))),
+                ["recevieActivityGift"] = c =>
+                {
+                    var tiers = Tiers(c.S("id"));
+                    int index = c.I("index");
+                    if (index < 1 || index > tiers.Count || !c.Me.ActivityClaims.Add(c.S("id") + ":" + index)) throw new ServerError(3005);
+                    c.Me.Gold += (int)Num(Row("giftConfig", tiers[index - 1]), "gold", 0);
+                    return O("index", index, "code", tiers[index - 1]);
+                },
                 // ---- seven-day event ----
                 ["getActivitySevenByUcode"] = c => Null,
                 ["getActivitySevenTarget"] = c => L(Enumerable.Range(1, 3).Select(i => O("day", c.I("dayNum", 1), "orderNum", i, "compStatus", 0, "getStatus", 0))),
@@ -773,6 +782,14 @@ namespace GameServerStandIn
                 ["android_order"] = c => O("failCode", "fail", "result", "0,0"),
                 ["ios_order"] = c => O("failCode", "fail", "result", "0,0"),
             };
+        }
+
+        /// <summary>The gift codes of an activity's tiers (its rewordcode "giftCode|langKey,…").</summary>
+        List<int> Tiers(string id)
+        {
+            var a = St.Activities.FirstOrDefault(x => "" + x["code"] == id);
+            if (a == null) throw new ServerError(3000);
+            return ((string)a["rewordcode"]).Split(',').Select(t => int.Parse(t.Split('|')[0])).ToList();
         }
 
         List<object> Bottles(Role r, int fill, int delta)

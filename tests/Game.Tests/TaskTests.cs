@@ -100,6 +100,38 @@ public class TaskTests
         }
     }
 
+    [Fact] public void L4_claim_an_activity_gift_in_the_activities_center() { StartRun.Fresh(typeof(TaskTests), nameof(L4)); }
+    static void L4()
+    {
+        using (var run = World())
+        {
+            // The server's activity (two tiers, gifts 1000 and 1001) is listed after the survive challenge.
+            run.Click(Main + "/downBtns/right/RewardSign");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems001/item0")));
+            run.Wait(0.5f);
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems001/item0");
+            const string Pop = "RewardPop(Clone)/pop1";
+            Assert.True(run.Until(() => run.Shown(Pop + "/titleLable") && run.Label(Pop + "/titleLable") == "Welcome week"));
+            Assert.False(run.Shown("GameApp/UIContainer/RewardUI(Clone)"));
+            Transform tiers = run.Find(Pop + "/scrollView/itemParentGrid").transform;
+            Assert.Equal(2, tiers.childCount);
+            Assert.Equal("Log in once", tiers.GetChild(0).Find("TitleLabel").GetComponent<UILabel>().text);
+            GameObject claim = tiers.GetChild(0).Find("Button").gameObject;
+            Assert.True(run.Until(() => claim.GetComponent<BoxCollider>().enabled));
+            Assert.True(GameHost.StartScene.Tap(claim));
+            // The tier's gifts are shown, its button greys out, and the server gave the gift's gold.
+            Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)/back") && run.Find("ShowGoods(Clone)/back").transform.childCount == 2));
+            Assert.Equal("*100", run.Find("ShowGoods(Clone)/back").transform.GetChild(0).Find("item/Label_Num").GetComponent<UILabel>().text);
+            Assert.False(claim.GetComponent<BoxCollider>().enabled);
+            Assert.True(claim.transform.Find("Disable").gameObject.activeSelf);
+            Assert.Equal("1", (string)run.Server.RequestsNamed("recevieActivityGift").Single().Json["index"]);
+            Assert.Equal(5100, run.Server.State.RoleByName("Alice").Gold);
+            Assert.Contains("1:1", run.Server.State.RoleByName("Alice").ActivityClaims);
+            // MainCs pre-loads the list's row as a window too; that stray row has no activity in its Start.
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
+        }
+    }
+
     [Fact] public void L5_daily_sign_in_and_the_three_day_gift() { StartRun.Fresh(typeof(TaskTests), nameof(L5)); }
     static void L5()
     {
