@@ -174,7 +174,7 @@ public class SevenDayActivity : UIBaiscCs
         }
 
 
-        FileManager.CreateModelFile(RewardUI.ACTIVITY_PICTURES_FOLDER, LoadManager.SP.getUrl_PicName(this.name), pictureByte, pictureByte.Length);
+        FileManager.CreateModelFile(RewardUI.ACTIVITY_PICTURES_FOLDER, LoadManager.SP.getUrl_PicName("baseSeven"), pictureByte, pictureByte.Length);
         
        
     }

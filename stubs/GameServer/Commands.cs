@@ -766,11 +766,20 @@ namespace GameServerStandIn
                     return O("index", index, "code", tiers[index - 1]);
                 },
                 // ---- seven-day event ----
-                ["getActivitySevenByUcode"] = c => Null,
-                ["getActivitySevenTarget"] = c => L(Enumerable.Range(1, 3).Select(i => O("day", c.I("dayNum", 1), "orderNum", i, "compStatus", 0, "getStatus", 0))),
-                ["getActivityTargetGift"] = c => 1,
-                ["getLoginGift"] = c => 1,
-                ["getChargeGift"] = c => 1,
+                ["getActivitySevenByUcode"] = c => c.Me.SevenLogin == null ? (object)Null : O("asId", "1", "totalCharge", "0.0", "chargeGetStatus", string.Join(",", c.Me.SevenCharge),
+                    "loginGetStatus", string.Join(",", c.Me.SevenLogin), "createDate", c.Me.SevenStart),
+                ["getActivitySevenTarget"] = c => L(SevenTargets(c.Me, c.I("dayNum", 1)).Select((t, i) => O("day", c.I("dayNum", 1), "orderNum", i + 1, "compStatus", t[0], "getStatus", t[1]))),
+                // a finished target (compStatus 1) not yet claimed gives its gift (giftConfig 8400 + 8 × (day − 1) + order); else "none"
+                ["getActivityTargetGift"] = c =>
+                {
+                    int day = c.I("dayNum"), order = c.I("orderNum");
+                    var t = SevenTargets(c.Me, day).ElementAtOrDefault(order - 1);
+                    if (t == null || t[0] != 1 || t[1] != 0) return "none";
+                    t[1] = 1;
+                    return SevenGift(c.Me, 8400 + 8 * (day - 1) + order);
+                },
+                ["getLoginGift"] = c => SevenClaim(c.Me, c.Me.SevenLogin, c.I("dayNum"), 8407),
+                ["getChargeGift"] = c => SevenClaim(c.Me, c.Me.SevenCharge, c.I("dayNum"), 8400),
                 // ---- survival ----
                 ["getSurvive"] = c => A(L(c.Me.BattleDragons.Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), A(), 0),
                 ["getSurviveFightGift"] = c => { var l = Codes("giftConfig"); return l.Count == 0 ? 1 : l[0]; },
@@ -803,6 +812,27 @@ namespace GameServerStandIn
 
         /// <summary>Mail title and text as the client reads them: Base64 of the UTF-8 text; "roleid" is the sender's role name (shown as "from", the reply address).</summary>
         public static string B64(string s) { return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(s)); }
+
+        /// <summary>A day's seven-day targets ([compStatus, getStatus] by order), three a day.</summary>
+        static int[][] SevenTargets(Role r, int day)
+        {
+            int[][] t;
+            if (!r.SevenTargets.TryGetValue(day, out t)) r.SevenTargets[day] = t = new[] { new int[2], new int[2], new int[2] };
+            return t;
+        }
+        /// <summary>A claimable (1) login or charge gift of a day becomes claimed (2) and its gift (giftConfig first + 8 × (day − 1)) is given; else "none".</summary>
+        object SevenClaim(Role r, int[] status, int day, int first)
+        {
+            if (status == null || day < 1 || day > status.Length || status[day - 1] != 1) return "none";
+            status[day - 1] = 2;
+            return SevenGift(r, first + 8 * (day - 1));
+        }
+        object SevenGift(Role r, int code)
+        {
+            r.Gold += (int)Num(Row("giftConfig", code), "gold", 0);
+            r.Diamond += (int)Num(Row("giftConfig", code), "Diamond", 0);
+            return code;
+        }
 
         List<object> Bottles(Role r, int fill, int delta)
         {

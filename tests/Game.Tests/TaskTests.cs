@@ -105,11 +105,11 @@ public class TaskTests
     {
         using (var run = World())
         {
-            // The server's activity (two tiers, gifts 1000 and 1001) is listed after the survive challenge.
+            // The server's activity (two tiers, gifts 1000 and 1001) is listed after the survive challenge and the seven-day event.
             run.Click(Main + "/downBtns/right/RewardSign");
-            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems001/item0")));
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
             run.Wait(0.5f);
-            run.Click("RewardUI(Clone)/activityView/grid/RewardItems001/item0");
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems002/item0");
             const string Pop = "RewardPop(Clone)/pop1";
             Assert.True(run.Until(() => run.Shown(Pop + "/titleLable") && run.Label(Pop + "/titleLable") == "Welcome week"));
             Assert.False(run.Shown("GameApp/UIContainer/RewardUI(Clone)"));
@@ -128,6 +128,41 @@ public class TaskTests
             Assert.Equal(5100, run.Server.State.RoleByName("Alice").Gold);
             Assert.Contains("1:1", run.Server.State.RoleByName("Alice").ActivityClaims);
             // MainCs pre-loads the list's row as a window too; that stray row has no activity in its Start.
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
+        }
+    }
+
+    [Fact] public void L6_seven_day_event_login_gift_and_a_finished_target() { StartRun.Fresh(typeof(TaskTests), nameof(L6)); }
+    static void L6()
+    {
+        using (var run = World(r => r.SevenTargets[1] = new[] { new[] { 1, 0 }, new int[2], new int[2] }))
+        {
+            run.Click(Main + "/downBtns/right/RewardSign");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems001/item0")));
+            run.Wait(0.5f);
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems001/item0");
+            const string Seven = "SevenDayActivity(Clone)";
+            Assert.True(run.Until(() => run.Shown(Seven + "/days/day6")));
+            // Day 1: its login gift and its first target (finished) can be claimed, the charge gift and other targets not.
+            Assert.True(run.Find(Seven + "/rightway/receive").GetComponent<BoxCollider>().enabled);
+            Assert.False(run.Find(Seven + "/leftway/receive").GetComponent<BoxCollider>().enabled);
+            Assert.Equal("Day 1: Collect coins", run.Label(Seven + "/midway/item1/taskdetail"));
+            Assert.True(run.Find(Seven + "/midway/item1/receiveBtn").GetComponent<BoxCollider>().enabled);
+            Assert.False(run.Find(Seven + "/midway/item2/receiveBtn").GetComponent<BoxCollider>().enabled);
+            run.Click(Seven + "/rightway/receive");
+            Assert.True(run.Until(() => run.Label(Seven + "/rightway/receive/Label") == "Btn label (5598)"));
+            Assert.False(run.Find(Seven + "/rightway/receive").GetComponent<BoxCollider>().enabled);
+            run.Click(Seven + "/midway/item1/receiveBtn");
+            Assert.True(run.Until(() => run.Label(Seven + "/midway/item1/receiveBtn/Label") == "Btn label (5598)"));
+            Assert.False(run.Find(Seven + "/midway/item1/receiveBtn").GetComponent<BoxCollider>().enabled);
+            var target = run.Server.RequestsNamed("getActivityTargetGift").Single().Json;
+            Assert.Equal("1", target["dayNum"].ToString());
+            Assert.Equal("1", target["orderNum"].ToString());
+            var alice = run.Server.State.RoleByName("Alice");
+            Assert.Equal(2, alice.SevenLogin[0]);
+            Assert.Equal(5000 + 200 + 100, alice.Gold);
+            run.Click(Seven + "/closeBtn");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView")));
             lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
         }
     }
