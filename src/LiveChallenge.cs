@@ -42,6 +42,12 @@ public class LiveChallenge : UIBaiscCs
         {
             chooseView.Refresh();
         }
+        else if (SurviveManager.SP.upDragList.Count == 0)
+        {
+            //刚加入队伍：重新获取生存数据，回包后以队伍页打开
+            SurviveManager.SP.showView = 2;
+            HttpSendManager.SP.SendGetSurvive();
+        }
         else
         {
             RefreshTeam();

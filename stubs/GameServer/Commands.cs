@@ -781,12 +781,24 @@ namespace GameServerStandIn
                 ["getLoginGift"] = c => SevenClaim(c.Me, c.Me.SevenLogin, c.I("dayNum"), 8407),
                 ["getChargeGift"] = c => SevenClaim(c.Me, c.Me.SevenCharge, c.I("dayNum"), 8400),
                 // ---- survival ----
-                ["getSurvive"] = c => A(L(c.Me.BattleDragons.Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), A(), 0),
+                ["getSurvive"] = c => A(L(c.Me.BattleDragons.Where(d => !c.Me.SurviveTeam.Any(t => "" + t["battledragonid"] == "" + d["battledragonid"]))
+                    .Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), L(c.Me.SurviveTeam), c.Me.SurviveStep),
                 ["getSurviveFightGift"] = c => { var l = Codes("giftConfig"); return l.Count == 0 ? 1 : l[0]; },
                 ["giftCodes"] = c => "none",
-                ["addSurviveDragons"] = c => "1",
-                ["fightFailBalance"] = c => "1",
-                ["setTeamOrder"] = c => "1",
+                // the chosen dinos join the team at full life, in the order given
+                ["addSurviveDragons"] = c =>
+                {
+                    foreach (string id in c.S("dragonIds").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        var d = Find(c.Me.BattleDragons, "battledragonid", id.Trim());
+                        if (c.Me.SurviveTeam.Any(t => "" + t["battledragonid"] == id.Trim())) continue;
+                        c.Me.SurviveTeam.Add(O("surviveBattleId", "" + St.NewId(), "battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"],
+                            "strategy", d["strategy"], "dragonLife", d["totalhp"], "maxDragonLife", d["totalhp"], "battleOrder", c.Me.SurviveTeam.Count + 1));
+                    }
+                    return "1";
+                },
+                ["fightFailBalance"] = c => { c.Me.SurviveTeam.Clear(); c.Me.SurviveStep = 0; return "1"; },
+                ["setTeamOrder"] = c => { Find(c.Me.SurviveTeam, "surviveBattleId", c.S("id"))["battleOrder"] = c.I("order"); return "1"; },
                 // ---- talk ----
                 ["addWorldTalk"] = c =>
                 {

@@ -189,4 +189,39 @@ public class TaskTests
             lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
+
+
+    [Fact] public void L7_choose_a_dino_for_the_survive_challenge() { StartRun.Fresh(typeof(TaskTests), nameof(L7)); }
+    static void L7()
+    {
+        using (var run = World())
+        {
+            run.Click(Main + "/downBtns/right/RewardSign");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems000/item0")));
+            run.Wait(0.5f);
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems000/item0");
+            // The challenge scene opens on the choice page: the role's one dino, not yet chosen.
+            const string Live = "LiveChallenge(Clone)";
+            Assert.True(run.Until(() => run.Shown(Live + "/chooseView/grid") && run.Find(Live + "/chooseView/grid").transform.childCount == 1, 60f));
+            Assert.Equal("livelife", Application.loadedLevelName);
+            Transform dino = run.Find(Live + "/chooseView/grid").transform.GetChild(0);
+            Assert.StartsWith("Battle dino", dino.Find("Label").GetComponent<UILabel>().text);
+            Assert.True(GameHost.StartScene.Tap(dino.gameObject));
+            Assert.True(dino.Find("Select").gameObject.activeSelf);
+            run.Click(Live + "/chooseView/okBtn");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)/sureBtn")));
+            run.Click("popForForma(Clone)/sureBtn");
+            // The server keeps the team; the challenge reopens on the team page with the dino at full life.
+            Assert.True(run.Until(() => run.Shown(Live + "/teamView/teamGrid") && run.Find(Live + "/teamView/teamGrid").transform.childCount == 1, 60f));
+            Transform member = run.Find(Live + "/teamView/teamGrid").transform.GetChild(0);
+            Assert.Equal("Battle dino", member.Find("Label").GetComponent<UILabel>().text);
+            Assert.Equal(1f, member.Find("Life").GetComponent<UISprite>().fillAmount);
+            Assert.Equal("0", run.Label(Live + "/teamView/stepLabel"));
+            Assert.False(run.Shown(Live + "/chooseView"));
+            var alice = run.Server.State.RoleByName("Alice");
+            Assert.Equal("" + alice.BattleDragons[0]["battledragonid"], (string)run.Server.RequestsNamed("addSurviveDragons").Single().Json["dragonIds"]);
+            Assert.Single(alice.SurviveTeam);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
+        }
+    }
 }
