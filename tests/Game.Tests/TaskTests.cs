@@ -132,6 +132,25 @@ public class TaskTests
         }
     }
 
+    // A tier claimed before stays greyed out as claimed when the activity is opened again; the next tier can be claimed.
+    [Fact] public void L4_a_claimed_tier_shows_as_claimed() { StartRun.Fresh(typeof(TaskTests), nameof(L4Claimed)); }
+    static void L4Claimed()
+    {
+        using (var run = World(r => r.ActivityClaims.Add("1:1")))
+        {
+            run.Click(Main + "/downBtns/right/RewardSign");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
+            run.Wait(0.5f);
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems002/item0");
+            Assert.True(run.Until(() => run.Shown("RewardPop(Clone)/pop1/scrollView/itemParentGrid") && run.Find("RewardPop(Clone)/pop1/scrollView/itemParentGrid").transform.childCount == 2));
+            Transform tiers = run.Find("RewardPop(Clone)/pop1/scrollView/itemParentGrid").transform;
+            Transform first = tiers.GetChild(0).Find("Button"), second = tiers.GetChild(1).Find("Button");
+            Assert.True(run.Until(() => second.GetComponent<BoxCollider>().enabled));
+            Assert.False(first.GetComponent<BoxCollider>().enabled);
+            Assert.Equal("Button status already get (20048)", first.Find("Label").GetComponent<UILabel>().text);
+        }
+    }
+
     [Fact] public void L6_seven_day_event_login_gift_and_a_finished_target() { StartRun.Fresh(typeof(TaskTests), nameof(L6)); }
     static void L6()
     {
