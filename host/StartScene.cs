@@ -28,6 +28,7 @@ namespace GameHost
             "GameObject/downleft", "GameObject/topright", "machine/machine_01_0", "machine/machine_01_1", "machine/machine_01_2",
             "machine/machine_01_3", "machine/machine_01_4", "ProducePos2", "ProducePos13", "ProducePos14", "ProducePos15", "tradePos",
             "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point",   // battle dragons' stand points
+            "TradeMovePoing1", "TradeMovePoing2",   // the way a sent trade dino walks off the map
             "AdBox:AdManager,BoxCollider" };   // the tappable ad object (watch an ad for diamonds)
         static readonly object[][] Scenes = {
             new object[] { 0, "LoginScene", null },

@@ -99,11 +99,27 @@ namespace GameServerStandIn
                 b["duesec"] = (int)Math.Max(0, Convert.ToInt64(b["startsec"]) + (int)b["waitsec"] - GameState.Now);
             return b;
         }
+        /// <summary>Trade dinos as sent: one on a trip (state 4) counts down from startsec + waitsec; at its end it is at the
+        /// friend's home with the income (3) if it carries a gain, else back home waiting to be loaded (2).</summary>
+        List<Dictionary<string, object>> Trips(List<Dictionary<string, object>> dinos)
+        {
+            foreach (var d in dinos.Where(x => (int)x["dragonstate"] == 4 && x.ContainsKey("startsec")))
+            {
+                d["duesec"] = (int)Math.Max(0, Convert.ToInt64(d["startsec"]) + (int)d["waitsec"] - GameState.Now);
+                if ((int)d["duesec"] == 0) d["dragonstate"] = d.ContainsKey("gain") && Convert.ToInt64(d["gain"]) > 0 ? 3 : 2;
+            }
+            return dinos;
+        }
+        void Trip(Dictionary<string, object> d, long gain)
+        {
+            d["dragonstate"] = 4; d["gain"] = gain; d["startsec"] = GameState.Now;
+            d["waitsec"] = d["duesec"] = (int)Num(Row("tradeDragonConfig", d["econdragoncode"]), "Rest_tm", 60);
+        }
         List<object> LoginArray(Role r)
         {
             if (r.Token == null) r.Token = Guid.NewGuid().ToString("N");
-            return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(r.EconDragons), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
-                L(r.BattleDragons), L(r.Medals), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
+            return A(r.Token, RoleObj(r), Fresh(r.Buildings), L(Trips(r.EconDragons)), L(r.Products), FriendList(r), L(r.Inparkings), L(r.Outparkings),
+                L(r.BattleDragons), St.MedalList(r), L(r.EconDragons.Select(d => O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]))),
                 O("exploreLimt", r.ExploreMax), O("bullyname", r.Bully == "none" ? "none" : St.RoleByUcode(r.Bully).RoleName), Talent(r));
         }
         List<object> FriendList(Role r)
@@ -224,7 +240,9 @@ namespace GameServerStandIn
                 {
                     if (St.AccountById(c.S("userId")) == null) throw new ServerError(2003);
                     if (St.RoleByName(c.S("rolename")) != null) throw new ServerError(2004);
-                    return LoginArray(St.RoleOfUser(c.S("userId")) ?? St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)));
+                    var made = St.RoleOfUser(c.S("userId"));
+                    if (made == null) { made = St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)); St.SetMainTask(made, GameState.FirstGuideTask); }
+                    return LoginArray(made);
                 },
                 ["loginGame"] = c =>
                 {
@@ -268,7 +286,7 @@ namespace GameServerStandIn
                     object p1 = type == 1 ? A(O("emailcount", me.Mails.Count(m => "" + m["readable"] == "0")))
                         : type == 2 ? A(O("friendcount", me.Friends.Count(f => f.Value == "0")))
                         : type == 3 ? L(me.Buildings.Where(b => new[] { 2, 13, 14, 15 }.Contains((int)b["bulidingcode"])).Select(b => O("bulidingcode", b["bulidingcode"], "duesec", Fresh(b)["duesec"], "state", b["bulidstate"])))
-                        : type == 4 ? L(me.EconDragons.Select(d => O("dragonstate", d["dragonstate"], "econdragonid", d["econdragonid"], "duesec", d["duesec"])))
+                        : type == 4 ? L(Trips(me.EconDragons).Select(d => O("dragonstate", d["dragonstate"], "econdragonid", d["econdragonid"], "duesec", d["duesec"])))
                         : (object)A();
                     return A(O("type", type), p1);
                 },
@@ -278,7 +296,9 @@ namespace GameServerStandIn
                     var o = St.RoleByUcode(f.Bully);   // the friend's occupier
                     return A(O("isoccupy", o == null ? 0 : 1, "occupysec", o == null ? 0 : f.BullySince, "occupydragon", o == null ? A() : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])),
                         "occupyucode", f.Bully, "occupyurolename", o == null ? "none" : o.RoleName), Fresh(f.Buildings),
-                        L(f.EconDragons), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
+                        // the home's trade dinos: its own and those whose routes end at its inner trade points
+                        L(Trips(f.EconDragons).Concat(St.Roles.Where(r => r != f).SelectMany(r => Trips(r.EconDragons))
+                            .Where(d => f.Inparkings.Any(i => "" + i["inparkingid"] == "" + d["inparkingid"])))), L(f.Inparkings), L(f.Outparkings), L(f.BattleDragons), Talent(f));
                 },
                 ["getPackage"] = c =>
                 {
@@ -348,7 +368,8 @@ namespace GameServerStandIn
                 {
                     var d = new Dictionary<string, object>();
                     int n = Math.Max(1, sv.Table("productConfig").Count);
-                    for (int i = 1; i <= n; i++) d["" + i] = Num(Row("productConfig", i), "Base_price", 10);
+                    // The market factor on each product's base price (the client multiplies; 1.0 = the base price).
+                    for (int i = 1; i <= n; i++) d["" + i] = 1.0;
                     return d;
                 },
                 ["startProduct"] = c =>
@@ -389,13 +410,20 @@ namespace GameServerStandIn
                     return O("econdragonid", d["econdragonid"], "econdragoncode", d["econdragoncode"]);
                 },
                 ["destoryEconDragon"] = c => { var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); c.Me.EconDragons.Remove(d); return O("econdragonid", d["econdragonid"]); },
-                ["refleshEconDragon"] = c => L(c.Me.EconDragons.Select(d => O("econdragonVo", d, "friendname", "none", "friendtype", 0))),
+                ["refleshEconDragon"] = c => L(Trips(c.Me.EconDragons).Select(d =>
+                {
+                    // the friend: whose inner trade point the dino's route goes to
+                    var f = St.Roles.FirstOrDefault(r => r != c.Me && r.Inparkings.Any(i => "" + i["inparkingid"] == "" + d["inparkingid"]));
+                    return O("econdragonVo", d, "friendname", f == null ? "none" : f.RoleName, "friendtype", f == null ? 0 : f.RoleType);
+                })),
                 ["dragonEat"] = c => { var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); d["duesec"] = 0; return O("econdragonid", d["econdragonid"], "duesec", 0); },
                 ["dragonCollectCoin"] = c =>
                 {
+                    // The income the dino carried (the gain sent with its load); then it rests on its way home.
                     var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid"));
-                    c.Me.Gold += 100; d["dragonstate"] = 0;
-                    return A(O("gold", c.Me.Gold, "pveexp", c.Me.Pveexp), O("econdragoncode", d["econdragoncode"], "econdragonid", d["econdragonid"], "gain", 100));
+                    long gain = d.ContainsKey("gain") ? Convert.ToInt64(d["gain"]) : 0;
+                    c.Me.Gold += (int)gain; Trip(d, 0);
+                    return A(O("gold", c.Me.Gold, "pveexp", c.Me.Pveexp), O("econdragoncode", d["econdragoncode"], "econdragonid", d["econdragonid"], "gain", gain));
                 },
                 ["dragonLoadAndSend"] = c =>
                 {
@@ -406,7 +434,7 @@ namespace GameServerStandIn
                             var p = c.Me.Products.FirstOrDefault(o => "" + o["productcode"] == x["productcode"].ToString());
                             if (p != null) p["currentvolume"] = Math.Max(0, (int)p["currentvolume"] - int.Parse(x["productnum"].ToString()));
                         }
-                    d["dragonstate"] = 2;
+                    Trip(d, c.I("gain"));
                     return A(d, L(c.Me.Products));
                 },
                 ["dragonQuickEndRest"] = c => { Pay(c.Me, 0, c.I("diamond")); var d = Find(c.Me.EconDragons, "econdragonid", c.S("econdragonid")); d["duesec"] = 0; d["dragonstate"] = 0; return A(O("diamond", c.Me.Diamond), O("econdragonid", d["econdragonid"])); },
@@ -416,7 +444,7 @@ namespace GameServerStandIn
                     var f = St.RoleByUcode(c.S("frienducode"));
                     var op = c.Me.Outparkings.FirstOrDefault(o => "" + o["outparkingid"] == c.S("outparkingid")) ?? c.Me.Outparkings.First();
                     // The dino's goal: a free inner trade point at the friend's home. It then waits to be loaded (state 2).
-                    var ip = (f ?? c.Me).Inparkings.FirstOrDefault(i => "" + i["isbusy"] == "0");
+                    var ip = (f ?? c.Me).Inparkings.Where((p, i) => GameState.Open(f ?? c.Me, i)).FirstOrDefault(i => "" + i["isbusy"] == "0");
                     if (ip == null) throw new ServerError(3004);
                     ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
                     op["econdragonid"] = d["econdragonid"]; op["frienducode"] = c.S("frienducode"); op["isbusy"] = 1;
@@ -700,13 +728,14 @@ namespace GameServerStandIn
                     c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
                     return O("usepoint", 0);
                 },
-                ["getmedallist"] = c => L(c.Me.Medals),
+                ["getmedallist"] = c => St.MedalList(c.Me),
                 ["buyVip"] = c =>
                 {
-                    Pay(c.Me, 0, 50);
-                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == c.S("medal"));
-                    c.Me.Medals.Add(O("duesec", 30 * 86400, "price", 50, "state", 1, "medal", c.S("medal"), "startsec", GameState.Now));
-                    return L(c.Me.Medals);
+                    string medal = c.S("medal");
+                    Pay(c.Me, 0, GameState.MedalPrice(medal));
+                    c.Me.Medals.RemoveAll(m => "" + m["medal"] == medal);
+                    c.Me.Medals.Add(O("duesec", medal.EndsWith("_30D") ? 30 * 86400 : 0, "price", GameState.MedalPrice(medal), "state", 1, "medal", medal, "startsec", GameState.Now));
+                    return St.MedalList(c.Me);
                 },
                 ["getLimitNum"] = c => 99,
                 ["buyGoods"] = c =>
@@ -742,8 +771,8 @@ namespace GameServerStandIn
                 ["tasktouchOff"] = c => L(c.Me.Tasks),
                 ["randomTask"] = c =>
                 {
-                    // A new random task (type 1) from taskConfig, one the role lacks; isAll "1" fills up to three.
-                    foreach (var code in Codes("taskConfig").Where(k => !c.Me.Tasks.Any(t => "" + t["taskcode"] == "" + k)).ToList())
+                    // A new random task (type 1) from taskConfig (not a guide task, style 0), one the role lacks; isAll "1" fills up to three.
+                    foreach (var code in Codes("taskConfig").Where(k => Num(Row("taskConfig", k), "style", 0) != 0 && !c.Me.Tasks.Any(t => "" + t["taskcode"] == "" + k)).ToList())
                     {
                         if (c.Me.Tasks.Count(t => (int)t["type"] != 0) >= 3) break;
                         string[] cause = (Row("taskConfig", code)["cause"] ?? "").Split(',');
@@ -756,7 +785,8 @@ namespace GameServerStandIn
                 {
                     var t = Find(c.Me.Tasks, "taskcode", c.S("taskcode"));
                     c.Me.Gold += (int)Num(Row("giftConfig", (int)Num(Row("taskConfig", t["taskcode"]), "gift_code", 1)), "gold", 0);
-                    if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
+                    if ((int)t["type"] == 0 && Row("taskConfig", (int)t["taskcode"] + 1) != null) St.SetMainTask(c.Me, (int)t["taskcode"] + 1);   // the main line goes on
+                    else if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
                     return L(c.Me.Tasks);
                 },
                 ["addTaskProcess"] = c =>
