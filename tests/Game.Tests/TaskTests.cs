@@ -63,7 +63,7 @@ public class TaskTests
             Assert.False(run.Shown("TaskUI(Clone)/ranTask/misson1"));
             Assert.Null(run.Find("taskPop"));
             Assert.Equal("0", (string)run.Server.RequestsNamed("randomTask").Single().Json["isAll"]);
-            Assert.Contains(run.Server.State.RoleByName("Alice").Tasks, t => (int)t["taskcode"] == 2 && (int)t["type"] == 1);
+            Assert.Contains(run.Server.State.RoleByName("Alice").Tasks, t => (int)t["taskcode"] == 101 && (int)t["type"] == 1);
             lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
