@@ -29,6 +29,7 @@ namespace GameServerStandIn
         /// <summary>Reply names that differ from the request's method.</summary>
         static readonly Dictionary<string, string> ReplyName = new Dictionary<string, string> { { "areaget", "areaGet" }, { "bindRegister", "bind" } };
         const string Null = "null";
+        const int EquipRefreshCost = 10, DnaChargeGold = 50, DnaFillDiamond = 5;
 
         public static Dictionary<string, object> O(params object[] kv)
         {
@@ -578,32 +579,60 @@ namespace GameServerStandIn
                 },
                 ["refleshequip"] = c =>
                 {
-                    var l = Codes("equipConfig");
-                    if (l.Count == 0) l.Add(1);
-                    return A(A("" + l[0], "" + l[Math.Min(1, l.Count - 1)], "" + l[Math.Min(2, l.Count - 1)]), O("equipcount", c.Me.Equips.Count), 10);
+                    // buyType -1 shows the shop (a new list the first time), 0 a free refresh (while any are left), 1 a refresh
+                    // paid with diamonds. Three hits "type|code|bought"; [1] the counters the shop shows.
+                    string type = c.S("buyType");
+                    if (type == "1") Pay(c.Me, 0, EquipRefreshCost);
+                    else if (type == "0" && c.Me.EquipRefreshes <= 0) return A(A());
+                    else if (type == "0") c.Me.EquipRefreshes--;
+                    if (type != "-1" || c.Me.ShopHits.Count == 0)
+                    {
+                        var rows = sv.Table("equipConfig");
+                        var rnd = new Random();
+                        c.Me.ShopHits = Enumerable.Range(0, 3).Select(i => rows.Count == 0 ? null : rows[rnd.Next(rows.Count)]).Select(r => r == null ? "1|1|0" : r["type"] + "|" + r["code"] + "|0").ToList();
+                    }
+                    return A(L(c.Me.ShopHits), O("equipcount", c.Me.EquipRefreshes, "gold", c.Me.Gold, "diamond", c.Me.Diamond), EquipRefreshCost);
                 },
                 ["buyequip"] = c =>
                 {
+                    // the first offer not yet bought with this type and code
+                    int index = c.Me.ShopHits.FindIndex(h => h == c.S("type") + "|" + c.S("equipcode") + "|0");
+                    if (index < 0) throw new ServerError(3000);
                     var e = St.Equip(c.Me, c.I("equipcode", 1));
                     Pay(c.Me, (int)Num(Row("equipConfig", e["equipcode"]), "buy_gold", 0), 0);
                     c.Me.Equips.Add(e);
+                    var hit = c.Me.ShopHits[index].Split('|');
+                    c.Me.ShopHits[index] = hit[0] + "|" + hit[1] + "|1";
                     return A(O("gold", c.Me.Gold), e);
                 },
+                // equiparr [{isbind, equipid, slot_order}]: 1 puts the gear on the dragon, 0 takes it off; the dragon comes back.
                 ["bindequip"] = c =>
                 {
                     var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
-                    if (c.V.Keys.Contains("equiparr"))
-                        foreach (JsonData x in c.V["equiparr"])
-                        {
-                            var e = c.Me.Equips.FirstOrDefault(o => "" + o["equipid"] == x["equipid"].ToString());
-                            if (e != null) { e["isbind"] = int.Parse(x["isbind"].ToString()); e["battledragonid"] = x["isbind"].ToString() == "1" ? d["battledragonid"] : 0; }
-                        }
+                    foreach (JsonData x in c.V["equiparr"])
+                    {
+                        var e = Find(c.Me.Equips, "equipid", x["equipid"].ToString());
+                        bool on = x["isbind"].ToString() == "1";
+                        if (on && (int)e["isbind"] == 1) throw new ServerError(3004);
+                        e["isbind"] = on ? 1 : 0; e["battledragonid"] = on ? d["battledragonid"] : 0;
+                    }
                     d["equips"] = L(c.Me.Equips.Where(e => "" + e["battledragonid"] == "" + d["battledragonid"]).Select(e => e["equipid"]));
                     return d;
                 },
-                ["isUpgrade"] = c => A(0, 0, 0),
-                ["Upgrade"] = c => { var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid")); d["battledragonlevel"] = (int)d["battledragonlevel"] + 1; return d; },
-                ["showFelement"] = c => L(c.Me.BattleDragons),
+                // Upgrading a dragon costs its level × 100 gold: [can, gold, diamond]; Upgrade raises the level and the totals.
+                ["isUpgrade"] = c =>
+                {
+                    var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
+                    int gold = UpgradeGold(d);
+                    return A(c.Me.Gold >= gold ? 1 : 0, gold, 0);
+                },
+                ["Upgrade"] = c =>
+                {
+                    var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
+                    Pay(c.Me, UpgradeGold(d), 0);
+                    return Upgraded(d, d);
+                },
+                ["showFelement"] = c => A(Upgraded(Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid")), null)),
                 // ---- army ----
                 ["setcaptain"] = c =>
                 {
@@ -611,9 +640,17 @@ namespace GameServerStandIn
                     return A(c.I("battledragonid"));
                 },
                 ["setteam"] = c => A(SetOrder(c, c.S("battledragonid"), c.I("battleorder"))),
-                ["setteamEx"] = c => A(SetOrder(c, c.S("battledragonid0"), c.I("battleorder0")), 0, SetOrder(c, c.S("battledragonid1"), c.I("battleorder1"))),
+                // two dragons change places, or one moves to an empty place (battledragonid1 0)
+                ["setteamEx"] = c => c.S("battledragonid1") == "0" ? A(SetOrder(c, c.S("battledragonid0"), c.I("battleorder0")), 0)
+                    : A(SetOrder(c, c.S("battledragonid0"), c.I("battleorder0")), 0, SetOrder(c, c.S("battledragonid1"), c.I("battleorder1"))),
                 ["addFriendDragon"] = c => { var f = St.RoleByUcode(c.S("friendUcode")); return f != null && f.BattleDragons.Count > 0 ? f.BattleDragons[0] : St.BattleDragon(c.Me, 1, 0); },
-                ["unlockSlot"] = c => { Pay(c.Me, 0, 10); return A(c.I("slotNum"), c.I("battledragonid")); },
+                ["unlockSlot"] = c =>
+                {
+                    var d = Find(c.Me.BattleDragons, "battledragonid", c.S("battledragonid"));
+                    Pay(c.Me, 0, 10);
+                    d["slotnum"] = Math.Max((int)d["slotnum"], c.I("slotNum"));
+                    return A(d["slotnum"], d["battledragonid"]);
+                },
                 // ---- exploration and battles ----
                 ["getChaptercodeByUcode"] = c => L(c.Me.Chapters),
                 ["getInstancesOfChapter"] = c => L(c.Me.Instances.Where(i => "" + i["chaptercode"] == c.S("chaptercode"))),
@@ -692,22 +729,46 @@ namespace GameServerStandIn
                     return rent;
                 },
                 // ---- DNA lab ----
-                ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), "", 10),
-                ["charge"] = c => { Pay(c.Me, 50, 0); return Bottles(c.Me, 5, -50); },
-                ["fillin"] = c => { Pay(c.Me, 0, 5); return Bottles(c.Me, 10, -5); },
+                ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), string.Join(",", c.Me.BookStates), c.Me.FillsToday),
+                // charge (gold) and fillin (diamonds) fill every bottle: [1, 12 types, 12 amounts, gold/diamond change], [0] when short.
+                ["charge"] = c => c.Me.Gold < DnaChargeGold ? A(0) : Bottles(c.Me, DnaChargeGold, 0),
+                ["fillin"] = c => c.Me.Diamond < DnaFillDiamond ? A(0) : Bottles(c.Me, 0, DnaFillDiamond),
                 ["collect"] = c =>
                 {
-                    for (int i = 0; i < 12; i++) { c.Me.Dna[c.Me.BottleTypes[i] - 1] += c.Me.BottleNums[i]; c.Me.BottleNums[i] = 0; }
+                    for (int i = 0; i < 12; i++) { if (c.Me.BottleTypes[i] >= 0) c.Me.Dna[c.Me.BottleTypes[i]] += c.Me.BottleNums[i]; c.Me.BottleTypes[i] = -1; c.Me.BottleNums[i] = 0; }
                     return L(c.Me.Dna);
                 },
-                ["convert"] = c => A(0, c.I("type", 1), 10, 1),
+                // 1000 DNA of a kind become DNA of the next kind: [gained, type, gold change, level], [-1] when short.
+                ["convert"] = c =>
+                {
+                    int type = c.I("type");
+                    if (type < 0 || type + 1 >= c.Me.Dna.Length || c.Me.Dna[type] < 1000) return A(-1);
+                    c.Me.Dna[type] -= 1000; c.Me.Dna[type + 1] += 100;
+                    return A(100, type, 0, 0);
+                },
                 ["hatchDino"] = c =>
                 {
-                    var d = St.BattleDragon(c.Me, c.I("dragonCode", 1), 0);
-                    c.Me.BattleDragons.Add(d);
-                    return A(1, string.Join(",", c.Me.Dna), d["battledragonid"], c.I("type"));
+                    // the cost comes from the category's DNA of that kind first, then from the shared
+                    int type = c.I("type"), cost = c.I("dnaNum"), own = 4 * c.I("dragonType") + type;
+                    if (type < 0 || type > 3 || own >= c.Me.Dna.Length || c.Me.Dna[type] + c.Me.Dna[own] < cost) return A(0);
+                    int fromOwn = Math.Min(cost, c.Me.Dna[own]);
+                    c.Me.Dna[own] -= fromOwn; c.Me.Dna[type] -= cost - fromOwn;
+                    var d = c.I("isFighter") == 1 ? St.BattleDragon(c.Me, c.I("dragonCode", 1), 0) : St.EconDragon(c.Me, c.I("dragonCode", 1));
+                    (c.I("isFighter") == 1 ? c.Me.BattleDragons : c.Me.EconDragons).Add(d);
+                    return A(1, string.Join(",", c.Me.Dna), d.ContainsKey("battledragonid") ? d["battledragonid"] : d["econdragonid"], type);
                 },
-                ["lotteryDnaBook"] = c => Null,
+                // A draw (type 0 one hand, 1 ten) for the chosen professions (dnaType1..3, 0 none), priced by how many are
+                // chosen: [[identify code, quality]…], "8000" when the gold is short.
+                ["lotteryDnaBook"] = c =>
+                {
+                    int picks = new[] { c.I("dnaType1"), c.I("dnaType2"), c.I("dnaType3") }.Count(t => t > 0);
+                    int n = c.I("type") == 1 ? 10 : 1, price = new[] { 3000, 3400, 4000, 5000 }[picks] * n;
+                    if (c.Me.Gold < price) return "8000";
+                    c.Me.Gold -= price;
+                    var rnd = new Random();
+                    var books = Codes("identifyConfig").DefaultIfEmpty(1).ToList();
+                    return L(Enumerable.Range(0, n).Select(i => A(books[rnd.Next(books.Count)], new[] { "c", "b", "a" }[rnd.Next(3)])));
+                },
                 // ---- behaviour: time, talents, medals, shop, tasks ----
                 ["getCurrentSec"] = c => GameState.Now,
                 ["getCurrentDate"] = c => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
@@ -898,11 +959,23 @@ namespace GameServerStandIn
             return code;
         }
 
-        List<object> Bottles(Role r, int fill, int delta)
+        List<object> Bottles(Role r, int gold, int diamond)
         {
-            for (int i = 0; i < 12; i++) r.BottleNums[i] = fill;
-            var l = A(1); l.AddRange(L(r.BottleTypes)); l.AddRange(L(r.BottleNums)); l.Add(delta);
+            Pay(r, gold, diamond);
+            for (int i = 0; i < 12; i++) { r.BottleTypes[i] = i % 3; r.BottleNums[i] = 50 / (i % 3 + 1); }
+            var l = A(1); l.AddRange(L(r.BottleTypes)); l.AddRange(L(r.BottleNums)); l.Add(-(gold + diamond));
             return l;
+        }
+
+        static int UpgradeGold(Dictionary<string, object> d) { return (int)d["battledragonlevel"] * 100; }
+
+        /// <summary>The dragon one level up (totals +10%), written into into (null: a copy).</summary>
+        static Dictionary<string, object> Upgraded(Dictionary<string, object> d, Dictionary<string, object> into)
+        {
+            var n = into ?? new Dictionary<string, object>(d);
+            n["battledragonlevel"] = (int)d["battledragonlevel"] + 1;
+            foreach (var k in d.Keys.Where(k => k.StartsWith("total")).ToList()) n[k] = (int)d[k] * 11 / 10;
+            return n;
         }
 
         object IdSet(Ctx c, bool delete)
