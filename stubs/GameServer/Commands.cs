@@ -825,11 +825,23 @@ namespace GameServerStandIn
                     }
                     return A(O("id", c.I("id"), "uid", uid, "num", num, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond));
                 },
-                ["showofficialactive"] = c => Null,
+                ["showofficialactive"] = c => St.Activities.Count == 0 ? (object)Null
+                    : L(St.Activities.Select(a => { var x = new Dictionary<string, object>(a); x["imgurl"] = sv.BaseUrl + a["imgurl"]; return x; })),
                 ["queryTaskByType"] = c => L(c.Me.Tasks),
                 ["checkTaskAdd"] = c => L(c.Me.Tasks),
                 ["tasktouchOff"] = c => L(c.Me.Tasks),
-                ["randomTask"] = c => L(c.Me.Tasks),
+                ["randomTask"] = c =>
+                {
+                    // A new random task (type 1) from taskConfig (not a guide task, style 0), one the role lacks; isAll "1" fills up to three.
+                    foreach (var code in Codes("taskConfig").Where(k => Num(Row("taskConfig", k), "style", 0) != 0 && !c.Me.Tasks.Any(t => "" + t["taskcode"] == "" + k)).ToList())
+                    {
+                        if (c.Me.Tasks.Count(t => (int)t["type"] != 0) >= 3) break;
+                        string[] cause = (Row("taskConfig", code)["cause"] ?? "").Split(',');
+                        c.Me.Tasks.Add(O("type", 1, "process", "0", "taskcode", code, "order", "" + c.Me.Tasks.Count, "totalProcess", cause.Length > 1 ? cause[1] : "1"));
+                        if (c.S("isAll") != "1") break;
+                    }
+                    return L(c.Me.Tasks);
+                },
                 ["taskComplete"] = c =>
                 {
                     var t = Find(c.Me.Tasks, "taskcode", c.S("taskcode"));
@@ -856,21 +868,50 @@ namespace GameServerStandIn
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
                 ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.OnlineWait = 300; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
-                ["getActivityByUcode"] = c => A(),
-                ["recevieActivityGift"] = c => O("index", c.I("index"), "code", Codes("giftConfig").DefaultIfEmpty(1).First()),
+                // each tier of the activity: claimable (1) until claimed (-1), with its gift code
+                ["getActivityByUcode"] = c => L(Tiers(c.S("id")).Select((g, i) => O("index", i + 1, "status", c.Me.ActivityClaims.Contains(c.S("id") + ":" + (i + 1)) ? -1 : 1, "giftCode", g))),
+                ["recevieActivityGift"] = c =>
+                {
+                    var tiers = Tiers(c.S("id"));
+                    int index = c.I("index");
+                    if (index < 1 || index > tiers.Count || !c.Me.ActivityClaims.Add(c.S("id") + ":" + index)) throw new ServerError(3005);
+                    c.Me.Gold += (int)Num(Row("giftConfig", tiers[index - 1]), "gold", 0);
+                    return O("index", index, "code", tiers[index - 1]);
+                },
                 // ---- seven-day event ----
-                ["getActivitySevenByUcode"] = c => Null,
-                ["getActivitySevenTarget"] = c => L(Enumerable.Range(1, 3).Select(i => O("day", c.I("dayNum", 1), "orderNum", i, "compStatus", 0, "getStatus", 0))),
-                ["getActivityTargetGift"] = c => 1,
-                ["getLoginGift"] = c => 1,
-                ["getChargeGift"] = c => 1,
+                ["getActivitySevenByUcode"] = c => c.Me.SevenLogin == null ? (object)Null : O("asId", "1", "totalCharge", "0.0", "chargeGetStatus", string.Join(",", c.Me.SevenCharge),
+                    "loginGetStatus", string.Join(",", c.Me.SevenLogin), "createDate", c.Me.SevenStart),
+                ["getActivitySevenTarget"] = c => L(SevenTargets(c.Me, c.I("dayNum", 1)).Select((t, i) => O("day", c.I("dayNum", 1), "orderNum", i + 1, "compStatus", t[0], "getStatus", t[1]))),
+                // a finished target (compStatus 1) not yet claimed gives its gift (giftConfig 8400 + 8 × (day − 1) + order); else "none"
+                ["getActivityTargetGift"] = c =>
+                {
+                    int day = c.I("dayNum"), order = c.I("orderNum");
+                    var t = SevenTargets(c.Me, day).ElementAtOrDefault(order - 1);
+                    if (t == null || t[0] != 1 || t[1] != 0) return "none";
+                    t[1] = 1;
+                    return SevenGift(c.Me, 8400 + 8 * (day - 1) + order);
+                },
+                ["getLoginGift"] = c => SevenClaim(c.Me, c.Me.SevenLogin, c.I("dayNum"), 8407),
+                ["getChargeGift"] = c => SevenClaim(c.Me, c.Me.SevenCharge, c.I("dayNum"), 8400),
                 // ---- survival ----
-                ["getSurvive"] = c => A(L(c.Me.BattleDragons.Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), A(), 0),
+                ["getSurvive"] = c => A(L(c.Me.BattleDragons.Where(d => !c.Me.SurviveTeam.Any(t => "" + t["battledragonid"] == "" + d["battledragonid"]))
+                    .Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), L(c.Me.SurviveTeam), c.Me.SurviveStep),
                 ["getSurviveFightGift"] = c => { var l = Codes("giftConfig"); return l.Count == 0 ? 1 : l[0]; },
                 ["giftCodes"] = c => "none",
-                ["addSurviveDragons"] = c => "1",
-                ["fightFailBalance"] = c => "1",
-                ["setTeamOrder"] = c => "1",
+                // the chosen dinos join the team at full life, in the order given
+                ["addSurviveDragons"] = c =>
+                {
+                    foreach (string id in c.S("dragonIds").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        var d = Find(c.Me.BattleDragons, "battledragonid", id.Trim());
+                        if (c.Me.SurviveTeam.Any(t => "" + t["battledragonid"] == id.Trim())) continue;
+                        c.Me.SurviveTeam.Add(O("surviveBattleId", "" + St.NewId(), "battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"],
+                            "strategy", d["strategy"], "dragonLife", d["totalhp"], "maxDragonLife", d["totalhp"], "battleOrder", c.Me.SurviveTeam.Count + 1));
+                    }
+                    return "1";
+                },
+                ["fightFailBalance"] = c => { c.Me.SurviveTeam.Clear(); c.Me.SurviveStep = 0; return "1"; },
+                ["setTeamOrder"] = c => { Find(c.Me.SurviveTeam, "surviveBattleId", c.S("id"))["battleOrder"] = c.I("order"); return "1"; },
                 // ---- talk ----
                 ["addWorldTalk"] = c =>
                 {
@@ -886,8 +927,37 @@ namespace GameServerStandIn
             };
         }
 
+        /// <summary>The gift codes of an activity's tiers (its rewordcode "giftCode|langKey,…").</summary>
+        List<int> Tiers(string id)
+        {
+            var a = St.Activities.FirstOrDefault(x => "" + x["code"] == id);
+            if (a == null) throw new ServerError(3000);
+            return ((string)a["rewordcode"]).Split(',').Select(t => int.Parse(t.Split('|')[0])).ToList();
+        }
+
         /// <summary>Mail title and text as the client reads them: Base64 of the UTF-8 text; "roleid" is the sender's role name (shown as "from", the reply address).</summary>
         public static string B64(string s) { return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(s)); }
+
+        /// <summary>A day's seven-day targets ([compStatus, getStatus] by order), three a day.</summary>
+        static int[][] SevenTargets(Role r, int day)
+        {
+            int[][] t;
+            if (!r.SevenTargets.TryGetValue(day, out t)) r.SevenTargets[day] = t = new[] { new int[2], new int[2], new int[2] };
+            return t;
+        }
+        /// <summary>A claimable (1) login or charge gift of a day becomes claimed (2) and its gift (giftConfig first + 8 × (day − 1)) is given; else "none".</summary>
+        object SevenClaim(Role r, int[] status, int day, int first)
+        {
+            if (status == null || day < 1 || day > status.Length || status[day - 1] != 1) return "none";
+            status[day - 1] = 2;
+            return SevenGift(r, first + 8 * (day - 1));
+        }
+        object SevenGift(Role r, int code)
+        {
+            r.Gold += (int)Num(Row("giftConfig", code), "gold", 0);
+            r.Diamond += (int)Num(Row("giftConfig", code), "Diamond", 0);
+            return code;
+        }
 
         List<object> Bottles(Role r, int gold, int diamond)
         {

@@ -49,6 +49,25 @@ public class TaskTests
         }
     }
 
+    [Fact] public void L2_tap_the_task_bubble_for_a_random_task() { StartRun.Fresh(typeof(TaskTests), nameof(L2)); }
+    static void L2()
+    {
+        using (var run = World())
+        {
+            // The bubble sits on a building; a tap asks for a random task and opens the task list's random page.
+            Assert.True(run.Until(() => run.Find("taskPop") != null));
+            run.Click("taskPop");
+            Assert.True(run.Until(() => run.Shown("TaskUI(Clone)/ranTask/misson0/task_title")));
+            Assert.Equal("Busy town", run.Label("TaskUI(Clone)/ranTask/misson0/task_title"));
+            Assert.Equal("0/5", run.Label("TaskUI(Clone)/ranTask/misson0/task_count"));
+            Assert.False(run.Shown("TaskUI(Clone)/ranTask/misson1"));
+            Assert.Null(run.Find("taskPop"));
+            Assert.Equal("0", (string)run.Server.RequestsNamed("randomTask").Single().Json["isAll"]);
+            Assert.Contains(run.Server.State.RoleByName("Alice").Tasks, t => (int)t["taskcode"] == 101 && (int)t["type"] == 1);
+            lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
+        }
+    }
+
     [Fact] public void L3_open_the_first_liveness_chest() { StartRun.Fresh(typeof(TaskTests), nameof(L3)); }
     static void L3()
     {
@@ -81,6 +100,92 @@ public class TaskTests
         }
     }
 
+    [Fact] public void L4_claim_an_activity_gift_in_the_activities_center() { StartRun.Fresh(typeof(TaskTests), nameof(L4)); }
+    static void L4()
+    {
+        using (var run = World())
+        {
+            // The server's activity (two tiers, gifts 1000 and 1001) is listed after the survive challenge and the seven-day event.
+            run.Click(Main + "/downBtns/right/RewardSign");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
+            run.Wait(0.5f);
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems002/item0");
+            const string Pop = "RewardPop(Clone)/pop1";
+            Assert.True(run.Until(() => run.Shown(Pop + "/titleLable") && run.Label(Pop + "/titleLable") == "Welcome week"));
+            Assert.False(run.Shown("GameApp/UIContainer/RewardUI(Clone)"));
+            Transform tiers = run.Find(Pop + "/scrollView/itemParentGrid").transform;
+            Assert.Equal(2, tiers.childCount);
+            Assert.Equal("Log in once", tiers.GetChild(0).Find("TitleLabel").GetComponent<UILabel>().text);
+            GameObject claim = tiers.GetChild(0).Find("Button").gameObject;
+            Assert.True(run.Until(() => claim.GetComponent<BoxCollider>().enabled));
+            Assert.True(GameHost.StartScene.Tap(claim));
+            // The tier's gifts are shown, its button greys out, and the server gave the gift's gold.
+            Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)/back") && run.Find("ShowGoods(Clone)/back").transform.childCount == 2));
+            Assert.Equal("*100", run.Find("ShowGoods(Clone)/back").transform.GetChild(0).Find("item/Label_Num").GetComponent<UILabel>().text);
+            Assert.False(claim.GetComponent<BoxCollider>().enabled);
+            Assert.True(claim.transform.Find("Disable").gameObject.activeSelf);
+            Assert.Equal("1", (string)run.Server.RequestsNamed("recevieActivityGift").Single().Json["index"]);
+            Assert.Equal(5100, run.Server.State.RoleByName("Alice").Gold);
+            Assert.Contains("1:1", run.Server.State.RoleByName("Alice").ActivityClaims);
+            // MainCs pre-loads the list's row as a window too; that stray row has no activity in its Start.
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
+        }
+    }
+
+    // A tier claimed before stays greyed out as claimed when the activity is opened again; the next tier can be claimed.
+    [Fact] public void L4_a_claimed_tier_shows_as_claimed() { StartRun.Fresh(typeof(TaskTests), nameof(L4Claimed)); }
+    static void L4Claimed()
+    {
+        using (var run = World(r => r.ActivityClaims.Add("1:1")))
+        {
+            run.Click(Main + "/downBtns/right/RewardSign");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
+            run.Wait(0.5f);
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems002/item0");
+            Assert.True(run.Until(() => run.Shown("RewardPop(Clone)/pop1/scrollView/itemParentGrid") && run.Find("RewardPop(Clone)/pop1/scrollView/itemParentGrid").transform.childCount == 2));
+            Transform tiers = run.Find("RewardPop(Clone)/pop1/scrollView/itemParentGrid").transform;
+            Transform first = tiers.GetChild(0).Find("Button"), second = tiers.GetChild(1).Find("Button");
+            Assert.True(run.Until(() => second.GetComponent<BoxCollider>().enabled));
+            Assert.False(first.GetComponent<BoxCollider>().enabled);
+            Assert.Equal("Button status already get (20048)", first.Find("Label").GetComponent<UILabel>().text);
+        }
+    }
+
+    [Fact] public void L6_seven_day_event_login_gift_and_a_finished_target() { StartRun.Fresh(typeof(TaskTests), nameof(L6)); }
+    static void L6()
+    {
+        using (var run = World(r => r.SevenTargets[1] = new[] { new[] { 1, 0 }, new int[2], new int[2] }))
+        {
+            run.Click(Main + "/downBtns/right/RewardSign");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems001/item0")));
+            run.Wait(0.5f);
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems001/item0");
+            const string Seven = "SevenDayActivity(Clone)";
+            Assert.True(run.Until(() => run.Shown(Seven + "/days/day6")));
+            // Day 1: its login gift and its first target (finished) can be claimed, the charge gift and other targets not.
+            Assert.True(run.Find(Seven + "/rightway/receive").GetComponent<BoxCollider>().enabled);
+            Assert.False(run.Find(Seven + "/leftway/receive").GetComponent<BoxCollider>().enabled);
+            Assert.Equal("Day 1: Collect coins", run.Label(Seven + "/midway/item1/taskdetail"));
+            Assert.True(run.Find(Seven + "/midway/item1/receiveBtn").GetComponent<BoxCollider>().enabled);
+            Assert.False(run.Find(Seven + "/midway/item2/receiveBtn").GetComponent<BoxCollider>().enabled);
+            run.Click(Seven + "/rightway/receive");
+            Assert.True(run.Until(() => run.Label(Seven + "/rightway/receive/Label") == "Btn label (5598)"));
+            Assert.False(run.Find(Seven + "/rightway/receive").GetComponent<BoxCollider>().enabled);
+            run.Click(Seven + "/midway/item1/receiveBtn");
+            Assert.True(run.Until(() => run.Label(Seven + "/midway/item1/receiveBtn/Label") == "Btn label (5598)"));
+            Assert.False(run.Find(Seven + "/midway/item1/receiveBtn").GetComponent<BoxCollider>().enabled);
+            var target = run.Server.RequestsNamed("getActivityTargetGift").Single().Json;
+            Assert.Equal("1", target["dayNum"].ToString());
+            Assert.Equal("1", target["orderNum"].ToString());
+            var alice = run.Server.State.RoleByName("Alice");
+            Assert.Equal(2, alice.SevenLogin[0]);
+            Assert.Equal(5000 + 200 + 100, alice.Gold);
+            run.Click(Seven + "/closeBtn");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView")));
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
+        }
+    }
+
     [Fact] public void L5_daily_sign_in_and_the_three_day_gift() { StartRun.Fresh(typeof(TaskTests), nameof(L5)); }
     static void L5()
     {
@@ -101,6 +206,41 @@ public class TaskTests
             Assert.Equal("3", (string)run.Server.RequestsNamed("downsigningift").Single().Json["daytype"]);
             Assert.Equal(3, run.Server.State.RoleByName("Alice").SignTime);
             lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
+        }
+    }
+
+
+    [Fact] public void L7_choose_a_dino_for_the_survive_challenge() { StartRun.Fresh(typeof(TaskTests), nameof(L7)); }
+    static void L7()
+    {
+        using (var run = World())
+        {
+            run.Click(Main + "/downBtns/right/RewardSign");
+            Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems000/item0")));
+            run.Wait(0.5f);
+            run.Click("RewardUI(Clone)/activityView/grid/RewardItems000/item0");
+            // The challenge scene opens on the choice page: the role's one dino, not yet chosen.
+            const string Live = "LiveChallenge(Clone)";
+            Assert.True(run.Until(() => run.Shown(Live + "/chooseView/grid") && run.Find(Live + "/chooseView/grid").transform.childCount == 1, 60f));
+            Assert.Equal("livelife", Application.loadedLevelName);
+            Transform dino = run.Find(Live + "/chooseView/grid").transform.GetChild(0);
+            Assert.StartsWith("Battle dino", dino.Find("Label").GetComponent<UILabel>().text);
+            Assert.True(GameHost.StartScene.Tap(dino.gameObject));
+            Assert.True(dino.Find("Select").gameObject.activeSelf);
+            run.Click(Live + "/chooseView/okBtn");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)/sureBtn")));
+            run.Click("popForForma(Clone)/sureBtn");
+            // The server keeps the team; the challenge reopens on the team page with the dino at full life.
+            Assert.True(run.Until(() => run.Shown(Live + "/teamView/teamGrid") && run.Find(Live + "/teamView/teamGrid").transform.childCount == 1, 60f));
+            Transform member = run.Find(Live + "/teamView/teamGrid").transform.GetChild(0);
+            Assert.Equal("Battle dino", member.Find("Label").GetComponent<UILabel>().text);
+            Assert.Equal(1f, member.Find("Life").GetComponent<UISprite>().fillAmount);
+            Assert.Equal("0", run.Label(Live + "/teamView/stepLabel"));
+            Assert.False(run.Shown(Live + "/chooseView"));
+            var alice = run.Server.State.RoleByName("Alice");
+            Assert.Equal("" + alice.BattleDragons[0]["battledragonid"], (string)run.Server.RequestsNamed("addSurviveDragons").Single().Json["dragonIds"]);
+            Assert.Single(alice.SurviveTeam);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
         }
     }
 }
