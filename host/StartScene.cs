@@ -187,6 +187,16 @@ namespace GameHost
                     GameObject g = o is Component ? ((Component)o).gameObject : o as GameObject;
                     if (g != null) g.SetActive(false);
                 }
+                // The story's own animation: the shown text (under pare) fades in over 10 s; its end calls setEnd (the skip button).
+                foreach (string text in new[] { "detail", "detailEn" })
+                {
+                    Rewire(acam, text, "pare");
+                    Component label = Get(acam, text) as Component;
+                    if (label == null) continue;
+                    TweenAlpha tween = label.gameObject.AddComponent<TweenAlpha>();
+                    tween.from = 0f; tween.duration = 10f;
+                    tween.onFinished.Add(new EventDelegate((MonoBehaviour)acam, "setEnd"));
+                }
             }
 
             // Singletons the scene supplies, and the login background.
