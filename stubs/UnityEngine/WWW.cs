@@ -7,7 +7,8 @@
 // field of that script to the objects at those paths (a GameObject, the field's component on them, or a list/array of them;
 // "null": the field stays empty; a Color is written "r g b a", a Vector2 "x y"); an empty path is the root.
 // A field or property of number, bool, enum or string type takes the literal after '=' ("path: UILabel.text = 0/5",
-// "path: FactoryItem.rule_idx = 1"); with no script named, the GameObject's own member ("path: layer = 14").
+// "path: FactoryItem.rule_idx = 1"); with no script named, the GameObject's own member ("path: layer = 14", the layer of the
+// object and of the objects under it, as a UI prefab's are saved).
 // Empty/other content => a blank GameObject named after the file.
 using System;
 using System.Collections.Generic;
@@ -248,6 +249,7 @@ namespace UnityEngine
                     && !values.Any(o => (o is Component ? ((Component)o).gameObject : o as GameObject) == blank)) blank.DestroyNow();
             }
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+            if (c is GameObject && name == "layer") foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.layer = (int)v;   // its objects' layer too
         }
         static Object MakeAsset(Type t, string n)
         {
