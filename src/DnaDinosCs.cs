@@ -17,6 +17,17 @@ public class DnaDinosCs : MonoBehaviour
         }
     }
 
+    void OnEnable()
+    {
+        // 引导2、9、13：指向第一个类别
+        int id = NewbieGuideManager.Instance.newbieGuideID;
+        if (NewbieGuideManager.Instance.isGuide && (id == 2 || id == 9 || id == 13))
+        {
+            NewbieGuideManager.Instance.SetTouchArea(categories[0].transform.position, new Vector2(300, 300), NewbieGuideManager.PostionType.UIPosition, true);
+            NewbieGuideManager.Instance.HideMask();
+        }
+    }
+
     private void OnClik(GameObject obj)
     {
         int index = categories.IndexOf(obj);
