@@ -22,7 +22,8 @@ namespace GameHost
         public const string LoginHost = "game-server.example:8080";
 
         // Build index, scene name, objects ("path" or "path:Script,Script") of each scene (the scene scripts' finds);
-        // "object.Script.field=Prefix" fills a list field with the object's children named Prefix… (inspector lists).
+        // "object.Script.field=Prefix" fills a list field with the object's children named Prefix… (inspector lists);
+        // a fourth entry is the layer of the scene's objects (10, the UI layer, where NGUI delivers their taps).
         static readonly string[] World = {
             "World:WorldCs", "SkyScene/Scen/planet", "SkyScene/Scen/mouatain", "SkyScene/Scen/mouatain_02", "SkyScene/Index",
             "GameObject/downleft", "GameObject/topright", "machine/machine_01_0", "machine/machine_01_1", "machine/machine_01_2",
@@ -35,10 +36,10 @@ namespace GameHost
             new object[] { 1, "loading", new string[0] },
             new object[] { 2, "World2DScene", World },
             new object[] { 3, "map", new[] { "Map2dCs:Map2dCs", "Map2dCs/Chapter1:UISprite,BoxCollider", "Map2dCs/Chapter2:UISprite,BoxCollider",
-                "Map2dCs/Chapter3:UISprite,BoxCollider", "Map2dCs.Map2dCs.chapters=Chapter" } },
+                "Map2dCs/Chapter3:UISprite,BoxCollider", "Map2dCs.Map2dCs.chapters=Chapter" }, 10 },
             new object[] { 4, "Battle2DScene", new[] { "Battle:BattleCs", "polySurface6", "polySurface7", "hit_1", "hit_2", "ZD_01_005", "AllBattleCamera" } },
             new object[] { 5, "DNA", new[] { "DNA:DnaController" } },
-            new object[] { 6, "formation", new[] { "Formation:FormationCs" } },
+            new object[] { 6, "formation", new[] { "Formation:FormationCs" }, 10 },
             new object[] { 7, "equipment", new[] { "equipment:EquipController" } },
             new object[] { 8, "Army", new[] { "Army:ArmyController" } },
             new object[] { 9, "talent", new[] { "talent:talentCS" } },
@@ -79,7 +80,8 @@ namespace GameHost
             foreach (object[] s in Scenes)
             {
                 string[] objects = (string[])s[2];
-                EngineHost.RegisterScene((int)s[0], (string)s[1], objects == null ? (Action)(() => Build()) : () => BuildObjects(objects));
+                int layer = s.Length > 3 ? (int)s[3] : 0;
+                EngineHost.RegisterScene((int)s[0], (string)s[1], objects == null ? (Action)(() => Build()) : () => BuildObjects(objects, layer));
             }
             return Server;
         }
@@ -208,7 +210,7 @@ namespace GameHost
         }
 
         /// <summary>Builds a scene from its object list (placeholder objects carrying the named scripts) and wakes it.</summary>
-        static void BuildObjects(string[] objects)
+        static void BuildObjects(string[] objects, int layer)
         {
             var roots = new List<GameObject>();
             foreach (string spec in objects)
@@ -223,11 +225,13 @@ namespace GameHost
                 }
                 string[] parts = spec.Split(':');
                 string[] path = parts[0].Split('/');
-                GameObject go = roots.FirstOrDefault(r => r.name == path[0]) ?? Root(path[0], roots, true);
+                GameObject go = roots.FirstOrDefault(r => r.name == path[0]);
+                if (go == null) (go = Root(path[0], roots, true)).layer = layer;
                 for (int i = 1; i < path.Length; i++)
                 {
                     Transform t = go.transform.Cast<Transform>().FirstOrDefault(c => c.name == path[i]);
-                    go = t != null ? t.gameObject : Child(go, path[i], true);
+                    if (t == null) (t = Child(go, path[i], true).transform).gameObject.layer = layer;
+                    go = t.gameObject;
                 }
                 if (parts.Length > 1) foreach (string s in parts[1].Split(',')) Add(go, s);
             }

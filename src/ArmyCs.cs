@@ -15,9 +15,13 @@ public class ArmyCs : UIBaiscCs
 
     //当前恐龙
     public BattledragonVo vo;
-    //右侧装备列表（未穿戴的装备，格子为PageItemCs）
+    //右侧装备详情（PackagePopEquipmentCs：装备、出售）
     public GameObject rightEqp;
+    //装备列表（未穿戴的装备，格子为PageItemCs）
     public UIGrid eqpGrid;
+    //恐龙页（属性、装备栏）与装备页（装备列表、详情），交替显示
+    public GameObject dragonPage;
+    public GameObject equipPage;
 
     public UILabel dragonName;
     public UILabel levelLabel;
@@ -34,6 +38,9 @@ public class ArmyCs : UIBaiscCs
     public GameObject upgradeBtn;
     public GameObject bagBtn;
     public GameObject closeBtn;
+    //布阵按钮，装备页的返回按钮
+    public GameObject arrangeBtn;
+    public GameObject eqpCloseBtn;
     //装备栏，下标+1为装备类型（slot_order），子物体"Label"显示装备名，"Lock"为未解锁
     public List<GameObject> slots = new List<GameObject>();
 
@@ -61,6 +68,8 @@ public class ArmyCs : UIBaiscCs
         UIEventListener.Get(upgradeBtn).onClick = OnClik;
         UIEventListener.Get(bagBtn).onClick = OnClik;
         UIEventListener.Get(closeBtn).onClick = OnClik;
+        UIEventListener.Get(arrangeBtn).onClick = OnClik;
+        UIEventListener.Get(eqpCloseBtn).onClick = OnClik;
         for (int i = 0; i < slots.Count; i++)
         {
             UIEventListener.Get(slots[i]).onClick = OnSlotClik;
@@ -69,8 +78,15 @@ public class ArmyCs : UIBaiscCs
 
     void OnEnable()
     {
-        rightEqp.SetActive(false);
+        ShowEquipPage(false);
         ShowDrag();
+    }
+
+    private void ShowEquipPage(bool show)
+    {
+        rightEqp.SetActive(false);
+        equipPage.SetActive(show);
+        dragonPage.SetActive(!show);
     }
 
     /// <summary>
@@ -146,7 +162,7 @@ public class ArmyCs : UIBaiscCs
         foreach (EquipVo eqp in CacheManager.SP.worldVo.weaponsGet.Where(o => o.isbind == 0))
         {
             GameObject obj = NGUITools.AddChild(eqpGrid.gameObject, org);
-            obj.name = "eqp" + eqp.equipid;
+            obj.name = "item_" + eqpItems.Count;
             PageItemCs item = obj.GetComponent<PageItemCs>();
             item.Type = 3;
             item.Data = eqp;
@@ -190,7 +206,6 @@ public class ArmyCs : UIBaiscCs
                 eqp.isbind = 0;
             }
         }
-        GameAppCs.SP.Ui2dManager.HidenUIByName2(PopEqpCs.NAME);
         rightEqp.SetActive(false);
         Replace(dragon);
     }
@@ -198,7 +213,7 @@ public class ArmyCs : UIBaiscCs
     public void SellEquip_Succeed(EquipVo equipVo)
     {
         CacheManager.SP.worldVo.weaponsGet.RemoveAll(o => o.equipid == equipVo.equipid);
-        GameAppCs.SP.Ui2dManager.HidenUIByName2(PopEqpCs.NAME);
+        rightEqp.SetActive(false);
         HttpSendManager.SP.getRoleExp();
         ShowDrag();
     }
@@ -243,13 +258,12 @@ public class ArmyCs : UIBaiscCs
         ShowDrag();
     }
 
-    //点装备列表：弹出装备详情（穿戴/出售）
+    //点装备列表：右侧显示装备详情（穿戴/出售）
     private void OnEqpClik(GameObject obj)
     {
-        EquipVo eqp = obj.GetComponent<PageItemCs>().Data as EquipVo;
-        UI_2DManagerCs.SP.ShowUIByName2(PageItemCs1.NAME, false);
-        PopEqpCs.SetShowData(eqp, PopEqpCs.PopEquipFrom.Army);
-        GameAppCs.SP.Ui2dManager.ShowUIByName2(PopEqpCs.NAME, true, 7);
+        PackagePopEquipmentCs.SetShowData(obj.GetComponent<PageItemCs>().Data as EquipVo);
+        rightEqp.SetActive(false);
+        rightEqp.SetActive(true);
     }
 
     //点装备栏：未解锁的询问解锁，已穿的卸下，空的打开装备列表
@@ -281,7 +295,7 @@ public class ArmyCs : UIBaiscCs
         }
         else
         {
-            rightEqp.SetActive(true);
+            ShowEquipPage(true);
         }
     }
 
@@ -303,14 +317,19 @@ public class ArmyCs : UIBaiscCs
                 HttpSendManager.SP.SendUpdateDragon(vo);
             }
         }
-        else if (obj == bagBtn)
+        else if (obj == bagBtn || obj == eqpCloseBtn)
         {
-            rightEqp.SetActive(!rightEqp.activeSelf);
+            ShowEquipPage(!equipPage.activeSelf);
         }
         else if (obj == closeBtn)
         {
             GameAppCs.SP.Ui2dManager.HidenUIByName2(NAME);
             GameAppCs.SP.GotoWorld(CacheManager.SP.userVo.ucode);
+        }
+        else if (obj == arrangeBtn)
+        {
+            GameAppCs.SP.Ui2dManager.HidenUIByName2(NAME);
+            GameAppCs.SP.GotoFormation();
         }
     }
 }

@@ -50,7 +50,7 @@ public class ArmyTests
             Assert.Equal("Battle dino", run.Label(Army + "/dragonName"));
             Assert.Equal("1000", run.Label(Army + "/hpLabel"));
             run.Click(Army + "/bagBtn");
-            Assert.True(run.Shown(Army + "/rightEqp/eqpGrid/eqp" + r.Equips[0]["equipid"]));
+            Assert.True(run.Shown(Army + "/Equip/Scroll View/UIGrid/item_0"));
         }
     }
 
@@ -78,22 +78,20 @@ public class ArmyTests
         {
             Role r = EnterWorld(run, x => x.Equips.Add(run.Server.State.Equip(x, 2)));
             OpenArmy(run);
-            string worn = "" + r.Equips[0]["equipid"], sold = "" + r.Equips[1]["equipid"];
             run.Click(Army + "/bagBtn");
-            run.Click("rightEqp/eqpGrid/eqp" + worn);
-            Assert.True(run.Until(() => run.Shown("UIContainer/PopEqpCs(Clone)")));
-            Assert.StartsWith("装备名称 Gear 1", run.Label("PopEqpCs(Clone)/labeldeta/Right_Label1"));
-            run.Click("PopEqpCs(Clone)/btns/eqpBtn");
-            Assert.True(run.Until(() => run.Label(Army + "/slots/slot1/Label") == "Gear 1"));
-            Assert.False(run.Shown("UIContainer/PopEqpCs(Clone)"));
+            run.Click("UIGrid/item_0");
+            Assert.True(run.Shown(Army + "/Equip/RightEqp"));
+            Assert.Equal("Gear 1", run.Label("Equip_Info/equip_name"));
+            run.Click("Equip_Info/Btn_Equip");
+            Assert.True(run.Until(() => run.Label(Army + "/Dragon/bottomContainer/epq_1/Label") == "Gear 1"));
+            Assert.False(run.Shown(Army + "/Equip/RightEqp"));
             Assert.Equal(r.BattleDragons[0]["battledragonid"], r.Equips[0]["battledragonid"]);
-            Assert.Null(run.Find("rightEqp/eqpGrid/eqp" + worn));
+            Assert.True(run.Until(() => run.Find("UIGrid/item_1") == null));
 
-            run.Click(Army + "/bagBtn");
-            run.Click("rightEqp/eqpGrid/eqp" + sold);
-            Assert.True(run.Until(() => run.Shown("UIContainer/PopEqpCs(Clone)")));
-            run.Click("PopEqpCs(Clone)/btns/sellBtn");
-            Assert.True(run.Until(() => run.Find("rightEqp/eqpGrid/eqp" + sold) == null));
+            run.Click("UIGrid/item_0");
+            Assert.Equal("Gear 2", run.Label("Equip_Info/equip_name"));
+            run.Click("Equip_Info/btn_sell");
+            Assert.True(run.Until(() => run.Find("UIGrid/item_0") == null));
             Assert.Equal(5010, r.Gold);
             Assert.Single(r.Equips);
             Assert.True(run.Until(() => CacheManager.SP.userVo.Gold == 5010));
@@ -107,13 +105,13 @@ public class ArmyTests
         {
             Role r = EnterWorld(run);
             OpenArmy(run);
-            Assert.True(run.Shown(Army + "/slots/slot2/Lock"));
-            run.Click(Army + "/slots/slot2");
+            Assert.True(run.Shown(Army + "/Dragon/bottomContainer/epq_0/Lock"));
+            run.Click(Army + "/Dragon/bottomContainer/epq_0");
             Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")));
             Assert.Equal("解锁第2个装备栏？", run.Label("popForForma(Clone)/detail"));
             run.Click("popForForma(Clone)/sureBtn");
-            Assert.True(run.Until(() => !run.Shown(Army + "/slots/slot2/Lock")));
-            Assert.True(run.Shown(Army + "/slots/slot3/Lock"));
+            Assert.True(run.Until(() => !run.Shown(Army + "/Dragon/bottomContainer/epq_0/Lock")));
+            Assert.True(run.Shown(Army + "/Dragon/bottomContainer/epq_2/Lock"));
             var q = run.Server.RequestsNamed("unlockSlot").Single();
             Assert.Equal("2", (string)q.Json["slotNum"]);
             Assert.Equal(2, (int)r.BattleDragons[0]["slotnum"]);
@@ -181,7 +179,7 @@ public class ArmyTests
             Assert.Equal(0, (int)r.BattleDragons[0]["leader"]);
             Assert.False(run.Shown("dragon" + r.BattleDragons[0]["battledragonid"] + "/Captain"));
 
-            run.Click("FormationUI(Clone)/readyBtn");
+            run.Click("FormationUI(Clone)/TopLeftArea/Area/RefreshBtn");
             Assert.True(run.Until(() => run.Shown(Army)), "army did not open");
         }
     }
@@ -199,17 +197,16 @@ public class ArmyTests
                 x.BattleDragons[0]["equips"] = new System.Collections.Generic.List<object> { x.Equips[0]["equipid"] };
             });
             OpenArmy(run);
-            Assert.Equal("Gear 1", run.Label(Army + "/slots/slot1/Label"));
-            string other = "" + r.Equips[1]["equipid"];
+            Assert.Equal("Gear 1", run.Label(Army + "/Dragon/bottomContainer/epq_1/Label"));
             run.Click(Army + "/bagBtn");
-            run.Click("rightEqp/eqpGrid/eqp" + other);
-            Assert.True(run.Until(() => run.Shown("UIContainer/PopEqpCs(Clone)")));
-            run.Click("PopEqpCs(Clone)/btns/eqpBtn");
-            Assert.False(run.Shown("UIContainer/PopEqpCs(Clone)"));
+            run.Click("UIGrid/item_0");
+            Assert.True(run.Shown(Army + "/Equip/RightEqp"));
+            run.Click("Equip_Info/Btn_Equip");
+            Assert.False(run.Shown(Army + "/Equip/RightEqp"));
             run.Wait(0.5f);
             Assert.Equal(0, run.Sent("bindequip"));
             Assert.Equal(0, (int)r.Equips[1]["isbind"]);
-            Assert.True(run.Shown("rightEqp/eqpGrid/eqp" + other));
+            Assert.True(run.Shown("UIGrid/item_0"));
         }
     }
 
