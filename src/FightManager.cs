@@ -539,7 +539,7 @@ public class FightManager
         {
             name = starLevel > 0 ? PopPvpUp.NAME : PopPvpDown.NAME;
         }
-        UI_2DManagerCs.SP.ShowUIByName2(name, true, 1, false);
+        UI_2DManagerCs.SP.ShowUIByName2(name, true, 10, false);
     }
 
     /// <summary>
