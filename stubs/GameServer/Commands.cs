@@ -589,7 +589,9 @@ namespace GameServerStandIn
                     {
                         var rows = sv.Table("equipConfig");
                         var rnd = new Random();
-                        c.Me.ShopHits = Enumerable.Range(0, 3).Select(i => rows.Count == 0 ? null : rows[rnd.Next(rows.Count)]).Select(r => r == null ? "1|1|0" : r["type"] + "|" + r["code"] + "|0").ToList();
+                        // the guide's refresh (newGuide 1) offers a mount (type 2) first
+                        var mount = c.S("newGuide") == "1" ? rows.FirstOrDefault(r => r["type"] == "2") : null;
+                        c.Me.ShopHits = Enumerable.Range(0, 3).Select(i => rows.Count == 0 ? null : i == 0 && mount != null ? mount : rows[rnd.Next(rows.Count)]).Select(r => r == null ? "1|1|0" : r["type"] + "|" + r["code"] + "|0").ToList();
                     }
                     return A(L(c.Me.ShopHits), O("equipcount", c.Me.EquipRefreshes, "gold", c.Me.Gold, "diamond", c.Me.Diamond), EquipRefreshCost);
                 },
