@@ -32,7 +32,7 @@ public class ArmyTests
 
     static void OpenArmy(StartRun run)
     {
-        run.Click("MainUI(Clone)/downBtns/right/Button7");
+        run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button7");
         Assert.True(run.Until(() => run.Shown(Army)), "army did not open");
         run.Wait(0.5f);
     }
@@ -159,7 +159,7 @@ public class ArmyTests
             Role r = EnterWorld(run, x => x.BattleDragons.Add(run.Server.State.BattleDragon(x, 1, 0)));
             var second = r.BattleDragons[1];
             string dino = "dragon" + second["battledragonid"];
-            run.Click("MainUI(Clone)/downBtns/right/Button6");
+            run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button6");
             Assert.True(run.Until(() => run.Shown("UIContainer/warMessage(Clone)")), "arena did not open");
             run.Click("adjustBtn");
             Assert.True(run.Until(() => run.Shown(dino) && run.Shown("UIContainer/FormationUI(Clone)")), "formation did not open");

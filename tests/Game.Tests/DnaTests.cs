@@ -10,7 +10,7 @@ public class DnaTests
 
     static void OpenLab(StartRun run)
     {
-        run.Click("MainUI(Clone)/downBtns/down/DNABtn");
+        run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/down/DNABtn");
         Assert.True(run.Until(() => run.Shown(Book)), "DNA lab did not open");
         run.Wait(0.3f);
     }

@@ -39,7 +39,7 @@ public class ExplorationTests
     static void OpenChapter1(StartRun run)
     {
         EnterWorld(run);
-        run.Click("MainUI(Clone)/downBtns/right/Button5");
+        run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button5");
         Assert.True(run.Until(() => run.Shown(Map) && run.Sent("getChaptercodeByUcode") > 0));
         run.Wait(0.5f);
         run.Click("Map2dCs/Chapter1");

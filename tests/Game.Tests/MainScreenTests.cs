@@ -42,10 +42,10 @@ public class MainScreenTests
             Assert.Equal("1", run.Label(Main + "/levelLabel"));
             Assert.StartsWith("Time ", run.Label(Main + "/wordTime"));
             run.Click(Main + "/arrowButton2");
-            Assert.True(run.Until(() => !run.Shown(Main + "/downBtns/down")), "the menu did not fold away");
+            Assert.True(run.Until(() => !run.Shown(Main + "/BottomRightAnchor/downBtns/down")), "the menu did not fold away");
             System.Threading.Thread.Sleep(700);     // the arrow ignores taps within 0.6 s (of the clock) of the last toggle
             run.Click(Main + "/arrowButton2");
-            Assert.True(run.Until(() => run.Shown(Main + "/downBtns/down")), "the menu did not come back");
+            Assert.True(run.Until(() => run.Shown(Main + "/BottomRightAnchor/downBtns/down")), "the menu did not come back");
         }
     }
 

@@ -65,7 +65,7 @@ public class SocialTests
         using (var run = LogIn())
         {
             OpenFriends(run);
-            run.Click(Friend + "/btnAdd");
+            run.Click(Friend + "/BtnAdd");
             Assert.True(run.Until(() => run.Sent("searchRadomRole") > 0));
             run.Type(Friend + "/addIpt", "Car");
             run.Click(Friend + "/addBtnSearch");

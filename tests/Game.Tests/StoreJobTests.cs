@@ -9,7 +9,7 @@ public class StoreJobTests
     static void OpenStore(StartRun run)
     {
         PackageTests.EnterWorld(run);
-        run.Click("MainUI(Clone)/downBtns/right/Button4");
+        run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button4");
         Assert.True(run.Until(() => !run.Shown("LoginProgress(Clone)") && run.Shown("ShopUI(Clone)")), "store did not open");
     }
 

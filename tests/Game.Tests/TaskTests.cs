@@ -106,7 +106,7 @@ public class TaskTests
         using (var run = World())
         {
             // The server's activity (two tiers, gifts 1000 and 1001) is listed after the survive challenge and the seven-day event.
-            run.Click(Main + "/downBtns/right/RewardSign");
+            run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
             run.Wait(0.5f);
             run.Click("RewardUI(Clone)/activityView/grid/RewardItems002/item0");
@@ -138,7 +138,7 @@ public class TaskTests
     {
         using (var run = World(r => r.ActivityClaims.Add("1:1")))
         {
-            run.Click(Main + "/downBtns/right/RewardSign");
+            run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
             run.Wait(0.5f);
             run.Click("RewardUI(Clone)/activityView/grid/RewardItems002/item0");
@@ -156,7 +156,7 @@ public class TaskTests
     {
         using (var run = World(r => r.SevenTargets[1] = new[] { new[] { 1, 0 }, new int[2], new int[2] }))
         {
-            run.Click(Main + "/downBtns/right/RewardSign");
+            run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems001/item0")));
             run.Wait(0.5f);
             run.Click("RewardUI(Clone)/activityView/grid/RewardItems001/item0");
@@ -215,7 +215,7 @@ public class TaskTests
     {
         using (var run = World())
         {
-            run.Click(Main + "/downBtns/right/RewardSign");
+            run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems000/item0")));
             run.Wait(0.5f);
             run.Click("RewardUI(Clone)/activityView/grid/RewardItems000/item0");

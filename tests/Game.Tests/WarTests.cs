@@ -46,7 +46,7 @@ public class WarTests
     static void OpenWar(StartRun run)
     {
         LogIn(run);
-        run.Click("MainUI(Clone)/downBtns/right/Button6");
+        run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button6");
         Assert.True(run.Until(() => run.Shown(War)), "war center did not open: " + string.Join("\n", run.Errors));
     }
 
@@ -223,7 +223,7 @@ public class WarTests
     static void TapFriendBubble(StartRun run)
     {
         LogIn(run);
-        run.Click("MainUI(Clone)/downBtns/right/Button3");
+        run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/down/Button3");
         Assert.True(run.Until(() => run.Shown("defScrollView/defFriendItem(Clone)_0")), "friend list did not open");
         run.Click("defScrollView/defFriendItem(Clone)_0");
         run.Click("FriendUI(Clone)/defBtnVisit");
