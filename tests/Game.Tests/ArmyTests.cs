@@ -14,18 +14,10 @@ public class ArmyTests
     /// </summary>
     public static Role EnterWorld(StartRun run, System.Action<Role> seed = null)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = run.Server.State.Register("alice", md5, "alice@example.com", "device-alice");
-        Role r = run.Server.State.CreateRole(a.UserId, "Alice", 1);
+        Role r = StartRun.Account(run.Server, "alice", "Alice");
         r.IsSign = 0; r.Level = 20; r.Tasks[0]["taskcode"] = 0;
         if (seed != null) seed(r);
-        run.ToLoginScreen();
-        run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "alice");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
+        run.LogIn("alice");
         run.Wait(0.5f);
         return r;
     }

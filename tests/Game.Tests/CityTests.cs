@@ -6,25 +6,15 @@ using Xunit;
 // City and building jobs C1–C8, run as the start program runs the game (StartRun).
 public class CityTests
 {
-    const string Login = "UIContainer/Login_UI(Clone)";
-
     internal static void SeedCarl(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("carl", md5, "carl@example.com", "device-carl");
-        s.State.CreateRole(a.UserId, "Carl", 1);
+        StartRun.Account(s, "carl", "Carl");
     }
 
     /// <summary>Logs in as carl and waits for the main screen.</summary>
     internal static void EnterWorld(StartRun run)
     {
-        run.ToLoginScreen();
-        run.Click(Login + "/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "carl");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
+        run.LogIn("carl");
         run.Wait(1f);
     }
 

@@ -6,7 +6,6 @@ using Xunit;
 // Exploration jobs D1–D6, run as the start program runs the game (StartRun).
 public class ExplorationTests
 {
-    const string Login = "UIContainer/Login_UI(Clone)";
     const string Map = "UIContainer/MapUICs(Clone)", Levels = "UIContainer/SelectGkCs(Clone)", Dialog = "UIContainer/SelectGkDescCs(Clone)";
     const string Over = "UIContainer/BattleOverUI(Clone)/Panel";
 
@@ -14,22 +13,14 @@ public class ExplorationTests
     public static void SeedExplorer(GameServerStandIn.GameServer s) { Seed(s, null); }
     static void Seed(GameServerStandIn.GameServer s, System.Action<GameServerStandIn.Role> change)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("ann", md5, "ann@example.com", "device-ann");
-        var r = s.State.CreateRole(a.UserId, "Ann", 1);
+        var r = StartRun.Account(s, "ann", "Ann");
         if (change != null) change(r);
     }
 
     /// <summary>Logs in as ann and waits for the main screen.</summary>
     public static void EnterWorld(StartRun run)
     {
-        run.ToLoginScreen();
-        run.Click(Login + "/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "ann");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/RewardUI(Clone)"), 60f), "the sign-in window did not open");
+        run.LogIn("ann", "GameApp/UIContainer/RewardUI(Clone)");
         run.Wait(0.5f);
         run.Click("RewardUI(Clone)/closeBtn");
         Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)")), "main screen did not show " + GameHost.StartScene.Screen());

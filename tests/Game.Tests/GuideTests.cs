@@ -60,13 +60,7 @@ public class GuideTests
     /// <summary>Logs in as ann (ExplorationTests.SeedExplorer) whose main task is the guide task code; waits for the task window.</summary>
     static void EnterAtGuideTask(StartRun run)
     {
-        run.ToLoginScreen();
-        run.Click(Login + "/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "ann");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/TaskUI(Clone)"), 60f), "no task window " + GameHost.StartScene.Screen());
+        run.LogIn("ann", "GameApp/UIContainer/TaskUI(Clone)");
     }
     static System.Action<GameServerStandIn.GameServer> AtTask(int code, int level)
     {

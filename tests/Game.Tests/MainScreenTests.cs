@@ -10,22 +10,14 @@ public class MainScreenTests
     // A person with an account "alice" (password "secret1") and a role "Alice" that has signed in today.
     static void SeedAlice(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("alice", md5, "alice@example.com", "device-alice");
-        var r = s.State.CreateRole(a.UserId, "Alice", 1);
+        var r = StartRun.Account(s, "alice", "Alice");
         r.Gold = 12345; r.Diamond = 678; r.IsSign = 0;
     }
 
     /// <summary>Logs in as alice and runs until the main screen is up.</summary>
     static void Enter(StartRun run)
     {
-        run.ToLoginScreen();
-        run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "alice");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown(Main), 60f), "main screen did not open");
+        run.LogIn("alice");
         run.Wait(1f);
     }
 

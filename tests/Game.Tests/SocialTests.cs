@@ -5,17 +5,14 @@ using Xunit;
 // Friends, mail and chat jobs I1–I13, run as the start program runs the game (StartRun).
 public class SocialTests
 {
-    const string Login = "UIContainer/Login_UI(Clone)";
     const string Main = "GameApp/UIContainer/MainUI(Clone)";
 
     // Alice (account "alice"/"secret1") with a friend Bob (whose device can join the chat); Carol is a stranger.
     static void Seed(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("alice", md5, "alice@example.com", "device-alice");
-        var alice = s.State.CreateRole(a.UserId, "Alice", 1);
-        var bob = s.State.CreateRole(s.State.Register("bob", md5, "", "d-bob").UserId, "Bob", 2);
-        s.State.CreateRole(s.State.Register("carol", md5, "", "d-carol").UserId, "Carol", 3);
+        var alice = StartRun.Account(s, "alice", "Alice");
+        var bob = StartRun.Account(s, "bob", "Bob", 2);
+        StartRun.Account(s, "carol", "Carol", 3);
         alice.IsSign = 0;   // signed in today: no sign-in reward window over the main screen
         alice.Tasks.Clear();   // past the newbie tasks (main tasks 1-24 hide the chat strip)
         alice.Friends[bob.Ucode] = "1"; bob.Friends[alice.Ucode] = "1";
@@ -25,13 +22,7 @@ public class SocialTests
     static StartRun LogIn(System.Action<GameServerStandIn.GameServer> more = null)
     {
         var run = new StartRun(s => { Seed(s); if (more != null) more(s); });
-        run.ToLoginScreen();
-        run.Click(Login + "/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "alice");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown(Main), 60f), "main screen did not open");
+        run.LogIn("alice");
         run.Wait(1f);
         return run;
     }
@@ -245,12 +236,7 @@ public class SocialTests
         using (var run = LogIn())
         using (var bob = new ChatPeer(run, "token-bob"))
         {
-            OpenChat(run);
-            bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("anyone?") + "\"}");
-            Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "Bob's world line not shown");
-            run.Wait(0.2f);
-            const string Line = Chat + "/winWorld/worldView/worldItem1(Clone)";
-            run.Click(Line);
+            string Line = TapBobsLine(run, bob);
             run.Click(Line + "/content/infoPop/btnInfo");
             Assert.True(run.Until(() => run.Shown("UIContainer/FriendInfo(Clone)")), "player card did not open");
             Assert.Equal("Bob", (string)run.Server.RequestsNamed("getRoleMessage").Last().Json["rolename"]);
@@ -375,6 +361,18 @@ public class SocialTests
         run.Wait(0.3f);
     }
 
+    /// <summary>Opens the chat, where Bob's world line comes in; taps it (its pop-up of actions); returns the line's path.</summary>
+    static string TapBobsLine(StartRun run, ChatPeer bob)
+    {
+        OpenChat(run);
+        bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("anyone?") + "\"}");
+        Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "Bob's world line not shown");
+        run.Wait(0.2f);
+        string line = Chat + "/winWorld/worldView/worldItem1(Clone)";
+        run.Click(line);
+        return line;
+    }
+
     [Fact] public void I11_world_chat() { StartRun.Fresh(typeof(SocialTests), nameof(I11)); }
     static void I11()
     {
@@ -420,12 +418,7 @@ public class SocialTests
         using (var run = LogIn())
         using (var bob = new ChatPeer(run, "token-bob"))
         {
-            OpenChat(run);
-            bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("anyone?") + "\"}");
-            Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "Bob's world line not shown");
-            run.Wait(0.2f);
-            const string Line = Chat + "/winWorld/worldView/worldItem1(Clone)";
-            run.Click(Line);
+            string Line = TapBobsLine(run, bob);
             var chat = run.Find(Line + "/content/infoPop/btnChat");
             Assert.True(run.Until(() => chat.GetComponent<BoxCollider>().enabled), "Bob not shown online");
             Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("chat.checkUser").Last().Json["userIds"]);

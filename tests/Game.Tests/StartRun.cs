@@ -86,6 +86,25 @@ public sealed class StartRun : IDisposable
 
     public int Sent(string name) { return Server.RequestsNamed(name).Count; }
 
+    /// <summary>Registers an account (password "secret1") and creates its role on the server; returns the role.</summary>
+    public static Role Account(GameServer s, string account, string role, int type = 1)
+    {
+        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
+        return s.State.CreateRole(s.State.Register(account, md5, account + "@example.com", "device-" + account).UserId, role, type);
+    }
+
+    /// <summary>From launch: the title screen, the account's login with "secret1", until the window shown (the main screen).</summary>
+    public void LogIn(string account, string shown = "GameApp/UIContainer/MainUI(Clone)")
+    {
+        ToLoginScreen();
+        Click("UIContainer/Login_UI(Clone)/BtnAccount");
+        Click("Login_Desc_UI(Clone)/ToLogin_Btn");
+        Type("login/login_name_input", account);
+        Type("login/login_passwd_input", "secret1");
+        Click("login/StartLoginBtn");
+        Assert.True(Until(() => Shown(shown), 60f), shown + " did not open " + StartScene.Screen());
+    }
+
     /// <summary>Runs until the login screen is up (A1, A2 done) and the intro story is skipped if present.</summary>
     public void ToLoginScreen()
     {

@@ -13,9 +13,7 @@ public class StartupTests
     // A person with an account "alice" (password "secret1") and a role "Alice" on the server.
     static void SeedAlice(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("alice", md5, "alice@example.com", "device-alice");
-        var r = s.State.CreateRole(a.UserId, "Alice", 1);
+        var r = StartRun.Account(s, "alice", "Alice");
         r.Gold = 12345; r.Diamond = 678;
     }
 
@@ -149,13 +147,7 @@ public class StartupTests
     {
         using (var run = new StartRun(SeedAlice))
         {
-            run.ToLoginScreen();
-            run.Click(Login + "/BtnAccount");
-            run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-            run.Type("login/login_name_input", "alice");
-            run.Type("login/login_passwd_input", "secret1");
-            run.Click("login/StartLoginBtn");
-            Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
+            run.LogIn("alice");
             Assert.Equal("World2DScene", EngineHost.LoadedLevelName);
             Assert.Equal("Alice", CacheManager.SP.userVo.Rolename);
             var main = run.Find("MainUI(Clone)").GetComponent<MainCs>();

@@ -10,8 +10,7 @@ public class SystemTests
 
     static void SeedAlice(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        s.State.CreateRole(s.State.Register("alice", md5, "alice@example.com", "device-alice").UserId, "Alice", 1);
+        StartRun.Account(s, "alice", "Alice");
     }
 
     [Fact] public void O1_a_server_error_shows_its_message() { StartRun.Fresh(typeof(SystemTests), nameof(O1)); }

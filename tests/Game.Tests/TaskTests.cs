@@ -10,23 +10,14 @@ public class TaskTests
 
     static void SeedAlice(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("alice", md5, "alice@example.com", "device-alice");
-        var r = s.State.CreateRole(a.UserId, "Alice", 1);
-        r.IsSign = 0;
+        StartRun.Account(s, "alice", "Alice").IsSign = 0;
     }
 
     /// <summary>Logs in as alice (seeded, then changed by seed) and waits for the main screen.</summary>
     internal static StartRun World(Action<GameServerStandIn.Role> seed = null)
     {
         var run = new StartRun(s => { SeedAlice(s); if (seed != null) seed(s.State.RoleByName("Alice")); });
-        run.ToLoginScreen();
-        run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "alice");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown(Main), 60f), "main screen did not open");
+        run.LogIn("alice");
         run.Wait(2f);
         return run;
     }

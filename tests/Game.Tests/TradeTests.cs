@@ -16,7 +16,7 @@ public class TradeTests
     {
         using (var run = new StartRun(WarTests.SeedFriends))
         {
-            WarTests.LogIn(run);
+            run.LogIn("alice");
             run.Wait(1f);   // the map shows the open trade points only (WorldCs.GetPark)
             run.Click("build_17");
             Assert.True(run.Until(() => run.Shown(FriendTrade + "/defScrollView/defFriendItem(Clone)_0")), "friend trade screen did not open");
@@ -48,7 +48,7 @@ public class TradeTests
     /// <summary>Logs in as Alice, closes the daily sign-in and taps her trade dino on the map.</summary>
     static void TapDino(StartRun run)
     {
-        WarTests.LogIn(run);
+        run.LogIn("alice");
         Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/closeBtn"), 10f), "the sign-in window did not open");
         run.Click("RewardUI(Clone)/closeBtn");
         run.Click("dino_2_s");

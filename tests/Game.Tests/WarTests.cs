@@ -5,28 +5,13 @@ using Xunit;
 // War center jobs K1–K8, run as the start program runs the game (StartRun).
 public class WarTests
 {
-    const string Login = "UIContainer/Login_UI(Clone)";
-
     // "alice" (password "secret1", role "Alice") and her friend "Bob", both on the server.
     public static void SeedFriends(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.CreateRole(s.State.Register("alice", md5, "", "device-alice").UserId, "Alice", 1);
-        var b = s.State.CreateRole(s.State.Register("bob", md5, "", "device-bob").UserId, "Bob", 2);
+        var a = StartRun.Account(s, "alice", "Alice");
+        var b = StartRun.Account(s, "bob", "Bob", 2);
         a.Gold = 50000; a.Diamond = 500;
         a.Friends[b.Ucode] = "1"; b.Friends[a.Ucode] = "1";
-    }
-
-    /// <summary>Logs in as alice and runs until the main screen is up.</summary>
-    public static void LogIn(StartRun run)
-    {
-        run.ToLoginScreen();
-        run.Click(Login + "/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "alice");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
     }
 
     const string War = "UIContainer/warMessage(Clone)";
@@ -45,7 +30,7 @@ public class WarTests
     /// <summary>Logs in and opens the war center with MainUI's Button6.</summary>
     static void OpenWar(StartRun run)
     {
-        LogIn(run);
+        run.LogIn("alice");
         run.Click("MainUI(Clone)/downBtns/right/Button6");
         Assert.True(run.Until(() => run.Shown(War)), "war center did not open: " + string.Join("\n", run.Errors));
     }
@@ -205,7 +190,7 @@ public class WarTests
             a.Bully = s.State.RoleByName("Dan").Ucode; a.BullySince = GameServerStandIn.GameState.Now - 3600;
         }))
         {
-            LogIn(run);
+            run.LogIn("alice");
             Assert.True(run.Until(() => run.Find("machine/machine_01_0/worldBubble") != null), "no bubble");
             Assert.Equal(run.Server.State.RoleByName("Dan").Ucode, (string)run.Server.RequestsNamed("getDragonCode").Single().Json["ucode"]);
             int gold = CacheManager.SP.userVo.Gold;
@@ -222,7 +207,7 @@ public class WarTests
     /// <summary>Visits friend Bob (occupied by the named role) from the friend list and taps the bubble over his occupier's dinos.</summary>
     static void TapFriendBubble(StartRun run)
     {
-        LogIn(run);
+        run.LogIn("alice");
         run.Click("MainUI(Clone)/downBtns/right/Button3");
         Assert.True(run.Until(() => run.Shown("defScrollView/defFriendItem(Clone)_0")), "friend list did not open");
         run.Click("defScrollView/defFriendItem(Clone)_0");
