@@ -30,6 +30,8 @@ namespace GameHost
             "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point",   // battle dragons' stand points
             "TradeMovePoing1", "TradeMovePoing2",   // the way a sent trade dino walks off the map
             "AdBox:AdManager,BoxCollider" };   // the tappable ad object (watch an ad for diamonds)
+        /// <summary>Scene objects that hold only the scripts listed (the prefab's whole make-up): no blank parts are made up for them.</summary>
+        static readonly string[] Plain = { "AdBox" };
         static readonly object[][] Scenes = {
             new object[] { 0, "LoginScene", null },
             new object[] { 1, "loading", new string[0] },
@@ -213,7 +215,7 @@ namespace GameHost
                 }
                 string[] parts = spec.Split(':');
                 string[] path = parts[0].Split('/');
-                GameObject go = roots.FirstOrDefault(r => r.name == path[0]) ?? Root(path[0], roots, true);
+                GameObject go = roots.FirstOrDefault(r => r.name == path[0]) ?? Root(path[0], roots, !Plain.Contains(path[0]));
                 for (int i = 1; i < path.Length; i++)
                 {
                     Transform t = go.transform.Cast<Transform>().FirstOrDefault(c => c.name == path[i]);

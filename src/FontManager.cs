@@ -42,6 +42,7 @@ public class FontManager
         {
             nowLanguageType = Application.systemLanguage.ToString().StartsWith("Chinese") ? 2 : 3;
         }
+        LastType = nowLanguageType;
         return nowLanguageType;
     }
 

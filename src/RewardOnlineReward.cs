@@ -41,6 +41,8 @@ public class RewardOnlineReward : UIBaiscCs
             else
             {
                 timeLabel.text = user.OnlineRewardRemainSec.Hours.ToString().PadLeft(2, '0') + ":" + user.OnlineRewardRemainSec.Minutes.ToString().PadLeft(2, '0') + ":" + user.OnlineRewardRemainSec.Seconds.ToString().PadLeft(2, '0');
+                //主界面隐藏时由此倒计时
+                user.OnlineRewardRemainSec -= new System.TimeSpan(0, 0, 1);
             }
             yield return new WaitForSeconds(1f);
         }

@@ -264,7 +264,7 @@ namespace GameServerStandIn
                     r.BuyExploreLeft--; r.Explore = r.ExploreMax;
                     return r.Explore;
                 },
-                ["getOnlineMessage"] = c => A(O("time", c.Me.OnlineWait, "step", c.Me.OnlineStep)),
+                ["getOnlineMessage"] = c => A(O("time", Math.Max(0, c.Me.OnlineSince + c.Me.OnlineWait - GameState.Now), "step", c.Me.OnlineStep)),
                 ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pvpexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
@@ -867,7 +867,27 @@ namespace GameServerStandIn
                 ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; c.Me.Gold += 100; return c.Me.Active; },
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
-                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.OnlineWait = 300; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
+                // the asked step's gift (the step-th giftConfig row) is credited; the next step's wait begins
+                ["completeOnline"] = c =>
+                {
+                    var l = Codes("giftConfig");
+                    int step = c.I("step");
+                    if (step < 1 || step > l.Count) return "none";
+                    var g = Row("giftConfig", l[step - 1]);
+                    c.Me.Gold += (int)Num(g, "gold", 0); c.Me.Diamond += (int)Num(g, "Diamond", 0); c.Me.Undiamond += (int)Num(g, "UnDiamond", 0);
+                    c.Me.Pveexp += (int)Num(g, "pve_exp", 0); c.Me.Pvpexp += (int)Num(g, "pvp_exp", 0);
+                    string items;
+                    foreach (var item in (g.TryGetValue("items", out items) ? items : "").Split(new[] { ',', '|' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        // props ("code:num") stack on the role's prop of the same code
+                        var part = item.Split(':'); int code = int.Parse(part[0]);
+                        var p = c.Me.Props.FirstOrDefault(x => (int)x["propcode"] == code);
+                        if (p == null) c.Me.Props.Add(p = St.Prop(c.Me, code, 0));
+                        p["count"] = (int)p["count"] + int.Parse(part[1]);
+                    }
+                    c.Me.OnlineStep = step + 1; c.Me.OnlineWait = 300; c.Me.OnlineSince = GameState.Now;
+                    return l[step - 1];
+                },
                 // each tier of the activity: claimable (1) until claimed (-1), with its gift code
                 ["getActivityByUcode"] = c => L(Tiers(c.S("id")).Select((g, i) => O("index", i + 1, "status", c.Me.ActivityClaims.Contains(c.S("id") + ":" + (i + 1)) ? -1 : 1, "giftCode", g))),
                 ["recevieActivityGift"] = c =>

@@ -70,7 +70,8 @@ public class MainScreenTests
     [Fact] public void B2_energy_purchase_refused_for_too_few_diamonds() { StartRun.Fresh(typeof(MainScreenTests), nameof(B2Poor)); }
     static void B2Poor()
     {
-        using (var run = new StartRun(s => { SeedAlice(s); var r = s.State.RoleByName("Alice"); r.Explore = 0; r.Diamond = 50; }))
+        // she owns one energy item (prop code 5), used instead when the diamonds fall short
+        using (var run = new StartRun(s => { SeedAlice(s); var r = s.State.RoleByName("Alice"); r.Explore = 0; r.Diamond = 50; r.Props.Add(s.State.Prop(r, 5, 1)); }))
         {
             Enter(run);
             run.Click(Main + "/plusButton2");
@@ -82,6 +83,14 @@ public class MainScreenTests
             Assert.Equal(CacheManager.languageConfigMap["5367"].Desc, run.Find("popForForma(Clone)").GetComponent<popForForma>().detail.text);
             Assert.Equal("0/30", run.Label(Main + "/exploreLabel"));
             Assert.Equal("50", run.Label(Main + "/tokenLabel"));
+            run.Click("popForForma(Clone)/sureBtn");
+            run.Click(Main + "/plusButton2");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)/SpecObj")));
+            Assert.EndsWith(CacheManager.languageConfigMap["5519"].Desc.Replace("$", "1"), run.Find("SpecObj").GetComponent<SpecialTip>().Tip.text);
+            run.Click("SpecObj/usebtn");
+            Assert.True(run.Until(() => run.Label(Main + "/exploreLabel") == "30/30"));
+            Assert.Empty(run.Server.State.RoleByName("Alice").Props.Where(p => (int)p["propcode"] == 5));
+            Assert.Empty(run.Errors);
         }
     }
 
@@ -141,22 +150,33 @@ public class MainScreenTests
             Assert.Equal(3, FontManager.SP.nowLanguageType);
             run.Click("popForForma(Clone)/closeBtn");
             Assert.Equal(before, FontManager.SP.nowLanguageType);
+            run.Wait(0.5f);     // the language tab stays open: the in-use language's light spins
+            Assert.Empty(run.Errors);
         }
     }
 
     [Fact] public void B6_online_reward_is_claimed_when_the_time_is_up() { StartRun.Fresh(typeof(MainScreenTests), nameof(B6)); }
     static void B6()
     {
-        using (var run = new StartRun(s => { SeedAlice(s); s.State.RoleByName("Alice").OnlineWait = 0; }))
+        using (var run = new StartRun(SeedAlice))
         {
             Enter(run);
+            var alice = run.Server.State.RoleByName("Alice");
+            alice.OnlineStep = 3; alice.OnlineSince = GameServerStandIn.GameState.Now - 298;   // step 3: 2 s of its 300 left
             run.Click(Main + "/TopLeftAnchor/OnlineRewardBtn");
             Assert.True(run.Until(() => run.Shown("RewardOnlineReward(Clone)")));
+            var get = run.Find("RewardOnlineReward(Clone)/getBtn").GetComponent<UIButton>();
+            string first = run.Label("RewardOnlineReward(Clone)/timeLabel");
+            Assert.StartsWith("00:00:0", first);
+            Assert.False(get.isEnabled);
+            Assert.True(run.Until(() => run.Label("RewardOnlineReward(Clone)/timeLabel") != first, 1.5f), "the time does not count down");
+            Assert.True(run.Until(() => get.isEnabled, 3f), "Get did not become tappable");
             run.Click("RewardOnlineReward(Clone)/getBtn");
             Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)")));
-            Assert.Equal("1", (string)run.Server.RequestsNamed("completeOnline").Single().Json["step"]);
-            Assert.Equal(2, run.Server.State.RoleByName("Alice").OnlineStep);
-            Assert.True(run.Until(() => run.Label(Main + "/coinLabel") == "12,445"));
+            Assert.Equal("3", (string)run.Server.RequestsNamed("completeOnline").Single().Json["step"]);
+            Assert.Equal(4, alice.OnlineStep);
+            Assert.True(run.Until(() => run.Label(Main + "/coinLabel") == "12,545"));   // step 3's gift (giftConfig 1001): 200 gold and 2 props 1
+            Assert.Equal(1 + 2, (int)alice.Props.Single(p => (int)p["propcode"] == 1)["count"]);   // she had one
             Assert.False(run.Shown("RewardOnlineReward(Clone)"));
         }
     }
@@ -171,6 +191,12 @@ public class MainScreenTests
             Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
             Assert.Equal(CacheManager.languageConfigMap["10261"].Desc, run.Find("popForForma(Clone)").GetComponent<popForForma>().detail.text);
             Assert.False(EngineHost.QuitRequested);
+            int language = FontManager.SP.nowLanguageType;
+            run.Click("popForForma(Clone)/closeBtn");     // Cancel keeps the language in use
+            Assert.Equal(language, FontManager.SP.nowLanguageType);
+            Assert.Equal(language, PlayerPrefs.GetInt("LanguageType"));
+            run.Key(KeyCode.Escape);
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
             run.Click("popForForma(Clone)/sureBtn");
             Assert.True(EngineHost.QuitRequested);
         }
@@ -236,6 +262,11 @@ public class MainScreenTests
             Assert.Equal(1, run.Sent("getAdsWards"));
             Assert.Equal(5, run.Server.State.RoleByName("Alice").Undiamond);
             Assert.Equal(5, CacheManager.SP.userVo.Diamond_Ustable);
+            run.Wait(0.5f);
+            var shown = run.Find("ShowGoods(Clone)/back/item(Clone)").GetComponent<ShowGoodsItem>();
+            Assert.Equal("public_01_010", shown.item.transform.Find("k_5").GetComponent<UISprite>().spriteName);     // the diamond, five of them
+            Assert.Equal("*5", shown.item.transform.Find("Label_Num").GetComponent<UILabel>().text);
+            Assert.Empty(run.Errors);
         }
     }
 }
