@@ -163,10 +163,11 @@ namespace GameHost
                 if (regOrLogin != null) Rewire(regOrLogin, f, "login");
             foreach (string f in new[] { "reg_name_input", "reg_passwd_input", "reg_passwd_input1", "reg_email_input", "StartRegBtn", "Select_Login_Btn" })
                 if (regOrLogin != null) Rewire(regOrLogin, f, "register");
-            // The title window is saved hidden (it opens once the version check is done). The server list is saved
-            // shown (its Start must run before a list is built) with its three item templates hidden.
+            // The title window is saved hidden (it opens once the version check is done), and so is the server list
+            // (BtnServer opens it), with its three item templates hidden.
             Component loginServer = Get(uiMgr, "mainLoginServer") as Component;
             if (login != null) login.gameObject.SetActive(false);
+            if (loginServer != null) loginServer.gameObject.SetActive(false);
             foreach (string item in new[] { "serverItems1", "serverItems2", "serverItems3" })
             {
                 Component c = loginServer != null ? Get(loginServer, item) as Component : null;

@@ -86,6 +86,8 @@ public class LoginCs : UIBaiscCs
         }
         else if (obj == BtnServer)
         {
+            // 选服界面先打开（其Start在列表到达前运行），收到列表后建表
+            UI_2DManagerCs.SP.ShowUIByName(LoginServer.NAME);
             UI_2DManagerCs.SP.mainLoginServer.needOpen = true;
             UI_2DManagerCs.SP.mainLoginServer.GetServerList();
         }

@@ -55,6 +55,7 @@ public class StartupTests
         using (var run = new StartRun())
         {
             run.ToLoginScreen();
+            Assert.False(run.Shown("UIContainer/LoginServer(Clone)"));     // the picker opens only from BtnServer
             run.Click(Login + "/BtnServer");
             Assert.True(run.Until(() => run.Shown("LoginServer(Clone)/uiGrid/serverItems1(Clone)_Local")));
             Assert.Equal(2, run.Sent("areaGet"));
