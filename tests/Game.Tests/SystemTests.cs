@@ -53,6 +53,11 @@ public class SystemTests
         {
             Assert.True(run.Until(() => PlayerPrefs.GetInt("IsBackgroundLoadOver") == 1, 60f));
             Assert.False(GameAppCs.SP.isLoadBackground);
+            // each queued screen was fetched from the resource server's android/ folder and saved
+            var fetched = run.Server.RequestsNamed("resource").Select(r => r.Name).ToList();
+            Assert.Contains("/res/android/popForIcons_0.unity3d", fetched);
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(run.Persistent, "popForIcons.unity3d")));
+            Assert.Empty(run.Errors);
         }
     }
 
