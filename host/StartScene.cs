@@ -339,20 +339,42 @@ namespace GameHost
         }
 
         /// <summary>
-        /// Finds an object by its full path, else by a path suffix or its name; active objects first. Null when
-        /// nothing matches or the match is not unique (the reason is in error).
+        /// Finds an object by its full path, else by a path suffix or its name; active objects first. A part
+        /// "name#n" picks the nth (from 1, in screen order) of the objects the path up to there names, and the
+        /// rest of the path is found under it. Null when nothing matches or the match is not unique (the reason is in error).
         /// </summary>
         public static GameObject Find(string path, out string error)
         {
             error = null;
             path = path.Trim().Trim('/');
             List<GameObject> all = SceneObjects().ToList();
-            List<GameObject> hits = all.Where(g => PathOf(g) == path).ToList();
-            if (hits.Count == 0) hits = all.Where(g => PathOf(g).EndsWith("/" + path)).ToList();
-            if (hits.Count > 1 && hits.Any(g => g.activeInHierarchy)) hits = hits.Where(g => g.activeInHierarchy).ToList();
+            int mark = path.IndexOf('#'), n;
+            if (mark > 0)
+            {
+                int end = path.IndexOf('/', mark);
+                if (end < 0) end = path.Length;
+                List<GameObject> some = Matches(all, path.Substring(0, mark));
+                if (!int.TryParse(path.Substring(mark + 1, end - mark - 1), out n) || n < 1 || n > some.Count)
+                {
+                    error = "no object " + path + " (" + some.Count + " named so)";
+                    return null;
+                }
+                all = new List<GameObject>();
+                Collect(some[n - 1].transform, all);
+                path = PathOf(some[n - 1]) + path.Substring(end);
+            }
+            List<GameObject> hits = Matches(all, path);
             if (hits.Count == 1) return hits[0];
             error = hits.Count == 0 ? "no object " + path : "ambiguous " + path + ": " + string.Join(", ", hits.Take(5).Select(PathOf));
             return null;
+        }
+
+        static List<GameObject> Matches(List<GameObject> all, string path)
+        {
+            List<GameObject> hits = all.Where(g => PathOf(g) == path).ToList();
+            if (hits.Count == 0) hits = all.Where(g => PathOf(g).EndsWith("/" + path)).ToList();
+            if (hits.Count > 1 && hits.Any(g => g.activeInHierarchy)) hits = hits.Where(g => g.activeInHierarchy).ToList();
+            return hits;
         }
 
         public static GameObject Find(string path) { string e; return Find(path, out e); }
