@@ -32,6 +32,8 @@ public class FormationCs : MonoBehaviour
 
     private List<GameObject> objs = new List<GameObject>();
     private Dictionary<GameObject, BattledragonVo> objVo = new Dictionary<GameObject, BattledragonVo>();
+    //生存挑战布阵时的生存队伍条目
+    private Dictionary<GameObject, SurviveDragVo> objSurvive = new Dictionary<GameObject, SurviveDragVo>();
     private GameObject bagFirst;
     private GameObject chooseObj;
 
@@ -70,6 +72,11 @@ public class FormationCs : MonoBehaviour
         delObjs();
         chooseObj = null;
         guideTargetObj = null;
+        if (SurviveManager.SP.survive2Formation)
+        {
+            SetSurviveCap();
+            return;
+        }
         foreach (BattledragonVo vo in CacheManager.SP.worldVo.dragonDataMap.Values)
         {
             if (vo.battleorder >= 1 && vo.battleorder <= posList.Count)
@@ -96,6 +103,35 @@ public class FormationCs : MonoBehaviour
         }
         bagCountLable.text = bag.Count.ToString();
         UpdateFightValue();
+    }
+
+    /// <summary>
+    /// 生存挑战：列出生存队伍，battleOrder>0的在阵位，其余在背包
+    /// </summary>
+    private void SetSurviveCap()
+    {
+        List<SurviveDragVo> bag = SurviveManager.SP.formmatrixbbackUp;
+        foreach (SurviveDragVo vo in SurviveManager.SP.upDragList)
+        {
+            Vector3 pos = vo.battleOrder > 0 ? posList[vo.battleOrder - 1].position : bagParent.position + new Vector3(bagSpace * bag.IndexOf(vo), 0, 0);
+            BattledragonVo dragon = new BattledragonVo { battledragonid = vo.battledragonid, battledragoncode = vo.battledragoncode, battleorder = Mathf.Max(vo.battleOrder, 0), Strategy = vo.strategy, Config = CacheManager.battleDragonConfigMap[vo.battledragoncode] };
+            objSurvive[CreateObj(dragon, pos)] = vo;
+        }
+        bagCountLable.text = bag.Count.ToString();
+        UpdateFightValue();
+    }
+
+    //生存队伍换位：发给服务器，本地队伍同步（战斗回包按battleOrder取血量）
+    private void SetSurviveOrder(GameObject obj, int order)
+    {
+        SurviveDragVo vo = objSurvive[obj];
+        HttpSendManager.SP.SendSurvivesetTeamOrder(vo.surviveBattleId, order);
+        vo.battleOrder = order;
+        SurviveManager.SP.formmatrixbbackUp.Remove(vo);
+        if (!SurviveManager.SP.formmatrixList.Contains(vo))
+        {
+            SurviveManager.SP.formmatrixList.Add(vo);
+        }
     }
 
     //放置单个恐龙后
@@ -130,6 +166,7 @@ public class FormationCs : MonoBehaviour
         }
         objs.Clear();
         objVo.Clear();
+        objSurvive.Clear();
     }
 
     public GameObject GetBagFirstObj()
@@ -141,7 +178,7 @@ public class FormationCs : MonoBehaviour
     {
         if (formationUI != null)
         {
-            int value = CacheManager.SP.worldVo.dragonDataMap.Values.Sum(o => o.Strategy);
+            int value = SurviveManager.SP.survive2Formation ? SurviveManager.SP.formmatrixList.Sum(o => o.strategy) : CacheManager.SP.worldVo.dragonDataMap.Values.Sum(o => o.Strategy);
             formationUI.GetComponent<FormationUICs>().ShowFightValue(value.ToString());
         }
     }
@@ -149,7 +186,7 @@ public class FormationCs : MonoBehaviour
     private void OnDragonClick(GameObject obj)
     {
         BattledragonVo vo = objVo[obj];
-        if (chooseObj == obj && vo.battleorder > 0)
+        if (chooseObj == obj && vo.battleorder > 0 && !SurviveManager.SP.survive2Formation)
         {
             //设为队长，回复后刷新
             HttpSendManager.SP.SendSetCaptain(vo.battledragonid);
@@ -161,6 +198,13 @@ public class FormationCs : MonoBehaviour
         {
             //阵上两只恐龙互换
             BattledragonVo a = objVo[chooseObj];
+            if (SurviveManager.SP.survive2Formation)
+            {
+                SetSurviveOrder(chooseObj, vo.battleorder);
+                SetSurviveOrder(obj, a.battleorder);
+                SetCap();
+                return;
+            }
             HttpSendManager.SP.SendsetTeamOrder_At_Pos(a.battledragonid, vo.battleorder, vo.battledragonid, a.battleorder);
             chooseObj = null;
             return;
@@ -194,6 +238,12 @@ public class FormationCs : MonoBehaviour
         }
         BattledragonVo vo = objVo[chooseObj];
         int order = posList.IndexOf(obj.transform) + 1;
+        if (SurviveManager.SP.survive2Formation)
+        {
+            SetSurviveOrder(chooseObj, order);
+            SetCap();
+            return;
+        }
         if (vo.battleorder > 0)
         {
             HttpSendManager.SP.SendsetTeamOrder_At_Pos(vo.battledragonid, order, 0, 0);

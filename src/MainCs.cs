@@ -1254,7 +1254,7 @@ public class MainCs : UIBaiscCs
 		UI_2DManagerCs.SP.ShowUIByName2(Shop_DinoItem.NAME);
 		UI_2DManagerCs.SP.ShowUIByName2(popForForma.NAME);
 		UI_2DManagerCs.SP.ShowUIByName2(PageItemCs.NAME);
-		UI_2DManagerCs.SP.ShowUIByName2(RewardItems.NAME);
+		UI_2DManagerCs.SP.ShowUIByName2(RewardItems.NAME, false, 1, false);
 		RewardUI.NeedRefreshData = true;
 		UI_2DManagerCs.SP.ShowUIByName2(RewardUI.NAME, true, 2);
 	}

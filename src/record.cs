@@ -31,6 +31,9 @@ public class record : RecordBacis
 
     private void OnRevenge(GameObject obj)
     {
+        //与用户战斗(pvpWithUser): 战斗结束读取
+        FightManager.SP.PvpBattleValue.x = 2;
+        FightManager.SP.enemyucode = Data.enemyucode;
         new revengeProtocal(Data.enemyucode);
     }
 }

@@ -39,6 +39,9 @@ public class rolesele : MonoBehaviour
 
     private void OnClik(GameObject obj)
     {
+        //占领战: 战斗结束读取
+        FightManager.SP.PvpBattleValue.x = 3;
+        FightManager.SP.enemyucode = Data.ucode;
         new OccupyPro(Data.ucode);
     }
 }

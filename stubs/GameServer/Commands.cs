@@ -148,14 +148,24 @@ namespace GameServerStandIn
             string[] need = steps != null && steps.ContainsKey("Battle_lvl_exp") ? steps["Battle_lvl_exp"].Split(',') : new string[0];
             while (r.Level <= need.Length && r.Pvpexp >= int.Parse(need[r.Level - 1])) { r.Pvpexp -= int.Parse(need[r.Level - 1]); r.Level++; }
         }
-        List<object> Fight(Role r, object head, bool stage)
+        /// <summary>A role's battle dinos (battleorder > 0) as fighters [index, code, hp, maxMp, attack], numbered 1..n (sign 1) or -1..-n (sign -1).</summary>
+        static List<int[]> Side(Role r, int sign)
+        {
+            return r.BattleDragons.Where(d => (int)d["battleorder"] > 0).Select((d, i) => new[] { sign * (i + 1), (int)d["battledragoncode"], (int)d["totalhp"], 100, (int)d["totalcommonat"] }).ToList();
+        }
+        /// <summary>A battle of the role's side (or ours) against the named role's battle dinos, or the first battleDragonConfig dino when no role is named.</summary>
+        List<object> Fight(Role r, object head, bool stage, Role foe = null, List<int[]> ours = null)
         {
             // FightManager.Parse layout: [head, [[index, code, hp, maxMp, attack]…] (index>0 ours, <0 enemy), [cmds], star, gift, extra]
             // extra: stage battles null (or [friendUcode, friendName]); PvP-style [[enemyIndex, maxLife]…] (read by survival).
-            var team = r.BattleDragons.Where(d => (int)d["battleorder"] > 0).Select((d, i) => new[] { i + 1, (int)d["battledragoncode"], (int)d["totalhp"], 100, (int)d["totalcommonat"] }).ToList();
-            var enemy = Codes("battleDragonConfig").DefaultIfEmpty(1).First();
-            var row = Row("battleDragonConfig", enemy);
-            team.Add(new[] { -1, enemy, (int)Num(row, "life", 500), 100, (int)Num(row, "commoms_fight", 50) });
+            var team = ours ?? Side(r, 1);
+            if (foe != null) team.AddRange(Side(foe, -1));
+            else
+            {
+                var enemy = Codes("battleDragonConfig").DefaultIfEmpty(1).First();
+                var row = Row("battleDragonConfig", enemy);
+                team.Add(new[] { -1, enemy, (int)Num(row, "life", 500), 100, (int)Num(row, "commoms_fight", 50) });
+            }
             int star;
             var cmds = Script(team, out star);
             var gift = O("gold", 100, "count", 0, "pvp_exp", 10, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A());
@@ -243,12 +253,14 @@ namespace GameServerStandIn
                     if (St.RoleByName(c.S("rolename")) != null) throw new ServerError(2004);
                     var made = St.RoleOfUser(c.S("userId"));
                     if (made == null) { made = St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)); St.SetMainTask(made, GameState.FirstGuideTask); }
+                    made.LoginDates.Add(DateTime.Now.ToString("yyyy-MM-dd"));
                     return LoginArray(made);
                 },
                 ["loginGame"] = c =>
                 {
                     var r = St.RoleOfUser(c.S("userId"));
                     if (r == null) throw new ServerError(2005);
+                    r.LoginDates.Add(DateTime.Now.ToString("yyyy-MM-dd"));
                     return LoginArray(r);
                 },
                 ["randomname"] = c => "Player" + St.NewId(),
@@ -656,10 +668,10 @@ namespace GameServerStandIn
                 ["getInstancesOfChapter"] = c => L(c.Me.Instances.Where(i => "" + i["chaptercode"] == c.S("chaptercode"))),
                 ["discoverInfo"] = c =>
                 {
-                    Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    var inst = Find(c.Me.Instances, "instanceid", c.S("instanceid"));
                     if (c.Me.Explore <= 0) throw new ServerError(3004);
                     c.Me.Explore--;
-                    return Fight(c.Me, Codes("guanConfig").DefaultIfEmpty(1).First(), true);
+                    return Fight(c.Me, inst["instancecode"], true);   // the stage asked for (its guanConfig code)
                 },
                 ["discoverBattle"] = c =>
                 {
@@ -676,12 +688,47 @@ namespace GameServerStandIn
                     return f;
                 },
                 ["guideBattle"] = c => { var f = Fight(c.Me, c.I("guancode", 1), false); if ((int)f[3] > 0) Won(c.Me, (Dictionary<string, object>)f[4]); return f; },
-                ["pvpBattle"] = c => Fight(c.Me, 1, false),
-                ["pvpWithUser"] = c => Fight(c.Me, 1, false),
-                ["occupyUser"] = c => { var f = Fight(c.Me, 1, false); f[0] = (int)f[3] > 0 ? "W" : "F"; return f; },
-                ["revenge"] = c => Fight(c.Me, 1, false),
-                ["surviveFight"] = c => Fight(c.Me, 1, false),
-                ["rodTarget"] = c => { c.Me.Gold += 50; return A(50, Fight(c.Me, 1, false)); },
+                ["pvpBattle"] = c => Fight(c.Me, 1, false, St.RoleByUcode(c.S("enemyucode"))),
+                ["pvpWithUser"] = c => Fight(c.Me, 1, false, St.RoleByUcode(c.S("enemyucode"))),
+                // a won occupation: the enemy is occupied by the role from now
+                ["occupyUser"] = c =>
+                {
+                    var foe = St.RoleByUcode(c.S("enemyucode"));
+                    var f = Fight(c.Me, 1, false, foe);
+                    f[0] = (int)f[3] > 0 ? "W" : "F";
+                    if ((int)f[3] > 0 && foe != null) { foe.Bully = c.Me.Ucode; foe.BullySince = GameState.Now; foe.ShareTaken = false; }
+                    return f;
+                },
+                // against the role the territory report (logCode) names
+                ["revenge"] = c =>
+                {
+                    var log = c.Me.FieldLogs.FirstOrDefault(l => "" + l["logCode"] == c.S("logCode"));
+                    return Fight(c.Me, 1, false, log == null ? null : St.RoleByUcode("" + log["enemyucode"]));
+                },
+                // our side: the survive team in its order (battleOrder > 0) with the life each has left, which the fight then leaves it;
+                // a won fight passes the next stage
+                ["surviveFight"] = c =>
+                {
+                    var team = c.Me.SurviveTeam.Where(t => (int)t["battleOrder"] > 0).ToList();
+                    var f = Fight(c.Me, 1, false, null, team.Select(t => new[] { (int)t["battleOrder"], (int)t["battledragoncode"], (int)t["dragonLife"], 100,
+                        (int)Find(c.Me.BattleDragons, "battledragonid", "" + t["battledragonid"])["totalcommonat"] }).ToList());
+                    foreach (List<object> cmd in (List<object>)f[2])
+                    {
+                        var hit = (List<object>)((List<object>)cmd[7])[0];
+                        var t = team.FirstOrDefault(x => (int)x["battleOrder"] == (int)hit[0]);
+                        if (t != null) t["dragonLife"] = hit[1];
+                    }
+                    if ((int)f[3] > 0) c.Me.SurviveStep++;
+                    return f;
+                },
+                // the gold is paid only for a won rob, after the fight (0 for a lost one)
+                ["rodTarget"] = c =>
+                {
+                    var f = Fight(c.Me, 1, false, St.RoleByUcode(c.S("tarUcode")));
+                    int gold = (int)f[3] > 0 ? 50 : 0;
+                    c.Me.Gold += gold;
+                    return A(gold, f);
+                },
                 ["sweepFight"] = c =>
                 {
                     var inst = Find(c.Me.Instances, "instancecode", c.S("instancecode"));
@@ -698,9 +745,10 @@ namespace GameServerStandIn
                 ["getPVPList"] = c => PvpList(c),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
+                // the territory targets: the role's friends (a won occupation visits the target's home as a friend's, PopPvpUp.cs:211-213)
                 ["getNeedChallRoles"] = c =>
                 {
-                    var l = St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Select(r => O("enemyucode", r.Ucode, "rolename", r.RoleName, "level", r.Level,
+                    var l = St.Roles.Where(r => r != c.Me && c.Me.Friends.ContainsKey(r.Ucode) && c.Me.Friends[r.Ucode] == "1").Select(r => O("enemyucode", r.Ucode, "rolename", r.RoleName, "level", r.Level,
                         "power", 100 * r.BattleDragons.Count, "roletype", r.RoleType, "maxget", r.Gold / 10)).ToList();
                     return l.Count == 0 ? (object)Null : L(l);
                 },
@@ -868,14 +916,15 @@ namespace GameServerStandIn
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
                 ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.OnlineWait = 300; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
-                // each tier of the activity: claimable (1) until claimed (-1), with its gift code
-                ["getActivityByUcode"] = c => L(Tiers(c.S("id")).Select((g, i) => O("index", i + 1, "status", c.Me.ActivityClaims.Contains(c.S("id") + ":" + (i + 1)) ? -1 : 1, "giftCode", g))),
+                // each tier of the activity: claimed (-1), claimable once the role has logged in on the days it asks (1), else 0; with its gift code
+                ["getActivityByUcode"] = c => L(Tiers(c.S("id")).Select((g, i) => O("index", i + 1, "status", c.Me.ActivityClaims.Contains(c.S("id") + ":" + (i + 1)) ? -1
+                    : c.Me.LoginDates.Count >= Goals(c.S("id"))[i] ? 1 : 0, "giftCode", g))),
                 ["recevieActivityGift"] = c =>
                 {
                     var tiers = Tiers(c.S("id"));
                     int index = c.I("index");
-                    if (index < 1 || index > tiers.Count || !c.Me.ActivityClaims.Add(c.S("id") + ":" + index)) throw new ServerError(3005);
-                    c.Me.Gold += (int)Num(Row("giftConfig", tiers[index - 1]), "gold", 0);
+                    if (index < 1 || index > tiers.Count || c.Me.LoginDates.Count < Goals(c.S("id"))[index - 1] || !c.Me.ActivityClaims.Add(c.S("id") + ":" + index)) throw new ServerError(3005);
+                    SevenGift(c.Me, tiers[index - 1]);
                     return O("index", index, "code", tiers[index - 1]);
                 },
                 // ---- seven-day event ----
@@ -896,7 +945,7 @@ namespace GameServerStandIn
                 // ---- survival ----
                 ["getSurvive"] = c => A(L(c.Me.BattleDragons.Where(d => !c.Me.SurviveTeam.Any(t => "" + t["battledragonid"] == "" + d["battledragonid"]))
                     .Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), L(c.Me.SurviveTeam), c.Me.SurviveStep),
-                ["getSurviveFightGift"] = c => { var l = Codes("giftConfig"); return l.Count == 0 ? 1 : l[0]; },
+                ["getSurviveFightGift"] = c => SevenGift(c.Me, SurviveGifts[Math.Max(0, Math.Min(c.Me.SurviveStep, SurviveGifts.Length) - 1)]),
                 ["giftCodes"] = c => "none",
                 // the chosen dinos join the team at full life, in the order given
                 ["addSurviveDragons"] = c =>
@@ -927,6 +976,15 @@ namespace GameServerStandIn
             };
         }
 
+        /// <summary>The gift (giftConfig) of each survive stage passed, 1.. (later stages: the last).</summary>
+        static readonly int[] SurviveGifts = { 1000, 1001, 1002, 1003, 1004 };
+
+        /// <summary>The login days each tier of an activity asks (its logindays, one a tier).</summary>
+        List<int> Goals(string id)
+        {
+            return ((string)St.Activities.First(x => "" + x["code"] == id)["logindays"]).Split(',').Select(int.Parse).ToList();
+        }
+
         /// <summary>The gift codes of an activity's tiers (its rewordcode "giftCode|langKey,…").</summary>
         List<int> Tiers(string id)
         {
@@ -952,10 +1010,22 @@ namespace GameServerStandIn
             status[day - 1] = 2;
             return SevenGift(r, first + 8 * (day - 1));
         }
+        /// <summary>A gift (giftConfig) goes to the role: its gold, diamonds, experience and items (props "code:num|…"); answers the code.</summary>
         object SevenGift(Role r, int code)
         {
-            r.Gold += (int)Num(Row("giftConfig", code), "gold", 0);
-            r.Diamond += (int)Num(Row("giftConfig", code), "Diamond", 0);
+            var g = Row("giftConfig", code);
+            r.Gold += (int)Num(g, "gold", 0);
+            r.Diamond += (int)Num(g, "Diamond", 0);
+            r.Undiamond += (int)Num(g, "UnDiamond", 0);
+            r.Pvpexp += (int)Num(g, "pvp_exp", 0); r.Pveexp += (int)Num(g, "pve_exp", 0);
+            string items;
+            if (g != null && g.TryGetValue("items", out items))
+                foreach (var it in items.Split(new[] { ',', '|' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(':')))
+                {
+                    var p = r.Props.FirstOrDefault(x => "" + x["propcode"] == it[0]);
+                    if (p == null) r.Props.Add(p = St.Prop(r, int.Parse(it[0]), 0));
+                    p["count"] = (int)p["count"] + int.Parse(it[1]);
+                }
             return code;
         }
 

@@ -77,14 +77,16 @@ public class ExplorationTests
     [Fact] public void D2_choose_a_stage_and_its_battle_opens() { StartRun.Fresh(typeof(ExplorationTests), nameof(D2)); }
     static void D2()
     {
-        using (var run = new StartRun(SeedExplorer))
+        // Stage 2 opened too: its dialog is stage 2's.
+        using (var run = new StartRun(s => Seed(s, r => r.Instances.Add(s.State.Instance(1, 2)))))
         {
             OpenChapter1(run);
-            run.Click(Levels + "/Level1");
+            run.Click(Levels + "/Level2");
             Assert.True(run.Until(() => run.Shown(Dialog)));
             Assert.Equal("Battle2DScene", EngineHost.LoadedLevelName);
             var info = run.Server.RequestsNamed("discoverInfo").Single();
-            Assert.Equal("" + run.Server.State.RoleByName("Ann").Instances[0]["instanceid"], (string)info.Json["instanceid"]);
+            Assert.Equal("" + run.Server.State.RoleByName("Ann").Instances[1]["instanceid"], (string)info.Json["instanceid"]);
+            Assert.Equal("Second stage", run.Label(Dialog + "/descTxt"));
             Assert.Equal(29, run.Server.State.RoleByName("Ann").Explore);
         }
     }

@@ -194,7 +194,8 @@ public class SocialTests
     [Fact] public void I7_a_lost_challenge_shows_the_lose_popup() { StartRun.Fresh(typeof(SocialTests), nameof(I7Lost)); }
     static void I7Lost()
     {
-        using (var run = LogIn(s => s.State.RoleByName("Alice").BattleDragons[0]["totalhp"] = 1))
+        // Bob's dino (99,999 HP) beats Alice's.
+        using (var run = LogIn(s => s.State.RoleByName("Bob").BattleDragons[0]["totalhp"] = 99999))
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");

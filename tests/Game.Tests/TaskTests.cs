@@ -118,25 +118,27 @@ public class TaskTests
             Assert.Equal("Log in once", tiers.GetChild(0).Find("TitleLabel").GetComponent<UILabel>().text);
             GameObject claim = tiers.GetChild(0).Find("Button").gameObject;
             Assert.True(run.Until(() => claim.GetComponent<BoxCollider>().enabled));
+            // Day 1: "Log in three days" is not reached yet (the second of the rows of one name).
+            Assert.False(run.Find(Pop + "/scrollView/itemParentGrid/item(Clone)#2/Button").GetComponent<BoxCollider>().enabled);
             Assert.True(GameHost.StartScene.Tap(claim));
-            // The tier's gifts are shown, its button greys out, and the server gave the gift's gold.
+            // The tier's gifts are shown, its button greys out, and the server gave the gift (100 gold, a Material).
             Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)/back") && run.Find("ShowGoods(Clone)/back").transform.childCount == 2));
             Assert.Equal("*100", run.Find("ShowGoods(Clone)/back").transform.GetChild(0).Find("item/Label_Num").GetComponent<UILabel>().text);
             Assert.False(claim.GetComponent<BoxCollider>().enabled);
             Assert.True(claim.transform.Find("Disable").gameObject.activeSelf);
             Assert.Equal("1", (string)run.Server.RequestsNamed("recevieActivityGift").Single().Json["index"]);
             Assert.Equal(5100, run.Server.State.RoleByName("Alice").Gold);
+            Assert.Equal(2, run.Server.State.RoleByName("Alice").Props.Single(p => (int)p["propcode"] == 1)["count"]);
             Assert.Contains("1:1", run.Server.State.RoleByName("Alice").ActivityClaims);
-            // MainCs pre-loads the list's row as a window too; that stray row has no activity in its Start.
-            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
+            lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
 
-    // A tier claimed before stays greyed out as claimed when the activity is opened again; the next tier can be claimed.
+    // A tier claimed before stays greyed out as claimed when the activity is opened again; the next tier (three days logged in) can be claimed.
     [Fact] public void L4_a_claimed_tier_shows_as_claimed() { StartRun.Fresh(typeof(TaskTests), nameof(L4Claimed)); }
     static void L4Claimed()
     {
-        using (var run = World(r => r.ActivityClaims.Add("1:1")))
+        using (var run = World(r => { r.ActivityClaims.Add("1:1"); r.LoginDates.UnionWith(new[] { "2024-01-01", "2024-01-02" }); }))
         {
             run.Click(Main + "/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
@@ -213,34 +215,65 @@ public class TaskTests
     [Fact] public void L7_choose_a_dino_for_the_survive_challenge() { StartRun.Fresh(typeof(TaskTests), nameof(L7)); }
     static void L7()
     {
-        using (var run = World())
+        // A second dino outside the army: the survive team (both) is larger than the army (one).
+        using (var run = World(r => r.BattleDragons.Add(new System.Collections.Generic.Dictionary<string, object>(r.BattleDragons[0]) { ["battledragonid"] = 99, ["battleorder"] = 0, ["leader"] = 0 })))
         {
             run.Click(Main + "/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems000/item0")));
             run.Wait(0.5f);
             run.Click("RewardUI(Clone)/activityView/grid/RewardItems000/item0");
-            // The challenge scene opens on the choice page: the role's one dino, not yet chosen.
+            // The challenge scene opens on the choice page: the role's dinos, not yet chosen.
             const string Live = "LiveChallenge(Clone)";
-            Assert.True(run.Until(() => run.Shown(Live + "/chooseView/grid") && run.Find(Live + "/chooseView/grid").transform.childCount == 1, 60f));
+            Assert.True(run.Until(() => run.Shown(Live + "/chooseView/grid") && run.Find(Live + "/chooseView/grid").transform.childCount == 2, 60f));
             Assert.Equal("livelife", Application.loadedLevelName);
             Transform dino = run.Find(Live + "/chooseView/grid").transform.GetChild(0);
             Assert.StartsWith("Battle dino", dino.Find("Label").GetComponent<UILabel>().text);
             Assert.True(GameHost.StartScene.Tap(dino.gameObject));
             Assert.True(dino.Find("Select").gameObject.activeSelf);
+            Assert.True(GameHost.StartScene.Tap(run.Find(Live + "/chooseView/grid").transform.GetChild(1).gameObject));
             run.Click(Live + "/chooseView/okBtn");
             Assert.True(run.Until(() => run.Shown("popForForma(Clone)/sureBtn")));
             run.Click("popForForma(Clone)/sureBtn");
-            // The server keeps the team; the challenge reopens on the team page with the dino at full life.
-            Assert.True(run.Until(() => run.Shown(Live + "/teamView/teamGrid") && run.Find(Live + "/teamView/teamGrid").transform.childCount == 1, 60f));
+            // The server keeps the team; the challenge reopens on the team page with the dinos at full life.
+            Assert.True(run.Until(() => run.Shown(Live + "/teamView/teamGrid") && run.Find(Live + "/teamView/teamGrid").transform.childCount == 2, 60f));
             Transform member = run.Find(Live + "/teamView/teamGrid").transform.GetChild(0);
             Assert.Equal("Battle dino", member.Find("Label").GetComponent<UILabel>().text);
             Assert.Equal(1f, member.Find("Life").GetComponent<UISprite>().fillAmount);
             Assert.Equal("0", run.Label(Live + "/teamView/stepLabel"));
             Assert.False(run.Shown(Live + "/chooseView"));
             var alice = run.Server.State.RoleByName("Alice");
-            Assert.Equal("" + alice.BattleDragons[0]["battledragonid"], (string)run.Server.RequestsNamed("addSurviveDragons").Single().Json["dragonIds"]);
-            Assert.Single(alice.SurviveTeam);
-            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("RewardItems.Start")), string.Join("\n", run.Errors));
+            Assert.Equal(alice.BattleDragons[0]["battledragonid"] + ",99", (string)run.Server.RequestsNamed("addSurviveDragons").Single().Json["dragonIds"]);
+            Assert.Equal(2, alice.SurviveTeam.Count);
+            // The formation lists the survive team; the second moves to place 3, which the server keeps.
+            run.Click(Live + "/teamView/fightBtn");
+            Assert.True(run.Until(() => run.Shown("dragon99") && run.Shown("UIContainer/FormationUI(Clone)"), 60f), "formation did not open");
+            Assert.Equal(run.Find("Formation/Pos2").transform.position, run.Find("dragon99").transform.position);
+            Assert.Equal("0", run.Label("Formation/bagCountLable"));
+            run.Click("FormationUI(Clone)/editBtn");
+            run.Wait(0.5f);
+            run.Click("dragon99");
+            run.Click("Formation/Pos3");
+            var order = run.Server.RequestsNamed("setTeamOrder").Single().Json;
+            Assert.Equal("" + alice.SurviveTeam[1]["surviveBattleId"], (string)order["id"]);
+            Assert.Equal(3, alice.SurviveTeam[1]["battleOrder"]);
+            Assert.Equal(run.Find("Formation/Pos3").transform.position, run.Find("dragon99").transform.position);
+            run.Click("FormationUI(Clone)/readyBtn");
+            run.Wait(0.5f);
+            run.Click("FormationUI(Clone)/fightGroup/fightBtn");
+            // The fight is the survive team's (places 1 and 3), begun from the stage dialog; won, the first stage is passed and
+            // the hit dino keeps its lost life.
+            Assert.True(run.Until(() => run.Shown("UIContainer/SelectGkDescCs(Clone)/cButton"), 60f), "no stage dialog");
+            run.Click("SelectGkDescCs(Clone)/cButton");
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopPvpUp(Clone)"), 60f), "no result popup: " + string.Join("\n", run.Errors));
+            Assert.Equal(new[] { -1, 1, 3 }, FightManager.SP.Team.Keys.OrderBy(k => k));
+            Assert.Equal(1, alice.SurviveStep);
+            Assert.Equal(600, alice.SurviveTeam[0]["dragonLife"]);
+            // Its gift (the first stage's, giftConfig 1000: 100 gold and a Material) is credited; the team page shows stage 1.
+            run.Click("PopPvpUp(Clone)/close(Clone)");
+            Assert.True(run.Until(() => run.Shown(Live + "/teamView/stepLabel") && run.Label(Live + "/teamView/stepLabel") == "1", 60f), "team page not back");
+            Assert.Equal(5100, alice.Gold);
+            Assert.Equal(2, alice.Props.Single(p => (int)p["propcode"] == 1)["count"]);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
         }
     }
 }

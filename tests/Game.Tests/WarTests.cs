@@ -31,8 +31,8 @@ public class WarTests
 
     const string War = "UIContainer/warMessage(Clone)";
 
-    // Alice past the guide (no main task) at level 30, so Combat and the territory tab are open; Bob her friend; Dan (level 28, no friend)
-    // a territory target. The daily sign-in is done (no reward popup).
+    // Alice past the guide (no main task) at level 30, so Combat and the territory tab are open; Bob her friend (a territory target); Dan (level 28)
+    // no friend. The daily sign-in is done (no reward popup).
     static void SeedWar(GameServerStandIn.GameServer s)
     {
         SeedFriends(s);
@@ -137,17 +137,29 @@ public class WarTests
             var a = s.State.RoleByName("Alice"); string bob = s.State.RoleByName("Bob").Ucode;
             a.PvpLogs.Add(GameServerStandIn.Commands.O("startdate", "2026-01-02 10:00:00", "enemyucode", bob, "enemyrname", "Bob", "result", 0, "active", 0, "rank", 2));
             a.FieldLogs.Add(GameServerStandIn.Commands.O("startdate", "2026-01-01 10:00:00", "enemyucode", bob, "enemyrname", "Bob", "result", 0, "active", 0, "times", 1, "type", "1", "logCode", "77"));
+            s.State.RoleByName("Bob").BattleDragons[0]["totalhp"] = 900;
         }))
         {
             OpenWar(run);
             run.Click(War + "/ButtonReport");
+            Assert.False(run.Shown(War + "/MainReport/report") || run.Shown(War + "/MainReport/Terri"));   // the row templates
             var arena = run.Find(War + "/MainReport/gridCompe").GetComponentsInChildren<record>();
-            var terr = run.Find(War + "/MainReport/gridCompe").GetComponentsInChildren<TerrRecord>();
             Assert.Equal("Bob", Assert.Single(arena).enemyName.text);
+            // The arena revenge fights Bob's dino as an arena fight: its popup, then back to the war center.
+            Assert.True(GameHost.StartScene.Tap(arena[0].revengeBtn));
+            Assert.True(run.Until(() => run.Sent("pvpWithUser") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no arena revenge");
+            Assert.Equal(900, FightManager.SP.Team[-1].MaxHp);
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopPvpUp(Clone)"), 60f), "no result popup");
+            run.Click("PopPvpUp(Clone)/close");
+            Assert.True(run.Until(() => run.Shown(War) && EngineHost.LoadedLevelName == "World2DScene", 60f), "war center not reopened");
+            run.Click(War + "/ButtonReport");
+            var terr = run.Find(War + "/MainReport/gridCompe").GetComponentsInChildren<TerrRecord>();
             Assert.Equal("1", Assert.Single(terr).timesLabel.text);
             Assert.True(GameHost.StartScene.Tap(terr[0].revengeBtn));
             Assert.True(run.Until(() => run.Sent("revenge") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no territory revenge");
             Assert.Equal("77", (string)run.Server.RequestsNamed("revenge")[0].Json["logCode"]);
+            Assert.Equal(900, FightManager.SP.Team[-1].MaxHp);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
         }
     }
 
@@ -162,11 +174,20 @@ public class WarTests
             string row = War + "/MainTerritory/sceneTwo/grid/rolesel0";
             Assert.True(run.Until(() => run.Shown(row)), "no targets");
             Assert.False(run.Shown(War + "/MainTerritory/sceneOne"));
-            Assert.Equal("Dan", run.Label(row + "/rolename"));      // Bob is a friend: not a target
-            Assert.Equal("900", run.Label(row + "/maxget"));
+            Assert.Equal("Bob", run.Label(row + "/rolename"));      // a friend; Dan is none: not a target
+            Assert.Null(run.Find(War + "/MainTerritory/sceneTwo/grid/rolesel1"));
+            Assert.Equal("500", run.Label(row + "/maxget"));
             run.Click(row + "/occupyBtn");
             Assert.True(run.Until(() => run.Sent("occupyUser") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle");
-            Assert.Equal(run.Server.State.RoleByName("Dan").Ucode, (string)run.Server.RequestsNamed("occupyUser")[0].Json["enemyucode"]);
+            var bob = run.Server.State.RoleByName("Bob");
+            Assert.Equal(bob.Ucode, (string)run.Server.RequestsNamed("occupyUser")[0].Json["enemyucode"]);
+            // Won: Bob is occupied, the win popup shows, and its close visits Bob's home.
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopPvpUp(Clone)"), 60f), "no result popup");
+            Assert.Equal(run.Server.State.RoleByName("Alice").Ucode, bob.Bully);
+            run.Click("PopPvpUp(Clone)/close");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "WorldFriendScene" && run.Sent("refreshGame") > 0, 60f), "Bob's home not visited");
+            Assert.Equal(bob.Ucode, (string)run.Server.RequestsNamed("refreshGame").Last().Json["friendcode"]);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
         }
     }
 
@@ -253,20 +274,27 @@ public class WarTests
     [Fact] public void K8_rob_a_friend_occupied_by_another() { StartRun.Fresh(typeof(WarTests), nameof(K8Rob)); }
     static void K8Rob()
     {
-        using (var run = new StartRun(BobOccupiedBy("Dan")))
+        // Bob's strong dino wins: the rob pays nothing, and its return goes back to Bob's home.
+        using (var run = new StartRun(s => { BobOccupiedBy("Dan")(s); s.State.RoleByName("Bob").BattleDragons[0]["totalhp"] = 99999; }))
         {
             TapFriendBubble(run);
             Assert.True(run.Until(() => run.Sent("rodTarget") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle: " + EngineHost.LoadedLevelName + run.Sent("rodTarget") + string.Join("\n", run.Errors));
             Assert.Equal(4f, FightManager.SP.PvpBattleValue.x);
-            Assert.Equal(50, warReportData.SP.RobRewardMoney);
+            Assert.Equal(0, warReportData.SP.RobRewardMoney);
+            Assert.Equal(50000, run.Server.State.RoleByName("Alice").Gold);
+            Assert.True(run.Until(() => run.Shown("BattleOverUI(Clone)/Panel/Fail/failReturnButton"), 60f), "no result screen");
+            run.Click("BattleOverUI(Clone)/Panel/Fail/failReturnButton");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "WorldFriendScene" && run.Sent("refreshGame") > 1, 60f), "not back at Bob's");
+            run.Wait(2f);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
         }
     }
 
-    // K6: with no one but friends to occupy, the search says so (key 5252) and the search page stays.
+    // K6: with no friend to occupy, the search says so (key 5252) and the search page stays.
     [Fact] public void K6_no_territory_targets() { StartRun.Fresh(typeof(WarTests), nameof(K6None)); }
     static void K6None()
     {
-        using (var run = new StartRun(s => { SeedWar(s); s.State.Roles.Remove(s.State.RoleByName("Dan")); }))
+        using (var run = new StartRun(s => { SeedWar(s); s.State.RoleByName("Alice").Friends.Clear(); }))
         {
             OpenWar(run);
             run.Click(War + "/ButtonTerritory");
