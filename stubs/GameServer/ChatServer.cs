@@ -124,7 +124,7 @@ namespace GameServerStandIn
                         if (data != null && data.IsString) data = JsonMapper.ToObject(data.ToString());
                         var model = Model(c, data);
                         var to = Others(c).Where(o => o.RoleName == (string)model["toRoleName"] || o.Ucode == (string)model["toUcode"]).ToList();
-                        Send(c, "chat.toUserNameReturn", model);
+                        Send(c, "chat.toUserNameReturn", new Dictionary<string, object>(model) { ["isReaded"] = true });   // the own line is read
                         foreach (var o in to) Send(o, "chat.toUserName", model);
                         break;
                     }

@@ -253,7 +253,7 @@ namespace GameServerStandIn
                 },
                 ["randomname"] = c => "Player" + St.NewId(),
                 ["storeUpgrade"] = c => { Pay(c.Me, c.S("currencytype") == "0" ? 1000 : 0, c.S("currencytype") == "1" ? 10 : 0); return LoginArray(c.Me); },
-                ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
+                ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + "," + c.Me.ExploreLeft,
                 // Energy refill for 200 diamonds (taken from the unstable ones first, as the client counts); 1: no buys left, 2: too few diamonds.
                 ["buyExplorenum"] = c =>
                 {
@@ -270,7 +270,7 @@ namespace GameServerStandIn
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
                     long occupied = c.Me.Bully == t.Ucode ? Math.Min(86400, GameState.Now - c.Me.BullySince) : 0;   // the occupier's hold on the asker
-                    return O("rolename", t.RoleName, "ucode", t.Ucode, "level", t.Level, "fighting", 100, "medal", A(), "ranking", St.Roles.IndexOf(t) + 1,
+                    return O("rolename", t.RoleName, "ucode", t.Ucode, "level", t.Level, "fighting", 100, "medal", L(t.Medals.Select(m => m["medal"])), "ranking", St.Roles.IndexOf(t) + 1,
                         "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", occupied,
                         "remainOccupySecs", c.Me.Bully == t.Ucode ? 86400 - occupied : 0, "lostMoney", 0, "occupyLevel", c.Me.Bully == t.Ucode ? c.Me.Level : 0, "isrobbed", 0);
                 },
@@ -472,9 +472,14 @@ namespace GameServerStandIn
                 ["destoryDragon"] = c =>
                 {
                     string id = c.S("dragonid");
-                    if (c.S("type") == "1") c.Me.EconDragons.RemoveAll(d => "" + d["econdragonid"] == id);
-                    else c.Me.BattleDragons.RemoveAll(d => "" + d["battledragonid"] == id);
-                    return A(c.S("type") == "1" ? "1" : "2", id);
+                    bool econ = c.S("type") == "1";
+                    var d = Find(econ ? c.Me.EconDragons : c.Me.BattleDragons, econ ? "econdragonid" : "battledragonid", id);
+                    (econ ? c.Me.EconDragons : c.Me.BattleDragons).Remove(d);
+                    // the DNA its config promises (dnaprice), of the kind of its quality (C, B, A, S: DNA kinds 0..3)
+                    var row = econ ? Row("tradeDragonConfig", d["econdragoncode"]) : Row("battleDragonConfig", d["battledragoncode"]);
+                    string q; if (row == null || !row.TryGetValue(econ ? "Quality" : "quality", out q)) q = "C";
+                    c.Me.Dna[Math.Max(0, "CBAS".IndexOf(q.ToUpper()))] += (int)Num(row, "dnaprice", 0);
+                    return A(econ ? "1" : "2", id);
                 },
                 // ---- friends ----
                 ["showFriend"] = c => FriendList(c.Me),
@@ -492,8 +497,9 @@ namespace GameServerStandIn
                 {
                     var f = St.RoleByUcode(c.S("frienducode"));
                     if (f == null) throw new ServerError(4000);
-                    c.Me.Friends[f.Ucode] = c.S("invade", "1"); f.Friends[c.Me.Ucode] = c.S("invade", "1");
-                    return St.Friend(c.Me, f, c.Me.Friends[f.Ucode]);
+                    if (c.S("invade", "1") == "0") c.Me.Friends.Remove(f.Ucode);   // a refusal removes the request
+                    else { c.Me.Friends[f.Ucode] = c.S("invade", "1"); f.Friends[c.Me.Ucode] = c.S("invade", "1"); }
+                    return St.Friend(c.Me, f, c.S("invade", "1"));
                 },
                 ["deletefriend"] = c =>
                 {
@@ -694,8 +700,9 @@ namespace GameServerStandIn
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
                 ["getDragonCode"] = c => { var o = St.RoleByUcode(c.S("ucode")); return o == null || o.BattleDragons.Count == 0 ? (object)"-1" : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])); },
                 ["getPvpCdTime"] = c => 0,
-                ["getPvpGift"] = c => { c.Me.PvpGiftState = -c.Me.PvpGiftState; return "1"; },
-                ["getPVPList"] = c => PvpList(c),
+                ["getPvpGift"] = c => { c.Me.PvpGiftState = -c.Me.PvpGiftState; Gift(c.Me, c.S("code")); return "1"; },
+                // the asker first (the client takes entry 0 as the player), then the others in rank order
+                ["getPVPList"] = c => L(((List<object>)PvpList(c)).OrderBy(r => (string)((Dictionary<string, object>)r)["ucode"] != c.Me.Ucode)),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
                 ["getNeedChallRoles"] = c =>
@@ -732,7 +739,14 @@ namespace GameServerStandIn
                 ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), string.Join(",", c.Me.BookStates), c.Me.FillsToday),
                 // charge (gold) and fillin (diamonds) fill every bottle: [1, 12 types, 12 amounts, gold/diamond change], [0] when short.
                 ["charge"] = c => c.Me.Gold < DnaChargeGold ? A(0) : Bottles(c.Me, DnaChargeGold, 0),
-                ["fillin"] = c => c.Me.Diamond < DnaFillDiamond ? A(0) : Bottles(c.Me, 0, DnaFillDiamond),
+                // fillin counts down the fills left today; 10086 when none are left.
+                ["fillin"] = c =>
+                {
+                    if (c.Me.FillsToday <= 0) return A(10086);
+                    if (c.Me.Diamond < DnaFillDiamond) return A(0);
+                    c.Me.FillsToday--;
+                    return Bottles(c.Me, 0, DnaFillDiamond);
+                },
                 ["collect"] = c =>
                 {
                     for (int i = 0; i < 12; i++) { if (c.Me.BottleTypes[i] >= 0) c.Me.Dna[c.Me.BottleTypes[i]] += c.Me.BottleNums[i]; c.Me.BottleTypes[i] = -1; c.Me.BottleNums[i] = 0; }
@@ -786,6 +800,7 @@ namespace GameServerStandIn
                     var reset = c.Me.Props.FirstOrDefault(p => (int)p["propcode"] == 173 && (int)p["count"] > 0);
                     if (reset == null) throw new ServerError(3000);
                     reset["count"] = (int)reset["count"] - 1;
+                    if ((int)reset["count"] == 0) c.Me.Props.Remove(reset);
                     c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
                     return O("usepoint", 0);
                 },
@@ -864,7 +879,7 @@ namespace GameServerStandIn
                     if (c.Me.Active.ContainsKey(k)) { c.Me.Active[k] = (int)c.Me.Active[k] + 1; c.Me.Active["role_active_num"] = (int)c.Me.Active["role_active_num"] + 10; }
                     return c.Me.Active;
                 },
-                ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; c.Me.Gold += 100; return c.Me.Active; },
+                ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; Gift(c.Me, 999 + c.I("box")); return c.Me.Active; },   // chests 1..5 hold gifts 1000..1004
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
                 ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.OnlineWait = 300; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
@@ -957,6 +972,30 @@ namespace GameServerStandIn
             r.Gold += (int)Num(Row("giftConfig", code), "gold", 0);
             r.Diamond += (int)Num(Row("giftConfig", code), "Diamond", 0);
             return code;
+        }
+
+        /// <summary>A giftConfig gift goes to the role: gold, diamonds, and its items (props), dragons, trade dragons and equips ("code:num" each).</summary>
+        void Gift(Role r, object code)
+        {
+            var g = Row("giftConfig", code);
+            r.Gold += (int)Num(g, "gold", 0); r.Diamond += (int)Num(g, "Diamond", 0); r.Undiamond += (int)Num(g, "UnDiamond", 0);
+            foreach (var kind in new[] { "items", "dragons", "edragons", "equips" })
+            {
+                string list; if (g == null || !g.TryGetValue(kind, out list)) continue;
+                foreach (var part in list.Split(new[] { ',', '|' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(':')))
+                {
+                    int id = int.Parse(part[0]), num = part.Length > 1 ? int.Parse(part[1]) : 1;
+                    if (kind == "items")
+                    {
+                        // props stack on the role's prop of the same code
+                        var p = r.Props.FirstOrDefault(x => (int)x["propcode"] == id);
+                        if (p == null) r.Props.Add(p = St.Prop(r, id, 0));
+                        p["count"] = (int)p["count"] + num;
+                    }
+                    else for (int i = 0; i < num; i++)
+                        if (kind == "dragons") r.BattleDragons.Add(St.BattleDragon(r, id, 0)); else if (kind == "edragons") r.EconDragons.Add(St.EconDragon(r, id)); else r.Equips.Add(St.Equip(r, id));
+                }
+            }
         }
 
         List<object> Bottles(Role r, int gold, int diamond)

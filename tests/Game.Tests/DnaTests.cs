@@ -62,6 +62,20 @@ public class DnaTests
             Assert.Equal("1,200", run.Label(Book + "/DnaTransformCs/dna/dna4"));
             Assert.Equal("700", run.Label(Book + "/DnaTransformCs/dna/dna3"));
             Assert.Equal(new[] { 1200, 700, 164, 10, 0, 0, 0, 0 }, r.Dna);
+
+            // a fill with diamonds counts down today's fills; once the server has none left it refuses (10086)
+            run.Click(Book + "/tabs/collect");
+            run.Click(Book + "/DnaCollectCs/fillinBtn");
+            Assert.True(run.Until(() => run.Shown(Book + "/DnaCollectCs/bottles/bottle12")));
+            Assert.Equal(9, r.FillsToday);
+            Assert.Equal("Single pop (5250) 9 Single pop (5251)", run.Label("popForForma(Clone)/detail"));
+            run.Click("popForForma(Clone)/sureBtn");
+            r.FillsToday = 0;   // used up elsewhere
+            int diamonds = r.Diamond;
+            run.Click(Book + "/DnaCollectCs/fillinBtn");
+            Assert.True(run.Until(() => run.Sent("fillin") == 2 && run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal("Tip (5245)", run.Label("popForForma(Clone)/detail"));
+            Assert.Equal(diamonds, r.Diamond);
         }
     }
 

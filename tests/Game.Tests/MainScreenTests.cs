@@ -32,13 +32,15 @@ public class MainScreenTests
     [Fact] public void B1_main_screen_shows_the_role_and_the_menu_toggles() { StartRun.Fresh(typeof(MainScreenTests), nameof(B1)); }
     static void B1()
     {
-        using (var run = new StartRun(SeedAlice))
+        // A point short of full energy, the refill clock started 100 s ago: the next point comes in 200 s.
+        using (var run = new StartRun(s => { SeedAlice(s); var r = s.State.RoleByName("Alice"); r.Explore = 29; r.ExploreSince = GameServerStandIn.GameState.Now - 100; }))
         {
             Enter(run);
             Assert.True(run.Sent("getExploreNum") > 0 && run.Sent("getRoleExp") > 0);
             Assert.Equal("12,345", run.Label(Main + "/coinLabel"));
             Assert.Equal("678", run.Label(Main + "/tokenLabel"));
-            Assert.Equal("30/30", run.Label(Main + "/exploreLabel"));
+            Assert.Equal("29/30", run.Label(Main + "/exploreLabel"));
+            Assert.Matches("00:03:[0-2][0-9]$", run.Find(Main).GetComponent<MainCs>().powerTime.text);
             Assert.Equal("1", run.Label(Main + "/levelLabel"));
             Assert.StartsWith("Time ", run.Label(Main + "/wordTime"));
             run.Click(Main + "/arrowButton2");

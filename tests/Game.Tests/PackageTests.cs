@@ -91,6 +91,7 @@ public class PackageTests
             Assert.Equal("2", (string)sell.Json["type"]);
             Assert.Equal("Sb pop info (15044)CSb pop info (15045): 100", run.Label("PackageInfoDialogCs(Clone)/label_info"));
             Assert.Single(run.Server.State.RoleByName("Rex").BattleDragons);
+            Assert.Equal(2000 + 100, run.Server.State.RoleByName("Rex").Dna[0]);   // the 100 DNA of its quality (C) promised
             Assert.IsType<EcondragonVo>(run.Find(Pkg + "/grid/item_00000").GetComponent<PageItemCs>().Data);
         }
     }

@@ -84,17 +84,32 @@ public class SocialTests
     [Fact] public void I3_accept_a_friend_request() { StartRun.Fresh(typeof(SocialTests), nameof(I3)); }
     static void I3()
     {
-        using (var run = LogIn(s => s.State.RoleByName("Alice").Friends[s.State.RoleByName("Carol").Ucode] = "0"))
+        // Requests from Dave (refused) and Carol (accepted); the refused one does not come back when the lists are refreshed.
+        using (var run = LogIn(s =>
+        {
+            s.State.RoleByName("Alice").Friends[s.State.CreateRole(s.State.Register("dave", "x", "", "d-dave").UserId, "Dave", 1).Ucode] = "0";
+            s.State.RoleByName("Alice").Friends[s.State.RoleByName("Carol").Ucode] = "0";
+        }))
         {
             OpenFriends(run);
-            Assert.True(run.Until(() => run.Find("reqScrollView/reqFriendItem(Clone)_0") != null));
+            Assert.True(run.Until(() => run.Find("reqScrollView/reqFriendItem(Clone)_1") != null));
+            Assert.Equal("Dave", run.Label("reqScrollView/reqFriendItem(Clone)_0/friends_name"));
+            run.Click("reqScrollView/reqFriendItem(Clone)_0");
+            run.Click(Friend + "/reqBtnRefuse");
+            Assert.True(run.Until(() => run.Sent("addfriend") == 1 && run.Find("reqScrollView/reqFriendItem(Clone)_1") == null));
+            Assert.Equal("0", (string)run.Server.RequestsNamed("addfriend").Single().Json["invade"]);
             Assert.Equal("Carol", run.Label("reqScrollView/reqFriendItem(Clone)_0/friends_name"));
             run.Click("reqScrollView/reqFriendItem(Clone)_0");
             run.Click(Friend + "/reqBtnAgree");
             Assert.True(run.Until(() => R(run, "Alice").Friends[R(run, "Carol").Ucode] == "1"));
-            Assert.Equal("1", (string)run.Server.RequestsNamed("addfriend").Single().Json["invade"]);
+            Assert.Equal("1", (string)run.Server.RequestsNamed("addfriend").Last().Json["invade"]);
             Assert.True(run.Until(() => run.Find("defScrollView/defFriendItem(Clone)_1") != null));
+            int asked = run.Sent("refreshState");   // the world's 10 s poll of the request count, then the screen again
+            Assert.True(run.Until(() => run.Sent("refreshState") > asked + 1));
+            run.Click(Friend + "/btnClose");
+            OpenFriends(run);
             Assert.Null(run.Find("reqScrollView/reqFriendItem(Clone)_0"));
+            Assert.Empty(R(run, "Dave").Friends);   // nor is a request made the other way
         }
     }
 
@@ -228,7 +243,8 @@ public class SocialTests
     [Fact] public void I8_player_card_from_a_mail() { StartRun.Fresh(typeof(SocialTests), nameof(I8)); }
     static void I8()
     {
-        using (var run = LogIn(MailFromBob))
+        // Bob wears a gold A1 medal (bought for ever).
+        using (var run = LogIn(s => { MailFromBob(s); s.State.RoleByName("Bob").Medals.Add(GameServerStandIn.Commands.O("duesec", 0, "price", 900, "state", 1, "medal", "A1_GOLD_Forever", "startsec", 0)); }))
         {
             OpenMail(run);
             run.Click("defMailItem1(Clone)/mail_opening");
@@ -236,6 +252,7 @@ public class SocialTests
             Assert.True(run.Until(() => run.Shown("UIContainer/FriendInfo(Clone)")), "player card did not open");
             Assert.Equal("Bob", (string)run.Server.RequestsNamed("getRoleMessage").Last().Json["rolename"]);
             Assert.Equal("Bob", run.Label("FriendInfo(Clone)/labName"));
+            Assert.Equal("zc_01_013", run.Find("UIContainer/FriendInfo(Clone)").GetComponent<FriendInfo>().medalsM.spriteName);   // Bob's gold A1 medal
         }
     }
 
@@ -444,6 +461,7 @@ public class SocialTests
             bob.Send("chat.toUserName", "{\"toRoleName\":\"Alice\",\"message\":\"" + GameServerStandIn.Commands.B64("yo") + "\"}");
             Assert.True(run.Until(() => Lines(run, "personView").Length == 2), "Bob's private line not shown");
             Assert.Contains("[ff00ff]Bob:[-] yo", Lines(run, "personView"));
+            Assert.Equal("1", run.Find(Main).GetComponent<MainCs>().privateChatNum.text);   // the main screen's badge: Bob's line, not the own one
         }
     }
 

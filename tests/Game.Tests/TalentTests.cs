@@ -101,8 +101,15 @@ public class TalentTests
             Assert.Equal("3", run.Label(Tree + "skillpoint"));
             Assert.Equal("0/1", run.Label(Node + "/Label"));
             var role = run.Server.State.RoleByName("Carl");
-            Assert.Equal(0, (int)role.Props.Single(p => (int)p["propcode"] == 173)["count"]);
             Assert.Empty(role.TalentItems);
+            // the used card is gone from the props a login loads (getPackage 94), as the package shows them
+            run.Click(Tree + "close");
+            Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)") && !LoginProgress.isLoading));
+            run.Click("build_7");
+            Assert.True(run.Until(() => run.Shown(PackageTests.Pkg) && !run.Shown("LoginProgress(Clone)")), "package did not open");
+            run.Click(PackageTests.Pkg + "/Windows/Center/Btn_Tabs/Btn_Tabs_Other");
+            run.Wait(0.3f);
+            Assert.DoesNotContain(run.Find(PackageTests.Pkg + "/grid").GetComponentsInChildren<PageItemCs>(), i => i.Data is PropVo && ((PropVo)i.Data).Config.Code == 173);
             Assert.Empty(CityTests.Exceptions(run));
         }
     }

@@ -80,6 +80,9 @@ public class TaskTests
             Assert.Equal("Material", run.Label("ShowGoods(Clone)/back/item(Clone)/name"));
             Assert.Equal("1", (string)run.Server.RequestsNamed("receiveBox").Single().Json["box"]);
             Assert.Equal(1, run.Server.State.RoleByName("Alice").Active["box_1"]);
+            var alice = run.Server.State.RoleByName("Alice");   // the chest's gift (1000: 100 gold and the material shown) is credited
+            Assert.Equal(5100, alice.Gold);
+            Assert.Equal(1 + 1, (int)alice.Props.Single(p => (int)p["propcode"] == 1)["count"]);
             lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }

@@ -53,17 +53,19 @@ public class WarTests
     [Fact] public void K1_open_the_war_center() { StartRun.Fresh(typeof(WarTests), nameof(K1)); }
     static void K1()
     {
-        using (var run = new StartRun(SeedWar))
+        // Cyd, made before Alice, is 1st: the list still shows Alice as the player (entry 0), Cyd among the opponents.
+        using (var run = new StartRun(s => { s.State.CreateRole(s.State.Register("cyd", "x", "", "device-cyd").UserId, "Cyd", 1); SeedWar(s); }))
         {
             OpenWar(run);
             foreach (string c in new[] { "getPVPList", "getPvpCdTime", "getPvpLog", "getFieldLog", "strategy", "rank" }) Assert.Equal(1, run.Sent(c));
             Assert.Equal("5/10", run.Label(War + "/MainCompetition/explabel"));
-            Assert.Equal("Bob", run.Label(War + "/MainCompetition/node/everyrole1/rolename"));
-            Assert.Equal("num_02_001", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 1st
+            Assert.Equal(new[] { "Cyd", "Bob", "Dan" }, new[] { 1, 2, 3 }.Select(i => run.Label(War + "/MainCompetition/node/everyrole" + i + "/rolename")));
+            Assert.Null(run.Find(War + "/MainCompetition/node/everyrole4"));
+            Assert.Equal("num_02_002", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 2nd
             run.Click(War + "/ButtonRankCom");
             Assert.True(run.Shown(War + "/MainRanking") && !run.Shown(War + "/MainCompetition"));
             Assert.True(run.Until(() => run.Shown(War + "/MainRanking/leftUp/LUp2")));
-            Assert.Equal("Dan", run.Label(War + "/MainRanking/leftUp/LUp2/rolename"));
+            Assert.Equal("Bob", run.Label(War + "/MainRanking/leftUp/LUp2/rolename"));   // the ranking in rank order: Cyd, Alice, Bob
             run.Click(War + "/Close");
             Assert.False(run.Shown(War));
             lock (run.Errors) Assert.Empty(run.Errors);
@@ -123,6 +125,7 @@ public class WarTests
             Assert.Equal("5005", (string)gift.Json["code"]);
             Assert.Equal("*6", run.Label("ShowGoods(Clone)/back/item(Clone)/item/Label_Num"));
             Assert.Equal(-1, run.Server.State.RoleByName("Alice").PvpGiftState);
+            Assert.Equal(1 + 6, (int)run.Server.State.RoleByName("Alice").Props.Single(p => (int)p["propcode"] == 1)["count"]);   // the six shown are credited
             run.Click("reward(Clone)/close");
             Assert.True(run.Shown(War) && !run.Shown("UIContainer/reward(Clone)"));
         }
