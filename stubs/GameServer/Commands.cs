@@ -937,7 +937,7 @@ namespace GameServerStandIn
                     int step = c.I("step");
                     if (step < 1 || step > l.Count) return "none";
                     c.Me.OnlineStep = step + 1; c.Me.OnlineWait = 300; c.Me.OnlineSince = GameState.Now;
-                    return SevenGift(c.Me, l[step - 1]);
+                    return Gift(c.Me, l[step - 1]);
                 },
                 // each tier of the activity: claimed (-1), claimable once the role has logged in on the days it asks (1), else 0; with its gift code
                 ["getActivityByUcode"] = c => L(Tiers(c.S("id")).Select((g, i) => O("index", i + 1, "status", c.Me.ActivityClaims.Contains(c.S("id") + ":" + (i + 1)) ? -1
@@ -947,7 +947,7 @@ namespace GameServerStandIn
                     var tiers = Tiers(c.S("id"));
                     int index = c.I("index");
                     if (index < 1 || index > tiers.Count || c.Me.LoginDates.Count < Goals(c.S("id"))[index - 1] || !c.Me.ActivityClaims.Add(c.S("id") + ":" + index)) throw new ServerError(3005);
-                    SevenGift(c.Me, tiers[index - 1]);
+                    Gift(c.Me, tiers[index - 1]);
                     return O("index", index, "code", tiers[index - 1]);
                 },
                 // ---- seven-day event ----
@@ -961,14 +961,14 @@ namespace GameServerStandIn
                     var t = SevenTargets(c.Me, day).ElementAtOrDefault(order - 1);
                     if (t == null || t[0] != 1 || t[1] != 0) return "none";
                     t[1] = 1;
-                    return SevenGift(c.Me, 8400 + 8 * (day - 1) + order);
+                    return Gift(c.Me, 8400 + 8 * (day - 1) + order);
                 },
                 ["getLoginGift"] = c => SevenClaim(c.Me, c.Me.SevenLogin, c.I("dayNum"), 8407),
                 ["getChargeGift"] = c => SevenClaim(c.Me, c.Me.SevenCharge, c.I("dayNum"), 8400),
                 // ---- survival ----
                 ["getSurvive"] = c => A(L(c.Me.BattleDragons.Where(d => !c.Me.SurviveTeam.Any(t => "" + t["battledragonid"] == "" + d["battledragonid"]))
                     .Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), L(c.Me.SurviveTeam), c.Me.SurviveStep),
-                ["getSurviveFightGift"] = c => SevenGift(c.Me, SurviveGifts[Math.Max(0, Math.Min(c.Me.SurviveStep, SurviveGifts.Length) - 1)]),
+                ["getSurviveFightGift"] = c => Gift(c.Me, SurviveGifts[Math.Max(0, Math.Min(c.Me.SurviveStep, SurviveGifts.Length) - 1)]),
                 ["giftCodes"] = c => "none",
                 // the chosen dinos join the team at full life, in the order given
                 ["addSurviveDragons"] = c =>
@@ -1031,32 +1031,14 @@ namespace GameServerStandIn
         {
             if (status == null || day < 1 || day > status.Length || status[day - 1] != 1) return "none";
             status[day - 1] = 2;
-            return SevenGift(r, first + 8 * (day - 1));
+            return Gift(r, first + 8 * (day - 1));
         }
-        /// <summary>A gift (giftConfig) goes to the role: its gold, diamonds, experience and items (props "code:num|…"); answers the code.</summary>
-        object SevenGift(Role r, int code)
-        {
-            var g = Row("giftConfig", code);
-            r.Gold += (int)Num(g, "gold", 0);
-            r.Diamond += (int)Num(g, "Diamond", 0);
-            r.Undiamond += (int)Num(g, "UnDiamond", 0);
-            r.Pvpexp += (int)Num(g, "pvp_exp", 0); r.Pveexp += (int)Num(g, "pve_exp", 0);
-            string items;
-            if (g != null && g.TryGetValue("items", out items))
-                foreach (var it in items.Split(new[] { ',', '|' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(':')))
-                {
-                    var p = r.Props.FirstOrDefault(x => "" + x["propcode"] == it[0]);
-                    if (p == null) r.Props.Add(p = St.Prop(r, int.Parse(it[0]), 0));
-                    p["count"] = (int)p["count"] + int.Parse(it[1]);
-                }
-            return code;
-        }
-
-        /// <summary>A giftConfig gift goes to the role: gold, diamonds, and its items (props), dragons, trade dragons and equips ("code:num" each).</summary>
-        void Gift(Role r, object code)
+        /// <summary>A giftConfig gift goes to the role: gold, diamonds, experience, and its items (props), dragons, trade dragons and equips ("code:num" each); answers the code.</summary>
+        object Gift(Role r, object code)
         {
             var g = Row("giftConfig", code);
             r.Gold += (int)Num(g, "gold", 0); r.Diamond += (int)Num(g, "Diamond", 0); r.Undiamond += (int)Num(g, "UnDiamond", 0);
+            r.Pvpexp += (int)Num(g, "pvp_exp", 0); r.Pveexp += (int)Num(g, "pve_exp", 0);
             foreach (var kind in new[] { "items", "dragons", "edragons", "equips" })
             {
                 string list; if (g == null || !g.TryGetValue(kind, out list)) continue;
@@ -1074,6 +1056,7 @@ namespace GameServerStandIn
                         if (kind == "dragons") r.BattleDragons.Add(St.BattleDragon(r, id, 0)); else if (kind == "edragons") r.EconDragons.Add(St.EconDragon(r, id)); else r.Equips.Add(St.Equip(r, id));
                 }
             }
+            return code;
         }
 
         List<object> Bottles(Role r, int gold, int diamond)
