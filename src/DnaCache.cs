@@ -16,6 +16,8 @@ public class DnaCache
     public int ismax = 0;
     //今日剩余填充次数（小于0不限）
     public int MaxToday = 0;
+    //抽取界面预览的恐龙模型（everyDino的codes），进入场景前预加载
+    private System.Collections.Generic.List<int> dragonCodes = new System.Collections.Generic.List<int> { 70, 61, 60, 62, 99, 115, 123, 107 };
 
     public void ClearCount()
     {
@@ -25,7 +27,7 @@ public class DnaCache
     }
 
     /// <summary>
-    /// 进入DNA场景前重置本次的孵化和收集状态
+    /// 进入DNA场景前重置本次的孵化和收集状态，并登记预览恐龙模型的加载
     /// </summary>
     public void createDragon()
     {
@@ -33,5 +35,6 @@ public class DnaCache
         hitname = string.Empty;
         ismax = 0;
         isGoDirect = false;
+        GameAppCs.SP.Ui2dManager.AddProgressLoad(string.Empty, 1, dragonCodes);
     }
 }

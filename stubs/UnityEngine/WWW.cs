@@ -5,7 +5,8 @@
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector
 // field of that script to the objects at those paths (a GameObject, the field's component on them, or a list/array of them;
-// "null": the field stays empty; a Color is written "r g b a", a Vector2 "x y"); an empty path is the root.
+// "null": the field stays empty; a Color is written "r g b a", a Vector2 "x y", a named record (an atlas's UISpriteData) by
+// its name); an empty path is the root.
 // A field or property of number, bool, enum or string type takes the literal after '=' ("path: UILabel.text = 0/5",
 // "path: FactoryItem.rule_idx = 1"); with no script named, the GameObject's own member ("path: layer = 14").
 // Empty/other content => a blank GameObject named after the file.
@@ -235,6 +236,7 @@ namespace UnityEngine
                 {
                     if (et == typeof(Color)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f)); continue; }
                     if (et == typeof(Vector2)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Vector2(n[0], n[1])); continue; }
+                    if (!typeof(Object).IsAssignableFrom(et) && et.GetField("name") != null) { object o = Activator.CreateInstance(et); et.GetField("name").SetValue(o, path.Trim()); values.Add(o); continue; }
                     GameObject g = ChildAt(root, path);
                     values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
                 }

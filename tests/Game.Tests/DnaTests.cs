@@ -105,8 +105,11 @@ public class DnaTests
             run.Click(Ext + "/sel1");
             Assert.True(run.Shown(Book + "/dinoextract/everydino"));
             Assert.Equal("Guard", run.Label("everydino/icon2/Label"));
+            Assert.True(run.Shown("everydino/icon1/IconSprite/dino_70_r") && run.Shown("everydino/icon8/IconSprite/dino_107_r"), "no preview dinos");
             run.Click("everydino/icon2");
             Assert.False(run.Shown(Book + "/dinoextract/everydino"));
+            Assert.True(run.Until(() => run.Shown(Ext + "/sel1/tex/dino_61_r")), "the chosen dino is not in its slot");
+            Assert.True(run.Until(() => (run.Find(Book + "/dinoextract/handset/dragSprite/Icon")?.GetComponent<UISprite>().spriteName ?? "").StartsWith("dino_"), 5f), "the drawing shows no dino");
             Assert.Equal("3,400", run.Label(Ext + "/singleMoney"));
             run.Click(Ext + "/singleBtn");
             Assert.True(run.Until(() => run.Shown("UIContainer/ShowGoods(Clone)")), "the draw was not shown");
@@ -114,8 +117,10 @@ public class DnaTests
             Assert.Equal("2", q.Json["dnaType1"].ToString());
             Assert.Equal("0", q.Json["type"].ToString());
             Assert.Equal("Dino book", run.Label("ShowGoods(Clone)/back/item(Clone)/name"));
+            Assert.False(run.Shown("ShowGoods(Clone)/item"));
             Assert.Equal(1600, r.Gold);
             Assert.Equal("1,600", run.Label(Book + "/dinoextract/coin"));
+            Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
 
