@@ -69,7 +69,8 @@ public class UICamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Types text into the UIInput on a GameObject: selects it, then sets its value (cut to characterLimit).
+    /// Types text into the UIInput on a GameObject: selects it, sets its value (cut to characterLimit), then ends
+    /// typing as NGUI does when the keyboard closes: the input is deselected (OnSelect(false)).
     /// Returns false if the object has no UIInput or is unreachable.
     /// </summary>
     public static bool Type(GameObject go, string text)
@@ -80,6 +81,7 @@ public class UICamera : MonoBehaviour
         text = text ?? "";
         if (input.characterLimit > 0 && text.Length > input.characterLimit) text = text.Substring(0, input.characterLimit);
         input.value = text;
+        selectedObject = null;
         return true;
     }
 }

@@ -13,7 +13,7 @@ public class StoreJobTests
         Assert.True(run.Until(() => !run.Shown("LoginProgress(Clone)") && run.Shown("ShopUI(Clone)")), "store did not open");
     }
 
-    [Fact] public void H1_buy_two_battle_dinos_for_diamonds() { StartRun.Fresh(typeof(StoreJobTests), nameof(H1)); }
+    [Fact] public void H1_buy_a_typed_number_of_battle_dinos_for_diamonds() { StartRun.Fresh(typeof(StoreJobTests), nameof(H1)); }
     static void H1()
     {
         using (var run = new StartRun(PackageTests.SeedRex))
@@ -24,14 +24,19 @@ public class StoreJobTests
             Assert.Equal("Battle dino", run.Label("Shop_PopUI(Clone)/item_name"));
             run.Click("Shop_PopUI(Clone)/Btn_Num_Right");
             Assert.Equal("2", run.Label("Shop_PopUI(Clone)/Input/input_num"));
+            run.Click("Shop_PopUI(Clone)/Btn_Num_Left");
+            run.Click("Shop_PopUI(Clone)/Btn_Num_Left");
+            Assert.False(run.Find("Shop_PopUI(Clone)/Btn_Buy").GetComponent<BoxCollider>().enabled);
+            run.Type("Shop_PopUI(Clone)/Input", "3");
+            Assert.Equal("3", run.Label("Shop_PopUI(Clone)/Input/input_num"));
             run.Click("Shop_PopUI(Clone)/Btn_Buy");
             Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
             var buy = run.Server.RequestsNamed("buyGoods").Single();
             Assert.Equal("2", (string)buy.Json["id"]);
-            Assert.Equal("2", (string)buy.Json["num"]);
-            Assert.EndsWith("Battle dino*2", run.Label("popForForma(Clone)/detail"));
-            Assert.Equal("400", run.Label("ShopUI(Clone)/money_2_num"));
-            Assert.Equal(3, run.Server.State.RoleByName("Rex").BattleDragons.Count);
+            Assert.Equal("3", (string)buy.Json["num"]);
+            Assert.EndsWith("Battle dino*3", run.Label("popForForma(Clone)/detail"));
+            Assert.Equal("350", run.Label("ShopUI(Clone)/money_2_num"));
+            Assert.Equal(4, run.Server.State.RoleByName("Rex").BattleDragons.Count);
         }
     }
 
