@@ -54,6 +54,9 @@ public class SocialTests
             OpenFriends(run);
             Assert.Equal("Bob", run.Label("defScrollView/defFriendItem(Clone)_0/friends_name"));
             Assert.Null(run.Find("defScrollView/defFriendItem(Clone)_1"));
+            // one tab shows (the friend list), no row template
+            Assert.True(run.Shown(Friend + "/defWin/defScrollView"));
+            Assert.False(run.Shown("addBtnSearch") || run.Shown("reqBtnAgree") || run.Shown("blackBtnShield") || run.Shown(Friend + "/defFriendItem"));
             run.Click(Friend + "/btnClose");
             Assert.False(run.Shown(Friend));
         }
@@ -65,19 +68,19 @@ public class SocialTests
         using (var run = LogIn())
         {
             OpenFriends(run);
-            run.Click(Friend + "/btnAdd");
+            run.Click(Friend + "/BtnAdd");
             Assert.True(run.Until(() => run.Sent("searchRadomRole") > 0));
-            run.Type(Friend + "/addIpt", "Car");
-            run.Click(Friend + "/addBtnSearch");
+            run.Type(Friend + "/WinAdd/addIpt", "Car");
+            run.Click(Friend + "/WinAdd/addBtnSearch");
             Assert.True(run.Until(() => run.Sent("searchFriendByRoleName") > 0));
             Assert.Equal("Car", (string)run.Server.RequestsNamed("searchFriendByRoleName").Last().Json["rolename"]);
-            Assert.True(run.Until(() => run.Find("addScrollView/addFriendItem(Clone)_0") != null));
-            Assert.Equal("Carol", run.Label("addScrollView/addFriendItem(Clone)_0/friends_name"));
-            run.Click("addScrollView/addFriendItem(Clone)_0");
-            run.Click(Friend + "/addBtnAdd");
+            Assert.True(run.Until(() => run.Find("WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0") != null));
+            Assert.Equal("Carol", run.Label("WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0/friends_name"));
+            run.Click("WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0");
+            run.Click(Friend + "/WinAdd/BtnAddTo");
             Assert.True(run.Until(() => run.Sent("applyFriend") > 0));
             Assert.True(run.Until(() => R(run, "Carol").Friends.ContainsKey(R(run, "Alice").Ucode)));
-            Assert.Null(run.Find("addScrollView/addFriendItem(Clone)_0"));
+            Assert.Null(run.Find("WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0"));
         }
     }
 
@@ -90,7 +93,7 @@ public class SocialTests
             Assert.True(run.Until(() => run.Find("reqScrollView/reqFriendItem(Clone)_0") != null));
             Assert.Equal("Carol", run.Label("reqScrollView/reqFriendItem(Clone)_0/friends_name"));
             run.Click("reqScrollView/reqFriendItem(Clone)_0");
-            run.Click(Friend + "/reqBtnAgree");
+            run.Click(Friend + "/repWin/reqBtnAgree");
             Assert.True(run.Until(() => R(run, "Alice").Friends[R(run, "Carol").Ucode] == "1"));
             Assert.Equal("1", (string)run.Server.RequestsNamed("addfriend").Single().Json["invade"]);
             Assert.True(run.Until(() => run.Find("defScrollView/defFriendItem(Clone)_1") != null));
@@ -105,7 +108,7 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnDelete");
+            run.Click(Friend + "/defWin/defBtnDelete");
             Assert.True(run.Until(() => R(run, "Alice").Friends.Count == 0));
             Assert.True(run.Until(() => run.Find("defScrollView/defFriendItem(Clone)_0") == null));
         }
@@ -118,7 +121,7 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnDelete");
+            run.Click(Friend + "/defWin/defBtnDelete");
             Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")), "no notice");
             Assert.Equal(CacheManager.languageConfigMap["10268"].Desc, run.Label("popForForma(Clone)/detail"));
             Assert.Equal(0, run.Sent("deletefriend"));
@@ -133,13 +136,13 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click(Friend + "/btnBlack");
-            run.Type(Friend + "/blackIpt", "Carol");
-            run.Click(Friend + "/blackBtnShield");
+            run.Type(Friend + "/blackWin/blackIpt", "Carol");
+            run.Click(Friend + "/blackWin/blackBtnShield");
             Assert.True(run.Until(() => run.Find("blackScrollView/blackFriendItem(Clone)_0") != null));
             Assert.Equal("Carol", run.Label("blackScrollView/blackFriendItem(Clone)_0/friends_name"));
             Assert.Equal("2", R(run, "Alice").Friends[R(run, "Carol").Ucode]);
             run.Click("blackScrollView/blackFriendItem(Clone)_0");
-            run.Click(Friend + "/blackBtnCancel");
+            run.Click(Friend + "/blackWin/blackBtnCancel");
             Assert.True(run.Until(() => run.Find("blackScrollView/blackFriendItem(Clone)_0") == null));
             Assert.False(R(run, "Alice").Friends.ContainsKey(R(run, "Carol").Ucode));
         }
@@ -152,7 +155,7 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnVisit");
+            run.Click(Friend + "/defWin/defBtnVisit");
             Assert.True(run.Until(() => run.Shown("UIContainer/FriendHomeUI(Clone)"), 60f), "friend home did not open");
             Assert.Equal("WorldFriendScene", EngineHost.LoadedLevelName);
             Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("refreshGame").Single().Json["friendcode"]);
@@ -171,7 +174,7 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnLearnFrom");
+            run.Click(Friend + "/defWin/defBtnLearnFrom");
             Assert.True(run.Until(() => EngineHost.LoadedLevelName == "Battle2DScene", 60f), "no fight");
             var sent = run.Server.RequestsNamed("pvpBattle").Single().Json;
             Assert.Equal(R(run, "Bob").Ucode, (string)sent["enemyucode"]);
@@ -198,7 +201,7 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnLearnFrom");
+            run.Click(Friend + "/defWin/defBtnLearnFrom");
             const string Pop = "UIContainer/PopPvpDown(Clone)";
             Assert.True(run.Until(() => run.Shown(Pop), 60f), "no result popup: " + string.Join("\n", run.Errors));
             Assert.False(run.Shown("UIContainer/PopPvpUp(Clone)"));
@@ -265,6 +268,7 @@ public class SocialTests
         using (var run = LogIn(MailFromBob))
         {
             OpenMail(run);
+            Assert.False(run.Shown(Mail + "/defMailItem1") || run.Shown(Mail + "/mailItemNo"));
             run.Click("defMailItem1(Clone)/mail_opening");
             Assert.Equal("Hello Alice", run.Label(Mail + "/readLabText"));
             Assert.Equal("Hi", run.Label(Mail + "/readLabHead"));

@@ -49,6 +49,7 @@ public class StoreJobTests
             run.Click("ShopUI(Clone)/PlusButton");
             Assert.True(run.Until(() => run.Shown("ChargeUI(Clone)")));
             Assert.Equal("500", run.Label("ChargeUI(Clone)/label_diamond"));
+            Assert.False(run.Shown("ChargeUI(Clone)/chargeItem"));
             run.Click("ChargeUI(Clone)/grid_tiem/item_0000/btn_buy");
             // the store stand-in answers unpaid: the game shows the store's message, sends no order and keeps no receipt
             Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));

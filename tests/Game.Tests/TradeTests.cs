@@ -24,11 +24,13 @@ public class TradeTests
             Assert.Equal("1", run.Label(FriendTrade + "/defScrollView/defFriendItem(Clone)_0/friends_position"));
             Assert.True(run.Sent("refleshEconDragon") > 0 && run.Sent("radomProductPrice") > 0 && run.Sent("showFriend") > 0);
             Assert.False(run.Shown(FriendTrade + "/btnTrade"));
+            Assert.False(run.Shown(FriendTrade + "/defFriendItem"));
             run.Click(FriendTrade + "/defScrollView/defFriendItem(Clone)_0");
             run.Click(FriendTrade + "/btnTrade");
             Assert.True(run.Until(() => run.Shown(Knapsack + "/ScrollView/UIGrid/Item1(Clone)_0")), "trade dinos did not open");
             Assert.False(run.Shown(FriendTrade));
             run.Wait(0.2f);
+            Assert.False(run.Shown(Knapsack + "/Item1"));
             run.Click(Knapsack + "/ScrollView/UIGrid/Item1(Clone)_0");
             run.Click(Knapsack + "/child/btnSure");
             Assert.True(run.Until(() => run.Sent("bindEconLine") == 1 && run.Shown("UIContainer/TradeUI(Clone)")), "route not bound: " + string.Join("\n", run.Errors));

@@ -226,7 +226,7 @@ public class WarTests
         run.Click("MainUI(Clone)/downBtns/right/Button3");
         Assert.True(run.Until(() => run.Shown("defScrollView/defFriendItem(Clone)_0")), "friend list did not open");
         run.Click("defScrollView/defFriendItem(Clone)_0");
-        run.Click("FriendUI(Clone)/defBtnVisit");
+        run.Click("FriendUI(Clone)/defWin/defBtnVisit");
         Assert.True(run.Until(() => run.Find("machine/machine_01_0/friendBubble") != null, 60f), "no bubble at Bob's");
         run.Wait(1f);
         run.Click("machine/machine_01_0/friendBubble");
