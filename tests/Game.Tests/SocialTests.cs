@@ -89,7 +89,7 @@ public class SocialTests
             Assert.True(run.Until(() => run.Find("reqScrollView/reqFriendItem(Clone)_1") != null));
             Assert.Equal("Dave", run.Label("reqScrollView/reqFriendItem(Clone)_0/friends_name"));
             run.Click("reqScrollView/reqFriendItem(Clone)_0");
-            run.Click(Friend + "/reqBtnRefuse");
+            run.Click(Friend + "/repWin/reqBtnRefuse");
             Assert.True(run.Until(() => run.Sent("addfriend") == 1 && run.Find("reqScrollView/reqFriendItem(Clone)_1") == null));
             Assert.Equal("0", (string)run.Server.RequestsNamed("addfriend").Single().Json["invade"]);
             Assert.Equal("Carol", run.Label("reqScrollView/reqFriendItem(Clone)_0/friends_name"));
