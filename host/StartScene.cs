@@ -72,7 +72,6 @@ namespace GameHost
             Server = new GameServer(data);
             Server.Start();
             EngineHost.DataPath = data;
-            EngineHost.StreamingAssetsPath = Path.Combine(data, "assets");
             EngineHost.PersistentDataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "game-host");
             Directory.CreateDirectory(EngineHost.PersistentDataPath);
             EngineHost.MapHost(LoginHost, "127.0.0.1:" + Server.HttpPort);

@@ -51,7 +51,6 @@ namespace GameServerStandIn
         /// <summary>A snapshot of everything received so far.</summary>
         public List<Received> Requests { get { lock (received) return received.ToList(); } }
         public List<Received> RequestsNamed(string name) { return Requests.Where(r => r.Method == name || r.Name == name).ToList(); }
-        public void ClearRequests() { lock (received) received.Clear(); }
         internal void Record(Received r) { lock (received) received.Add(r); }
         /// <summary>Announces a live event (language code, values for its {0}, {1}…) on the chat socket to every logged-in player.</summary>
         public void Notice(int code, params string[] data) { chat.Notice(code, data); }

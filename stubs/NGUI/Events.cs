@@ -167,7 +167,6 @@ public class EventDelegate
         Add(list, del, oneShot);
         return del;
     }
-    public static void Add(List<EventDelegate> list, EventDelegate del) { Add(list, del, del.oneShot); }
     public static void Add(List<EventDelegate> list, EventDelegate del, bool oneShot)
     {
         foreach (EventDelegate d in list) if (d != null && d.Equals(del)) return;
@@ -208,7 +207,7 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+    public enum Trigger { OnClick, OnPress, OnRelease }
 
     public GameObject target;
     public string functionName;
@@ -236,7 +235,4 @@ public class UIButtonMessage : MonoBehaviour
 }
 
 /// <summary>Button that swaps sprites by state; the look is not modelled, only the type exists.</summary>
-public class UIImageButton : MonoBehaviour
-{
-    public UISprite target;
-}
+public class UIImageButton : MonoBehaviour { }

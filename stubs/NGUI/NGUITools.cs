@@ -3,12 +3,6 @@ using UnityEngine;
 
 public static class NGUITools
 {
-    /// <summary>New empty child of the parent, at its origin, on the parent's layer.</summary>
-    public static GameObject AddChild(GameObject parent)
-    {
-        return Attach(parent, new GameObject());
-    }
-
     /// <summary>Copy of the prefab placed under the parent (origin, no rotation, scale 1) on the parent's layer.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {

@@ -40,8 +40,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
     protected void Update()
     {
         if (!mStarted) { mStarted = true; mWait = delay; }
@@ -76,9 +74,7 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-    public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
     public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-    public void AddOnFinished(EventDelegate del) { EventDelegate.Add(onFinished, del); }
     public void RemoveOnFinished(EventDelegate del)
     {
         if (onFinished != null) EventDelegate.Remove(onFinished, del);
@@ -93,7 +89,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
 
     /// <summary>Plays from the current factor in the given direction (ResetToBeginning first to start over).</summary>
     public void Play(bool forward)

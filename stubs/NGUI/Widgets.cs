@@ -19,7 +19,7 @@ public abstract class UIRect : MonoBehaviour
 public class UIWidget : UIRect
 {
     public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-    public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
+    public enum AspectRatioSource { Free }
 
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected int mWidth = 100;
@@ -63,8 +63,8 @@ public class UIWidget : UIRect
 
 public class UILabel : UIWidget
 {
-    public enum Effect { None, Shadow, Outline, Outline8 }
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+    public enum Effect { None, Shadow }
+    public enum Overflow { ResizeFreely, ResizeHeight }
 
     static readonly Regex Tag = new Regex(@"\G\[(?:[0-9a-fA-F]{6}|[0-9a-fA-F]{8}|-|/?[bisuc]|/?sub|/?sup|url=[^\]]*|/url)\]");
     static readonly Regex Url = new Regex(@"\[url=([^\]]*)\]");
@@ -152,7 +152,7 @@ public class UILabel : UIWidget
 
 public class UIBasicSprite : UIWidget
 {
-    public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
+    public enum Type { Simple, Filled }
 
     [SerializeField] protected Type mType = Type.Simple;
     [SerializeField] protected float mFillAmount = 1f;
@@ -192,7 +192,7 @@ public class UITexture : UIBasicSprite
 public class UISpriteData
 {
     public string name = "Sprite";
-    public int x, y, width, height;
+    public int width, height;
 }
 
 public class UIAtlas : MonoBehaviour

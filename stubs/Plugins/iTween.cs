@@ -9,7 +9,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInSine, easeOutSine, easeInOutSine, easeOutExpo, linear, easeOutBack }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none }
 
     enum Kind { Move, Scale, Wait }
 

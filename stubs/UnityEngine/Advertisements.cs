@@ -8,7 +8,6 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
 
     public static class Advertisement
@@ -17,9 +16,7 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
         public static bool isShowing { get; private set; }
         public static bool testMode { get; set; }
-        public static void Initialize(string gameId) { isInitialized = true; }
         public static void Initialize(string gameId, bool testMode) { isInitialized = true; Advertisement.testMode = testMode; }
-        public static bool IsReady() { return isInitialized; }
         public static bool IsReady(string zoneId) { return isInitialized; }
         public static void Show() { Show(null, null); }
         public static void Show(string zoneId) { Show(zoneId, null); }

@@ -25,26 +25,14 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { Directory.CreateDirectory(EngineHost.PersistentDataPath); return EngineHost.PersistentDataPath; } }
         public static string dataPath { get { return EngineHost.DataPath; } }
-        public static string streamingAssetsPath { get { return EngineHost.StreamingAssetsPath; } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static RuntimePlatform platform { get { return EngineHost.Platform; } }
         public static SystemLanguage systemLanguage { get { return EngineHost.Language; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string version { get { return "1.0"; } }
         public static int loadedLevel { get { return EngineHost.LoadedLevel; } }
         public static string loadedLevelName { get { return EngineHost.LoadedLevelName; } }
-        public static bool isLoadingLevel { get; internal set; }
 
-        /// <summary>Switches scene at the end of the current frame.</summary>
-        public static void LoadLevel(int index) { EngineHost.RequestScene(index, null); }
-        public static void LoadLevel(string name) { EngineHost.RequestScene(EngineHost.SceneIndex(name), null); }
         /// <summary>Switches scene at the start of the next frame; the operation is done then.</summary>
         public static AsyncOperation LoadLevelAsync(int index) { var op = new AsyncOperation(); EngineHost.RequestScene(index, op); return op; }
-        public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(EngineHost.SceneIndex(name)); }
         public static void Quit() { EngineHost.QuitRequested = true; }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
     }
@@ -69,17 +57,13 @@ namespace UnityEngine
         static string Get(string key, string type) { string[] v; return Data.TryGetValue(key, out v) && v[0] == type ? v[1] : null; }
 
         public static void SetInt(string key, int value) { Set(key, "i", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "f", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s", value ?? ""); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { string v = Get(key, "i"); return v == null ? defaultValue : int.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { string v = Get(key, "f"); return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, "s") ?? defaultValue; }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, System.Text.Json.JsonSerializer.Serialize(Data)); }
     }
 }

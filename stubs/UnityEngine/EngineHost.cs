@@ -1,12 +1,12 @@
 // Stand-in for the Unity engine (UnityEngine): EngineHost is NOT a Unity type; it is the stand-in's own driver, used by
 // the start program (host/) and tests in place of the real engine's player loop:
 //   Tick(dt)                  runs one frame: scene switch asked last frame, FixedUpdate, Start, Update, coroutines,
-//                             Invoke, LateUpdate, end-of-frame coroutines, destroys, then a scene load asked by LoadLevel.
-//   RegisterScene(i, name, build) / LoadScene(i|name)   the scene table (LoadScene destroys every root not kept by
-//                             DontDestroyOnLoad, then runs build, then OnLevelWasLoaded to all scripts).  Application.LoadLevel* ask for it at end of frame.
-//   PersistentDataPath / DataPath / StreamingAssetsPath / Platform   what Application answers.
+//                             Invoke, LateUpdate, end-of-frame coroutines, destroys.
+//   RegisterScene(i, name, build) / LoadScene(i)   the scene table (LoadScene destroys every root not kept by
+//                             DontDestroyOnLoad, then runs build, then OnLevelWasLoaded to all scripts).  Application.LoadLevelAsync asks for it for the next frame.
+//   PersistentDataPath / DataPath / Platform   what Application answers.
 //   MapHost(host, "127.0.0.1:port")   WWW sends http(s) requests for that host (or "host:port") there; other
-//                             hosts fail unless loopback or AllowUnmappedHosts.
+//                             hosts fail unless loopback.
 //   ApplicationPause(paused)  the app goes to the background (true) or comes back (false): OnApplicationPause to all scripts.
 //   QuitRequested             set by Application.Quit.     Reset()  clears all objects, scenes and state (tests).
 //   RunFor(seconds) / RunUntil(cond, timeout)  tick with a fixed step; a pending WWW is waited for in real time first.
@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public static string PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "engine-persistent");
         public static string DataPath = System.IO.Directory.GetCurrentDirectory();
-        public static string StreamingAssetsPath = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "StreamingAssets");
         public static RuntimePlatform Platform = RuntimePlatform.Android;
         public static SystemLanguage Language = SystemLanguage.ChineseSimplified;
         /// <summary>Set by Application.Quit: the host ends its loop.</summary>
@@ -50,11 +49,6 @@ namespace UnityEngine
         public static GameObject[] RootObjects() { return s_Objects.Where(g => g.transform.m_Parent == null && g.m_InScene && !g.m_Destroyed).ToArray(); }
 
         public static void RegisterScene(int index, string name, Action build) { s_Scenes[index] = new KeyValuePair<string, Action>(name, build); }
-        public static void LoadScene(string name)
-        {
-            foreach (var kv in s_Scenes) if (kv.Value.Key == name) { LoadScene(kv.Key); return; }
-            Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-        }
         public static void LoadScene(int index)
         {
             KeyValuePair<string, Action> scene;
@@ -68,15 +62,12 @@ namespace UnityEngine
             if (!first) foreach (MonoBehaviour b in s_Behaviours.ToArray())
                 if (!b.m_Destroyed && b.gameObject.activeInHierarchy) { object r; b.CallMethod("OnLevelWasLoaded", new object[] { index }, out r); }
         }
-        internal static int SceneIndex(string name) { foreach (var kv in s_Scenes) if (kv.Value.Key == name) return kv.Key; return -1; }
         internal static void RequestScene(int index, AsyncOperation op)
         {
             if (!s_Scenes.ContainsKey(index)) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
             s_RequestedScene = index; s_RequestedOp = op;
         }
 
-        /// <summary>When false (default), WWW to an http host that is neither mapped nor loopback fails ("Cannot resolve destination host").</summary>
-        public static bool AllowUnmappedHosts;
         public static void MapHost(string hostName, string hostAndPort) { s_Hosts[hostName] = hostAndPort; }
         /// <summary>Keys a person pressed (e.g. the Android Back key, Escape): Input.GetKeyDown answers true during the next frame.</summary>
         internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
@@ -87,7 +78,7 @@ namespace UnityEngine
             if (!Uri.TryCreate(url, UriKind.Absolute, out u) || (u.Scheme != "http" && u.Scheme != "https")) return url;
             string to;
             if (!s_Hosts.TryGetValue(u.Host + ":" + u.Port, out to) && !s_Hosts.TryGetValue(u.Host, out to))
-                return u.IsLoopback || AllowUnmappedHosts ? url : null;
+                return u.IsLoopback ? url : null;
             return u.Scheme + "://" + to + u.PathAndQuery;
         }
 
@@ -150,7 +141,6 @@ namespace UnityEngine
                 s_PendingDestroy.Clear();
                 foreach (Object o in list) if (!o.m_Destroyed) o.DestroyNow();
             }
-            if (s_RequestedOp == null && s_RequestedScene >= 0) { int i = s_RequestedScene; s_RequestedScene = -1; LoadScene(i); }
         }
 
         static void RunStarts()
@@ -217,7 +207,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        static readonly Stopwatch s_Clock = Stopwatch.StartNew();
         internal static float s_FixedAcc;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
@@ -227,8 +216,6 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
-        public static float fixedTime { get { return time; } }
         internal static void Advance(float dt)
         {
             frameCount++;

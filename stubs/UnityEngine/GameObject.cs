@@ -29,7 +29,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false) { foreach (Type t in components) AddComponent(t); }
         internal GameObject(string name, bool template)
         {
             this.name = name;
@@ -70,8 +69,6 @@ namespace UnityEngine
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -112,15 +109,12 @@ namespace UnityEngine
         {
             if (type == null || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
             if (type == typeof(Transform)) return m_Transform;
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type rt in r.m_Types) if (rt != null && FindComponent(rt) == null) AddComponent(rt);
             Component c = AddComponentRaw(type);
             if (isPlaceholder) FillPlaceholderFields(c);
             c.RefreshState();
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(string className) { return AddComponent(EngineHost.FindType(className)); }
 
         void FillPlaceholderFields(Component c)
         {
@@ -179,7 +173,6 @@ namespace UnityEngine
             return isPlaceholder && CanMake(type) ? AddComponent(type) : null;
         }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
         public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
@@ -189,13 +182,6 @@ namespace UnityEngine
             return l.ToArray();
         }
         public T[] GetComponentsInChildren<T>() { return Convert<T>(GetComponentsInChildren(typeof(T), false)); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Convert<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent) { Component c = t.gameObject.FindComponent(type); if (c != null) return c; }
-            return null;
-        }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
         // ---- messages ----
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -208,18 +194,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour && !c.m_Destroyed) any |= ((MonoBehaviour)c).CallMessage(methodName, value);
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            foreach (Transform t in AllTransforms(m_Transform))
-                if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         // ---- find ----
@@ -244,18 +218,6 @@ namespace UnityEngine
             foreach (GameObject go in EngineHost.AllObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in EngineHost.AllObjects()) if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (GameObject go in EngineHost.AllObjects()) if (go.tag == tag && go.activeInHierarchy) l.Add(go);
-            return l.ToArray();
         }
 
         // ---- destroy ----

@@ -6,10 +6,10 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Russian = 30, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323, Mouse1 = 324 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum SystemLanguage { ChineseSimplified = 40 }
+    public enum TouchPhase { Began = 0, Moved = 1, Ended = 3, Canceled = 4 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Debug
     {
@@ -22,71 +22,35 @@ namespace UnityEngine
         public static void Log(object message) { Write(message, LogType.Log, null); }
         public static void Log(object message, Object context) { Write(message, LogType.Log, null); }
         public static void LogWarning(object message) { Write(message, LogType.Warning, null); }
-        public static void LogWarning(object message, Object context) { Write(message, LogType.Warning, null); }
         public static void LogError(object message) { Write(message, LogType.Error, null); }
-        public static void LogError(object message, Object context) { Write(message, LogType.Error, null); }
         public static void LogException(Exception e)
         {
             while (e is System.Reflection.TargetInvocationException && e.InnerException != null) e = e.InnerException;
             Write(e.GetType().Name + ": " + e.Message, LogType.Exception, e.StackTrace);
         }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void Break() { }
-        public static bool isDebugBuild { get { return true; } }
     }
 
     // ---- attributes ----
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { internal Type[] m_Types; public RequireComponent(Type t) { m_Types = new[] { t }; } public RequireComponent(Type t, Type t2) { m_Types = new[] { t, t2 }; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string item) { } }
 
     // ---- assets (blank) ----
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-    }
+    public class ScriptableObject : Object { }
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return Animator.StringToHash(name); }
     }
     public class Texture : Object
     {
         public Texture() { }
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; }
     }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public class Texture2D : Texture
     {
         Color[] m_Pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; m_Pixels = new Color[width * height]; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-        public TextureFormat format { get { return TextureFormat.RGBA32; } }
-        public Color GetPixel(int x, int y) { return m_Pixels.Length == 0 ? Color.clear : m_Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = c; }
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-        public void SetPixels(Color[] c) { m_Pixels = (Color[])c.Clone(); }
-        public void Apply() { }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
         /// <summary>Encodes the pixels as an uncompressed PNG.</summary>
         public byte[] EncodeToPNG()
         {
@@ -117,36 +81,21 @@ namespace UnityEngine
             WriteBE(s, (int)~crc);
         }
     }
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; set; }
-        public Rect rect { get; set; }
-        public static Sprite Create(Texture2D tex, Rect rect, Vector2 pivot) { return new Sprite { texture = tex, rect = rect }; }
-    }
+    public class Sprite : Object { }
     public class Font : Object { }
-    public class TextAsset : Object { public string text { get; set; } public byte[] bytes { get; set; } }
+    public class TextAsset : Object { public string text { get; set; } }
     public class AudioClip : Object
     {
         public float length { get; set; }
-        public int samples { get; set; }
-        public int frequency { get; set; }
     }
     public class Material : Object
     {
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; renderQueue = source.renderQueue; mainTexture = source.mainTexture; }
         public Shader shader { get; set; }
         public Color color { get; set; }
-        public Texture mainTexture { get; set; }
         public int renderQueue { get; set; }
-        readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
-        public void SetFloat(string n, float v) { m_Props[n] = v; }
-        public float GetFloat(string n) { object v; return m_Props.TryGetValue(n, out v) ? (float)v : 0f; }
-        public void SetColor(string n, Color c) { m_Props[n] = c; if (n == "_Color") color = c; }
-        public Color GetColor(string n) { object v; return m_Props.TryGetValue(n, out v) ? (Color)v : color; }
-        public void SetTexture(string n, Texture t) { m_Props[n] = t; if (n == "_MainTex") mainTexture = t; }
-        public Texture GetTexture(string n) { object v; return m_Props.TryGetValue(n, out v) ? (Texture)v : null; }
-        public bool HasProperty(string n) { return m_Props.ContainsKey(n); }
+        public void SetFloat(string n, float v) { }
+        public void SetTexture(string n, Texture t) { }
     }
 
     // ---- rendering components ----
@@ -154,28 +103,19 @@ namespace UnityEngine
     {
         Material m_Material;
         Material[] m_Materials;
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Material material { get { return m_Material ?? (m_Material = new Material((Shader)null) { name = name }); } set { m_Material = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return m_Materials ?? (m_Materials = new[] { material }); } set { m_Materials = value; } }
-        public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
-    public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
-    public class ParticleSystemRenderer : Renderer { }
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
-    public class Light : Behaviour { public Color color { get; set; } public float intensity { get; set; } = 1f; }
+    public class Light : Behaviour { }
 
     public sealed class Camera : Behaviour
     {
@@ -183,15 +123,11 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public int cullingMask { get; set; } = -1;
         public float depth { get; set; }
-        public Color backgroundColor { get; set; }
         public float aspect { get { return (float)pixelWidth / pixelHeight; } }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
-        public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public Rect pixelRect { get { return new Rect(0f, 0f, pixelWidth, pixelHeight); } }
 
         public static Camera main
         {
@@ -206,11 +142,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-        }
-        public static Camera current { get { return main; } }
-        public static Camera[] allCameras
-        {
-            get { var l = new List<Camera>(); foreach (Object o in FindObjectsOfType(typeof(Camera))) if (((Camera)o).enabled) l.Add((Camera)o); return l.ToArray(); }
         }
 
         // Half extents of the view at distance d (world units).
@@ -241,7 +172,6 @@ namespace UnityEngine
             return new Ray(a, b - a) { m_Camera = this };
         }
         public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
-        public void Render() { }
     }
 
     // ---- audio ----
@@ -249,31 +179,18 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        public float time { get; set; }
         public bool isPlaying { get { return false; } }
         public void Play() { }
         public void Play(ulong delay) { }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
-        public void Stop() { }
         public void Pause() { }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
     }
-    public sealed class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
 
     // ---- animation ----
     public class RuntimeAnimatorController : Object { }
     public struct AnimatorStateInfo
     {
         public int nameHash { get; internal set; }
-        public int fullPathHash { get { return nameHash; } }
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public bool IsName(string n) { return Animator.StringToHash(n) == nameHash; }
     }
     public sealed class Animator : Behaviour
     {
@@ -294,82 +211,39 @@ namespace UnityEngine
             return (int)~crc;
         }
         public void SetBool(string n, bool v) { m_Params[StringToHash(n)] = v; }
-        public void SetBool(int id, bool v) { m_Params[id] = v; }
-        public bool GetBool(string n) { object v; return m_Params.TryGetValue(StringToHash(n), out v) && (bool)v; }
-        public void SetFloat(string n, float v) { m_Params[StringToHash(n)] = v; }
-        public void SetInteger(string n, int v) { m_Params[StringToHash(n)] = v; }
-        public void SetTrigger(string n) { m_Params[StringToHash(n)] = true; }
-        public void ResetTrigger(string n) { m_Params.Remove(StringToHash(n)); }
         public void Play(string state) { m_State = StringToHash(state); }
         public void Play(string state, int layer, float normalizedTime) { m_State = StringToHash(state); }
         public void Play(int stateHash) { m_State = stateHash; }
-        public void CrossFade(string state, float t) { m_State = StringToHash(state); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { nameHash = m_State }; }
     }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public class AnimationState { public string name; public float speed = 1f, time, length, normalizedTime; public WrapMode wrapMode; }
+    public class AnimationState { public string name; }
     public sealed class Animation : Behaviour, System.Collections.IEnumerable
     {
         readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
-        public WrapMode wrapMode { get; set; }
-        public AnimationClip clip { get; set; }
-        public bool isPlaying { get { return false; } }
         public AnimationState this[string n] { get { AnimationState s; if (!m_States.TryGetValue(n, out s)) m_States[n] = s = new AnimationState { name = n }; return s; } }
         public bool Play() { return true; }
         public bool Play(string n) { return true; }
         public AnimationState PlayQueued(string n) { return this[n]; }
-        public AnimationState PlayQueued(string n, QueueMode q) { return this[n]; }
         public void CrossFade(string n) { }
-        public void CrossFade(string n, float t) { }
-        public void Stop() { }
-        public void Stop(string n) { }
-        public bool IsPlaying(string n) { return false; }
         public System.Collections.IEnumerator GetEnumerator() { return m_States.Values.GetEnumerator(); }
     }
-    public class AnimationClip : Object { public float length { get; set; } }
 
-    // ---- physics (nothing is ever hit) ----
+    // ---- physics (a camera's ray hits the tapped object) ----
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
     }
     public class BoxCollider : Collider { public Vector3 size { get; set; } = Vector3.one; public Vector3 center { get; set; } }
-    public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; public Vector3 center { get; set; } }
-    public class CapsuleCollider : Collider { public float radius { get; set; } = 0.5f; public float height { get; set; } = 2f; }
-    public class MeshCollider : Collider { }
-    public class BoxCollider2D : Collider { public Vector2 size { get; set; } = Vector2.one; }
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public class SphereCollider : Collider { }
+    public enum CollisionFlags { None = 0 }
     public class CharacterController : Collider
     {
         public bool isGrounded { get; private set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
         /// <summary>Moves by motion (no collisions in the stand-in).</summary>
         public CollisionFlags Move(Vector3 motion) { transform.position += motion; isGrounded = false; return CollisionFlags.None; }
-        public bool SimpleMove(Vector3 speed) { transform.position += speed * Time.deltaTime; return false; }
     }
-    public class ControllerColliderHit
-    {
-        public CharacterController controller { get; internal set; }
-        public Collider collider { get; internal set; }
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Vector3 moveDirection { get; internal set; }
-    }
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public void AddForce(Vector3 f) { }
-    }
+    public class ControllerColliderHit { }
     public static class Physics
     {
         // No geometry: a ray made by a camera (ScreenPointToRay) hits the object a person points at (Input.Tap), when it is
@@ -388,24 +262,12 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hit) { return Hit(ray, out hit, -1); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Hit(ray, out hit, -1); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { return Hit(ray, out hit, layerMask); }
-        public static bool Raycast(Ray ray, float maxDistance) { RaycastHit h; return Hit(ray, out h, -1); }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { RaycastHit h; return Hit(ray, out h, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, 0f, -1); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, -1); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { RaycastHit h; return Hit(ray, out h, layerMask) ? new[] { h } : new RaycastHit[0]; }
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
     }
 
     // ---- input (no device: only a person's tap on a world object, Input.Tap) ----
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
     public static class Input
@@ -430,34 +292,21 @@ namespace UnityEngine
         public static Touch[] touches { get { return new Touch[0]; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
         public static float GetAxis(string axisName) { return 0f; }
-        public static float GetAxisRaw(string axisName) { return 0f; }
-        public static bool GetKey(KeyCode k) { return false; }
         public static bool GetKeyDown(KeyCode k) { return EngineHost.s_KeysDown.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return false; }
-        public static bool GetKeyDown(string k) { return false; }
         public static bool GetMouseButton(int b) { return b == 0 && Time.frameCount == s_DownFrame; }
         public static bool GetMouseButtonDown(int b) { return b == 0 && Time.frameCount == s_DownFrame; }
         public static bool GetMouseButtonUp(int b) { return b == 0 && Time.frameCount == s_DownFrame + 1; }
-        public static bool GetButtonDown(string b) { return false; }
-        public static bool anyKey { get { return false; } }
-        public static bool anyKeyDown { get { return false; } }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
     }
 
     // ---- screen / device ----
     public struct Resolution { public int width { get; set; } public int height { get; set; } public int refreshRate { get; set; } }
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int SystemSetting = -2; }
     public static class Screen
     {
         /// <summary>Screen size in pixels (the host may change it).</summary>
         public static int width = 1280, height = 720;
-        public static float dpi { get { return 160f; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool fullScreen { get; set; } = true;
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
     public static class SystemInfo
     {
@@ -475,10 +324,6 @@ namespace UnityEngine
                 return s_Id;
             }
         }
-        public static string deviceModel { get { return "PC"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int systemMemorySize { get { return 4096; } }
     }
 
     // ---- loading ----
@@ -486,29 +331,21 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
     public static class Resources
     {
         /// <summary>Nothing is kept by the stand-in; answers a finished operation.</summary>
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
         public static void UnloadAsset(Object asset) { }
-        public static Object Load(string path) { return null; }
-        public static Object Load(string path, Type type) { return null; }
-        public static T Load<T>(string path) where T : Object { return null; }
     }
     public static class Caching
     {
         /// <summary>The stand-in keeps no download cache: nothing is cached.</summary>
         public static bool IsVersionCached(string url, int version) { return false; }
-        public static bool CleanCache() { return true; }
-        public static bool ready { get { return true; } }
     }
     public static class Security
     {
         /// <summary>Web-player socket policy; the stand-in needs none.</summary>
         public static bool PrefetchSocketPolicy(string ip, int atPort) { return true; }
-        public static bool PrefetchSocketPolicy(string ip, int atPort, int timeout) { return true; }
     }
 }

@@ -16,14 +16,12 @@ namespace UnityEngine
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     /// <summary>A running coroutine; also something to yield on (waits until it ends).</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
         internal string m_Method;
-        internal IEnumerator m_Root;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal float m_WaitUntil;
@@ -76,7 +74,6 @@ namespace UnityEngine
         internal readonly List<InvokeEntry> m_Invokes = new List<InvokeEntry>();
         internal class InvokeEntry { public string method; public float at; public float repeat; }
 
-        public bool useGUILayout { get; set; }
         public static void print(object message) { Debug.Log(message); }
 
         // ---- life ----
@@ -138,14 +135,12 @@ namespace UnityEngine
 
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
             object r;
             if (!CallMethodNoStart(methodName, value, out r) || !(r is IEnumerator)) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             return Begin((IEnumerator)r, methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Begin(routine, null); }
         bool CallMethodNoStart(string name, object value, out object result)
         {
             result = null;
@@ -164,15 +159,13 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_Owner = this, m_Method = method, m_Root = routine };
+            var c = new Coroutine { m_Owner = this, m_Method = method };
             c.m_Stack.Push(routine);
             m_Coroutines.Add(c);
             EngineHost.s_Coroutines.Add(c);
             c.Run();
             return c;
         }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Root == routine) Stop(c); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) Stop(routine); }
         public void StopCoroutine(string methodName) { foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Method == methodName) Stop(c); }
         public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) Stop(c); }
         void Stop(Coroutine c) { c.m_Done = true; m_Coroutines.Remove(c); }
@@ -186,9 +179,6 @@ namespace UnityEngine
             if (!EngineHost.s_Invokers.Contains(this)) EngineHost.s_Invokers.Add(this);
         }
         public void CancelInvoke() { m_Invokes.Clear(); }
-        public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(e => e.method == methodName); }
-        public bool IsInvoking() { return m_Invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return m_Invokes.Exists(e => e.method == methodName); }
 
         internal void RunInvokes()
         {

@@ -59,26 +59,11 @@ namespace UnityEngine
                 if (go.activeInHierarchy) { Component c = go.FindComponent(type); if (c != null) return c; }
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectOfType(typeof(T)) as T; }
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var l = new List<Object>();
-            foreach (GameObject go in EngineHost.AllObjects())
-                if (go.activeInHierarchy) foreach (Component c in go.GetComponents(type)) l.Add(c);
-            return l.ToArray();
-        }
 
         // ---- instantiate ----
         public static Object Instantiate(Object original) { return CloneObject(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return CloneObject(original, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { Object o = CloneObject(original, null, null); SetCloneParent(o, parent); return o; }
         public static T Instantiate<T>(T original) where T : Object { return (T)CloneObject(original, null, null); }
-
-        static void SetCloneParent(Object o, Transform parent)
-        {
-            GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
-            if (go != null && parent != null) go.transform.SetParent(parent, false);
-        }
 
         static Object CloneObject(Object original, Vector3? pos, Quaternion? rot)
         {

@@ -41,7 +41,6 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, (byte[])null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             m_Url = url;
@@ -103,11 +102,8 @@ namespace UnityEngine
             return p;
         }
 
-        public string url { get { return m_Url; } }
         public bool isDone { get { return m_Done; } }
         public float progress { get { return m_Done ? 1f : 0f; } }
-        public float uploadProgress { get { return m_Done ? 1f : 0f; } }
-        public int bytesDownloaded { get { return m_Done ? m_Bytes.Length : 0; } }
         public string error { get { return m_Done ? m_Error : null; } }
         public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
         public string text
@@ -129,12 +125,10 @@ namespace UnityEngine
                 return m_Bundle ?? (m_Bundle = AssetBundle.FromPlaceholder(text, Path.GetFileNameWithoutExtension(new Uri(m_Url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri(m_Url).AbsolutePath : m_Url)));
             }
         }
-        public void LoadImageIntoTexture(Texture2D tex) { }
         public void Dispose() { }
 
         public static string EscapeURL(string s) { return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+"); }
         public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace("+", " ")); }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
     }
 
     public sealed class AssetBundle : Object
@@ -255,7 +249,6 @@ namespace UnityEngine
             o.name = n;
             return o;
         }
-        public Object Load(string assetName) { return Load(assetName, typeof(Object)); }
         public Object Load(string assetName, Type type)
         {
             if (type == null || type == typeof(Object) || type == typeof(GameObject) || type.IsInstanceOfType(mainAsset))
@@ -274,9 +267,6 @@ namespace UnityEngine
             m_Loaded.Add(o);
             return o;
         }
-        public T LoadAsset<T>(string assetName) where T : Object { return Load(assetName, typeof(T)) as T; }
-        public Object LoadAsset(string assetName, Type type) { return Load(assetName, type); }
-        public bool Contains(string n) { return true; }
         /// <summary>Unload(true) also destroys the assets loaded from the bundle (clones made from them stay).</summary>
         public void Unload(bool unloadAllLoadedObjects)
         {
