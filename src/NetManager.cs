@@ -162,7 +162,7 @@ public class NetManager {
 			catch (Exception e) {
                 Debug.LogError("接收或解析数据异常:"+ e.Message);
 				IsConnected = false;
-				if (clientSocket != null) clientSocket.Close();	// Close() may have dropped it meanwhile
+				clientSocket.Close();
 				break;
 			}
 		}

@@ -44,6 +44,15 @@ namespace UnityEngine
         public static int LoadedLevel = -1;
         public static string LoadedLevelName = "";
 
+        // As in Unity, an exception a game's own thread leaves unhandled is logged and ends that thread only (.NET would
+        // end the process). The handler is set once a process; it logs through the engine copy loaded last (tests load one a run).
+        static EngineHost()
+        {
+            AppDomain.CurrentDomain.SetData("EngineHost.LogException", (Action<Exception>)Debug.LogException);
+            try { System.Runtime.ExceptionServices.ExceptionHandling.SetUnhandledExceptionHandler(e => { ((Action<Exception>)AppDomain.CurrentDomain.GetData("EngineHost.LogException"))(e); return true; }); }
+            catch (InvalidOperationException) { }
+        }
+
         public static IEnumerable<GameObject> AllObjects() { return s_Objects.ToArray(); }
         /// <summary>Root objects of the scene (not prefab templates).</summary>
         public static GameObject[] RootObjects() { return s_Objects.Where(g => g.transform.m_Parent == null && g.m_InScene && !g.m_Destroyed).ToArray(); }
