@@ -1,20 +1,6 @@
-using System;
-using System.Reflection;
-using LitJson;
-
 /// <summary>
-/// HTTP 回包解码基类：按命令名调用子类同名的 public 方法（参数为一个 JsonData）
+/// HTTP 回包解码基类：按命令名调用子类同名的 public 方法（参数为一个 JsonData），解码沿用 BaseDecoder.Decode
 /// </summary>
-public class HttpBaseDecoder
+public class HttpBaseDecoder : BaseDecoder
 {
-    public HttpBaseDecoder()
-    {
-    }
-
-    public void Decode(string cmd, JsonData jsondata)
-    {
-        Type type = this.GetType();
-        MethodInfo method = type.GetMethod(cmd);
-        method.Invoke(this, new object[] {jsondata});
-    }
 }
