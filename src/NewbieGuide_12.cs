@@ -26,6 +26,7 @@ public class NewbieGuide_12 : BaseNewbieGuide
     /// </summary>
     public void StartQuest()
     {
+        TaskManager.SP.NowGuidComplete = true;
         PlayerFuncManager.SP.ShowBtn(PlayerFuncManager.BtnName.Task);
         StartCoroutine(PointMainBtn(true));
     }

@@ -48,6 +48,7 @@ public class NewbieGuide_13 : BaseNewbieGuide
     /// </summary>
     public void StartQuest()
     {
+        TaskManager.SP.NowGuidComplete = true;
         PlayerFuncManager.SP.ShowBtn(PlayerFuncManager.BtnName.Task);
         StartCoroutine(PointMainBtn(PlayerFuncManager.BtnName.Task));
     }
