@@ -39,6 +39,13 @@ public class DNABook : UIBaiscCs
     void OnEnable()
     {
         ShowView(1);
+        //引导14指向收集页签，引导15指向转换页签
+        if (NewbieGuideManager.Instance.isGuide && (NewbieGuideManager.Instance.newbieGuideID == 14 || NewbieGuideManager.Instance.newbieGuideID == 15))
+        {
+            NewbieGuideManager.Instance.nowGuide.clickNo = 2;
+            NewbieGuideManager.Instance.SetTouchArea(tabs[NewbieGuideManager.Instance.newbieGuideID == 14 ? 0 : 2].transform.position, new Vector2(200, 100), NewbieGuideManager.PostionType.UIPosition, true);
+            NewbieGuideManager.Instance.HideMask();
+        }
     }
 
     private void ShowView(int index)

@@ -33,6 +33,12 @@ public class DnaCollectCs : MonoBehaviour
         tipPop.gameObject.SetActive(false);
         ini();
         setPeronInfo();
+        //引导14：指向收集按钮
+        if (NewbieGuideManager.Instance.isGuide && NewbieGuideManager.Instance.newbieGuideID == 14)
+        {
+            NewbieGuideManager.Instance.nowGuide.clickNo = 3;
+            NewbieGuideManager.Instance.SetTouchArea(collectBtn.transform.position, new Vector2(200, 100), NewbieGuideManager.PostionType.UIPosition, true);
+        }
     }
 
     public void ini()

@@ -29,6 +29,12 @@ public class DnaTransformCs : MonoBehaviour
         resultPanel.SetActive(false);
         setDnaValue();
         setPeronInfo();
+        //引导15：指向第一个转换按钮
+        if (NewbieGuideManager.Instance.isGuide && NewbieGuideManager.Instance.newbieGuideID == 15)
+        {
+            NewbieGuideManager.Instance.nowGuide.clickNo = 3;
+            NewbieGuideManager.Instance.SetTouchArea(convertBtns[0].transform.position, new Vector2(200, 100), NewbieGuideManager.PostionType.UIPosition, true);
+        }
     }
 
     public void setDnaValue()
@@ -63,6 +69,12 @@ public class DnaTransformCs : MonoBehaviour
         for (int i = 0; i < levelStars.Length; i++)
         {
             levelStars[i].gameObject.SetActive(i <= level);
+        }
+        //引导15：转换完成，指向实验室的关闭按钮
+        if (NewbieGuideManager.Instance.isGuide && NewbieGuideManager.Instance.newbieGuideID == 15)
+        {
+            NewbieGuideManager.Instance.nowGuide.clickNo = 4;
+            NewbieGuideManager.Instance.SetTouchArea((GameAppCs.SP.Ui2dManager.getUICs(DNABook.NAME) as DNABook).close.transform.position, new Vector2(108, 108), NewbieGuideManager.PostionType.UIPosition);
         }
     }
 
