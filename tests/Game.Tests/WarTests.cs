@@ -58,7 +58,7 @@ public class WarTests
             OpenWar(run);
             foreach (string c in new[] { "getPVPList", "getPvpCdTime", "getPvpLog", "getFieldLog", "strategy", "rank" }) Assert.Equal(1, run.Sent(c));
             Assert.Equal("5/10", run.Label(War + "/MainCompetition/explabel"));
-            Assert.Equal("Bob", run.Label(War + "/MainCompetition/node/everyrole1/rolename"));
+            Assert.Equal("Bob", run.Label(War + "/MainCompetition/roles/everyrole1/rolename"));
             Assert.Equal("num_02_001", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 1st
             run.Click(War + "/ButtonRankCom");
             Assert.True(run.Shown(War + "/MainRanking") && !run.Shown(War + "/MainCompetition"));
@@ -76,7 +76,7 @@ public class WarTests
         using (var run = new StartRun(SeedWar))
         {
             OpenWar(run);
-            run.Click(War + "/MainCompetition/node/everyrole1");
+            run.Click(War + "/MainCompetition/roles/everyrole1");
             Assert.True(run.Shown("UIContainer/popForForma(Clone)"));
             Assert.EndsWith(" Bob", run.Label("popForForma(Clone)/detail"));
             run.Click("popForForma(Clone)/sureBtn");
