@@ -19,18 +19,18 @@ public class TradeTests
             WarTests.LogIn(run);
             run.Wait(1f);   // the map shows the open trade points only (WorldCs.GetPark)
             run.Click("build_17");
-            Assert.True(run.Until(() => run.Shown(FriendTrade + "/defScrollView/defFriendItem(Clone)_0")), "friend trade screen did not open");
-            Assert.Equal("Bob", run.Label(FriendTrade + "/defScrollView/defFriendItem(Clone)_0/friends_name"));
-            Assert.Equal("1", run.Label(FriendTrade + "/defScrollView/defFriendItem(Clone)_0/friends_position"));
+            Assert.True(run.Until(() => run.Shown(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0")), "friend trade screen did not open");
+            Assert.Equal("Bob", run.Label(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0/friends_name"));
+            Assert.Equal("1", run.Label(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0/friends_position"));
             Assert.True(run.Sent("refleshEconDragon") > 0 && run.Sent("radomProductPrice") > 0 && run.Sent("showFriend") > 0);
-            Assert.False(run.Shown(FriendTrade + "/btnTrade"));
-            run.Click(FriendTrade + "/defScrollView/defFriendItem(Clone)_0");
-            run.Click(FriendTrade + "/btnTrade");
+            Assert.False(run.Shown(FriendTrade + "/WinDef/BtnTrade"));
+            run.Click(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0");
+            run.Click(FriendTrade + "/WinDef/BtnTrade");
             Assert.True(run.Until(() => run.Shown(Knapsack + "/ScrollView/UIGrid/Item1(Clone)_0")), "trade dinos did not open");
             Assert.False(run.Shown(FriendTrade));
             run.Wait(0.2f);
             run.Click(Knapsack + "/ScrollView/UIGrid/Item1(Clone)_0");
-            run.Click(Knapsack + "/child/btnSure");
+            run.Click(Knapsack + "/child/BtnYes");
             Assert.True(run.Until(() => run.Sent("bindEconLine") == 1 && run.Shown("UIContainer/TradeUI(Clone)")), "route not bound: " + string.Join("\n", run.Errors));
             var bob = run.Server.State.RoleByName("Bob");
             var bind = run.Server.RequestsNamed("bindEconLine").Single();
@@ -117,7 +117,7 @@ public class TradeTests
             Assert.Equal(0, (int)alice.Outparkings[0]["isbusy"]);
             Assert.Equal(0, (int)alice.EconDragons[0]["dragonstate"]);
             run.Click("build_17");
-            Assert.True(run.Until(() => run.Shown(FriendTrade + "/defScrollView/defFriendItem(Clone)_0")), "the free outer point did not open the friend list");
+            Assert.True(run.Until(() => run.Shown(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0")), "the free outer point did not open the friend list");
             lock (run.Errors) Assert.Empty(run.Errors);
         }
     }
