@@ -42,7 +42,7 @@ namespace GameHost
             new object[] { 7, "equipment", new[] { "equipment:EquipController" } },
             new object[] { 8, "Army", new[] { "Army:ArmyController" } },
             new object[] { 9, "talent", new[] { "talent:talentCS" } },
-            new object[] { 10, "WorldFriendScene", World },
+            new object[] { 10, "WorldFriendScene", World.Where(o => !o.StartsWith("AdBox")).ToArray() },   // a friend's home has no ad box
             new object[] { 11, "store", new[] { "store:Store_SceneCs" } },
             new object[] { 12, "package", new[] { "package:Package_SceneCs" } },
             new object[] { 13, "livelife", new[] { "livelife:LiveCLoad" } },
