@@ -98,6 +98,118 @@ public class GuideTests
         }
     }
 
+    /// <summary>Ann at guide 9 (main task 21), as the guides before leave her: her factory makes wood (a row in her store),
+    /// her friend Bob (a trade partner and an arena opponent).</summary>
+    static void AtGuide9(GameServerStandIn.GameServer s)
+    {
+        AtTask(21, 1)(s);
+        var a = s.State.RoleByName("Ann");
+        var b = s.State.CreateRole(s.State.Register("bob", "x", "", "device-bob").UserId, "Bob", 2);
+        a.Friends[b.Ucode] = "1"; b.Friends[a.Ucode] = "1";
+        var f = a.Buildings.First(x => (int)x["bulidingcode"] == 2);
+        f["bulidstate"] = 3; f["currentproductid"] = 1; f["rulecode"] = 1; f["startsec"] = GameServerStandIn.GameState.Now; f["waitsec"] = 10;
+        a.Products.Add(GameServerStandIn.Commands.O("productid", 1, "productcode", 1, "currentvolume", 0));
+    }
+
+    /// <summary>Ann is at level (she played on); closing the task window starts guide id.</summary>
+    static void Begin(StartRun run, int id, int level)
+    {
+        run.Server.State.RoleByName("Ann").Level = level;
+        run.Click("TaskUI(Clone)/CloseBtn");
+        Assert.True(id == 0 || run.Until(() => NewbieGuideManager.Instance.isGuide && NewbieGuideManager.Instance.newbieGuideID == id), "guide " + id + " did not start");
+    }
+    /// <summary>Taps path once the guide points at its step clickNo (its touch area there).</summary>
+    static void Tap(StartRun run, int clickNo, string path, System.Func<bool> also = null)
+    {
+        Assert.True(run.Until(() => NewbieGuideManager.Instance.nowGuide.clickNo == clickNo && NewbieGuideManager.Instance.transform.Find("Lead").gameObject.activeSelf && run.Shown(path) && (also == null || also()), 90f), "guide " + NewbieGuideManager.Instance.newbieGuideID + " step " + clickNo + ": " + path);
+        run.Click(path);
+    }
+    /// <summary>Claims the guide's task in the task window that opens; the server moves the main line on.</summary>
+    static void Claim(StartRun run, int code)
+    {
+        Assert.True(run.Until(() => run.Shown("UIContainer/TaskUI(Clone)") && run.Find("TaskUI(Clone)/mainTask/MComplateBtn").GetComponent<BoxCollider>().enabled, 90f), "no claim for task " + code + " " + GameHost.StartScene.Screen());
+        run.Click("TaskUI(Clone)/mainTask/MComplateBtn");
+        Assert.True(run.Until(() => CacheManager.SP.taskVo.mainTask.taskcode == code + 1 && !NewbieGuideManager.Instance.isGuide));
+    }
+
+    // Guides 9–16 played in order from Ann at guide 9: each started by closing the task window (12–16 once she has their
+    // level), followed by its hand, its task claimed; guide 11 fights stage 1, guide 16 an arena battle.
+    [Fact] public void N1_guides_9_to_16_are_played_in_order() { StartRun.Fresh(typeof(GuideTests), nameof(N1Later)); }
+    static void N1Later()
+    {
+        using (var run = new StartRun(AtGuide9))
+        {
+            EnterAtGuideTask(run);
+            Begin(run, 9, 1);   // she has a trade dino: done
+            Claim(run, 21);
+            Begin(run, 10, 1);  // trade: the factory's goods, Bob's route, the trip, its income at Bob's
+            Tap(run, 1, "build_2/BubbleGoods(Clone)");
+            Tap(run, 2, "build_17");
+            Tap(run, 3, "WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0");
+            Tap(run, 4, "FriendTradeUI(Clone)/WinDef/BtnTrade");
+            Tap(run, 5, "TradeKnapsackUI(Clone)/ScrollView/UIGrid/Item1(Clone)_0");
+            Tap(run, 6, "TradeKnapsackUI(Clone)/child/BtnYes");
+            Tap(run, 7, "StorageGoods1(Clone)_0/btnMy");
+            Tap(run, 8, "TradeUI(Clone)/BackUp/BtnAdd");
+            Tap(run, 9, "TradeUI(Clone)/BackUp/BtnDeparture");
+            Assert.True(run.Until(() => run.Shown("dino_2_s/BubbleTime(Clone)")), "no trip");
+            var dino = run.Server.State.RoleByName("Ann").EconDragons[0];
+            dino["startsec"] = (long)dino["startsec"] - (int)dino["waitsec"];   // the trip's minute passes
+            Tap(run, 10, "dino_2_s/BubbleMoney(Clone)");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "WorldFriendScene"), "Bob's home did not open");
+            Tap(run, 11, "dino_2_s/BubbleMoney(Clone)");
+            Tap(run, 12, "TradeRouteUI(Clone)/dino_close");
+            Tap(run, 13, "FriendHomeUI(Clone)/TopLeftAnchor/ReturnBtn");
+            Claim(run, 22);
+            Assert.Equal(1, run.Sent("dragonCollectCoin"));
+            Begin(run, 11, 1);  // exploration
+            Tap(run, 1, "MainUI(Clone)/downBtns/right/Button5");
+            Tap(run, 2, "Map2dCs/Chapter1");
+            Tap(run, 3, "SelectGkCs(Clone)/Level1");
+            Tap(run, 4, "SelectGkDescCs(Clone)/aButton");
+            Tap(run, 7, "BattleOverUI(Clone)/Panel/Win/retButton");
+            Claim(run, 23);
+            foreach (int id in new[] { 12, 13 })   // talents: a battle talent point, saved
+            {
+                Begin(run, id, id == 12 ? 5 : 7);
+                Tap(run, 1, "MainUI(Clone)/downBtns/down/skillBtn");
+                Tap(run, id == 12 ? 2 : 14, "geniusTree(Clone)/TabbattBtn");
+                Tap(run, id == 12 ? 3 : 15, id == 12 ? "geniusTree(Clone)/views/battle/leveItem" : "geniusTree(Clone)/views/battle/test3/leveItem001");
+                Tap(run, id == 12 ? 4 : 16, "popForForma(Clone)/sureBtn");
+                Tap(run, id == 12 ? 5 : 17, "geniusTree(Clone)/save");
+                Tap(run, id == 12 ? 6 : 18, "geniusTree(Clone)/close");
+                if (id == 12) Tap(run, 6, "MainUI(Clone)/downBtns/right/Button8", () => NewbieGuideManager.Instance.stepID == 3);   // the hand on the task button
+                Claim(run, id + 12);
+            }
+            Begin(run, 14, 10); // the DNA lab: collect
+            Tap(run, 1, "MainUI(Clone)/downBtns/down/DNABtn");
+            Tap(run, 2, "DNABook(Clone)/tabs/collect");
+            Tap(run, 3, "DNABook(Clone)/DnaCollectCs/collectBtn");
+            Tap(run, 40, "DNABook(Clone)/DnaCollectCs/tipPop/close");
+            Tap(run, 4, "DNABook(Clone)/CloseButton");
+            Claim(run, 26);
+            Begin(run, 0, 14);  // level 14 starts no guide by itself: the task window once more
+            Assert.True(run.Until(() => CacheManager.SP.userVo.Battlelevel == 14));
+            run.Click("MainUI(Clone)/downBtns/right/Button8");
+            Begin(run, 15, 14); // the DNA lab: convert
+            Tap(run, 1, "MainUI(Clone)/downBtns/down/DNABtn");
+            Tap(run, 2, "DNABook(Clone)/tabs/convert");
+            Tap(run, 3, "DNABook(Clone)/DnaTransformCs/convert1");
+            Tap(run, 4, "DNABook(Clone)/CloseButton");
+            Claim(run, 27);
+            Begin(run, 16, 20); // the arena: challenge Bob
+            Tap(run, 1, "MainUI(Clone)/downBtns/right/Button6");
+            Tap(run, 2, "warMessage(Clone)/MainCompetition/roles/everyrole1");
+            Tap(run, 40, "popForForma(Clone)/sureBtn");
+            Tap(run, 3, "PopPvpUp(Clone)/close");
+            Claim(run, 28);
+            Assert.Equal("Town life", run.Label("TaskUI(Clone)/mainTask/MMissionTitle"));   // the main line after the tutorial
+            Assert.Equal(29, (int)run.Server.State.RoleByName("Ann").Tasks.Single(t => (int)t["type"] == 0)["taskcode"]);
+            Assert.True(run.Sent("discoverBattle") == 1 && run.Sent("pvpWithUser") == 1);
+            Assert.Empty(CityTests.Exceptions(run));
+        }
+    }
+
     // Guide 12 (main task 24) waits for level 5: at level 4 closing the task window starts no guide.
     [Fact] public void N1_a_later_guide_waits_for_its_level() { StartRun.Fresh(typeof(GuideTests), nameof(N1Level)); }
     static void N1Level()
