@@ -53,7 +53,7 @@ public class CityTests
     [Fact] public void C7_warehouse_shows_its_stock_and_capacity() { StartRun.Fresh(typeof(CityTests), nameof(C7)); }
     static void C7()
     {
-        using (var run = new StartRun(s => { SeedCarl(s); s.State.RoleByName("Carl").Products.Add(GameServerStandIn.Commands.O("productid", 1, "productcode", 1, "currentvolume", 7)); }))
+        using (var run = new StartRun(s => { SeedCarl(s); s.State.RoleByName("Carl").Products[0]["currentvolume"] = 7; }))
         {
             EnterWorld(run);
             run.Click("build_8");
@@ -116,7 +116,7 @@ public class CityTests
     [Fact] public void C6_a_full_warehouse_keeps_the_goods_in_the_factory() { StartRun.Fresh(typeof(CityTests), nameof(C6Full)); }
     static void C6Full()
     {
-        using (var run = new StartRun(s => { SeedProducing(s, 0); s.State.RoleByName("Carl").Products.Add(GameServerStandIn.Commands.O("productid", 3, "productcode", 3, "currentvolume", 95)); }))
+        using (var run = new StartRun(s => { SeedProducing(s, 0); s.State.RoleByName("Carl").Products[2]["currentvolume"] = 95; }))
         {
             EnterWorld(run);
             run.Click("build_2");

@@ -98,8 +98,8 @@ public class GuideTests
         }
     }
 
-    /// <summary>Ann at guide 9 (main task 21), as the guides before leave her: her factory makes wood (a row in her store),
-    /// her friend Bob (a trade partner and an arena opponent).</summary>
+    /// <summary>Ann at guide 9 (main task 21), as the guides before leave her: her factory makes wood; her friend Bob (a trade
+    /// partner and an arena opponent).</summary>
     static void AtGuide9(GameServerStandIn.GameServer s)
     {
         AtTask(21, 1)(s);
@@ -108,7 +108,6 @@ public class GuideTests
         a.Friends[b.Ucode] = "1"; b.Friends[a.Ucode] = "1";
         var f = a.Buildings.First(x => (int)x["bulidingcode"] == 2);
         f["bulidstate"] = 3; f["currentproductid"] = 1; f["rulecode"] = 1; f["startsec"] = GameServerStandIn.GameState.Now; f["waitsec"] = 10;
-        a.Products.Add(GameServerStandIn.Commands.O("productid", 1, "productcode", 1, "currentvolume", 0));
     }
 
     /// <summary>Ann is at level (she played on); closing the task window starts guide id.</summary>

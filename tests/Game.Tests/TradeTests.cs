@@ -132,8 +132,7 @@ public class TradeTests
         ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
         op["isbusy"] = 1; op["econdragonid"] = d["econdragonid"]; op["frienducode"] = b.Ucode;
         d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = state;
-        a.Products.Add(GameServerStandIn.Commands.O("productid", 1, "productcode", 1, "currentvolume", 500));
-        a.Products.Add(GameServerStandIn.Commands.O("productid", 2, "productcode", 2, "currentvolume", 300));
+        a.Products[0]["currentvolume"] = 500; a.Products[1]["currentvolume"] = 300;
     }
 
     // J4: tap the trade dino on its trip: the trip screen counts down the time left and names both players; closing it
