@@ -44,8 +44,8 @@ public class WarTests
             OpenWar(run);
             foreach (string c in new[] { "getPVPList", "getPvpCdTime", "getPvpLog", "getFieldLog", "strategy", "rank" }) Assert.Equal(1, run.Sent(c));
             Assert.Equal("5/10", run.Label(War + "/MainCompetition/explabel"));
-            Assert.Equal(new[] { "Cyd", "Bob", "Dan" }, new[] { 1, 2, 3 }.Select(i => run.Label(War + "/MainCompetition/node/everyrole" + i + "/rolename")));
-            Assert.Null(run.Find(War + "/MainCompetition/node/everyrole4"));
+            Assert.Equal(new[] { "Cyd", "Bob", "Dan" }, new[] { 1, 2, 3 }.Select(i => run.Label(War + "/MainCompetition/roles/everyrole" + i + "/rolename")));
+            Assert.Null(run.Find(War + "/MainCompetition/roles/everyrole4"));
             Assert.Equal("num_02_002", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 2nd
             run.Click(War + "/ButtonRankCom");
             Assert.True(run.Shown(War + "/MainRanking") && !run.Shown(War + "/MainCompetition"));
@@ -63,7 +63,7 @@ public class WarTests
         using (var run = new StartRun(SeedWar))
         {
             OpenWar(run);
-            run.Click(War + "/MainCompetition/node/everyrole1");
+            run.Click(War + "/MainCompetition/roles/everyrole1");
             Assert.True(run.Shown("UIContainer/popForForma(Clone)"));
             Assert.EndsWith(" Bob", run.Label("popForForma(Clone)/detail"));
             run.Click("popForForma(Clone)/sureBtn");
