@@ -31,6 +31,8 @@ namespace GameHost
             "tagert1/Point", "tagert2/Point", "tagert3/Point", "tagert4/Point", "tagert5/Point",   // battle dragons' stand points
             "TradeMovePoing1", "TradeMovePoing2",   // the way a sent trade dino walks off the map
             "AdBox:AdManager,BoxCollider" };   // the tappable ad object (watch an ad for diamonds)
+        /// <summary>Scene objects that hold only the scripts listed (the prefab's whole make-up): no blank parts are made up for them.</summary>
+        static readonly string[] Plain = { "AdBox" };
         static readonly object[][] Scenes = {
             new object[] { 0, "LoginScene", null },
             new object[] { 1, "loading", new string[0] },
@@ -43,7 +45,7 @@ namespace GameHost
             new object[] { 7, "equipment", new[] { "equipment:EquipController" } },
             new object[] { 8, "Army", new[] { "Army:ArmyController" } },
             new object[] { 9, "talent", new[] { "talent:talentCS" } },
-            new object[] { 10, "WorldFriendScene", World },
+            new object[] { 10, "WorldFriendScene", World.Where(o => !o.StartsWith("AdBox")).ToArray() },   // the ad is the own town's
             new object[] { 11, "store", new[] { "store:Store_SceneCs" } },
             new object[] { 12, "package", new[] { "package:Package_SceneCs" } },
             new object[] { 13, "livelife", new[] { "livelife:LiveCLoad" } },
@@ -73,7 +75,6 @@ namespace GameHost
             Server = new GameServer(data);
             Server.Start();
             EngineHost.DataPath = data;
-            EngineHost.StreamingAssetsPath = Path.Combine(data, "assets");
             EngineHost.PersistentDataPath = persistentDataPath ?? Path.Combine(Path.GetTempPath(), "game-host");
             Directory.CreateDirectory(EngineHost.PersistentDataPath);
             EngineHost.MapHost(LoginHost, "127.0.0.1:" + Server.HttpPort);
@@ -163,10 +164,11 @@ namespace GameHost
                 if (regOrLogin != null) Rewire(regOrLogin, f, "login");
             foreach (string f in new[] { "reg_name_input", "reg_passwd_input", "reg_passwd_input1", "reg_email_input", "StartRegBtn", "Select_Login_Btn" })
                 if (regOrLogin != null) Rewire(regOrLogin, f, "register");
-            // The title window is saved hidden (it opens once the version check is done). The server list is saved
-            // shown (its Start must run before a list is built) with its three item templates hidden.
+            // The title window is saved hidden (it opens once the version check is done), and so is the server list
+            // (BtnServer opens it), with its three item templates hidden.
             Component loginServer = Get(uiMgr, "mainLoginServer") as Component;
             if (login != null) login.gameObject.SetActive(false);
+            if (loginServer != null) loginServer.gameObject.SetActive(false);
             foreach (string item in new[] { "serverItems1", "serverItems2", "serverItems3" })
             {
                 Component c = loginServer != null ? Get(loginServer, item) as Component : null;
@@ -226,7 +228,7 @@ namespace GameHost
                 string[] parts = spec.Split(':');
                 string[] path = parts[0].Split('/');
                 GameObject go = roots.FirstOrDefault(r => r.name == path[0]);
-                if (go == null) (go = Root(path[0], roots, true)).layer = layer;
+                if (go == null) (go = Root(path[0], roots, !Plain.Contains(path[0]))).layer = layer;
                 for (int i = 1; i < path.Length; i++)
                 {
                     Transform t = go.transform.Cast<Transform>().FirstOrDefault(c => c.name == path[i]);
@@ -353,20 +355,42 @@ namespace GameHost
         }
 
         /// <summary>
-        /// Finds an object by its full path, else by a path suffix or its name; active objects first. Null when
-        /// nothing matches or the match is not unique (the reason is in error).
+        /// Finds an object by its full path, else by a path suffix or its name; active objects first. A part
+        /// "name#n" picks the nth (from 1, in screen order) of the objects the path up to there names, and the
+        /// rest of the path is found under it. Null when nothing matches or the match is not unique (the reason is in error).
         /// </summary>
         public static GameObject Find(string path, out string error)
         {
             error = null;
             path = path.Trim().Trim('/');
             List<GameObject> all = SceneObjects().ToList();
-            List<GameObject> hits = all.Where(g => PathOf(g) == path).ToList();
-            if (hits.Count == 0) hits = all.Where(g => PathOf(g).EndsWith("/" + path)).ToList();
-            if (hits.Count > 1 && hits.Any(g => g.activeInHierarchy)) hits = hits.Where(g => g.activeInHierarchy).ToList();
+            int mark = path.IndexOf('#'), n;
+            if (mark > 0)
+            {
+                int end = path.IndexOf('/', mark);
+                if (end < 0) end = path.Length;
+                List<GameObject> some = Matches(all, path.Substring(0, mark));
+                if (!int.TryParse(path.Substring(mark + 1, end - mark - 1), out n) || n < 1 || n > some.Count)
+                {
+                    error = "no object " + path + " (" + some.Count + " named so)";
+                    return null;
+                }
+                all = new List<GameObject>();
+                Collect(some[n - 1].transform, all);
+                path = PathOf(some[n - 1]) + path.Substring(end);
+            }
+            List<GameObject> hits = Matches(all, path);
             if (hits.Count == 1) return hits[0];
             error = hits.Count == 0 ? "no object " + path : "ambiguous " + path + ": " + string.Join(", ", hits.Take(5).Select(PathOf));
             return null;
+        }
+
+        static List<GameObject> Matches(List<GameObject> all, string path)
+        {
+            List<GameObject> hits = all.Where(g => PathOf(g) == path).ToList();
+            if (hits.Count == 0) hits = all.Where(g => PathOf(g).EndsWith("/" + path)).ToList();
+            if (hits.Count > 1 && hits.Any(g => g.activeInHierarchy)) hits = hits.Where(g => g.activeInHierarchy).ToList();
+            return hits;
         }
 
         public static GameObject Find(string path) { string e; return Find(path, out e); }

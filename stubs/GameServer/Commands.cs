@@ -148,14 +148,24 @@ namespace GameServerStandIn
             string[] need = steps != null && steps.ContainsKey("Battle_lvl_exp") ? steps["Battle_lvl_exp"].Split(',') : new string[0];
             while (r.Level <= need.Length && r.Pvpexp >= int.Parse(need[r.Level - 1])) { r.Pvpexp -= int.Parse(need[r.Level - 1]); r.Level++; }
         }
-        List<object> Fight(Role r, object head, bool stage)
+        /// <summary>A role's battle dinos (battleorder > 0) as fighters [index, code, hp, maxMp, attack], numbered 1..n (sign 1) or -1..-n (sign -1).</summary>
+        static List<int[]> Side(Role r, int sign)
+        {
+            return r.BattleDragons.Where(d => (int)d["battleorder"] > 0).Select((d, i) => new[] { sign * (i + 1), (int)d["battledragoncode"], (int)d["totalhp"], 100, (int)d["totalcommonat"] }).ToList();
+        }
+        /// <summary>A battle of the role's side (or ours) against the named role's battle dinos, or the first battleDragonConfig dino when no role is named.</summary>
+        List<object> Fight(Role r, object head, bool stage, Role foe = null, List<int[]> ours = null)
         {
             // FightManager.Parse layout: [head, [[index, code, hp, maxMp, attack]…] (index>0 ours, <0 enemy), [cmds], star, gift, extra]
             // extra: stage battles null (or [friendUcode, friendName]); PvP-style [[enemyIndex, maxLife]…] (read by survival).
-            var team = r.BattleDragons.Where(d => (int)d["battleorder"] > 0).Select((d, i) => new[] { i + 1, (int)d["battledragoncode"], (int)d["totalhp"], 100, (int)d["totalcommonat"] }).ToList();
-            var enemy = Codes("battleDragonConfig").DefaultIfEmpty(1).First();
-            var row = Row("battleDragonConfig", enemy);
-            team.Add(new[] { -1, enemy, (int)Num(row, "life", 500), 100, (int)Num(row, "commoms_fight", 50) });
+            var team = ours ?? Side(r, 1);
+            if (foe != null) team.AddRange(Side(foe, -1));
+            else
+            {
+                var enemy = Codes("battleDragonConfig").DefaultIfEmpty(1).First();
+                var row = Row("battleDragonConfig", enemy);
+                team.Add(new[] { -1, enemy, (int)Num(row, "life", 500), 100, (int)Num(row, "commoms_fight", 50) });
+            }
             int star;
             var cmds = Script(team, out star);
             var gift = O("gold", 100, "count", 0, "pvp_exp", 10, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A());
@@ -243,17 +253,19 @@ namespace GameServerStandIn
                     if (St.RoleByName(c.S("rolename")) != null) throw new ServerError(2004);
                     var made = St.RoleOfUser(c.S("userId"));
                     if (made == null) { made = St.CreateRole(c.S("userId"), c.S("rolename"), c.I("roletype", 1)); St.SetMainTask(made, GameState.FirstGuideTask); }
+                    made.LoginDates.Add(DateTime.Now.ToString("yyyy-MM-dd"));
                     return LoginArray(made);
                 },
                 ["loginGame"] = c =>
                 {
                     var r = St.RoleOfUser(c.S("userId"));
                     if (r == null) throw new ServerError(2005);
+                    r.LoginDates.Add(DateTime.Now.ToString("yyyy-MM-dd"));
                     return LoginArray(r);
                 },
                 ["randomname"] = c => "Player" + St.NewId(),
                 ["storeUpgrade"] = c => { Pay(c.Me, c.S("currencytype") == "0" ? 1000 : 0, c.S("currencytype") == "1" ? 10 : 0); return LoginArray(c.Me); },
-                ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + ",0",
+                ["getExploreNum"] = c => c.Me.Explore + "/" + c.Me.ExploreMax + "," + c.Me.ExploreLeft,
                 // Energy refill for 200 diamonds (taken from the unstable ones first, as the client counts); 1: no buys left, 2: too few diamonds.
                 ["buyExplorenum"] = c =>
                 {
@@ -264,13 +276,13 @@ namespace GameServerStandIn
                     r.BuyExploreLeft--; r.Explore = r.ExploreMax;
                     return r.Explore;
                 },
-                ["getOnlineMessage"] = c => A(O("time", c.Me.OnlineWait, "step", c.Me.OnlineStep)),
+                ["getOnlineMessage"] = c => A(O("time", Math.Max(0, c.Me.OnlineSince + c.Me.OnlineWait - GameState.Now), "step", c.Me.OnlineStep)),
                 ["getRoleExp"] = c => A(O("level", c.Me.Level, "exp", c.Me.Pvpexp, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond, "explorenum", c.Me.Explore, "gold", c.Me.Gold)),
                 ["getRoleMessage"] = c =>
                 {
                     var t = St.RoleByName(c.S("rolename")) ?? St.RoleByUcode(c.S("ucode")) ?? c.Me;
                     long occupied = c.Me.Bully == t.Ucode ? Math.Min(86400, GameState.Now - c.Me.BullySince) : 0;   // the occupier's hold on the asker
-                    return O("rolename", t.RoleName, "ucode", t.Ucode, "level", t.Level, "fighting", 100, "medal", A(), "ranking", St.Roles.IndexOf(t) + 1,
+                    return O("rolename", t.RoleName, "ucode", t.Ucode, "level", t.Level, "fighting", 100, "medal", L(t.Medals.Select(m => m["medal"])), "ranking", St.Roles.IndexOf(t) + 1,
                         "roletype", t.RoleType, "position", 0, "route", 0, "isfriend", c.Me.Friends.ContainsKey(t.Ucode) ? 1 : 0, "lastOccupySecs", occupied,
                         "remainOccupySecs", c.Me.Bully == t.Ucode ? 86400 - occupied : 0, "lostMoney", 0, "occupyLevel", c.Me.Bully == t.Ucode ? c.Me.Level : 0, "isrobbed", 0);
                 },
@@ -472,9 +484,14 @@ namespace GameServerStandIn
                 ["destoryDragon"] = c =>
                 {
                     string id = c.S("dragonid");
-                    if (c.S("type") == "1") c.Me.EconDragons.RemoveAll(d => "" + d["econdragonid"] == id);
-                    else c.Me.BattleDragons.RemoveAll(d => "" + d["battledragonid"] == id);
-                    return A(c.S("type") == "1" ? "1" : "2", id);
+                    bool econ = c.S("type") == "1";
+                    var d = Find(econ ? c.Me.EconDragons : c.Me.BattleDragons, econ ? "econdragonid" : "battledragonid", id);
+                    (econ ? c.Me.EconDragons : c.Me.BattleDragons).Remove(d);
+                    // the DNA its config promises (dnaprice), of the kind of its quality (C, B, A, S: DNA kinds 0..3)
+                    var row = econ ? Row("tradeDragonConfig", d["econdragoncode"]) : Row("battleDragonConfig", d["battledragoncode"]);
+                    string q; if (row == null || !row.TryGetValue(econ ? "Quality" : "quality", out q)) q = "C";
+                    c.Me.Dna[Math.Max(0, "CBAS".IndexOf(q.ToUpper()))] += (int)Num(row, "dnaprice", 0);
+                    return A(econ ? "1" : "2", id);
                 },
                 // ---- friends ----
                 ["showFriend"] = c => FriendList(c.Me),
@@ -492,8 +509,9 @@ namespace GameServerStandIn
                 {
                     var f = St.RoleByUcode(c.S("frienducode"));
                     if (f == null) throw new ServerError(4000);
-                    c.Me.Friends[f.Ucode] = c.S("invade", "1"); f.Friends[c.Me.Ucode] = c.S("invade", "1");
-                    return St.Friend(c.Me, f, c.Me.Friends[f.Ucode]);
+                    if (c.S("invade", "1") == "0") c.Me.Friends.Remove(f.Ucode);   // a refusal removes the request
+                    else { c.Me.Friends[f.Ucode] = c.S("invade", "1"); f.Friends[c.Me.Ucode] = c.S("invade", "1"); }
+                    return St.Friend(c.Me, f, c.S("invade", "1"));
                 },
                 ["deletefriend"] = c =>
                 {
@@ -658,10 +676,10 @@ namespace GameServerStandIn
                 ["getInstancesOfChapter"] = c => L(c.Me.Instances.Where(i => "" + i["chaptercode"] == c.S("chaptercode"))),
                 ["discoverInfo"] = c =>
                 {
-                    Find(c.Me.Instances, "instanceid", c.S("instanceid"));
+                    var inst = Find(c.Me.Instances, "instanceid", c.S("instanceid"));
                     if (c.Me.Explore <= 0) throw new ServerError(3004);
                     c.Me.Explore--;
-                    return Fight(c.Me, Codes("guanConfig").DefaultIfEmpty(1).First(), true);
+                    return Fight(c.Me, inst["instancecode"], true);   // the stage asked for (its guanConfig code)
                 },
                 ["discoverBattle"] = c =>
                 {
@@ -678,12 +696,47 @@ namespace GameServerStandIn
                     return f;
                 },
                 ["guideBattle"] = c => { var f = Fight(c.Me, c.I("guancode", 1), false); if ((int)f[3] > 0) Won(c.Me, (Dictionary<string, object>)f[4]); return f; },
-                ["pvpBattle"] = c => Fight(c.Me, 1, false),
-                ["pvpWithUser"] = c => Fight(c.Me, 1, false),
-                ["occupyUser"] = c => { var f = Fight(c.Me, 1, false); f[0] = (int)f[3] > 0 ? "W" : "F"; return f; },
-                ["revenge"] = c => Fight(c.Me, 1, false),
-                ["surviveFight"] = c => Fight(c.Me, 1, false),
-                ["rodTarget"] = c => { c.Me.Gold += 50; return A(50, Fight(c.Me, 1, false)); },
+                ["pvpBattle"] = c => Fight(c.Me, 1, false, St.RoleByUcode(c.S("enemyucode"))),
+                ["pvpWithUser"] = c => Fight(c.Me, 1, false, St.RoleByUcode(c.S("enemyucode"))),
+                // a won occupation: the enemy is occupied by the role from now
+                ["occupyUser"] = c =>
+                {
+                    var foe = St.RoleByUcode(c.S("enemyucode"));
+                    var f = Fight(c.Me, 1, false, foe);
+                    f[0] = (int)f[3] > 0 ? "W" : "F";
+                    if ((int)f[3] > 0 && foe != null) { foe.Bully = c.Me.Ucode; foe.BullySince = GameState.Now; foe.ShareTaken = false; }
+                    return f;
+                },
+                // against the role the territory report (logCode) names
+                ["revenge"] = c =>
+                {
+                    var log = c.Me.FieldLogs.FirstOrDefault(l => "" + l["logCode"] == c.S("logCode"));
+                    return Fight(c.Me, 1, false, log == null ? null : St.RoleByUcode("" + log["enemyucode"]));
+                },
+                // our side: the survive team in its order (battleOrder > 0) with the life each has left, which the fight then leaves it;
+                // a won fight passes the next stage
+                ["surviveFight"] = c =>
+                {
+                    var team = c.Me.SurviveTeam.Where(t => (int)t["battleOrder"] > 0).ToList();
+                    var f = Fight(c.Me, 1, false, null, team.Select(t => new[] { (int)t["battleOrder"], (int)t["battledragoncode"], (int)t["dragonLife"], 100,
+                        (int)Find(c.Me.BattleDragons, "battledragonid", "" + t["battledragonid"])["totalcommonat"] }).ToList());
+                    foreach (List<object> cmd in (List<object>)f[2])
+                    {
+                        var hit = (List<object>)((List<object>)cmd[7])[0];
+                        var t = team.FirstOrDefault(x => (int)x["battleOrder"] == (int)hit[0]);
+                        if (t != null) t["dragonLife"] = hit[1];
+                    }
+                    if ((int)f[3] > 0) c.Me.SurviveStep++;
+                    return f;
+                },
+                // the gold is paid only for a won rob, after the fight (0 for a lost one)
+                ["rodTarget"] = c =>
+                {
+                    var f = Fight(c.Me, 1, false, St.RoleByUcode(c.S("tarUcode")));
+                    int gold = (int)f[3] > 0 ? 50 : 0;
+                    c.Me.Gold += gold;
+                    return A(gold, f);
+                },
                 ["sweepFight"] = c =>
                 {
                     var inst = Find(c.Me.Instances, "instancecode", c.S("instancecode"));
@@ -696,13 +749,15 @@ namespace GameServerStandIn
                 ["getGift"] = c => A(3, O("gold", 100, "count", 0, "pvp_exp", 0, "DNA", "", "econDragonList", A(), "battleDragonList", A(), "equipList", A())),
                 ["getDragonCode"] = c => { var o = St.RoleByUcode(c.S("ucode")); return o == null || o.BattleDragons.Count == 0 ? (object)"-1" : L(o.BattleDragons.Take(5).Select(d => d["battledragoncode"])); },
                 ["getPvpCdTime"] = c => 0,
-                ["getPvpGift"] = c => { c.Me.PvpGiftState = -c.Me.PvpGiftState; return "1"; },
-                ["getPVPList"] = c => PvpList(c),
+                ["getPvpGift"] = c => { c.Me.PvpGiftState = -c.Me.PvpGiftState; Gift(c.Me, c.S("code")); return "1"; },
+                // the asker first (the client takes entry 0 as the player), then the others in rank order
+                ["getPVPList"] = c => L(((List<object>)PvpList(c)).OrderBy(r => (string)((Dictionary<string, object>)r)["ucode"] != c.Me.Ucode)),
                 ["rank"] = c => PvpList(c),
                 ["strategy"] = c => PvpList(c),
+                // the territory targets: the role's friends (a won occupation visits the target's home as a friend's, PopPvpUp.cs:211-213)
                 ["getNeedChallRoles"] = c =>
                 {
-                    var l = St.Roles.Where(r => r != c.Me && !c.Me.Friends.ContainsKey(r.Ucode)).Select(r => O("enemyucode", r.Ucode, "rolename", r.RoleName, "level", r.Level,
+                    var l = St.Roles.Where(r => r != c.Me && c.Me.Friends.ContainsKey(r.Ucode) && c.Me.Friends[r.Ucode] == "1").Select(r => O("enemyucode", r.Ucode, "rolename", r.RoleName, "level", r.Level,
                         "power", 100 * r.BattleDragons.Count, "roletype", r.RoleType, "maxget", r.Gold / 10)).ToList();
                     return l.Count == 0 ? (object)Null : L(l);
                 },
@@ -734,7 +789,14 @@ namespace GameServerStandIn
                 ["getDnaandbookData"] = c => A(string.Join(",", c.Me.BottleTypes), string.Join(",", c.Me.BottleNums), string.Join(",", c.Me.Dna), string.Join(",", c.Me.BookStates), c.Me.FillsToday),
                 // charge (gold) and fillin (diamonds) fill every bottle: [1, 12 types, 12 amounts, gold/diamond change], [0] when short.
                 ["charge"] = c => c.Me.Gold < DnaChargeGold ? A(0) : Bottles(c.Me, DnaChargeGold, 0),
-                ["fillin"] = c => c.Me.Diamond < DnaFillDiamond ? A(0) : Bottles(c.Me, 0, DnaFillDiamond),
+                // fillin counts down the fills left today; 10086 when none are left.
+                ["fillin"] = c =>
+                {
+                    if (c.Me.FillsToday <= 0) return A(10086);
+                    if (c.Me.Diamond < DnaFillDiamond) return A(0);
+                    c.Me.FillsToday--;
+                    return Bottles(c.Me, 0, DnaFillDiamond);
+                },
                 ["collect"] = c =>
                 {
                     for (int i = 0; i < 12; i++) { if (c.Me.BottleTypes[i] >= 0) c.Me.Dna[c.Me.BottleTypes[i]] += c.Me.BottleNums[i]; c.Me.BottleTypes[i] = -1; c.Me.BottleNums[i] = 0; }
@@ -788,6 +850,7 @@ namespace GameServerStandIn
                     var reset = c.Me.Props.FirstOrDefault(p => (int)p["propcode"] == 173 && (int)p["count"] > 0);
                     if (reset == null) throw new ServerError(3000);
                     reset["count"] = (int)reset["count"] - 1;
+                    if ((int)reset["count"] == 0) c.Me.Props.Remove(reset);
                     c.Me.TalentPoints = 0; c.Me.TalentItems.Clear();
                     return O("usepoint", 0);
                 },
@@ -866,18 +929,27 @@ namespace GameServerStandIn
                     if (c.Me.Active.ContainsKey(k)) { c.Me.Active[k] = (int)c.Me.Active[k] + 1; c.Me.Active["role_active_num"] = (int)c.Me.Active["role_active_num"] + 10; }
                     return c.Me.Active;
                 },
-                ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; c.Me.Gold += 100; return c.Me.Active; },
+                ["receiveBox"] = c => { c.Me.Active["box_" + c.S("box")] = 1; Gift(c.Me, 999 + c.I("box")); return c.Me.Active; },   // chests 1..5 hold gifts 1000..1004
                 ["signin"] = c => { c.Me.IsSign = 0; return ++c.Me.SignTime; },
                 ["downsigningift"] = c => { c.Me.SignGifts += (c.Me.SignGifts == "" ? "" : ",") + c.S("daytype"); return O("daytype", c.I("daytype")); },
-                ["completeOnline"] = c => { c.Me.OnlineStep++; c.Me.OnlineWait = 300; c.Me.Gold += 100; var l = Codes("giftConfig"); return l.Count == 0 ? (object)"none" : l[0]; },
-                // each tier of the activity: claimable (1) until claimed (-1), with its gift code
-                ["getActivityByUcode"] = c => L(Tiers(c.S("id")).Select((g, i) => O("index", i + 1, "status", c.Me.ActivityClaims.Contains(c.S("id") + ":" + (i + 1)) ? -1 : 1, "giftCode", g))),
+                // the asked step's gift (the step-th giftConfig row) is credited; the next step's wait begins
+                ["completeOnline"] = c =>
+                {
+                    var l = Codes("giftConfig");
+                    int step = c.I("step");
+                    if (step < 1 || step > l.Count) return "none";
+                    c.Me.OnlineStep = step + 1; c.Me.OnlineWait = 300; c.Me.OnlineSince = GameState.Now;
+                    return Gift(c.Me, l[step - 1]);
+                },
+                // each tier of the activity: claimed (-1), claimable once the role has logged in on the days it asks (1), else 0; with its gift code
+                ["getActivityByUcode"] = c => L(Tiers(c.S("id")).Select((g, i) => O("index", i + 1, "status", c.Me.ActivityClaims.Contains(c.S("id") + ":" + (i + 1)) ? -1
+                    : c.Me.LoginDates.Count >= Goals(c.S("id"))[i] ? 1 : 0, "giftCode", g))),
                 ["recevieActivityGift"] = c =>
                 {
                     var tiers = Tiers(c.S("id"));
                     int index = c.I("index");
-                    if (index < 1 || index > tiers.Count || !c.Me.ActivityClaims.Add(c.S("id") + ":" + index)) throw new ServerError(3005);
-                    c.Me.Gold += (int)Num(Row("giftConfig", tiers[index - 1]), "gold", 0);
+                    if (index < 1 || index > tiers.Count || c.Me.LoginDates.Count < Goals(c.S("id"))[index - 1] || !c.Me.ActivityClaims.Add(c.S("id") + ":" + index)) throw new ServerError(3005);
+                    Gift(c.Me, tiers[index - 1]);
                     return O("index", index, "code", tiers[index - 1]);
                 },
                 // ---- seven-day event ----
@@ -891,14 +963,14 @@ namespace GameServerStandIn
                     var t = SevenTargets(c.Me, day).ElementAtOrDefault(order - 1);
                     if (t == null || t[0] != 1 || t[1] != 0) return "none";
                     t[1] = 1;
-                    return SevenGift(c.Me, 8400 + 8 * (day - 1) + order);
+                    return Gift(c.Me, 8400 + 8 * (day - 1) + order);
                 },
                 ["getLoginGift"] = c => SevenClaim(c.Me, c.Me.SevenLogin, c.I("dayNum"), 8407),
                 ["getChargeGift"] = c => SevenClaim(c.Me, c.Me.SevenCharge, c.I("dayNum"), 8400),
                 // ---- survival ----
                 ["getSurvive"] = c => A(L(c.Me.BattleDragons.Where(d => !c.Me.SurviveTeam.Any(t => "" + t["battledragonid"] == "" + d["battledragonid"]))
                     .Select(d => O("battledragonid", d["battledragonid"], "battledragoncode", d["battledragoncode"], "strategy", d["strategy"]))), L(c.Me.SurviveTeam), c.Me.SurviveStep),
-                ["getSurviveFightGift"] = c => { var l = Codes("giftConfig"); return l.Count == 0 ? 1 : l[0]; },
+                ["getSurviveFightGift"] = c => Gift(c.Me, SurviveGifts[Math.Max(0, Math.Min(c.Me.SurviveStep, SurviveGifts.Length) - 1)]),
                 ["giftCodes"] = c => "none",
                 // the chosen dinos join the team at full life, in the order given
                 ["addSurviveDragons"] = c =>
@@ -929,6 +1001,15 @@ namespace GameServerStandIn
             };
         }
 
+        /// <summary>The gift (giftConfig) of each survive stage passed, 1.. (later stages: the last).</summary>
+        static readonly int[] SurviveGifts = { 1000, 1001, 1002, 1003, 1004 };
+
+        /// <summary>The login days each tier of an activity asks (its logindays, one a tier).</summary>
+        List<int> Goals(string id)
+        {
+            return ((string)St.Activities.First(x => "" + x["code"] == id)["logindays"]).Split(',').Select(int.Parse).ToList();
+        }
+
         /// <summary>The gift codes of an activity's tiers (its rewordcode "giftCode|langKey,…").</summary>
         List<int> Tiers(string id)
         {
@@ -952,12 +1033,31 @@ namespace GameServerStandIn
         {
             if (status == null || day < 1 || day > status.Length || status[day - 1] != 1) return "none";
             status[day - 1] = 2;
-            return SevenGift(r, first + 8 * (day - 1));
+            return Gift(r, first + 8 * (day - 1));
         }
-        object SevenGift(Role r, int code)
+        /// <summary>A giftConfig gift goes to the role: gold, diamonds, experience, and its items (props), dragons, trade dragons and equips ("code:num" each); answers the code.</summary>
+        object Gift(Role r, object code)
         {
-            r.Gold += (int)Num(Row("giftConfig", code), "gold", 0);
-            r.Diamond += (int)Num(Row("giftConfig", code), "Diamond", 0);
+            var g = Row("giftConfig", code);
+            r.Gold += (int)Num(g, "gold", 0); r.Diamond += (int)Num(g, "Diamond", 0); r.Undiamond += (int)Num(g, "UnDiamond", 0);
+            r.Pvpexp += (int)Num(g, "pvp_exp", 0); r.Pveexp += (int)Num(g, "pve_exp", 0);
+            foreach (var kind in new[] { "items", "dragons", "edragons", "equips" })
+            {
+                string list; if (g == null || !g.TryGetValue(kind, out list)) continue;
+                foreach (var part in list.Split(new[] { ',', '|' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(':')))
+                {
+                    int id = int.Parse(part[0]), num = part.Length > 1 ? int.Parse(part[1]) : 1;
+                    if (kind == "items")
+                    {
+                        // props stack on the role's prop of the same code
+                        var p = r.Props.FirstOrDefault(x => (int)x["propcode"] == id);
+                        if (p == null) r.Props.Add(p = St.Prop(r, id, 0));
+                        p["count"] = (int)p["count"] + num;
+                    }
+                    else for (int i = 0; i < num; i++)
+                        if (kind == "dragons") r.BattleDragons.Add(St.BattleDragon(r, id, 0)); else if (kind == "edragons") r.EconDragons.Add(St.EconDragon(r, id)); else r.Equips.Add(St.Equip(r, id));
+                }
+            }
             return code;
         }
 

@@ -69,7 +69,8 @@ public class UICamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Types text into the UIInput on a GameObject: selects it, then sets its value (cut to characterLimit).
+    /// Types text into the UIInput on a GameObject: selects it, sets its value (cut to characterLimit), then ends
+    /// typing as NGUI does when the keyboard closes: the input is deselected (OnSelect(false)).
     /// Returns false if the object has no UIInput or is unreachable.
     /// </summary>
     public static bool Type(GameObject go, string text)
@@ -80,6 +81,7 @@ public class UICamera : MonoBehaviour
         text = text ?? "";
         if (input.characterLimit > 0 && text.Length > input.characterLimit) text = text.Substring(0, input.characterLimit);
         input.value = text;
+        selectedObject = null;
         return true;
     }
 }
@@ -167,7 +169,6 @@ public class EventDelegate
         Add(list, del, oneShot);
         return del;
     }
-    public static void Add(List<EventDelegate> list, EventDelegate del) { Add(list, del, del.oneShot); }
     public static void Add(List<EventDelegate> list, EventDelegate del, bool oneShot)
     {
         foreach (EventDelegate d in list) if (d != null && d.Equals(del)) return;
@@ -208,7 +209,7 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+    public enum Trigger { OnClick, OnPress, OnRelease }
 
     public GameObject target;
     public string functionName;
@@ -236,7 +237,4 @@ public class UIButtonMessage : MonoBehaviour
 }
 
 /// <summary>Button that swaps sprites by state; the look is not modelled, only the type exists.</summary>
-public class UIImageButton : MonoBehaviour
-{
-    public UISprite target;
-}
+public class UIImageButton : MonoBehaviour { }

@@ -5,7 +5,8 @@
 // A line holding '/' or ':' declares a child of the prefab: "path/to/Child: ScriptA, ScriptB" (path from the root, the
 // scripts it carries; the word "inactive" among them: saved hidden); "path: Script.field = path1, path2" sets an inspector
 // field of that script to the objects at those paths (a GameObject, the field's component on them, or a list/array of them;
-// "null": the field stays empty; a Color is written "r g b a", a Vector2 "x y"); an empty path is the root.
+// "null": the field stays empty; a Color is written "r g b a", a Vector2 "x y", a named record (an atlas's UISpriteData) by
+// its name); an empty path is the root.
 // A field or property of number, bool, enum or string type takes the literal after '=' ("path: UILabel.text = 0/5",
 // "path: FactoryItem.rule_idx = 1"); with no script named, the GameObject's own member ("path: layer = 14", the layer of the
 // object and of the objects under it, as a UI prefab's are saved).
@@ -42,7 +43,6 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, (byte[])null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             m_Url = url;
@@ -104,11 +104,8 @@ namespace UnityEngine
             return p;
         }
 
-        public string url { get { return m_Url; } }
         public bool isDone { get { return m_Done; } }
         public float progress { get { return m_Done ? 1f : 0f; } }
-        public float uploadProgress { get { return m_Done ? 1f : 0f; } }
-        public int bytesDownloaded { get { return m_Done ? m_Bytes.Length : 0; } }
         public string error { get { return m_Done ? m_Error : null; } }
         public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
         public string text
@@ -130,12 +127,10 @@ namespace UnityEngine
                 return m_Bundle ?? (m_Bundle = AssetBundle.FromPlaceholder(text, Path.GetFileNameWithoutExtension(new Uri(m_Url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri(m_Url).AbsolutePath : m_Url)));
             }
         }
-        public void LoadImageIntoTexture(Texture2D tex) { }
         public void Dispose() { }
 
         public static string EscapeURL(string s) { return s == null ? null : Uri.EscapeDataString(s).Replace("%20", "+"); }
         public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace("+", " ")); }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
     }
 
     public sealed class AssetBundle : Object
@@ -236,6 +231,7 @@ namespace UnityEngine
                 {
                     if (et == typeof(Color)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f)); continue; }
                     if (et == typeof(Vector2)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Vector2(n[0], n[1])); continue; }
+                    if (!typeof(Object).IsAssignableFrom(et) && et.GetField("name") != null) { object o = Activator.CreateInstance(et); et.GetField("name").SetValue(o, path.Trim()); values.Add(o); continue; }
                     GameObject g = ChildAt(root, path);
                     values.Add(et == typeof(GameObject) ? (object)g : g.GetComponent(et));
                 }
@@ -249,7 +245,7 @@ namespace UnityEngine
                     && !values.Any(o => (o is Component ? ((Component)o).gameObject : o as GameObject) == blank)) blank.DestroyNow();
             }
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
-            if (c is GameObject && name == "layer") foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.layer = (int)v;   // its objects' layer too
+            if (c is GameObject && name == "layer") foreach (Transform t in go.GetComponentsInChildren(typeof(Transform), true)) t.gameObject.layer = (int)v;   // its objects' layer too
         }
         static Object MakeAsset(Type t, string n)
         {
@@ -257,7 +253,6 @@ namespace UnityEngine
             o.name = n;
             return o;
         }
-        public Object Load(string assetName) { return Load(assetName, typeof(Object)); }
         public Object Load(string assetName, Type type)
         {
             if (type == null || type == typeof(Object) || type == typeof(GameObject) || type.IsInstanceOfType(mainAsset))
@@ -276,9 +271,6 @@ namespace UnityEngine
             m_Loaded.Add(o);
             return o;
         }
-        public T LoadAsset<T>(string assetName) where T : Object { return Load(assetName, typeof(T)) as T; }
-        public Object LoadAsset(string assetName, Type type) { return Load(assetName, type); }
-        public bool Contains(string n) { return true; }
         /// <summary>Unload(true) also destroys the assets loaded from the bundle (clones made from them stay).</summary>
         public void Unload(bool unloadAllLoadedObjects)
         {

@@ -6,25 +6,15 @@ using Xunit;
 // City and building jobs C1–C8, run as the start program runs the game (StartRun).
 public class CityTests
 {
-    const string Login = "UIContainer/Login_UI(Clone)";
-
     internal static void SeedCarl(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("carl", md5, "carl@example.com", "device-carl");
-        s.State.CreateRole(a.UserId, "Carl", 1);
+        StartRun.Account(s, "carl", "Carl");
     }
 
     /// <summary>Logs in as carl and waits for the main screen.</summary>
     internal static void EnterWorld(StartRun run)
     {
-        run.ToLoginScreen();
-        run.Click(Login + "/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "carl");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
+        run.LogIn("carl");
         run.Wait(1f);
     }
 
@@ -53,7 +43,7 @@ public class CityTests
     [Fact] public void C7_warehouse_shows_its_stock_and_capacity() { StartRun.Fresh(typeof(CityTests), nameof(C7)); }
     static void C7()
     {
-        using (var run = new StartRun(s => { SeedCarl(s); s.State.RoleByName("Carl").Products.Add(GameServerStandIn.Commands.O("productid", 1, "productcode", 1, "currentvolume", 7)); }))
+        using (var run = new StartRun(s => { SeedCarl(s); s.State.RoleByName("Carl").Products[0]["currentvolume"] = 7; }))
         {
             EnterWorld(run);
             run.Click("build_8");
@@ -116,7 +106,7 @@ public class CityTests
     [Fact] public void C6_a_full_warehouse_keeps_the_goods_in_the_factory() { StartRun.Fresh(typeof(CityTests), nameof(C6Full)); }
     static void C6Full()
     {
-        using (var run = new StartRun(s => { SeedProducing(s, 0); s.State.RoleByName("Carl").Products.Add(GameServerStandIn.Commands.O("productid", 3, "productcode", 3, "currentvolume", 95)); }))
+        using (var run = new StartRun(s => { SeedProducing(s, 0); s.State.RoleByName("Carl").Products[2]["currentvolume"] = 95; }))
         {
             EnterWorld(run);
             run.Click("build_2");

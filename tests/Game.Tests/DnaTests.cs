@@ -62,6 +62,20 @@ public class DnaTests
             Assert.Equal("1,200", run.Label(Book + "/DnaTransformCs/dna/dna4"));
             Assert.Equal("700", run.Label(Book + "/DnaTransformCs/dna/dna3"));
             Assert.Equal(new[] { 1200, 700, 164, 10, 0, 0, 0, 0 }, r.Dna);
+
+            // a fill with diamonds counts down today's fills; once the server has none left it refuses (10086)
+            run.Click(Book + "/tabs/collect");
+            run.Click(Book + "/DnaCollectCs/fillinBtn");
+            Assert.True(run.Until(() => run.Shown(Book + "/DnaCollectCs/bottles/bottle12")));
+            Assert.Equal(9, r.FillsToday);
+            Assert.Equal("Single pop (5250) 9 Single pop (5251)", run.Label("popForForma(Clone)/detail"));
+            run.Click("popForForma(Clone)/sureBtn");
+            r.FillsToday = 0;   // used up elsewhere
+            int diamonds = r.Diamond;
+            run.Click(Book + "/DnaCollectCs/fillinBtn");
+            Assert.True(run.Until(() => run.Sent("fillin") == 2 && run.Shown("UIContainer/popForForma(Clone)")));
+            Assert.Equal("Tip (5245)", run.Label("popForForma(Clone)/detail"));
+            Assert.Equal(diamonds, r.Diamond);
         }
     }
 
@@ -105,8 +119,11 @@ public class DnaTests
             run.Click(Ext + "/sel1");
             Assert.True(run.Shown(Book + "/dinoextract/everydino"));
             Assert.Equal("Guard", run.Label("everydino/icon2/Label"));
+            Assert.True(run.Shown("everydino/icon1/IconSprite/dino_70_r") && run.Shown("everydino/icon8/IconSprite/dino_107_r"), "no preview dinos");
             run.Click("everydino/icon2");
             Assert.False(run.Shown(Book + "/dinoextract/everydino"));
+            Assert.True(run.Until(() => run.Shown(Ext + "/sel1/tex/dino_61_r")), "the chosen dino is not in its slot");
+            Assert.True(run.Until(() => (run.Find(Book + "/dinoextract/handset/dragSprite/Icon")?.GetComponent<UISprite>().spriteName ?? "").StartsWith("dino_"), 5f), "the drawing shows no dino");
             Assert.Equal("3,400", run.Label(Ext + "/singleMoney"));
             run.Click(Ext + "/singleBtn");
             Assert.True(run.Until(() => run.Shown("UIContainer/ShowGoods(Clone)")), "the draw was not shown");
@@ -114,8 +131,10 @@ public class DnaTests
             Assert.Equal("2", q.Json["dnaType1"].ToString());
             Assert.Equal("0", q.Json["type"].ToString());
             Assert.Equal("Dino book", run.Label("ShowGoods(Clone)/back/item(Clone)/name"));
+            Assert.False(run.Shown("ShowGoods(Clone)/item"));
             Assert.Equal(1600, r.Gold);
             Assert.Equal("1,600", run.Label(Book + "/dinoextract/coin"));
+            Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
         }
     }
 

@@ -10,35 +10,29 @@ public class MainScreenTests
     // A person with an account "alice" (password "secret1") and a role "Alice" that has signed in today.
     static void SeedAlice(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("alice", md5, "alice@example.com", "device-alice");
-        var r = s.State.CreateRole(a.UserId, "Alice", 1);
+        var r = StartRun.Account(s, "alice", "Alice");
         r.Gold = 12345; r.Diamond = 678; r.IsSign = 0;
     }
 
     /// <summary>Logs in as alice and runs until the main screen is up.</summary>
     static void Enter(StartRun run)
     {
-        run.ToLoginScreen();
-        run.Click("UIContainer/Login_UI(Clone)/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "alice");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown(Main), 60f), "main screen did not open");
+        run.LogIn("alice");
         run.Wait(1f);
     }
 
     [Fact] public void B1_main_screen_shows_the_role_and_the_menu_toggles() { StartRun.Fresh(typeof(MainScreenTests), nameof(B1)); }
     static void B1()
     {
-        using (var run = new StartRun(SeedAlice))
+        // A point short of full energy, the refill clock started 100 s ago: the next point comes in 200 s.
+        using (var run = new StartRun(s => { SeedAlice(s); var r = s.State.RoleByName("Alice"); r.Explore = 29; r.ExploreSince = GameServerStandIn.GameState.Now - 100; }))
         {
             Enter(run);
             Assert.True(run.Sent("getExploreNum") > 0 && run.Sent("getRoleExp") > 0);
             Assert.Equal("12,345", run.Label(Main + "/coinLabel"));
             Assert.Equal("678", run.Label(Main + "/tokenLabel"));
-            Assert.Equal("30/30", run.Label(Main + "/exploreLabel"));
+            Assert.Equal("29/30", run.Label(Main + "/exploreLabel"));
+            Assert.Matches("00:03:[0-2][0-9]$", run.Find(Main).GetComponent<MainCs>().powerTime.text);
             Assert.Equal("1", run.Label(Main + "/levelLabel"));
             Assert.StartsWith("Time ", run.Label(Main + "/wordTime"));
             run.Click(Main + "/arrowButton2");
@@ -70,7 +64,8 @@ public class MainScreenTests
     [Fact] public void B2_energy_purchase_refused_for_too_few_diamonds() { StartRun.Fresh(typeof(MainScreenTests), nameof(B2Poor)); }
     static void B2Poor()
     {
-        using (var run = new StartRun(s => { SeedAlice(s); var r = s.State.RoleByName("Alice"); r.Explore = 0; r.Diamond = 50; }))
+        // she owns one energy item (prop code 5), used instead when the diamonds fall short
+        using (var run = new StartRun(s => { SeedAlice(s); var r = s.State.RoleByName("Alice"); r.Explore = 0; r.Diamond = 50; r.Props.Add(s.State.Prop(r, 5, 1)); }))
         {
             Enter(run);
             run.Click(Main + "/plusButton2");
@@ -82,6 +77,14 @@ public class MainScreenTests
             Assert.Equal(CacheManager.languageConfigMap["5367"].Desc, run.Find("popForForma(Clone)").GetComponent<popForForma>().detail.text);
             Assert.Equal("0/30", run.Label(Main + "/exploreLabel"));
             Assert.Equal("50", run.Label(Main + "/tokenLabel"));
+            run.Click("popForForma(Clone)/sureBtn");
+            run.Click(Main + "/plusButton2");
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)/SpecObj")));
+            Assert.EndsWith(CacheManager.languageConfigMap["5519"].Desc.Replace("$", "1"), run.Find("SpecObj").GetComponent<SpecialTip>().Tip.text);
+            run.Click("SpecObj/usebtn");
+            Assert.True(run.Until(() => run.Label(Main + "/exploreLabel") == "30/30"));
+            Assert.Empty(run.Server.State.RoleByName("Alice").Props.Where(p => (int)p["propcode"] == 5));
+            Assert.Empty(run.Errors);
         }
     }
 
@@ -141,22 +144,33 @@ public class MainScreenTests
             Assert.Equal(3, FontManager.SP.nowLanguageType);
             run.Click("popForForma(Clone)/closeBtn");
             Assert.Equal(before, FontManager.SP.nowLanguageType);
+            run.Wait(0.5f);     // the language tab stays open: the in-use language's light spins
+            Assert.Empty(run.Errors);
         }
     }
 
     [Fact] public void B6_online_reward_is_claimed_when_the_time_is_up() { StartRun.Fresh(typeof(MainScreenTests), nameof(B6)); }
     static void B6()
     {
-        using (var run = new StartRun(s => { SeedAlice(s); s.State.RoleByName("Alice").OnlineWait = 0; }))
+        using (var run = new StartRun(SeedAlice))
         {
             Enter(run);
+            var alice = run.Server.State.RoleByName("Alice");
+            alice.OnlineStep = 3; alice.OnlineSince = GameServerStandIn.GameState.Now - 298;   // step 3: 2 s of its 300 left
             run.Click(Main + "/TopLeftAnchor/OnlineRewardBtn");
             Assert.True(run.Until(() => run.Shown("RewardOnlineReward(Clone)")));
+            var get = run.Find("RewardOnlineReward(Clone)/getBtn").GetComponent<UIButton>();
+            string first = run.Label("RewardOnlineReward(Clone)/timeLabel");
+            Assert.StartsWith("00:00:0", first);
+            Assert.False(get.isEnabled);
+            Assert.True(run.Until(() => run.Label("RewardOnlineReward(Clone)/timeLabel") != first, 1.5f), "the time does not count down");
+            Assert.True(run.Until(() => get.isEnabled, 3f), "Get did not become tappable");
             run.Click("RewardOnlineReward(Clone)/getBtn");
             Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)")));
-            Assert.Equal("1", (string)run.Server.RequestsNamed("completeOnline").Single().Json["step"]);
-            Assert.Equal(2, run.Server.State.RoleByName("Alice").OnlineStep);
-            Assert.True(run.Until(() => run.Label(Main + "/coinLabel") == "12,445"));
+            Assert.Equal("3", (string)run.Server.RequestsNamed("completeOnline").Single().Json["step"]);
+            Assert.Equal(4, alice.OnlineStep);
+            Assert.True(run.Until(() => run.Label(Main + "/coinLabel") == "12,545"));   // step 3's gift (giftConfig 1001): 200 gold and 2 props 1
+            Assert.Equal(1 + 2, (int)alice.Props.Single(p => (int)p["propcode"] == 1)["count"]);   // she had one
             Assert.False(run.Shown("RewardOnlineReward(Clone)"));
         }
     }
@@ -171,6 +185,12 @@ public class MainScreenTests
             Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
             Assert.Equal(CacheManager.languageConfigMap["10261"].Desc, run.Find("popForForma(Clone)").GetComponent<popForForma>().detail.text);
             Assert.False(EngineHost.QuitRequested);
+            int language = FontManager.SP.nowLanguageType;
+            run.Click("popForForma(Clone)/closeBtn");     // Cancel keeps the language in use
+            Assert.Equal(language, FontManager.SP.nowLanguageType);
+            Assert.Equal(language, PlayerPrefs.GetInt("LanguageType"));
+            run.Key(KeyCode.Escape);
+            Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
             run.Click("popForForma(Clone)/sureBtn");
             Assert.True(EngineHost.QuitRequested);
         }
@@ -236,6 +256,11 @@ public class MainScreenTests
             Assert.Equal(1, run.Sent("getAdsWards"));
             Assert.Equal(5, run.Server.State.RoleByName("Alice").Undiamond);
             Assert.Equal(5, CacheManager.SP.userVo.Diamond_Ustable);
+            run.Wait(0.5f);
+            var shown = run.Find("ShowGoods(Clone)/back/item(Clone)").GetComponent<ShowGoodsItem>();
+            Assert.Equal("public_01_010", shown.item.transform.Find("k_5").GetComponent<UISprite>().spriteName);     // the diamond, five of them
+            Assert.Equal("*5", shown.item.transform.Find("Label_Num").GetComponent<UILabel>().text);
+            Assert.Empty(run.Errors);
         }
     }
 }

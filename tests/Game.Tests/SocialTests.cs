@@ -5,17 +5,14 @@ using Xunit;
 // Friends, mail and chat jobs I1–I13, run as the start program runs the game (StartRun).
 public class SocialTests
 {
-    const string Login = "UIContainer/Login_UI(Clone)";
     const string Main = "GameApp/UIContainer/MainUI(Clone)";
 
     // Alice (account "alice"/"secret1") with a friend Bob (whose device can join the chat); Carol is a stranger.
     static void Seed(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.Register("alice", md5, "alice@example.com", "device-alice");
-        var alice = s.State.CreateRole(a.UserId, "Alice", 1);
-        var bob = s.State.CreateRole(s.State.Register("bob", md5, "", "d-bob").UserId, "Bob", 2);
-        s.State.CreateRole(s.State.Register("carol", md5, "", "d-carol").UserId, "Carol", 3);
+        var alice = StartRun.Account(s, "alice", "Alice");
+        var bob = StartRun.Account(s, "bob", "Bob", 2);
+        StartRun.Account(s, "carol", "Carol", 3);
         alice.IsSign = 0;   // signed in today: no sign-in reward window over the main screen
         alice.Tasks.Clear();   // past the newbie tasks (main tasks 1-24 hide the chat strip)
         alice.Friends[bob.Ucode] = "1"; bob.Friends[alice.Ucode] = "1";
@@ -25,13 +22,7 @@ public class SocialTests
     static StartRun LogIn(System.Action<GameServerStandIn.GameServer> more = null)
     {
         var run = new StartRun(s => { Seed(s); if (more != null) more(s); });
-        run.ToLoginScreen();
-        run.Click(Login + "/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "alice");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown(Main), 60f), "main screen did not open");
+        run.LogIn("alice");
         run.Wait(1f);
         return run;
     }
@@ -54,6 +45,9 @@ public class SocialTests
             OpenFriends(run);
             Assert.Equal("Bob", run.Label("defScrollView/defFriendItem(Clone)_0/friends_name"));
             Assert.Null(run.Find("defScrollView/defFriendItem(Clone)_1"));
+            // one tab shows (the friend list), no row template
+            Assert.True(run.Shown(Friend + "/defWin/defScrollView"));
+            Assert.False(run.Shown("addBtnSearch") || run.Shown("reqBtnAgree") || run.Shown("blackBtnShield") || run.Shown(Friend + "/defFriendItem"));
             run.Click(Friend + "/btnClose");
             Assert.False(run.Shown(Friend));
         }
@@ -67,34 +61,49 @@ public class SocialTests
             OpenFriends(run);
             run.Click(Friend + "/BtnAdd");
             Assert.True(run.Until(() => run.Sent("searchRadomRole") > 0));
-            run.Type(Friend + "/addIpt", "Car");
-            run.Click(Friend + "/addBtnSearch");
+            run.Type(Friend + "/WinAdd/addIpt", "Car");
+            run.Click(Friend + "/WinAdd/addBtnSearch");
             Assert.True(run.Until(() => run.Sent("searchFriendByRoleName") > 0));
             Assert.Equal("Car", (string)run.Server.RequestsNamed("searchFriendByRoleName").Last().Json["rolename"]);
-            Assert.True(run.Until(() => run.Find("addScrollView/addFriendItem(Clone)_0") != null));
-            Assert.Equal("Carol", run.Label("addScrollView/addFriendItem(Clone)_0/friends_name"));
-            run.Click("addScrollView/addFriendItem(Clone)_0");
-            run.Click(Friend + "/addBtnAdd");
+            Assert.True(run.Until(() => run.Find("WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0") != null));
+            Assert.Equal("Carol", run.Label("WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0/friends_name"));
+            run.Click("WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0");
+            run.Click(Friend + "/WinAdd/BtnAddTo");
             Assert.True(run.Until(() => run.Sent("applyFriend") > 0));
             Assert.True(run.Until(() => R(run, "Carol").Friends.ContainsKey(R(run, "Alice").Ucode)));
-            Assert.Null(run.Find("addScrollView/addFriendItem(Clone)_0"));
+            Assert.Null(run.Find("WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0"));
         }
     }
 
     [Fact] public void I3_accept_a_friend_request() { StartRun.Fresh(typeof(SocialTests), nameof(I3)); }
     static void I3()
     {
-        using (var run = LogIn(s => s.State.RoleByName("Alice").Friends[s.State.RoleByName("Carol").Ucode] = "0"))
+        // Requests from Dave (refused) and Carol (accepted); the refused one does not come back when the lists are refreshed.
+        using (var run = LogIn(s =>
+        {
+            s.State.RoleByName("Alice").Friends[s.State.CreateRole(s.State.Register("dave", "x", "", "d-dave").UserId, "Dave", 1).Ucode] = "0";
+            s.State.RoleByName("Alice").Friends[s.State.RoleByName("Carol").Ucode] = "0";
+        }))
         {
             OpenFriends(run);
-            Assert.True(run.Until(() => run.Find("reqScrollView/reqFriendItem(Clone)_0") != null));
+            Assert.True(run.Until(() => run.Find("reqScrollView/reqFriendItem(Clone)_1") != null));
+            Assert.Equal("Dave", run.Label("reqScrollView/reqFriendItem(Clone)_0/friends_name"));
+            run.Click("reqScrollView/reqFriendItem(Clone)_0");
+            run.Click(Friend + "/repWin/reqBtnRefuse");
+            Assert.True(run.Until(() => run.Sent("addfriend") == 1 && run.Find("reqScrollView/reqFriendItem(Clone)_1") == null));
+            Assert.Equal("0", (string)run.Server.RequestsNamed("addfriend").Single().Json["invade"]);
             Assert.Equal("Carol", run.Label("reqScrollView/reqFriendItem(Clone)_0/friends_name"));
             run.Click("reqScrollView/reqFriendItem(Clone)_0");
-            run.Click(Friend + "/reqBtnAgree");
+            run.Click(Friend + "/repWin/reqBtnAgree");
             Assert.True(run.Until(() => R(run, "Alice").Friends[R(run, "Carol").Ucode] == "1"));
-            Assert.Equal("1", (string)run.Server.RequestsNamed("addfriend").Single().Json["invade"]);
+            Assert.Equal("1", (string)run.Server.RequestsNamed("addfriend").Last().Json["invade"]);
             Assert.True(run.Until(() => run.Find("defScrollView/defFriendItem(Clone)_1") != null));
+            int asked = run.Sent("refreshState");   // the world's 10 s poll of the request count, then the screen again
+            Assert.True(run.Until(() => run.Sent("refreshState") > asked + 1));
+            run.Click(Friend + "/btnClose");
+            OpenFriends(run);
             Assert.Null(run.Find("reqScrollView/reqFriendItem(Clone)_0"));
+            Assert.Empty(R(run, "Dave").Friends);   // nor is a request made the other way
         }
     }
 
@@ -105,7 +114,7 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnDelete");
+            run.Click(Friend + "/defWin/defBtnDelete");
             Assert.True(run.Until(() => R(run, "Alice").Friends.Count == 0));
             Assert.True(run.Until(() => run.Find("defScrollView/defFriendItem(Clone)_0") == null));
         }
@@ -118,7 +127,7 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnDelete");
+            run.Click(Friend + "/defWin/defBtnDelete");
             Assert.True(run.Until(() => run.Shown("UIContainer/popForForma(Clone)")), "no notice");
             Assert.Equal(CacheManager.languageConfigMap["10268"].Desc, run.Label("popForForma(Clone)/detail"));
             Assert.Equal(0, run.Sent("deletefriend"));
@@ -133,13 +142,13 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click(Friend + "/btnBlack");
-            run.Type(Friend + "/blackIpt", "Carol");
-            run.Click(Friend + "/blackBtnShield");
+            run.Type(Friend + "/blackWin/blackIpt", "Carol");
+            run.Click(Friend + "/blackWin/blackBtnShield");
             Assert.True(run.Until(() => run.Find("blackScrollView/blackFriendItem(Clone)_0") != null));
             Assert.Equal("Carol", run.Label("blackScrollView/blackFriendItem(Clone)_0/friends_name"));
             Assert.Equal("2", R(run, "Alice").Friends[R(run, "Carol").Ucode]);
             run.Click("blackScrollView/blackFriendItem(Clone)_0");
-            run.Click(Friend + "/blackBtnCancel");
+            run.Click(Friend + "/blackWin/blackBtnCancel");
             Assert.True(run.Until(() => run.Find("blackScrollView/blackFriendItem(Clone)_0") == null));
             Assert.False(R(run, "Alice").Friends.ContainsKey(R(run, "Carol").Ucode));
         }
@@ -152,12 +161,12 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnVisit");
+            run.Click(Friend + "/defWin/defBtnVisit");
             Assert.True(run.Until(() => run.Shown("UIContainer/FriendHomeUI(Clone)"), 60f), "friend home did not open");
             Assert.Equal("WorldFriendScene", EngineHost.LoadedLevelName);
             Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("refreshGame").Single().Json["friendcode"]);
             Assert.Equal("Bob", run.Label("FriendHomeUI(Clone)/friends_name"));
-            run.Click("FriendHomeUI(Clone)/returnBtn");
+            run.Click("FriendHomeUI(Clone)/TopLeftAnchor/ReturnBtn");
             Assert.True(run.Until(() => EngineHost.LoadedLevelName == "World2DScene" && run.Shown(Main), 60f), "did not return home");
             run.Wait(1f);
             lock (run.Errors) Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
@@ -171,7 +180,7 @@ public class SocialTests
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnLearnFrom");
+            run.Click(Friend + "/defWin/defBtnLearnFrom");
             Assert.True(run.Until(() => EngineHost.LoadedLevelName == "Battle2DScene", 60f), "no fight");
             var sent = run.Server.RequestsNamed("pvpBattle").Single().Json;
             Assert.Equal(R(run, "Bob").Ucode, (string)sent["enemyucode"]);
@@ -194,11 +203,12 @@ public class SocialTests
     [Fact] public void I7_a_lost_challenge_shows_the_lose_popup() { StartRun.Fresh(typeof(SocialTests), nameof(I7Lost)); }
     static void I7Lost()
     {
-        using (var run = LogIn(s => s.State.RoleByName("Alice").BattleDragons[0]["totalhp"] = 1))
+        // Bob's dino (99,999 HP) beats Alice's.
+        using (var run = LogIn(s => s.State.RoleByName("Bob").BattleDragons[0]["totalhp"] = 99999))
         {
             OpenFriends(run);
             run.Click("defScrollView/defFriendItem(Clone)_0");
-            run.Click(Friend + "/defBtnLearnFrom");
+            run.Click(Friend + "/defWin/defBtnLearnFrom");
             const string Pop = "UIContainer/PopPvpDown(Clone)";
             Assert.True(run.Until(() => run.Shown(Pop), 60f), "no result popup: " + string.Join("\n", run.Errors));
             Assert.False(run.Shown("UIContainer/PopPvpUp(Clone)"));
@@ -228,7 +238,8 @@ public class SocialTests
     [Fact] public void I8_player_card_from_a_mail() { StartRun.Fresh(typeof(SocialTests), nameof(I8)); }
     static void I8()
     {
-        using (var run = LogIn(MailFromBob))
+        // Bob wears a gold A1 medal (bought for ever).
+        using (var run = LogIn(s => { MailFromBob(s); s.State.RoleByName("Bob").Medals.Add(GameServerStandIn.Commands.O("duesec", 0, "price", 900, "state", 1, "medal", "A1_GOLD_Forever", "startsec", 0)); }))
         {
             OpenMail(run);
             run.Click("defMailItem1(Clone)/mail_opening");
@@ -236,6 +247,7 @@ public class SocialTests
             Assert.True(run.Until(() => run.Shown("UIContainer/FriendInfo(Clone)")), "player card did not open");
             Assert.Equal("Bob", (string)run.Server.RequestsNamed("getRoleMessage").Last().Json["rolename"]);
             Assert.Equal("Bob", run.Label("FriendInfo(Clone)/labName"));
+            Assert.Equal("zc_01_013", run.Find("UIContainer/FriendInfo(Clone)").GetComponent<FriendInfo>().medalsM.spriteName);   // Bob's gold A1 medal
         }
     }
 
@@ -245,12 +257,7 @@ public class SocialTests
         using (var run = LogIn())
         using (var bob = new ChatPeer(run, "token-bob"))
         {
-            OpenChat(run);
-            bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("anyone?") + "\"}");
-            Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "Bob's world line not shown");
-            run.Wait(0.2f);
-            const string Line = Chat + "/winWorld/worldView/worldItem1(Clone)";
-            run.Click(Line);
+            string Line = TapBobsLine(run, bob);
             run.Click(Line + "/content/infoPop/btnInfo");
             Assert.True(run.Until(() => run.Shown("UIContainer/FriendInfo(Clone)")), "player card did not open");
             Assert.Equal("Bob", (string)run.Server.RequestsNamed("getRoleMessage").Last().Json["rolename"]);
@@ -265,6 +272,7 @@ public class SocialTests
         using (var run = LogIn(MailFromBob))
         {
             OpenMail(run);
+            Assert.False(run.Shown(Mail + "/defMailItem1") || run.Shown(Mail + "/mailItemNo"));
             run.Click("defMailItem1(Clone)/mail_opening");
             Assert.Equal("Hello Alice", run.Label(Mail + "/readLabText"));
             Assert.Equal("Hi", run.Label(Mail + "/readLabHead"));
@@ -375,6 +383,18 @@ public class SocialTests
         run.Wait(0.3f);
     }
 
+    /// <summary>Opens the chat, where Bob's world line comes in; taps it (its pop-up of actions); returns the line's path.</summary>
+    static string TapBobsLine(StartRun run, ChatPeer bob)
+    {
+        OpenChat(run);
+        bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("anyone?") + "\"}");
+        Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "Bob's world line not shown");
+        run.Wait(0.2f);
+        string line = Chat + "/winWorld/worldView/worldItem1(Clone)";
+        run.Click(line);
+        return line;
+    }
+
     [Fact] public void I11_world_chat() { StartRun.Fresh(typeof(SocialTests), nameof(I11)); }
     static void I11()
     {
@@ -420,12 +440,7 @@ public class SocialTests
         using (var run = LogIn())
         using (var bob = new ChatPeer(run, "token-bob"))
         {
-            OpenChat(run);
-            bob.Send("chat.room", "{\"message\":\"" + GameServerStandIn.Commands.B64("anyone?") + "\"}");
-            Assert.True(run.Until(() => Lines(run, "worldView").Length == 1), "Bob's world line not shown");
-            run.Wait(0.2f);
-            const string Line = Chat + "/winWorld/worldView/worldItem1(Clone)";
-            run.Click(Line);
+            string Line = TapBobsLine(run, bob);
             var chat = run.Find(Line + "/content/infoPop/btnChat");
             Assert.True(run.Until(() => chat.GetComponent<BoxCollider>().enabled), "Bob not shown online");
             Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("chat.checkUser").Last().Json["userIds"]);
@@ -444,6 +459,7 @@ public class SocialTests
             bob.Send("chat.toUserName", "{\"toRoleName\":\"Alice\",\"message\":\"" + GameServerStandIn.Commands.B64("yo") + "\"}");
             Assert.True(run.Until(() => Lines(run, "personView").Length == 2), "Bob's private line not shown");
             Assert.Contains("[ff00ff]Bob:[-] yo", Lines(run, "personView"));
+            Assert.Equal("1", run.Find(Main).GetComponent<MainCs>().privateChatNum.text);   // the main screen's badge: Bob's line, not the own one
         }
     }
 

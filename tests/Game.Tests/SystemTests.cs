@@ -10,8 +10,7 @@ public class SystemTests
 
     static void SeedAlice(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        s.State.CreateRole(s.State.Register("alice", md5, "alice@example.com", "device-alice").UserId, "Alice", 1);
+        StartRun.Account(s, "alice", "Alice");
     }
 
     [Fact] public void O1_a_server_error_shows_its_message() { StartRun.Fresh(typeof(SystemTests), nameof(O1)); }
@@ -53,6 +52,11 @@ public class SystemTests
         {
             Assert.True(run.Until(() => PlayerPrefs.GetInt("IsBackgroundLoadOver") == 1, 60f));
             Assert.False(GameAppCs.SP.isLoadBackground);
+            // each queued screen was fetched from the resource server's android/ folder and saved
+            var fetched = run.Server.RequestsNamed("resource").Select(r => r.Name).ToList();
+            Assert.Contains("/res/android/popForIcons_0.unity3d", fetched);
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(run.Persistent, "popForIcons.unity3d")));
+            Assert.Empty(run.Errors);
         }
     }
 

@@ -16,21 +16,23 @@ public class TradeTests
     {
         using (var run = new StartRun(WarTests.SeedFriends))
         {
-            WarTests.LogIn(run);
+            run.LogIn("alice");
             run.Wait(1f);   // the map shows the open trade points only (WorldCs.GetPark)
             run.Click("build_17");
-            Assert.True(run.Until(() => run.Shown(FriendTrade + "/defScrollView/defFriendItem(Clone)_0")), "friend trade screen did not open");
-            Assert.Equal("Bob", run.Label(FriendTrade + "/defScrollView/defFriendItem(Clone)_0/friends_name"));
-            Assert.Equal("1", run.Label(FriendTrade + "/defScrollView/defFriendItem(Clone)_0/friends_position"));
+            Assert.True(run.Until(() => run.Shown(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0")), "friend trade screen did not open");
+            Assert.Equal("Bob", run.Label(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0/friends_name"));
+            Assert.Equal("1", run.Label(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0/friends_position"));
             Assert.True(run.Sent("refleshEconDragon") > 0 && run.Sent("radomProductPrice") > 0 && run.Sent("showFriend") > 0);
-            Assert.False(run.Shown(FriendTrade + "/btnTrade"));
-            run.Click(FriendTrade + "/defScrollView/defFriendItem(Clone)_0");
-            run.Click(FriendTrade + "/btnTrade");
+            Assert.False(run.Shown(FriendTrade + "/WinDef/BtnTrade"));
+            Assert.False(run.Shown(FriendTrade + "/WinDef/FriendItems1"));
+            run.Click(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0");
+            run.Click(FriendTrade + "/WinDef/BtnTrade");
             Assert.True(run.Until(() => run.Shown(Knapsack + "/ScrollView/UIGrid/Item1(Clone)_0")), "trade dinos did not open");
             Assert.False(run.Shown(FriendTrade));
             run.Wait(0.2f);
+            Assert.False(run.Shown(Knapsack + "/Item1"));
             run.Click(Knapsack + "/ScrollView/UIGrid/Item1(Clone)_0");
-            run.Click(Knapsack + "/child/btnSure");
+            run.Click(Knapsack + "/child/BtnYes");
             Assert.True(run.Until(() => run.Sent("bindEconLine") == 1 && run.Shown("UIContainer/TradeUI(Clone)")), "route not bound: " + string.Join("\n", run.Errors));
             var bob = run.Server.State.RoleByName("Bob");
             var bind = run.Server.RequestsNamed("bindEconLine").Single();
@@ -48,7 +50,7 @@ public class TradeTests
     /// <summary>Logs in as Alice, closes the daily sign-in and taps her trade dino on the map.</summary>
     static void TapDino(StartRun run)
     {
-        WarTests.LogIn(run);
+        run.LogIn("alice");
         Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/closeBtn"), 10f), "the sign-in window did not open");
         run.Click("RewardUI(Clone)/closeBtn");
         run.Click("dino_2_s");
@@ -117,7 +119,7 @@ public class TradeTests
             Assert.Equal(0, (int)alice.Outparkings[0]["isbusy"]);
             Assert.Equal(0, (int)alice.EconDragons[0]["dragonstate"]);
             run.Click("build_17");
-            Assert.True(run.Until(() => run.Shown(FriendTrade + "/defScrollView/defFriendItem(Clone)_0")), "the free outer point did not open the friend list");
+            Assert.True(run.Until(() => run.Shown(FriendTrade + "/WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0")), "the free outer point did not open the friend list");
             lock (run.Errors) Assert.Empty(run.Errors);
         }
     }
@@ -132,8 +134,7 @@ public class TradeTests
         ip["isbusy"] = 1; ip["econdragonid"] = d["econdragonid"];
         op["isbusy"] = 1; op["econdragonid"] = d["econdragonid"]; op["frienducode"] = b.Ucode;
         d["outparkingid"] = op["outparkingid"]; d["inparkingid"] = ip["inparkingid"]; d["dragonstate"] = state;
-        a.Products.Add(GameServerStandIn.Commands.O("productid", 1, "productcode", 1, "currentvolume", 500));
-        a.Products.Add(GameServerStandIn.Commands.O("productid", 2, "productcode", 2, "currentvolume", 300));
+        a.Products[0]["currentvolume"] = 500; a.Products[1]["currentvolume"] = 300;
     }
 
     // J4: tap the trade dino on its trip: the trip screen counts down the time left and names both players; closing it

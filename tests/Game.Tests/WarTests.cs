@@ -5,34 +5,19 @@ using Xunit;
 // War center jobs K1–K8, run as the start program runs the game (StartRun).
 public class WarTests
 {
-    const string Login = "UIContainer/Login_UI(Clone)";
-
     // "alice" (password "secret1", role "Alice") and her friend "Bob", both on the server.
     public static void SeedFriends(GameServerStandIn.GameServer s)
     {
-        string md5 = string.Concat(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.ASCII.GetBytes("secret1")).Select(b => b.ToString("X2")));
-        var a = s.State.CreateRole(s.State.Register("alice", md5, "", "device-alice").UserId, "Alice", 1);
-        var b = s.State.CreateRole(s.State.Register("bob", md5, "", "device-bob").UserId, "Bob", 2);
+        var a = StartRun.Account(s, "alice", "Alice");
+        var b = StartRun.Account(s, "bob", "Bob", 2);
         a.Gold = 50000; a.Diamond = 500;
         a.Friends[b.Ucode] = "1"; b.Friends[a.Ucode] = "1";
     }
 
-    /// <summary>Logs in as alice and runs until the main screen is up.</summary>
-    public static void LogIn(StartRun run)
-    {
-        run.ToLoginScreen();
-        run.Click(Login + "/BtnAccount");
-        run.Click("Login_Desc_UI(Clone)/ToLogin_Btn");
-        run.Type("login/login_name_input", "alice");
-        run.Type("login/login_passwd_input", "secret1");
-        run.Click("login/StartLoginBtn");
-        Assert.True(run.Until(() => run.Shown("GameApp/UIContainer/MainUI(Clone)"), 60f), "main screen did not open");
-    }
-
     const string War = "UIContainer/warMessage(Clone)";
 
-    // Alice past the guide (no main task) at level 30, so Combat and the territory tab are open; Bob her friend; Dan (level 28, no friend)
-    // a territory target. The daily sign-in is done (no reward popup).
+    // Alice past the guide (no main task) at level 30, so Combat and the territory tab are open; Bob her friend (a territory target); Dan (level 28)
+    // no friend. The daily sign-in is done (no reward popup).
     static void SeedWar(GameServerStandIn.GameServer s)
     {
         SeedFriends(s);
@@ -45,7 +30,7 @@ public class WarTests
     /// <summary>Logs in and opens the war center with MainUI's Button6.</summary>
     static void OpenWar(StartRun run)
     {
-        LogIn(run);
+        run.LogIn("alice");
         run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button6");
         Assert.True(run.Until(() => run.Shown(War)), "war center did not open: " + string.Join("\n", run.Errors));
     }
@@ -53,17 +38,19 @@ public class WarTests
     [Fact] public void K1_open_the_war_center() { StartRun.Fresh(typeof(WarTests), nameof(K1)); }
     static void K1()
     {
-        using (var run = new StartRun(SeedWar))
+        // Cyd, made before Alice, is 1st: the list still shows Alice as the player (entry 0), Cyd among the opponents.
+        using (var run = new StartRun(s => { s.State.CreateRole(s.State.Register("cyd", "x", "", "device-cyd").UserId, "Cyd", 1); SeedWar(s); }))
         {
             OpenWar(run);
             foreach (string c in new[] { "getPVPList", "getPvpCdTime", "getPvpLog", "getFieldLog", "strategy", "rank" }) Assert.Equal(1, run.Sent(c));
             Assert.Equal("5/10", run.Label(War + "/MainCompetition/explabel"));
-            Assert.Equal("Bob", run.Label(War + "/MainCompetition/node/everyrole1/rolename"));
-            Assert.Equal("num_02_001", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 1st
+            Assert.Equal(new[] { "Cyd", "Bob", "Dan" }, new[] { 1, 2, 3 }.Select(i => run.Label(War + "/MainCompetition/roles/everyrole" + i + "/rolename")));
+            Assert.Null(run.Find(War + "/MainCompetition/roles/everyrole4"));
+            Assert.Equal("num_02_002", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 2nd
             run.Click(War + "/ButtonRankCom");
             Assert.True(run.Shown(War + "/MainRanking") && !run.Shown(War + "/MainCompetition"));
             Assert.True(run.Until(() => run.Shown(War + "/MainRanking/leftUp/LUp2")));
-            Assert.Equal("Dan", run.Label(War + "/MainRanking/leftUp/LUp2/rolename"));
+            Assert.Equal("Bob", run.Label(War + "/MainRanking/leftUp/LUp2/rolename"));   // the ranking in rank order: Cyd, Alice, Bob
             run.Click(War + "/Close");
             Assert.False(run.Shown(War));
             lock (run.Errors) Assert.Empty(run.Errors);
@@ -76,7 +63,7 @@ public class WarTests
         using (var run = new StartRun(SeedWar))
         {
             OpenWar(run);
-            run.Click(War + "/MainCompetition/node/everyrole1");
+            run.Click(War + "/MainCompetition/roles/everyrole1");
             Assert.True(run.Shown("UIContainer/popForForma(Clone)"));
             Assert.EndsWith(" Bob", run.Label("popForForma(Clone)/detail"));
             run.Click("popForForma(Clone)/sureBtn");
@@ -123,6 +110,7 @@ public class WarTests
             Assert.Equal("5005", (string)gift.Json["code"]);
             Assert.Equal("*6", run.Label("ShowGoods(Clone)/back/item(Clone)/item/Label_Num"));
             Assert.Equal(-1, run.Server.State.RoleByName("Alice").PvpGiftState);
+            Assert.Equal(1 + 6, (int)run.Server.State.RoleByName("Alice").Props.Single(p => (int)p["propcode"] == 1)["count"]);   // the six shown are credited
             run.Click("reward(Clone)/close");
             Assert.True(run.Shown(War) && !run.Shown("UIContainer/reward(Clone)"));
         }
@@ -137,17 +125,29 @@ public class WarTests
             var a = s.State.RoleByName("Alice"); string bob = s.State.RoleByName("Bob").Ucode;
             a.PvpLogs.Add(GameServerStandIn.Commands.O("startdate", "2026-01-02 10:00:00", "enemyucode", bob, "enemyrname", "Bob", "result", 0, "active", 0, "rank", 2));
             a.FieldLogs.Add(GameServerStandIn.Commands.O("startdate", "2026-01-01 10:00:00", "enemyucode", bob, "enemyrname", "Bob", "result", 0, "active", 0, "times", 1, "type", "1", "logCode", "77"));
+            s.State.RoleByName("Bob").BattleDragons[0]["totalhp"] = 900;
         }))
         {
             OpenWar(run);
             run.Click(War + "/ButtonReport");
+            Assert.False(run.Shown(War + "/MainReport/report") || run.Shown(War + "/MainReport/Terri"));   // the row templates
             var arena = run.Find(War + "/MainReport/gridCompe").GetComponentsInChildren<record>();
-            var terr = run.Find(War + "/MainReport/gridCompe").GetComponentsInChildren<TerrRecord>();
             Assert.Equal("Bob", Assert.Single(arena).enemyName.text);
+            // The arena revenge fights Bob's dino as an arena fight: its popup, then back to the war center.
+            Assert.True(GameHost.StartScene.Tap(arena[0].revengeBtn));
+            Assert.True(run.Until(() => run.Sent("pvpWithUser") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no arena revenge");
+            Assert.Equal(900, FightManager.SP.Team[-1].MaxHp);
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopPvpUp(Clone)"), 60f), "no result popup");
+            run.Click("PopPvpUp(Clone)/close");
+            Assert.True(run.Until(() => run.Shown(War) && EngineHost.LoadedLevelName == "World2DScene", 60f), "war center not reopened");
+            run.Click(War + "/ButtonReport");
+            var terr = run.Find(War + "/MainReport/gridCompe").GetComponentsInChildren<TerrRecord>();
             Assert.Equal("1", Assert.Single(terr).timesLabel.text);
             Assert.True(GameHost.StartScene.Tap(terr[0].revengeBtn));
             Assert.True(run.Until(() => run.Sent("revenge") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no territory revenge");
             Assert.Equal("77", (string)run.Server.RequestsNamed("revenge")[0].Json["logCode"]);
+            Assert.Equal(900, FightManager.SP.Team[-1].MaxHp);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
         }
     }
 
@@ -162,11 +162,20 @@ public class WarTests
             string row = War + "/MainTerritory/sceneTwo/grid/rolesel0";
             Assert.True(run.Until(() => run.Shown(row)), "no targets");
             Assert.False(run.Shown(War + "/MainTerritory/sceneOne"));
-            Assert.Equal("Dan", run.Label(row + "/rolename"));      // Bob is a friend: not a target
-            Assert.Equal("900", run.Label(row + "/maxget"));
+            Assert.Equal("Bob", run.Label(row + "/rolename"));      // a friend; Dan is none: not a target
+            Assert.Null(run.Find(War + "/MainTerritory/sceneTwo/grid/rolesel1"));
+            Assert.Equal("500", run.Label(row + "/maxget"));
             run.Click(row + "/occupyBtn");
             Assert.True(run.Until(() => run.Sent("occupyUser") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle");
-            Assert.Equal(run.Server.State.RoleByName("Dan").Ucode, (string)run.Server.RequestsNamed("occupyUser")[0].Json["enemyucode"]);
+            var bob = run.Server.State.RoleByName("Bob");
+            Assert.Equal(bob.Ucode, (string)run.Server.RequestsNamed("occupyUser")[0].Json["enemyucode"]);
+            // Won: Bob is occupied, the win popup shows, and its close visits Bob's home.
+            Assert.True(run.Until(() => run.Shown("UIContainer/PopPvpUp(Clone)"), 60f), "no result popup");
+            Assert.Equal(run.Server.State.RoleByName("Alice").Ucode, bob.Bully);
+            run.Click("PopPvpUp(Clone)/close");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "WorldFriendScene" && run.Sent("refreshGame") > 0, 60f), "Bob's home not visited");
+            Assert.Equal(bob.Ucode, (string)run.Server.RequestsNamed("refreshGame").Last().Json["friendcode"]);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
         }
     }
 
@@ -205,7 +214,7 @@ public class WarTests
             a.Bully = s.State.RoleByName("Dan").Ucode; a.BullySince = GameServerStandIn.GameState.Now - 3600;
         }))
         {
-            LogIn(run);
+            run.LogIn("alice");
             Assert.True(run.Until(() => run.Find("machine/machine_01_0/worldBubble") != null), "no bubble");
             Assert.Equal(run.Server.State.RoleByName("Dan").Ucode, (string)run.Server.RequestsNamed("getDragonCode").Single().Json["ucode"]);
             int gold = CacheManager.SP.userVo.Gold;
@@ -222,11 +231,11 @@ public class WarTests
     /// <summary>Visits friend Bob (occupied by the named role) from the friend list and taps the bubble over his occupier's dinos.</summary>
     static void TapFriendBubble(StartRun run)
     {
-        LogIn(run);
+        run.LogIn("alice");
         run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/down/Button3");
         Assert.True(run.Until(() => run.Shown("defScrollView/defFriendItem(Clone)_0")), "friend list did not open");
         run.Click("defScrollView/defFriendItem(Clone)_0");
-        run.Click("FriendUI(Clone)/defBtnVisit");
+        run.Click("FriendUI(Clone)/defWin/defBtnVisit");
         Assert.True(run.Until(() => run.Find("machine/machine_01_0/friendBubble") != null, 60f), "no bubble at Bob's");
         run.Wait(1f);
         run.Click("machine/machine_01_0/friendBubble");
@@ -253,20 +262,27 @@ public class WarTests
     [Fact] public void K8_rob_a_friend_occupied_by_another() { StartRun.Fresh(typeof(WarTests), nameof(K8Rob)); }
     static void K8Rob()
     {
-        using (var run = new StartRun(BobOccupiedBy("Dan")))
+        // Bob's strong dino wins: the rob pays nothing, and its return goes back to Bob's home.
+        using (var run = new StartRun(s => { BobOccupiedBy("Dan")(s); s.State.RoleByName("Bob").BattleDragons[0]["totalhp"] = 99999; }))
         {
             TapFriendBubble(run);
             Assert.True(run.Until(() => run.Sent("rodTarget") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle: " + EngineHost.LoadedLevelName + run.Sent("rodTarget") + string.Join("\n", run.Errors));
             Assert.Equal(4f, FightManager.SP.PvpBattleValue.x);
-            Assert.Equal(50, warReportData.SP.RobRewardMoney);
+            Assert.Equal(0, warReportData.SP.RobRewardMoney);
+            Assert.Equal(50000, run.Server.State.RoleByName("Alice").Gold);
+            Assert.True(run.Until(() => run.Shown("BattleOverUI(Clone)/Panel/Fail/failReturnButton"), 60f), "no result screen");
+            run.Click("BattleOverUI(Clone)/Panel/Fail/failReturnButton");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "WorldFriendScene" && run.Sent("refreshGame") > 1, 60f), "not back at Bob's");
+            run.Wait(2f);
+            lock (run.Errors) Assert.True(run.Errors.All(e => e.Contains("prompt")), string.Join("\n", run.Errors));
         }
     }
 
-    // K6: with no one but friends to occupy, the search says so (key 5252) and the search page stays.
+    // K6: with no friend to occupy, the search says so (key 5252) and the search page stays.
     [Fact] public void K6_no_territory_targets() { StartRun.Fresh(typeof(WarTests), nameof(K6None)); }
     static void K6None()
     {
-        using (var run = new StartRun(s => { SeedWar(s); s.State.Roles.Remove(s.State.RoleByName("Dan")); }))
+        using (var run = new StartRun(s => { SeedWar(s); s.State.RoleByName("Alice").Friends.Clear(); }))
         {
             OpenWar(run);
             run.Click(War + "/ButtonTerritory");
