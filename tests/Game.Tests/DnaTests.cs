@@ -130,7 +130,7 @@ public class DnaTests
             var q = run.Server.RequestsNamed("lotteryDnaBook").Single();
             Assert.Equal("2", q.Json["dnaType1"].ToString());
             Assert.Equal("0", q.Json["type"].ToString());
-            Assert.Equal("Dino book", run.Label("ShowGoods(Clone)/back/item(Clone)/name"));
+            Assert.Contains(run.Label("ShowGoods(Clone)/back/item(Clone)/name"), CacheManager.identifyConfigMap.Values.Select(b => b.name));   // a drawn book
             Assert.False(run.Shown("ShowGoods(Clone)/item"));
             Assert.Equal(1600, r.Gold);
             Assert.Equal("1,600", run.Label(Book + "/dinoextract/coin"));

@@ -23,14 +23,18 @@ public class GuideTests
     static bool HandShown() { return NewbieGuideManager.Instance.transform.Find("Hand").gameObject.activeSelf; }
     static string Bubble(StartRun run) { return run.Label("NewbieGuideDesc(Clone)/Left/Label_left"); }
 
-    // A new role's main task is guide 1: the task window opens on entry, the hand points at its close button; closing it
-    // starts guide 1 (the see-through hatchery and the guide's text); tapping the hatchery makes it whole, the task window
-    // opens again with its claim button lit; claiming it sends taskComplete and the server moves the main line to guide 2.
-    [Fact] public void N1_a_new_role_follows_the_first_guide_to_its_claim() { StartRun.Fresh(typeof(GuideTests), nameof(N1)); }
+    // From the intro story's skip, a new role's main task is guide 1: the task window opens on entry, the hand points at its
+    // close button; closing it starts guide 1 (the see-through hatchery and the guide's text); tapping the hatchery makes it
+    // whole, the task window opens again with its claim button lit; claiming it sends taskComplete and the server moves the
+    // main line to guide 2. Guides 2–8 follow by their hands, each claimed, with their guide battles (5000–5006).
+    [Fact] public void N1_a_new_role_follows_the_guides_1_to_8() { StartRun.Fresh(typeof(GuideTests), nameof(N1)); }
     static void N1()
     {
+        const string Bar = "MainUI(Clone)/BottomRightAnchor/downBtns", Won = "BattleOverUI(Clone)/Panel/Win/retButton";
         using (var run = new StartRun())
         {
+            Assert.True(run.Until(() => run.Shown("Story/Gobtn")), "the story did not end");
+            run.Click("Story/Gobtn");
             NewRole(run);
             Assert.True(run.Until(() => run.Shown("UIContainer/TaskUI(Clone)")), "no task window");
             Assert.Equal("Tutorial 1", run.Label("TaskUI(Clone)/mainTask/MMissionTitle"));
@@ -54,6 +58,71 @@ public class GuideTests
             Assert.Equal(14, (int)main["taskcode"]);
             Assert.False(NewbieGuideManager.Instance.isGuide);
             Assert.True(run.Errors.Count == 0, string.Join("\n", run.Errors));
+
+            run.Click("TaskUI(Clone)/CloseBtn");   // 2: the hatchery, the first DNA category, its book, the hatch, the lab's close
+            Tap(run, 6, "build_10");
+            Tap(run, 7, "DNABook(Clone)/DnaDinosCs/cat0");
+            Tap(run, 7, "DnaDinosSubItemCs(Clone)_0");
+            Tap(run, 9, "DnaDinosSubCs/btns/do1");
+            Tap(run, 10, "DinoPop(Clone)/Incubation");
+            Tap(run, 12, "DNABook(Clone)/CloseButton");
+            Claim(run, 14);
+            run.Click("TaskUI(Clone)/CloseBtn");   // 3: the army's arrange button, the hatched dino onto the first free place
+            Tap(run, 1, Bar + "/right/Button7");
+            Tap(run, 2, "Army(Clone)/Dragon/Btns/arrangeBtn");
+            Tap(run, 3, "dragon" + CacheManager.SP.worldVo.pkgdragonDataMap.Values.Single(d => d.battledragoncode == 231).battledragonid);
+            Tap(run, 4, "Formation/Pos2");
+            Tap(run, 5, "FormationUI(Clone)/TopLeftArea/Area/RefreshBtn");
+            Claim(run, 15);
+            run.Click("TaskUI(Clone)/CloseBtn");   // 4: the see-through trade centre's battle
+            Tap(run, 1, "build_12_x");
+            Tap(run, 2, Won);
+            Claim(run, 16);
+            run.Click("TaskUI(Clone)/CloseBtn");   // 5: the gear on the weapon slot, the see-through tech centre's battle
+            Tap(run, 1, Bar + "/right/Button7");
+            Tap(run, 2, "Dragon/bottomContainer/epq_1");
+            Tap(run, 3, "Equip/Scroll View/UIGrid/item_0");
+            Tap(run, 4, "Equip_Info/Btn_Equip");
+            Tap(run, 5, "Equip/eqpCloseBtn");
+            Tap(run, 6, "Dragon/Btns/armyCloseBtn");
+            Tap(run, 7, "build_11");
+            Tap(run, 8, Won);
+            Claim(run, 17);
+            run.Click("TaskUI(Clone)/CloseBtn");   // 6: a mount from the tech centre's shop onto the mount slot (unlocked), the warehouse's battle
+            Tap(run, 1, "build_11");
+            Tap(run, 2, "EquipBuy(Clone)/refreshBtn");
+            Tap(run, 3, "threePage_1/item1", () => !run.Shown("EquipBuy(Clone)/rayBar"));   // once the new offers swept in
+            Tap(run, 4, "EquipPop(Clone)/btn_buy");
+            Tap(run, 5, "EquipPop(Clone)/btn_Close");
+            Tap(run, 6, "EquipBuy(Clone)/closeBtn");
+            Tap(run, 7, Bar + "/right/Button7");
+            Tap(run, 8, "Dragon/bottomContainer/epq_0");
+            Tap(run, 8, "popForForma(Clone)/sureBtn");
+            Tap(run, 8, "Dragon/bottomContainer/epq_0", () => !run.Shown("epq_0/Lock"));
+            Tap(run, 9, "Equip/Scroll View/UIGrid/item_0");
+            Tap(run, 10, "Equip_Info/Btn_Equip");
+            Tap(run, 11, "Equip/eqpCloseBtn");
+            Tap(run, 12, "Dragon/Btns/armyCloseBtn");
+            Tap(run, 13, "build_8");
+            Tap(run, 14, Won);
+            Claim(run, 18);
+            run.Click("TaskUI(Clone)/CloseBtn");   // 7: the friends window (no Adam on this server to add), closed
+            Tap(run, 1, Bar + "/down/Button3");
+            Tap(run, 2, "FriendUI(Clone)/BtnAdd");
+            Tap(run, 2, "FriendUI(Clone)/btnClose");
+            Claim(run, 19);
+            run.Click("TaskUI(Clone)/CloseBtn");   // 8: the see-through factories one after another, each with its battle
+            Tap(run, 1, "build_2");
+            Tap(run, 2, Won);
+            Tap(run, 3, "build_15");
+            Tap(run, 7, Won);
+            Tap(run, 8, "build_13");
+            Tap(run, 9, Won);
+            Tap(run, 10, "build_14");
+            Tap(run, 11, Won);
+            Claim(run, 20);
+            Assert.Equal(new[] { "5000", "5001", "5002", "5003", "5004", "5005", "5006" }, run.Server.RequestsNamed("guideBattle").Select(q => q.Json["guancode"].ToString()));
+            Assert.Empty(CityTests.Exceptions(run));
         }
     }
 

@@ -167,8 +167,14 @@ public class StartupTests
         {
             Assert.True(run.Until(() => run.Find(Login) != null && run.Find(Login).transform.localScale.x < 0.5f));
             run.Wait(4f);
-            Assert.True(run.Shown("Story/detail") || run.Shown("Story/detailEn"));
+            Assert.True(run.Shown("Story/pare/detail") || run.Shown("Story/pare/detailEn"));
             Assert.False(run.Shown("Story/Gobtn"));
+            Assert.True(run.Until(() => run.Shown("Story/Gobtn")), "the story did not end");
+            Assert.Equal("done", PlayerPrefs.GetString("chapterBefore"));
+            run.Click("Story/Gobtn");
+            Assert.Equal(1f, run.Find(Login).transform.localScale.x);
+            Assert.True(GameAppCs.SP.CameraFor3D.enabled && GameAppCs.SP.NGUICamera.enabled);
+            Assert.Null(run.Find("Story/pare"));
         }
     }
 
