@@ -166,6 +166,7 @@ public class SocialTests
             Assert.Equal("WorldFriendScene", EngineHost.LoadedLevelName);
             Assert.Equal(R(run, "Bob").Ucode, (string)run.Server.RequestsNamed("refreshGame").Single().Json["friendcode"]);
             Assert.Equal("Bob", run.Label("FriendHomeUI(Clone)/friends_name"));
+            run.Wait(1f);   // his town's buildings are all up
             run.Click("FriendHomeUI(Clone)/TopLeftAnchor/ReturnBtn");
             Assert.True(run.Until(() => EngineHost.LoadedLevelName == "World2DScene" && run.Shown(Main), 60f), "did not return home");
             run.Wait(1f);
