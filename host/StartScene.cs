@@ -191,6 +191,7 @@ namespace GameHost
                     GameObject g = o is Component ? ((Component)o).gameObject : o as GameObject;
                     if (g != null) g.SetActive(false);
                 }
+                Rewire(acam, "Gobtn", "back");   // the skip button goes with the story's background
                 // The story's own animation: the shown text (under pare) fades in over 10 s; its end calls setEnd (the skip button).
                 foreach (string text in new[] { "detail", "detailEn" })
                 {

@@ -168,10 +168,10 @@ public class StartupTests
             Assert.True(run.Until(() => run.Find(Login) != null && run.Find(Login).transform.localScale.x < 0.5f));
             run.Wait(4f);
             Assert.True(run.Shown("Story/pare/detail") || run.Shown("Story/pare/detailEn"));
-            Assert.False(run.Shown("Story/Gobtn"));
-            Assert.True(run.Until(() => run.Shown("Story/Gobtn")), "the story did not end");
+            Assert.False(run.Shown("Story/back/Gobtn"));
+            Assert.True(run.Until(() => run.Shown("Story/back/Gobtn")), "the story did not end");
             Assert.Equal("done", PlayerPrefs.GetString("chapterBefore"));
-            run.Click("Story/Gobtn");
+            run.Click("Story/back/Gobtn");
             Assert.Equal(1f, run.Find(Login).transform.localScale.x);
             Assert.True(GameAppCs.SP.CameraFor3D.enabled && GameAppCs.SP.NGUICamera.enabled);
             Assert.Null(run.Find("Story/pare"));
@@ -183,8 +183,8 @@ public class StartupTests
         using (var run = new StartRun(s => PlayerPrefs.SetString("chapterBefore", "done")))
         {
             run.Wait(3.5f);
-            Assert.True(run.Shown("Story/Gobtn"));
-            run.Click("Story/Gobtn");
+            Assert.True(run.Shown("Story/back/Gobtn"));
+            run.Click("Story/back/Gobtn");
             Assert.Null(run.Find("Story/back"));
             Assert.Equal(1f, run.Find(Login).transform.localScale.x);
         }
