@@ -74,7 +74,7 @@ public class CityTests
             EnterWorld(run);
             run.Click("build_2");
             Assert.True(run.Until(() => run.Shown("UIContainer/FactoryAccu(Clone)")));
-            Assert.StartsWith("00:09:", run.Label("FactoryAccu(Clone)/timeLabel"));   // the countdown
+            Assert.Matches("^00:(09:..|10:00)$", run.Label("FactoryAccu(Clone)/timeLabel"));   // the countdown from the 600 s left
             run.Click("FactoryAccu(Clone)/accuBtn");
             Assert.True(run.Until(() => run.Shown("UIContainer/FactoryConsumptionUI(Clone)")));
             Assert.EndsWith("5", run.Label("FactoryConsumptionUI(Clone)/labCount"));   // the cost the server asked
