@@ -502,7 +502,8 @@ namespace GameServerStandIn
                 {
                     var f = St.RoleByUcode(c.S("frienducode"));
                     if (f == null) throw new ServerError(4000);
-                    if (!f.Friends.ContainsKey(c.Me.Ucode)) f.Friends[c.Me.Ucode] = "0";
+                    if (f == St.Adam) c.Me.Friends[f.Ucode] = f.Friends[c.Me.Ucode] = "1";   // the resident role takes a request at once
+                    else if (!f.Friends.ContainsKey(c.Me.Ucode)) f.Friends[c.Me.Ucode] = "0";
                     return f.Ucode;
                 },
                 ["addfriend"] = c =>

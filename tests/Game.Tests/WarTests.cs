@@ -38,19 +38,19 @@ public class WarTests
     [Fact] public void K1_open_the_war_center() { StartRun.Fresh(typeof(WarTests), nameof(K1)); }
     static void K1()
     {
-        // Cyd, made before Alice, is 1st: the list still shows Alice as the player (entry 0), Cyd among the opponents.
+        // Cyd, made before Alice, ranks above her (after the server's resident Adam): the list still shows Alice as the player (entry 0), Cyd among the opponents.
         using (var run = new StartRun(s => { s.State.CreateRole(s.State.Register("cyd", "x", "", "device-cyd").UserId, "Cyd", 1); SeedWar(s); }))
         {
             OpenWar(run);
             foreach (string c in new[] { "getPVPList", "getPvpCdTime", "getPvpLog", "getFieldLog", "strategy", "rank" }) Assert.Equal(1, run.Sent(c));
             Assert.Equal("5/10", run.Label(War + "/MainCompetition/explabel"));
-            Assert.Equal(new[] { "Cyd", "Bob", "Dan" }, new[] { 1, 2, 3 }.Select(i => run.Label(War + "/MainCompetition/roles/everyrole" + i + "/rolename")));
-            Assert.Null(run.Find(War + "/MainCompetition/roles/everyrole4"));
-            Assert.Equal("num_02_002", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 2nd
+            Assert.Equal(new[] { "Adam", "Cyd", "Bob", "Dan" }, new[] { 1, 2, 3, 4 }.Select(i => run.Label(War + "/MainCompetition/roles/everyrole" + i + "/rolename")));
+            Assert.Null(run.Find(War + "/MainCompetition/roles/everyrole5"));
+            Assert.Equal("num_02_003", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 3rd
             run.Click(War + "/ButtonRankCom");
             Assert.True(run.Shown(War + "/MainRanking") && !run.Shown(War + "/MainCompetition"));
             Assert.True(run.Until(() => run.Shown(War + "/MainRanking/leftUp/LUp2")));
-            Assert.Equal("Bob", run.Label(War + "/MainRanking/leftUp/LUp2/rolename"));   // the ranking in rank order: Cyd, Alice, Bob
+            Assert.Equal("Alice", run.Label(War + "/MainRanking/leftUp/LUp2/rolename"));   // the ranking in rank order: Adam, Cyd, Alice
             run.Click(War + "/Close");
             Assert.False(run.Shown(War));
             lock (run.Errors) Assert.Empty(run.Errors);
@@ -63,7 +63,7 @@ public class WarTests
         using (var run = new StartRun(SeedWar))
         {
             OpenWar(run);
-            run.Click(War + "/MainCompetition/roles/everyrole1");
+            run.Click(War + "/MainCompetition/roles/everyrole2");   // after Adam
             Assert.True(run.Shown("UIContainer/popForForma(Clone)"));
             Assert.EndsWith(" Bob", run.Label("popForForma(Clone)/detail"));
             run.Click("popForForma(Clone)/sureBtn");
