@@ -139,11 +139,16 @@ namespace GameServerStandIn
             if (r.Diamond < diamond) throw new ServerError(3002);
             r.Gold -= gold; r.Diamond -= diamond;
         }
-        /// <summary>A won battle's gift goes to the role: gold and battle experience, a level for each roleConfig step reached.</summary>
+        /// <summary>A won battle's gift goes to the role: gold and battle experience, with its level-ups.</summary>
         void Won(Role r, Dictionary<string, object> gift)
         {
             r.Gold += (int)gift["gold"];
             r.Pvpexp += (int)gift["pvp_exp"];
+            LevelUp(r);
+        }
+        /// <summary>A level for each roleConfig step the role's battle experience reaches.</summary>
+        void LevelUp(Role r)
+        {
             var steps = Row("roleConfig", 1);
             string[] need = steps != null && steps.ContainsKey("Battle_lvl_exp") ? steps["Battle_lvl_exp"].Split(',') : new string[0];
             while (r.Level <= need.Length && r.Pvpexp >= int.Parse(need[r.Level - 1])) { r.Pvpexp -= int.Parse(need[r.Level - 1]); r.Level++; }
@@ -911,7 +916,7 @@ namespace GameServerStandIn
                 ["taskComplete"] = c =>
                 {
                     var t = Find(c.Me.Tasks, "taskcode", c.S("taskcode"));
-                    c.Me.Gold += (int)Num(Row("giftConfig", (int)Num(Row("taskConfig", t["taskcode"]), "gift_code", 1)), "gold", 0);
+                    Gift(c.Me, (int)Num(Row("taskConfig", t["taskcode"]), "gift_code", 1));
                     if ((int)t["type"] == 0 && Row("taskConfig", (int)t["taskcode"] + 1) != null) St.SetMainTask(c.Me, (int)t["taskcode"] + 1);   // the main line goes on
                     else if ((int)t["type"] == 0) t["process"] = "0"; else c.Me.Tasks.Remove(t);
                     return L(c.Me.Tasks);
@@ -1036,12 +1041,13 @@ namespace GameServerStandIn
             status[day - 1] = 2;
             return Gift(r, first + 8 * (day - 1));
         }
-        /// <summary>A giftConfig gift goes to the role: gold, diamonds, experience, and its items (props), dragons, trade dragons and equips ("code:num" each); answers the code.</summary>
+        /// <summary>A giftConfig gift goes to the role: gold, diamonds, experience (with its level-ups), and its items (props), dragons, trade dragons and equips ("code:num" each); answers the code.</summary>
         object Gift(Role r, object code)
         {
             var g = Row("giftConfig", code);
             r.Gold += (int)Num(g, "gold", 0); r.Diamond += (int)Num(g, "Diamond", 0); r.Undiamond += (int)Num(g, "UnDiamond", 0);
             r.Pvpexp += (int)Num(g, "pvp_exp", 0); r.Pveexp += (int)Num(g, "pve_exp", 0);
+            LevelUp(r);
             foreach (var kind in new[] { "items", "dragons", "edragons", "equips" })
             {
                 string list; if (g == null || !g.TryGetValue(kind, out list)) continue;
