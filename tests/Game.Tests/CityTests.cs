@@ -29,7 +29,7 @@ public class CityTests
             Assert.Equal(1, run.Sent("showBulid"));
             Assert.True(run.Shown("FactoryUI(Clone)/Stars/star1"));   // star 1 of 3
             Assert.False(run.Shown("FactoryUI(Clone)/Stars/star2"));
-            run.Click("FactoryItem1/btnProduction");
+            run.Click("FactoryItem1/BtnProduction");
             Assert.True(run.Until(() => run.Sent("startProduct") == 1 && run.Shown("UIContainer/FactoryConfirm(Clone)")));
             Assert.False(run.Shown("UIContainer/FactoryUI(Clone)"));
             var start = run.Server.RequestsNamed("startProduct").Single();
