@@ -26,8 +26,10 @@ public class GuideTests
     // From the intro story's skip, a new role's main task is guide 1: the task window opens on entry, the hand points at its
     // close button; closing it starts guide 1 (the see-through hatchery and the guide's text); tapping the hatchery makes it
     // whole, the task window opens again with its claim button lit; claiming it sends taskComplete and the server moves the
-    // main line to guide 2. Guides 2–8 follow by their hands, each claimed, with their guide battles (5000–5006).
-    [Fact] public void N1_a_new_role_follows_the_guides_1_to_8() { StartRun.Fresh(typeof(GuideTests), nameof(N1)); }
+    // main line to guide 2. Guides 2–16 follow in order by their hands, each claimed, with their guide battles (5000–5006),
+    // guide 11's stage battle and guide 16's arena battle; the friend is the server's resident Adam; the tasks of guides
+    // 11–15 give the levels 5, 7, 10, 14 and 20 the next guides wait for.
+    [Fact] public void N1_a_new_role_follows_the_guides_1_to_16() { StartRun.Fresh(typeof(GuideTests), nameof(N1)); }
     static void N1()
     {
         const string Bar = "MainUI(Clone)/BottomRightAnchor/downBtns", Won = "BattleOverUI(Clone)/Panel/Win/retButton";
@@ -106,15 +108,21 @@ public class GuideTests
             Tap(run, 13, "build_8");
             Tap(run, 14, Won);
             Claim(run, 18);
-            run.Click("TaskUI(Clone)/CloseBtn");   // 7: the friends window (no Adam on this server to add), closed
+            run.Click("TaskUI(Clone)/CloseBtn");   // 7: the friends window's add tab finds Adam: the request, which he takes at once
             Tap(run, 1, Bar + "/down/Button3");
             Tap(run, 2, "FriendUI(Clone)/BtnAdd");
-            Tap(run, 2, "FriendUI(Clone)/btnClose");
+            Tap(run, 3, "WinAdd/ScrollView/UIGrid/FriendItems1(Clone)_0");
+            Tap(run, 4, "FriendUI(Clone)/WinAdd/BtnAddTo");
+            Tap(run, 5, "FriendUI(Clone)/btnClose");
             Claim(run, 19);
-            run.Click("TaskUI(Clone)/CloseBtn");   // 8: the see-through factories one after another, each with its battle
+            Assert.Equal("1", run.Server.State.RoleByName("Newt").Friends[run.Server.State.Adam.Ucode]);
+            run.Click("TaskUI(Clone)/CloseBtn");   // 8: the see-through factories one after another, each with its battle; the first one's production
             Tap(run, 1, "build_2");
             Tap(run, 2, Won);
-            Tap(run, 3, "build_15");
+            Tap(run, 3, "build_2");
+            Tap(run, 4, "FactoryUI(Clone)/Goods/FactoryItem1/BtnProduction");
+            Tap(run, 5, "FactoryConfirm(Clone)/okBtn");
+            Tap(run, 6, "build_15");
             Tap(run, 7, Won);
             Tap(run, 8, "build_13");
             Tap(run, 9, Won);
@@ -122,6 +130,71 @@ public class GuideTests
             Tap(run, 11, Won);
             Claim(run, 20);
             Assert.Equal(new[] { "5000", "5001", "5002", "5003", "5004", "5005", "5006" }, run.Server.RequestsNamed("guideBattle").Select(q => q.Json["guancode"].ToString()));
+            Begin(run, 9);   // the role has a trade dino: done
+            Claim(run, 21);
+            Begin(run, 10);  // trade: the factory's goods, Adam's route, the trip, its income at Adam's
+            Tap(run, 1, "build_2/BubbleGoods(Clone)");
+            Tap(run, 2, "build_17");
+            Tap(run, 3, "WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0");
+            Tap(run, 4, "FriendTradeUI(Clone)/WinDef/BtnTrade");
+            Tap(run, 5, "TradeKnapsackUI(Clone)/ScrollView/UIGrid/Item1(Clone)_0");
+            Tap(run, 6, "TradeKnapsackUI(Clone)/child/BtnYes");
+            Tap(run, 7, "StorageGoods1(Clone)_0/btnMy");
+            Tap(run, 8, "TradeUI(Clone)/BackUp/BtnAdd");
+            Tap(run, 9, "TradeUI(Clone)/BackUp/BtnDeparture");
+            Assert.True(run.Until(() => run.Shown("dino_2_s/BubbleTime(Clone)")), "no trip");
+            var dino = run.Server.State.RoleByName("Newt").EconDragons[0];
+            dino["startsec"] = (long)dino["startsec"] - (int)dino["waitsec"];   // the trip's minute passes
+            Tap(run, 10, "dino_2_s/BubbleMoney(Clone)");
+            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "WorldFriendScene"), "Adam's home did not open");
+            Tap(run, 11, "dino_2_s/BubbleMoney(Clone)");
+            Tap(run, 12, "TradeRouteUI(Clone)/dino_close");
+            Tap(run, 13, "FriendHomeUI(Clone)/TopLeftAnchor/ReturnBtn");
+            Claim(run, 22);
+            Assert.Equal(1, run.Sent("dragonCollectCoin"));
+            Begin(run, 11);  // exploration
+            Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/right/Button5");
+            Tap(run, 2, "Map2dCs/Chapter1");
+            Tap(run, 3, "SelectGkCs(Clone)/Level1");
+            Tap(run, 4, "SelectGkDescCs(Clone)/aButton");
+            Tap(run, 7, "BattleOverUI(Clone)/Panel/Win/retButton");
+            Claim(run, 23, 5);
+            foreach (int id in new[] { 12, 13 })   // talents: a battle talent point, saved
+            {
+                Begin(run, id);
+                Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/down/skillBtn");
+                Tap(run, id == 12 ? 2 : 14, "geniusTree(Clone)/TabbattBtn");
+                Tap(run, id == 12 ? 3 : 15, id == 12 ? "geniusTree(Clone)/views/battle/leveItem" : "geniusTree(Clone)/views/battle/test3/leveItem001");
+                Tap(run, id == 12 ? 4 : 16, "popForForma(Clone)/sureBtn");
+                Tap(run, id == 12 ? 5 : 17, "geniusTree(Clone)/save");
+                Tap(run, id == 12 ? 6 : 18, "geniusTree(Clone)/close");
+                if (id == 12) Tap(run, 6, "MainUI(Clone)/BottomRightAnchor/downBtns/right/Button8", () => NewbieGuideManager.Instance.stepID == 3);   // the hand on the task button
+                Claim(run, id + 12, id == 12 ? 7 : 10);
+            }
+            Begin(run, 14); // the DNA lab: collect
+            Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/down/DNABtn");
+            Tap(run, 2, "DNABook(Clone)/tabs/collect");
+            Tap(run, 3, "DNABook(Clone)/DnaCollectCs/collectBtn");
+            Tap(run, 40, "DNABook(Clone)/DnaCollectCs/tipPop/close");
+            Tap(run, 4, "DNABook(Clone)/CloseButton");
+            Claim(run, 26, 14);
+            Begin(run, 0);  // level 14 starts no guide by itself: the task window once more
+            run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button8");
+            Begin(run, 15); // the DNA lab: convert
+            Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/down/DNABtn");
+            Tap(run, 2, "DNABook(Clone)/tabs/convert");
+            Tap(run, 3, "DNABook(Clone)/DnaTransformCs/convert1");
+            Tap(run, 4, "DNABook(Clone)/CloseButton");
+            Claim(run, 27, 20);
+            Begin(run, 16); // the arena: challenge Adam
+            Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/right/Button6");
+            Tap(run, 2, "warMessage(Clone)/MainCompetition/roles/everyrole1");
+            Tap(run, 40, "popForForma(Clone)/sureBtn");
+            Tap(run, 3, "PopPvpUp(Clone)/close");
+            Claim(run, 28);
+            Assert.Equal("Town life", run.Label("TaskUI(Clone)/mainTask/MMissionTitle"));   // the main line after the tutorial
+            Assert.Equal(29, (int)run.Server.State.RoleByName("Newt").Tasks.Single(t => (int)t["type"] == 0)["taskcode"]);
+            Assert.True(run.Sent("discoverBattle") == 1 && run.Sent("pvpWithUser") == 1);
             Assert.Empty(CityTests.Exceptions(run));
         }
     }
@@ -136,47 +209,9 @@ public class GuideTests
         return s => { ExplorationTests.SeedExplorer(s); var r = s.State.RoleByName("Ann"); s.State.SetMainTask(r, code); r.Level = level; };
     }
 
-    // Guide 4 (main task 16): the trade centre shows see-through; tapping it fights guide battle 5000; the result
-    // screen's return button leads back to the town, where the task window opens with its claim lit.
-    [Fact] public void N1_guide_4_fights_its_guide_battle_and_is_claimed() { StartRun.Fresh(typeof(GuideTests), nameof(N1Battle)); }
-    static void N1Battle()
+    /// <summary>Closing the task window starts guide id (0: none).</summary>
+    static void Begin(StartRun run, int id)
     {
-        using (var run = new StartRun(AtTask(16, 1)))
-        {
-            EnterAtGuideTask(run);
-            run.Click("TaskUI(Clone)/CloseBtn");
-            Assert.True(run.Until(() => NewbieGuideManager.Instance.newbieGuideID == 4 && run.Shown("build_12_x")), "guide 4 did not start");
-            Assert.True(HandShown());
-            run.Click("build_12_x");
-            Assert.True(run.Until(() => run.Shown("BattleOverUI(Clone)/Panel/Win/retButton"), 60f), "no result screen");
-            Assert.Equal("5000", run.Server.RequestsNamed("guideBattle").Single().Json["guancode"].ToString());
-            Assert.Equal("Battle2DScene", EngineHost.LoadedLevelName);
-            run.Wait(0.5f);
-            run.Click("BattleOverUI(Clone)/Panel/Win/retButton");
-            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "World2DScene" && run.Shown("UIContainer/TaskUI(Clone)")), "no task window in town");
-            Assert.True(run.Until(() => run.Find("TaskUI(Clone)/mainTask/MComplateBtn").GetComponent<BoxCollider>().enabled));
-            run.Click("TaskUI(Clone)/mainTask/MComplateBtn");
-            Assert.True(run.Until(() => run.Sent("taskComplete") == 1 && CacheManager.SP.taskVo.mainTask.taskcode == 17));
-            Assert.Equal(17, (int)run.Server.State.RoleByName("Ann").Tasks.Single(t => (int)t["type"] == 0)["taskcode"]);
-        }
-    }
-
-    /// <summary>Ann at guide 9 (main task 21), as the guides before leave her: her factory makes wood; her friend Bob (a trade
-    /// partner and an arena opponent).</summary>
-    static void AtGuide9(GameServerStandIn.GameServer s)
-    {
-        AtTask(21, 1)(s);
-        var a = s.State.RoleByName("Ann");
-        var b = s.State.CreateRole(s.State.Register("bob", "x", "", "device-bob").UserId, "Bob", 2);
-        a.Friends[b.Ucode] = "1"; b.Friends[a.Ucode] = "1";
-        var f = a.Buildings.First(x => (int)x["bulidingcode"] == 2);
-        f["bulidstate"] = 3; f["currentproductid"] = 1; f["rulecode"] = 1; f["startsec"] = GameServerStandIn.GameState.Now; f["waitsec"] = 10;
-    }
-
-    /// <summary>Ann is at level (she played on); closing the task window starts guide id.</summary>
-    static void Begin(StartRun run, int id, int level)
-    {
-        run.Server.State.RoleByName("Ann").Level = level;
         run.Click("TaskUI(Clone)/CloseBtn");
         Assert.True(id == 0 || run.Until(() => NewbieGuideManager.Instance.isGuide && NewbieGuideManager.Instance.newbieGuideID == id), "guide " + id + " did not start");
     }
@@ -186,90 +221,13 @@ public class GuideTests
         Assert.True(run.Until(() => NewbieGuideManager.Instance.nowGuide.clickNo == clickNo && NewbieGuideManager.Instance.transform.Find("Lead").gameObject.activeSelf && run.Shown(path) && (also == null || also()), 90f), "guide " + NewbieGuideManager.Instance.newbieGuideID + " step " + clickNo + ": " + path);
         run.Click(path);
     }
-    /// <summary>Claims the guide's task in the task window that opens; the server moves the main line on.</summary>
-    static void Claim(StartRun run, int code)
+    /// <summary>Claims the guide's task in the task window that opens; the server moves the main line on (and the role to level, if given).</summary>
+    static void Claim(StartRun run, int code, int level = 0)
     {
         Assert.True(run.Until(() => run.Shown("UIContainer/TaskUI(Clone)") && run.Find("TaskUI(Clone)/mainTask/MComplateBtn").GetComponent<BoxCollider>().enabled, 90f), "no claim for task " + code + " " + GameHost.StartScene.Screen());
         run.Click("TaskUI(Clone)/mainTask/MComplateBtn");
         Assert.True(run.Until(() => CacheManager.SP.taskVo.mainTask.taskcode == code + 1 && !NewbieGuideManager.Instance.isGuide));
-    }
-
-    // Guides 9–16 played in order from Ann at guide 9: each started by closing the task window (12–16 once she has their
-    // level), followed by its hand, its task claimed; guide 11 fights stage 1, guide 16 an arena battle.
-    [Fact] public void N1_guides_9_to_16_are_played_in_order() { StartRun.Fresh(typeof(GuideTests), nameof(N1Later)); }
-    static void N1Later()
-    {
-        using (var run = new StartRun(AtGuide9))
-        {
-            EnterAtGuideTask(run);
-            Begin(run, 9, 1);   // she has a trade dino: done
-            Claim(run, 21);
-            Begin(run, 10, 1);  // trade: the factory's goods, Bob's route, the trip, its income at Bob's
-            Tap(run, 1, "build_2/BubbleGoods(Clone)");
-            Tap(run, 2, "build_17");
-            Tap(run, 3, "WinDef/ScrollView/UIGrid/FriendItems1(Clone)_0");
-            Tap(run, 4, "FriendTradeUI(Clone)/WinDef/BtnTrade");
-            Tap(run, 5, "TradeKnapsackUI(Clone)/ScrollView/UIGrid/Item1(Clone)_0");
-            Tap(run, 6, "TradeKnapsackUI(Clone)/child/BtnYes");
-            Tap(run, 7, "StorageGoods1(Clone)_0/btnMy");
-            Tap(run, 8, "TradeUI(Clone)/BackUp/BtnAdd");
-            Tap(run, 9, "TradeUI(Clone)/BackUp/BtnDeparture");
-            Assert.True(run.Until(() => run.Shown("dino_2_s/BubbleTime(Clone)")), "no trip");
-            var dino = run.Server.State.RoleByName("Ann").EconDragons[0];
-            dino["startsec"] = (long)dino["startsec"] - (int)dino["waitsec"];   // the trip's minute passes
-            Tap(run, 10, "dino_2_s/BubbleMoney(Clone)");
-            Assert.True(run.Until(() => EngineHost.LoadedLevelName == "WorldFriendScene"), "Bob's home did not open");
-            Tap(run, 11, "dino_2_s/BubbleMoney(Clone)");
-            Tap(run, 12, "TradeRouteUI(Clone)/dino_close");
-            Tap(run, 13, "FriendHomeUI(Clone)/TopLeftAnchor/ReturnBtn");
-            Claim(run, 22);
-            Assert.Equal(1, run.Sent("dragonCollectCoin"));
-            Begin(run, 11, 1);  // exploration
-            Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/right/Button5");
-            Tap(run, 2, "Map2dCs/Chapter1");
-            Tap(run, 3, "SelectGkCs(Clone)/Level1");
-            Tap(run, 4, "SelectGkDescCs(Clone)/aButton");
-            Tap(run, 7, "BattleOverUI(Clone)/Panel/Win/retButton");
-            Claim(run, 23);
-            foreach (int id in new[] { 12, 13 })   // talents: a battle talent point, saved
-            {
-                Begin(run, id, id == 12 ? 5 : 7);
-                Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/down/skillBtn");
-                Tap(run, id == 12 ? 2 : 14, "geniusTree(Clone)/TabbattBtn");
-                Tap(run, id == 12 ? 3 : 15, id == 12 ? "geniusTree(Clone)/views/battle/leveItem" : "geniusTree(Clone)/views/battle/test3/leveItem001");
-                Tap(run, id == 12 ? 4 : 16, "popForForma(Clone)/sureBtn");
-                Tap(run, id == 12 ? 5 : 17, "geniusTree(Clone)/save");
-                Tap(run, id == 12 ? 6 : 18, "geniusTree(Clone)/close");
-                if (id == 12) Tap(run, 6, "MainUI(Clone)/BottomRightAnchor/downBtns/right/Button8", () => NewbieGuideManager.Instance.stepID == 3);   // the hand on the task button
-                Claim(run, id + 12);
-            }
-            Begin(run, 14, 10); // the DNA lab: collect
-            Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/down/DNABtn");
-            Tap(run, 2, "DNABook(Clone)/tabs/collect");
-            Tap(run, 3, "DNABook(Clone)/DnaCollectCs/collectBtn");
-            Tap(run, 40, "DNABook(Clone)/DnaCollectCs/tipPop/close");
-            Tap(run, 4, "DNABook(Clone)/CloseButton");
-            Claim(run, 26);
-            Begin(run, 0, 14);  // level 14 starts no guide by itself: the task window once more
-            Assert.True(run.Until(() => CacheManager.SP.userVo.Battlelevel == 14));
-            run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button8");
-            Begin(run, 15, 14); // the DNA lab: convert
-            Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/down/DNABtn");
-            Tap(run, 2, "DNABook(Clone)/tabs/convert");
-            Tap(run, 3, "DNABook(Clone)/DnaTransformCs/convert1");
-            Tap(run, 4, "DNABook(Clone)/CloseButton");
-            Claim(run, 27);
-            Begin(run, 16, 20); // the arena: challenge Bob
-            Tap(run, 1, "MainUI(Clone)/BottomRightAnchor/downBtns/right/Button6");
-            Tap(run, 2, "warMessage(Clone)/MainCompetition/roles/everyrole1");
-            Tap(run, 40, "popForForma(Clone)/sureBtn");
-            Tap(run, 3, "PopPvpUp(Clone)/close");
-            Claim(run, 28);
-            Assert.Equal("Town life", run.Label("TaskUI(Clone)/mainTask/MMissionTitle"));   // the main line after the tutorial
-            Assert.Equal(29, (int)run.Server.State.RoleByName("Ann").Tasks.Single(t => (int)t["type"] == 0)["taskcode"]);
-            Assert.True(run.Sent("discoverBattle") == 1 && run.Sent("pvpWithUser") == 1);
-            Assert.Empty(CityTests.Exceptions(run));
-        }
+        Assert.True(level == 0 || run.Server.State.RoleByName("Newt").Level == level, "level " + run.Server.State.RoleByName("Newt").Level + " after task " + code);
     }
 
     // Guide 12 (main task 24) waits for level 5: at level 4 closing the task window starts no guide.
