@@ -38,7 +38,7 @@ public class UICamera : MonoBehaviour
     }
 
     // As NGUI: an object is reached only if it is active, its collider (if any) is enabled and, when event
-    // cameras exist, an enabled one has the object's layer in its eventReceiverMask.
+    // cameras exist, an enabled one has the object's layer in its eventReceiverMask and its camera's cullingMask.
     static bool Reachable(GameObject go)
     {
         if (go == null || !go.activeInHierarchy) return false;
@@ -47,7 +47,7 @@ public class UICamera : MonoBehaviour
         list.RemoveAll(c => c == null);
         if (list.Count == 0) return true;
         foreach (UICamera cam in list)
-            if (cam.enabled && (cam.eventReceiverMask & (1 << go.layer)) != 0) return true;
+            if (cam.enabled && (cam.GetComponent<Camera>().cullingMask & cam.eventReceiverMask & (1 << go.layer)) != 0) return true;
         return false;
     }
 
