@@ -164,6 +164,11 @@ namespace GameHost
                 if (regOrLogin != null) Rewire(regOrLogin, f, "login");
             foreach (string f in new[] { "reg_name_input", "reg_passwd_input", "reg_passwd_input1", "reg_email_input", "StartRegBtn", "Select_Login_Btn" })
                 if (regOrLogin != null) Rewire(regOrLogin, f, "register");
+            // The login windows on the full windows' layer 11 (a login pop's close, model 7 or 8, gives it back to NGUI's
+            // camera), the message box on the pops' layer 12 (it also shows over the world's windows).
+            foreach (string f in new[] { "loginCs", "loadCreateRoleUI", "loadLoginDescUI", "loadLoginRegOrLoginUI", "loadLoginProgress", "mainLoginServer" })
+                Layer(Get(uiMgr, f) as Component, 11);
+            Layer(Get(uiMgr, "loadDinoMsg") as Component, 12);
             // The title window is saved hidden (it opens once the version check is done), and so is the server list
             // (BtnServer opens it), with its three item templates hidden.
             Component loginServer = Get(uiMgr, "mainLoginServer") as Component;
@@ -265,6 +270,12 @@ namespace GameHost
         {
             Type t = ScriptType(script);
             return t == null ? null : GameObject.CreatePlaceholder(name, true, t).GetComponent(t);
+        }
+
+        /// <summary>Puts a prefab's objects on a layer, as the prefab saves them.</summary>
+        static void Layer(Component c, int layer)
+        {
+            if (c != null) foreach (Component t in c.gameObject.GetComponentsInChildren(typeof(Transform), true)) t.gameObject.layer = layer;
         }
 
         /// <summary>
