@@ -18,6 +18,7 @@ public class ArmyTests
         r.IsSign = 0; r.Level = 20; r.Tasks[0]["taskcode"] = 0;
         if (seed != null) seed(r);
         run.LogIn("alice");
+        run.CloseNotice();
         run.Wait(0.5f);
         return r;
     }

@@ -33,8 +33,6 @@ public class GuideTests
         const string Bar = "MainUI(Clone)/BottomRightAnchor/downBtns", Won = "BattleOverUI(Clone)/Panel/Win/retButton";
         using (var run = new StartRun())
         {
-            Assert.True(run.Until(() => run.Shown("Story/back/Gobtn")), "the story did not end");
-            run.Click("Story/back/Gobtn");
             NewRole(run);
             Assert.True(run.Until(() => run.Shown("UIContainer/TaskUI(Clone)")), "no task window");
             Assert.Equal("Tutorial 1", run.Label("TaskUI(Clone)/mainTask/MMissionTitle"));

@@ -14,10 +14,11 @@ public class MainScreenTests
         r.Gold = 12345; r.Diamond = 678; r.IsSign = 0;
     }
 
-    /// <summary>Logs in as alice and runs until the main screen is up.</summary>
+    /// <summary>Logs in as alice and runs until the main screen is up, its notice board closed.</summary>
     static void Enter(StartRun run)
     {
         run.LogIn("alice");
+        run.CloseNotice();
         run.Wait(1f);
     }
 
@@ -201,7 +202,8 @@ public class MainScreenTests
     {
         using (var run = new StartRun(SeedAlice))
         {
-            Enter(run);
+            run.LogIn("alice");
+            run.Wait(1f);
             Assert.True(run.Until(() => run.Shown("NoticeUI(Clone)")));
             Assert.Equal(1, run.Sent("getNotice"));
             Assert.Equal("Notice", run.Label("NoticeUI(Clone)/title"));
@@ -232,7 +234,6 @@ public class MainScreenTests
         using (var run = new StartRun(s => { SeedAlice(s); s.State.RoleByName("Alice").Level = 10; }))
         {
             Enter(run);
-            run.Click("NoticeUI(Clone)/closeBtn");
             Assert.True(run.Until(() => run.Shown("taskPopCreateEvalue")), "no rating bubble");
             run.Click("taskPopCreateEvalue");
             Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
@@ -250,7 +251,6 @@ public class MainScreenTests
         using (var run = new StartRun(SeedAlice))
         {
             Enter(run);
-            run.Click("NoticeUI(Clone)/closeBtn");
             run.Click("AdBox");
             Assert.True(run.Until(() => run.Shown("ShowGoods(Clone)")));
             Assert.Equal(1, run.Sent("getAdsWards"));

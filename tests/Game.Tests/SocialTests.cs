@@ -23,6 +23,7 @@ public class SocialTests
     {
         var run = new StartRun(s => { Seed(s); if (more != null) more(s); });
         run.LogIn("alice");
+        run.CloseNotice();
         run.Wait(1f);
         return run;
     }

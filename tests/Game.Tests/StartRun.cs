@@ -105,9 +105,22 @@ public sealed class StartRun : IDisposable
         Assert.True(Until(() => Shown(shown), 60f), shown + " did not open " + StartScene.Screen());
     }
 
-    /// <summary>Runs until the login screen is up (A1, A2 done) and the intro story is skipped if present.</summary>
+    /// <summary>Closes the notice board that opens over the main screen at world entry (a role signed in today), as a person does first.</summary>
+    public void CloseNotice()
+    {
+        Assert.True(Until(() => Shown("UIContainer/NoticeUI(Clone)")), "no notice board " + StartScene.Screen());
+        Wait(0.2f);
+        Click("NoticeUI(Clone)/closeBtn");
+    }
+
+    /// <summary>Taps the intro story's skip button once it shows (a first launch) unless the story is gone, then runs until the login screen is up (A1, A2 done).</summary>
     public void ToLoginScreen()
     {
+        if (Find("Story/back") != null)
+        {
+            Assert.True(Until(() => Shown("Story/back/Gobtn")), "the story did not end");
+            Click("Story/back/Gobtn");
+        }
         Assert.True(Until(() => Shown("UIContainer/Login_UI(Clone)/ActionBottomRight/BtnPlaye") && Sent("getVersion") > 0), "login screen did not open");
         Wait(0.5f);
     }

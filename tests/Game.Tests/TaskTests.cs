@@ -64,6 +64,7 @@ public class TaskTests
     {
         using (var run = World(r => r.Active["role_active_num"] = 30))
         {
+            run.CloseNotice();
             run.Click(Main + "/TopLeftAnchor/LivenessBtn");
             Assert.True(run.Until(() => run.Shown("RewardActive(Clone)/Activetoday") && run.Label("RewardActive(Clone)/Activetoday") == "30/100"));
             run.Click("RewardActive(Clone)/ABox0");
@@ -84,6 +85,7 @@ public class TaskTests
     {
         using (var run = World())
         {
+            run.CloseNotice();
             run.Click(Main + "/TopLeftAnchor/LivenessBtn");
             run.Click("RewardActive(Clone)/ABox1");
             Assert.True(run.Until(() => run.Shown("popForIcons(Clone)/paren/pa(Clone)")));
@@ -99,6 +101,7 @@ public class TaskTests
     {
         using (var run = World())
         {
+            run.CloseNotice();
             // The server's activity (two tiers, gifts 1000 and 1001) is listed after the survive challenge and the seven-day event.
             run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
@@ -134,6 +137,7 @@ public class TaskTests
     {
         using (var run = World(r => { r.ActivityClaims.Add("1:1"); r.LoginDates.UnionWith(new[] { "2024-01-01", "2024-01-02" }); }))
         {
+            run.CloseNotice();
             run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
             run.Wait(0.5f);
@@ -152,6 +156,7 @@ public class TaskTests
     {
         using (var run = World(r => r.SevenTargets[1] = new[] { new[] { 1, 0 }, new int[2], new int[2] }))
         {
+            run.CloseNotice();
             run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems001/item0")));
             run.Wait(0.5f);
@@ -212,6 +217,7 @@ public class TaskTests
         // A second dino outside the army: the survive team (both) is larger than the army (one).
         using (var run = World(r => r.BattleDragons.Add(new System.Collections.Generic.Dictionary<string, object>(r.BattleDragons[0]) { ["battledragonid"] = 99, ["battleorder"] = 0, ["leader"] = 0 })))
         {
+            run.CloseNotice();
             run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems000/item0")));
             run.Wait(0.5f);

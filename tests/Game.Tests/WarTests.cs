@@ -31,6 +31,7 @@ public class WarTests
     static void OpenWar(StartRun run)
     {
         run.LogIn("alice");
+        run.CloseNotice();
         run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/right/Button6");
         Assert.True(run.Until(() => run.Shown(War)), "war center did not open: " + string.Join("\n", run.Errors));
     }
@@ -111,6 +112,8 @@ public class WarTests
             Assert.Equal("*6", run.Label("ShowGoods(Clone)/back/item(Clone)/item/Label_Num"));
             Assert.Equal(-1, run.Server.State.RoleByName("Alice").PvpGiftState);
             Assert.Equal(1 + 6, (int)run.Server.State.RoleByName("Alice").Props.Single(p => (int)p["propcode"] == 1)["count"]);   // the six shown are credited
+            run.Click("ShowGoods(Clone)/back");   // the first tap shows all the gifts, the second closes them
+            run.Click("ShowGoods(Clone)/back");
             run.Click("reward(Clone)/close");
             Assert.True(run.Shown(War) && !run.Shown("UIContainer/reward(Clone)"));
         }
@@ -232,6 +235,7 @@ public class WarTests
     static void TapFriendBubble(StartRun run)
     {
         run.LogIn("alice");
+        run.CloseNotice();
         run.Click("MainUI(Clone)/BottomRightAnchor/downBtns/down/Button3");
         Assert.True(run.Until(() => run.Shown("defScrollView/defFriendItem(Clone)_0")), "friend list did not open");
         run.Click("defScrollView/defFriendItem(Clone)_0");
