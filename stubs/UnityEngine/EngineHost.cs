@@ -93,23 +93,23 @@ namespace UnityEngine
 
         internal static void DelayedDestroy(Object o, float t) { s_Delayed.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }
 
+        static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         public static Type FindType(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            // The game's assemblies are those loaded beside the engine (tests may load a fresh copy of each run).
-            var all = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(EngineHost).Assembly).Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()).Distinct().ToArray();
+            Type found;
+            if (s_Types.TryGetValue(name, out found)) return found;
+            // The game's assemblies are those loaded beside the engine (tests load a fresh copy of each a run).
+            var all = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(EngineHost).Assembly).Assemblies.ToArray();
+            found = all.Select(asm => asm.GetType(name, false)).FirstOrDefault(t => t != null);
             foreach (var asm in all)
             {
-                Type t = asm.GetType(name, false);
-                if (t != null) return t;
-            }
-            foreach (var asm in all)
-            {
+                if (found != null) break;
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
-                foreach (Type t in types) if (t.Name == name) return t;
+                found = types.FirstOrDefault(t => t.Name == name);
             }
-            return null;
+            return s_Types[name] = found;
         }
 
         /// <summary>Runs one frame of deltaTime seconds (scaled by Time.timeScale).</summary>
