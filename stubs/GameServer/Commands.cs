@@ -888,11 +888,7 @@ namespace GameServerStandIn
                     if (type.StartsWith("k_")) uid = dinos;
                     else
                     {
-                        // bought props stack on the role's prop of the same code
-                        var p = c.Me.Props.FirstOrDefault(x => (int)x["propcode"] == code);
-                        if (p == null) c.Me.Props.Add(p = St.Prop(c.Me, code, 0));
-                        p["count"] = (int)p["count"] + num;
-                        uid = A(p["propid"]);
+                        uid = A(AddProp(c.Me, code, num)["propid"]);
                     }
                     return A(O("id", c.I("id"), "uid", uid, "num", num, "diamond", c.Me.Diamond, "undiamond", c.Me.Undiamond));
                 },
@@ -1041,6 +1037,14 @@ namespace GameServerStandIn
             status[day - 1] = 2;
             return Gift(r, first + 8 * (day - 1));
         }
+        /// <summary>Props of a code go to the role: they stack on its prop of that code (a new row when it has none).</summary>
+        Dictionary<string, object> AddProp(Role r, int code, int num)
+        {
+            var p = r.Props.FirstOrDefault(x => (int)x["propcode"] == code);
+            if (p == null) r.Props.Add(p = St.Prop(r, code, 0));
+            p["count"] = (int)p["count"] + num;
+            return p;
+        }
         /// <summary>A giftConfig gift goes to the role: gold, diamonds, experience (with its level-ups), and its items (props), dragons, trade dragons and equips ("code:num" each); answers the code.</summary>
         object Gift(Role r, object code)
         {
@@ -1054,13 +1058,7 @@ namespace GameServerStandIn
                 foreach (var part in list.Split(new[] { ',', '|' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(':')))
                 {
                     int id = int.Parse(part[0]), num = part.Length > 1 ? int.Parse(part[1]) : 1;
-                    if (kind == "items")
-                    {
-                        // props stack on the role's prop of the same code
-                        var p = r.Props.FirstOrDefault(x => (int)x["propcode"] == id);
-                        if (p == null) r.Props.Add(p = St.Prop(r, id, 0));
-                        p["count"] = (int)p["count"] + num;
-                    }
+                    if (kind == "items") AddProp(r, id, num);
                     else for (int i = 0; i < num; i++)
                         if (kind == "dragons") r.BattleDragons.Add(St.BattleDragon(r, id, 0)); else if (kind == "edragons") r.EconDragons.Add(St.EconDragon(r, id)); else r.Equips.Add(St.Equip(r, id));
                 }
