@@ -1,5 +1,5 @@
 // Stand-in for the NGUI kit: tweens (UITweener, TweenAlpha, TweenPosition, TweenScale, TweenColor,
-// TweenRotation) and UIPlayTween (playDirection Forward, Reverse or Toggle). A tween moves its value from 'from' to 'to' over 'duration' seconds
+// TweenRotation) and UIPlayTween (playDirection Forward, Reverse or Toggle; a hidden target shown before play, hidden after a reverse play, as its fields ask). A tween moves its value from 'from' to 'to' over 'duration' seconds
 // (after 'delay') in Update with Time.deltaTime, then disables itself and runs onFinished.
 using System.Collections.Generic;
 using UnityEngine;
@@ -170,7 +170,12 @@ public class TweenRotation : UITweener
 }
 
 /// <summary>Plays the tweens of tweenTarget (or of its own object) on click or by Play, then runs onFinished.</summary>
-namespace AnimationOrTween { public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 } }
+namespace AnimationOrTween
+{
+    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+    public enum EnableCondition { DoNothing, EnableThenPlay }
+    public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0 }
+}
 
 public class UIPlayTween : MonoBehaviour
 {
@@ -180,14 +185,19 @@ public class UIPlayTween : MonoBehaviour
     public int tweenGroup;
     public bool includeChildren;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
+    /// <summary>EnableThenPlay shows a hidden target before playing; DisableAfterReverse hides it when a reverse play ends (a drop-down list).</summary>
+    public AnimationOrTween.EnableCondition ifDisabledOnPlay;
+    public AnimationOrTween.DisableCondition disableWhenFinished;
 
-    int mActive;
+    int mActive, mDirection;
 
     public void OnClick() { if (enabled) Play(true); }
 
     public void Play(bool forward)
     {
         GameObject go = tweenTarget == null ? gameObject : tweenTarget;
+        if (ifDisabledOnPlay == AnimationOrTween.EnableCondition.EnableThenPlay) go.SetActive(true);
+        mDirection = forward ? (int)playDirection : -(int)playDirection;
         UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
         mActive = 0;
         foreach (UITweener tw in tweens)
@@ -195,13 +205,14 @@ public class UIPlayTween : MonoBehaviour
             if (tw.tweenGroup != tweenGroup) continue;
             mActive++;
             EventDelegate.Add(tw.onFinished, OnFinished, true);    // before playing, as NGUI: a tween already at its end finishes at once
-            int pd = forward ? (int)playDirection : -(int)playDirection;
-            if (pd == 0) tw.Toggle(); else tw.Play(pd > 0);
+            if (mDirection == 0) tw.Toggle(); else tw.Play(mDirection > 0);
         }
     }
 
     void OnFinished()
     {
-        if (--mActive == 0) EventDelegate.Execute(onFinished);
+        if (--mActive > 0) return;
+        if (mDirection != 0 && (int)disableWhenFinished == mDirection) (tweenTarget == null ? gameObject : tweenTarget).SetActive(false);
+        EventDelegate.Execute(onFinished);
     }
 }

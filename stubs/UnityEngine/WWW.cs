@@ -221,12 +221,12 @@ namespace UnityEngine
             if (f == null && (p == null || !p.CanWrite)) return;
             Type ft = f != null ? f.FieldType : p.PropertyType, et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType ? ft.GetGenericArguments()[0] : ft;
             object v;
+            var values = new List<object>();
             if (ft == typeof(string) || ft.IsPrimitive || ft.IsEnum)   // a literal value
                 v = ft.IsEnum ? Enum.Parse(ft, text.Trim()) : Convert.ChangeType(text.Trim(), ft, System.Globalization.CultureInfo.InvariantCulture);
             else if (text.Trim() == "null") v = null;   // "Script.field = null": left empty in the prefab
             else
             {
-                var values = new List<object>();
                 foreach (string path in text.Split(','))
                 {
                     if (et == typeof(Color)) { float[] n = path.Trim().Split(' ').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); values.Add(new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f)); continue; }
@@ -238,12 +238,12 @@ namespace UnityEngine
                 if (ft.IsArray) { Array a = Array.CreateInstance(et, values.Count); for (int i = 0; i < a.Length; i++) a.SetValue(values[i], i); v = a; }
                 else if (ft.IsGenericType) { var l = (System.Collections.IList)Activator.CreateInstance(ft); foreach (object o in values) l.Add(o); v = l; }
                 else v = values[0];
-                // the blank child filled in for the field gives way to the objects the line names
-                object old = f != null ? f.GetValue(c) : null;
-                GameObject blank = old is Component ? ((Component)old).gameObject : old as GameObject;
-                if (blank != null && blank.m_PlaceholderDepth > 0 && blank.transform.parent == go.transform
-                    && !values.Any(o => (o is Component ? ((Component)o).gameObject : o as GameObject) == blank)) blank.DestroyNow();
             }
+            // the blank child filled in for the field gives way to the objects the line names (or to none)
+            object old = f != null ? f.GetValue(c) : null;
+            GameObject blank = old is Component ? ((Component)old).gameObject : old as GameObject;
+            if (blank != null && blank.m_PlaceholderDepth > 0 && blank.transform.parent == go.transform
+                && !values.Any(o => (o is Component ? ((Component)o).gameObject : o as GameObject) == blank)) blank.DestroyNow();
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
             if (c is GameObject && name == "layer") foreach (Transform t in go.GetComponentsInChildren(typeof(Transform), true)) t.gameObject.layer = (int)v;   // its objects' layer too
         }

@@ -237,6 +237,13 @@ public class SocialTests
         run.Wait(0.5f);
     }
 
+    // The mail screen shows that window alone of its five (the others and their parts hidden).
+    static void MailWindow(StartRun run, string shown)
+    {
+        foreach (string w in new[] { "defMailWin", "starMailWin", "writeMailWin", "readMailWin", "chooseFriendWin" })
+            Assert.True(run.Shown(Mail + "/" + w) == (w == shown), w + (w == shown ? " hidden" : " shown"));
+    }
+
     [Fact] public void I8_player_card_from_a_mail() { StartRun.Fresh(typeof(SocialTests), nameof(I8)); }
     static void I8()
     {
@@ -245,7 +252,7 @@ public class SocialTests
         {
             OpenMail(run);
             run.Click("defMailItem1(Clone)/mail_opening");
-            run.Click(Mail + "/readInfoBtn");
+            run.Click(Mail + "/readMailWin/readInfoBtn");
             Assert.True(run.Until(() => run.Shown("UIContainer/FriendInfo(Clone)")), "player card did not open");
             Assert.Equal("Bob", (string)run.Server.RequestsNamed("getRoleMessage").Last().Json["rolename"]);
             Assert.Equal("Bob", run.Label("FriendInfo(Clone)/labName"));
@@ -274,20 +281,24 @@ public class SocialTests
         using (var run = LogIn(MailFromBob))
         {
             OpenMail(run);
+            MailWindow(run, "defMailWin");
             Assert.False(run.Shown(Mail + "/defMailItem1") || run.Shown(Mail + "/mailItemNo"));
             run.Click("defMailItem1(Clone)/mail_opening");
-            Assert.Equal("Hello Alice", run.Label(Mail + "/readLabText"));
-            Assert.Equal("Hi", run.Label(Mail + "/readLabHead"));
-            Assert.Equal("Bob", run.Label(Mail + "/readLabFrom"));
+            MailWindow(run, "readMailWin");
+            Assert.Equal("Hello Alice", run.Label(Mail + "/readMailWin/readLabText"));
+            Assert.Equal("Hi", run.Label(Mail + "/readMailWin/readLabHead"));
+            Assert.Equal("Bob", run.Label(Mail + "/readMailWin/readLabFrom"));
             Assert.True(run.Until(() => (string)R(run, "Alice").Mails[0]["readable"] == "1"));
-            run.Click(Mail + "/readBackBtn");
+            run.Click(Mail + "/readMailWin/readBackBtn");
+            MailWindow(run, "defMailWin");
             run.Click("defMailItem1(Clone)/mail_check");
-            run.Click(Mail + "/defMailSaveBtn");
+            run.Click(Mail + "/defMailWin/defMailSaveBtn");
             Assert.True(run.Until(() => run.Find("starMailItem1(Clone)") != null), "mail not starred");
             Assert.Equal("1", (string)R(run, "Alice").Mails[0]["istag"]);
             run.Click(Mail + "/mailStarBtn");
+            MailWindow(run, "starMailWin");
             run.Click("starMailItem1(Clone)/mail_check");
-            run.Click(Mail + "/starMailDeleteBtn");
+            run.Click(Mail + "/starMailWin/starMailDeleteBtn");
             Assert.True(run.Until(() => run.Find("starMailItem1(Clone)") == null), "mail not deleted");
             Assert.Empty(R(run, "Alice").Mails);
         }
@@ -299,15 +310,24 @@ public class SocialTests
         using (var run = LogIn(MailFromBob))
         {
             OpenMail(run);
+            run.Click(Mail + "/mailWriteBtn");
+            MailWindow(run, "writeMailWin");
+            run.Click(Mail + "/writeMailWin/writeFriends");   // the friend picker drops down and a pick fills the name
+            Assert.True(run.Shown(Mail + "/chooseFriendWin") && run.Shown(Mail + "/writeMailWin"));
+            run.Click("chooseItem1(Clone)_0");
+            Assert.Equal("Bob", run.Find(Mail + "/writeMailWin/writeIptName").GetComponent<UIInput>().value);
+            Assert.True(run.Until(() => !run.Shown(Mail + "/chooseFriendWin")), "picker still shown");
+            run.Click(Mail + "/mailDefBtn");
             run.Click("defMailItem1(Clone)/mail_opening");
-            run.Click(Mail + "/readReplyBtn");
-            Assert.Equal("Bob", run.Find(Mail + "/writeIptName").GetComponent<UIInput>().value);
-            run.Type(Mail + "/writeIptTitle", "Re: Hi");
-            run.Type(Mail + "/wirteText", "Hello Bob");
-            Assert.True(run.Until(() => run.Shown(Mail + "/writeSendBtn")));
-            run.Click(Mail + "/writeSendBtn");
+            run.Click(Mail + "/readMailWin/readReplyBtn");
+            MailWindow(run, "writeMailWin");
+            Assert.Equal("Bob", run.Find(Mail + "/writeMailWin/writeIptName").GetComponent<UIInput>().value);
+            run.Type(Mail + "/writeMailWin/writeIptTitle", "Re: Hi");
+            run.Type(Mail + "/writeMailWin/wirteText", "Hello Bob");
+            Assert.True(run.Until(() => run.Shown(Mail + "/writeMailWin/writeSendBtn")));
+            run.Click(Mail + "/writeMailWin/writeSendBtn");
             Assert.True(run.Until(() => R(run, "Bob").Mails.Count == 1));
-            Assert.Equal("", run.Find(Mail + "/writeIptTitle").GetComponent<UIInput>().value);
+            Assert.Equal("", run.Find(Mail + "/writeMailWin/writeIptTitle").GetComponent<UIInput>().value);
             var m = R(run, "Bob").Mails[0];
             Assert.Equal("Alice", m["roleid"]);
             Assert.Equal(GameServerStandIn.Commands.B64("Hello Bob"), m["text"]);
@@ -321,14 +341,14 @@ public class SocialTests
         {
             OpenMail(run);
             run.Click(Mail + "/mailWriteBtn");
-            run.Type(Mail + "/writeIptName", "Nobody");
-            run.Type(Mail + "/writeIptTitle", "Hi");
-            run.Type(Mail + "/wirteText", "Hello");
-            Assert.True(run.Until(() => run.Shown(Mail + "/writeSendBtn")));
-            run.Click(Mail + "/writeSendBtn");
+            run.Type(Mail + "/writeMailWin/writeIptName", "Nobody");
+            run.Type(Mail + "/writeMailWin/writeIptTitle", "Hi");
+            run.Type(Mail + "/writeMailWin/wirteText", "Hello");
+            Assert.True(run.Until(() => run.Shown(Mail + "/writeMailWin/writeSendBtn")));
+            run.Click(Mail + "/writeMailWin/writeSendBtn");
             Assert.True(run.Until(() => run.Shown("UIContainer/DinoMessage(Clone)")), "no message");
             Assert.Equal(CacheManager.languageConfigMap[GameAppCs.SP.GetLocalizeStr() + "10557"].Desc, run.Label("DinoMessage(Clone)/msgLabel"));
-            Assert.Equal("Hi", run.Find(Mail + "/writeIptTitle").GetComponent<UIInput>().value);
+            Assert.Equal("Hi", run.Find(Mail + "/writeMailWin/writeIptTitle").GetComponent<UIInput>().value);
         }
     }
 

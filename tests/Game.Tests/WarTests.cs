@@ -47,6 +47,7 @@ public class WarTests
             Assert.Equal("5/10", run.Label(War + "/MainCompetition/explabel"));
             Assert.Equal(new[] { "Adam", "Cyd", "Bob", "Dan" }, new[] { 1, 2, 3, 4 }.Select(i => run.Label(War + "/MainCompetition/roles/everyrole" + i + "/rolename")));
             Assert.Null(run.Find(War + "/MainCompetition/roles/everyrole5"));
+            Assert.Null(run.Find(War + "/MainCompetition/everyrole"));   // no blank card beside the players'
             Assert.Equal("num_02_003", run.Find(War + "/MainCompetition/rank/n3").GetComponent<UISprite>().spriteName);   // Alice is 3rd
             run.Click(War + "/ButtonRankCom");
             Assert.True(run.Shown(War + "/MainRanking") && !run.Shown(War + "/MainCompetition"));
@@ -167,6 +168,7 @@ public class WarTests
             Assert.False(run.Shown(War + "/MainTerritory/sceneOne"));
             Assert.Equal("Bob", run.Label(row + "/rolename"));      // a friend; Dan is none: not a target
             Assert.Null(run.Find(War + "/MainTerritory/sceneTwo/grid/rolesel1"));
+            Assert.Null(run.Find(War + "/MainTerritory/sceneTwo/rolesel"));   // no blank row beside the targets
             Assert.Equal("500", run.Label(row + "/maxget"));
             run.Click(row + "/occupyBtn");
             Assert.True(run.Until(() => run.Sent("occupyUser") == 1 && EngineHost.LoadedLevelName == "Battle2DScene"), "no battle");
