@@ -99,7 +99,7 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(name)) return null;
             Type found;
             if (s_Types.TryGetValue(name, out found)) return found;
-            // The game's assemblies are those loaded beside the engine (tests load a fresh copy of each a run).
+            // The game's assemblies are those loaded beside the engine (tests load a fresh copy of each for a run).
             var all = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(EngineHost).Assembly).Assemblies.ToArray();
             found = all.Select(asm => asm.GetType(name, false)).FirstOrDefault(t => t != null);
             foreach (var asm in all)
