@@ -31,7 +31,10 @@ public class BattleControlUICs : UIBaiscCs
         mRate = control.transform.FindChild("Rate").GetComponent<UIButton>();
         // Found by name across the whole scene, not under this panel, so only one object may be
         // named Skip.
-        mSkip = GameObject.Find("Skip").GetComponent<UIButton>();
+        if (mSkip == null)
+        {
+            mSkip = GameObject.Find("Skip").GetComponent<UIButton>();
+        }
 
         control.transform.FindChild("Pause").transform.FindChild("Play").gameObject.SetActive(false);
         control.transform.FindChild("Pause").transform.FindChild("Pause").gameObject.SetActive(true);
