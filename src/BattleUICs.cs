@@ -257,7 +257,8 @@ public class BattleUICs : UIBaiscCs {
             // StartCoroutine cannot run on an inactive object, so the trail is only animated while
             // this UI is shown.
             if(this.gameObject.activeSelf){
-                StartCoroutine(LittleCutHpPlayer());
+                StopCoroutine("LittleCutHpPlayer");
+                StartCoroutine("LittleCutHpPlayer");
             }           
         }else if(type == 2){
             float nowHp = hp/allHp;
@@ -265,13 +266,15 @@ public class BattleUICs : UIBaiscCs {
             enemyHp.fillAmount = nowHp;
             lastEnemyHpSlider = nowHp;
             if(this.gameObject.activeSelf){
-                StartCoroutine(LittleCutHpEnemy());
+                StopCoroutine("LittleCutHpEnemy");
+                StartCoroutine("LittleCutHpEnemy");
             }
         }     
     }
     private IEnumerator LittleCutHpPlayer() {
-        // Per-step amount the trail bar drops: a tenth of the gap between where the trail last
-        // settled and the new health fraction, e.g. 1.0 to 0.6 gives 0.04 per step.
+        // Per-step amount the trail bar drops: a tenth of the gap between where the trail now
+        // stands and the new health fraction, e.g. 1.0 to 0.6 gives 0.04 per step.
+        nowPlayerHpSlider = playerHpCut.fillAmount;
         float tempf =  (nowPlayerHpSlider - lastPlayerHpSlider) / 10;
         // Ten steps at cutTime*0.1 seconds each make the trail catch up over cutTime, 0.5 seconds
         // by default.
@@ -287,6 +290,7 @@ public class BattleUICs : UIBaiscCs {
 
     private IEnumerator LittleCutHpEnemy() {
         // Same draining trail as the player side, driven by the enemy fractions.
+        nowEnemyHpSlider = enemyHpCut.fillAmount;
         float tempf =  (nowEnemyHpSlider - lastEnemyHpSlider) / 10;
         for (int i = 0 ; i < 10 ; i++) {
             yield return new WaitForSeconds(cutTime * 0.1f);

@@ -135,7 +135,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
             object r;
             if (!CallMethodNoStart(methodName, value, out r) || !(r is IEnumerator)) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
