@@ -57,6 +57,9 @@ public class BttleOverCs : UIBaiscCs
 
     private GameObject failRefightButton;
 
+    private Vector3 retButtonPos;
+    private Vector3 failRetButtonPos;
+
     private List<GameObject> lis = new List<GameObject>();
     private List<UILabel> labs = new List<UILabel>();
 
@@ -77,6 +80,9 @@ public class BttleOverCs : UIBaiscCs
     /// </summary>
     public void IniShow()
     {
+        failRetButton.SetActive(true);
+        retButton.transform.localPosition = retButtonPos;
+        failRetButton.transform.localPosition = failRetButtonPos;
         //如果失败了
         if (FightManager.SP.starLevel == 0)
         {
@@ -356,6 +362,7 @@ public class BttleOverCs : UIBaiscCs
         if (retButton == null)
         {
             retButton = winObj.transform.FindChild("retButton").gameObject;
+            retButtonPos = retButton.transform.localPosition;
         }
         if (overButton == null)
         {
@@ -369,6 +376,7 @@ public class BttleOverCs : UIBaiscCs
         if (failRetButton == null)
         {
             failRetButton = failObj.transform.FindChild("failReturnButton").gameObject;
+            failRetButtonPos = failRetButton.transform.localPosition;
         }
         if (failRefightButton == null)
         {
