@@ -80,11 +80,15 @@ public class BttleOverOtherCs : UIBaiscCs {
 		// "en20023"; both keys must exist or the lookup throws.
 		tempLabel1.text = CacheManager.languageConfigMap [gLanguage + 20023].Desc;
 		tempLabel2.text = CacheManager.languageConfigMap [gLanguage + 20024].Desc;
+
+		SetBattleResultLevel ();
 	}
 
 	private void SetBattleResultLevel(){
 
 		int starLevel = FightManager.SP.starLevel;
+		sp_0.SetActive(false); sp_1.SetActive(false); sp_2.SetActive(false); sp_3.SetActive(false); sp_4.SetActive(false);
+		showSp1.SetActive(false); showSp2.SetActive(false); showSp3.SetActive(false); showSp4.SetActive(false); showSp5.SetActive(false);
 		// Score object index runs opposite to stars: 5 stars shows sp_0, 1 star shows sp_4; any
 		// other value shows the 1-star layout.
 		switch (starLevel) {
