@@ -570,15 +570,19 @@ public class BubbleManager : MonoBehaviour
         tradeData.bubbleTime.bulidingid = _id;
         traderMap.Add(_id, tradeData);
 
-        tradeData.bubbleTime.transform.parent = CObjectManager.SP.GetObject2D(CacheManager.SP.worldVo.ecDragonDataMap[_id].cgameobjid).GetTransForm();
-        tradeData.bubbleTime.transform.localPosition = new Vector3(0, 2.5f);
-        tradeData.bubbleTime.transform.localScale = new Vector3(0.01f, 0.01f, 1);
+        CGameObject2D cgObj2D = CObjectManager.SP.GetObject2D(CacheManager.SP.worldVo.ecDragonDataMap[_id].cgameobjid);
+        if (cgObj2D != null)
+        {
+            tradeData.bubbleTime.transform.parent = cgObj2D.GetTransForm();
+            tradeData.bubbleTime.transform.localPosition = new Vector3(0, 2.5f);
+            tradeData.bubbleTime.transform.localScale = new Vector3(0.01f, 0.01f, 1);
+        }
         tradeData.bubbleTime.id = _id;
 
         tradeData.bubbleTime.baseTime = _baseTime;
         tradeData.bubbleTime.surplusTime = _surplusTime;
         RefreshCamera();
-        if (Application.loadedLevel == SceneManager.WORLD_SCENE)
+        if (cgObj2D != null && Application.loadedLevel == SceneManager.WORLD_SCENE)
         {
             Transform child = tradeData.bubbleTime.transform.parent;
 
