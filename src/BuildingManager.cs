@@ -205,11 +205,12 @@ public class BuildingManager
             }
             else
             {
-                // The check uses the star index but the read uses index 2. Resource_code must have
-                // at least 3 entries.
-                if (CacheManager.sourceConfigMap.ContainsKey(buildConfig.Resource_code[vo.star]))
+                // Star 3 uses Resource_code[3]; every other star value uses Resource_code[2], as in
+                // CreateBuilding. Resource_code must have at least 3 entries.
+                int normalResCode = vo.star == 3 ? buildConfig.Resource_code[3] : buildConfig.Resource_code[2];
+                if (CacheManager.sourceConfigMap.ContainsKey(normalResCode))
                 {
-                    SourceConfig sourceConfig2 = CacheManager.sourceConfigMap[buildConfig.Resource_code[2]];
+                    SourceConfig sourceConfig2 = CacheManager.sourceConfigMap[normalResCode];
                     modelName = sourceConfig2.ModelCode;
                 }
             }
