@@ -27,10 +27,10 @@ public class BuyBuildItemCs : MonoBehaviour {
     }
     public void InitLoad()
     {
-        // The icon comes from the third Resource_code entry. The load is skipped when ModelCode is
+        // The icon comes from the third Resource_code entry. The load is skipped when IconName is
         // already loaded.
         SourceConfig SourceConfigVo = CacheManager.sourceConfigMap[Data.Resource_code[2]];
-        if (!LoadManager.SP.CheckedSameAssetByKey(SourceConfigVo.ModelCode))
+        if (!LoadManager.SP.CheckedSameAssetByKey(SourceConfigVo.IconName))
         {
             CAsset ca = new CAsset();
             ca.name = SourceConfigVo.IconName;
