@@ -163,7 +163,7 @@ public class CCharacter : CMoveObject
         {
             // Index 0 starts a new path. If its first point differs from the waypoint being walked
             // to, that first point is dropped so the character does not step back.
-            if (MovePath.stepPaths.Count > 0 && IsEqualVec(MovePath.stepPaths[MovePath.nowIndex], paths[0]) == false)
+            if (paths != null && paths.Count > 0 && MovePath.stepPaths.Count > 0 && IsEqualVec(MovePath.stepPaths[MovePath.nowIndex], paths[0]) == false)
             {
                 pathChange = true;
             }
@@ -190,9 +190,9 @@ public class CCharacter : CMoveObject
         float newDist = 0;
         int pathIndex = MovePath.nowIndex;
 
-        // The waypoint walk runs only when dist is zero. Any nonzero elapsed time snaps straight
-        // to feetsPoint.
-        if (dist == 0)
+        // The waypoint walk runs only when dist is nonzero and waypoints exist. Otherwise the
+        // character snaps straight to feetsPoint.
+        if (dist != 0 && MovePath.stepPaths.Count > 0)
         {
             while (true)
             {
@@ -294,6 +294,10 @@ public class CCharacter : CMoveObject
         Vector3 next = foot;
         int i = 0;
         float deltaMv = 0;
+        if (MovePath.stepPaths.Count == 0)
+        {
+            return Vector3.zero;
+        }
         while (true)
         {
             // The last waypoint is handled separately so the index never runs past the end of
