@@ -467,6 +467,7 @@ public class CGameObject2D:IBehaviourListener
         if (name != CGameObjName)
         {
             Destroy();
+            CGameObjName = name;
             Init(name,vec3, scale);
         }
     }
@@ -824,7 +825,7 @@ public class CGameObject2D:IBehaviourListener
 
         if (!IsVisible())
         {
-            obj.SetActiveRecursively(false);
+            m_MainObject.SetActive(false);
         }
 
         return true;
