@@ -143,9 +143,12 @@ public class CObjectManager
 		{
 			cgame2dObj.m_MainObject.transform.parent = null;
 		}
-		// Adds to the list even when the object was already there, so reuse can make one object
-		// appear twice in the update list.
-		_moveList2D.Add(cgame2dObj);
+		// Adds to the list only when the object is not already there, so each object appears
+		// once in the update list.
+		if (!_moveList2D.Contains(cgame2dObj))
+		{
+			_moveList2D.Add(cgame2dObj);
+		}
 		if (cobjMap.ContainsKey(cgameobjid))
 		{
 			cobjMap[cgameobjid] = cgame2dObj;
@@ -357,6 +360,7 @@ public class CObjectManager
 			if (cgObj.ID == id)
 			{
 				cgObj.DestroyModel();
+				_moveList.RemoveAt(i);
 				break;
 			}
 		}
@@ -388,7 +392,7 @@ public class CObjectManager
 	/// </summary>
 	public void Clear()
 	{
-		for (int i = 0; i < _moveList.Count; i++)
+		for (int i = _moveList.Count - 1; i >= 0; i--)
 		{
 			CGameObject cgObj = _moveList[i];
 			RemoveObject(cgObj.ID);
