@@ -189,7 +189,10 @@ public class CObjectModel : IBehaviourListener
         Vector3 point = m_ModelObject.transform.position + new Vector3(motion.x, 0, motion.z);
         point.y = m_ModelObject.transform.position.y;
 
-        RotateTowards(new Vector3(motion.x, 0, motion.z));
+        if ((motion.x != 0) || (motion.z != 0))
+        {
+            RotateTowards(new Vector3(motion.x, 0, motion.z));
+        }
 
         // With a CharacterController the move is collision-checked and may be blocked; without one
         // the transform moves freely, including in y.
