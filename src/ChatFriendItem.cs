@@ -41,7 +41,9 @@ public class ChatFriendItem : MonoBehaviour {
 			Icon.transform.localScale = Vector3.one;
 			Icon.color = new Color(0,1,0);
 			friendName.color = new Color(0,1,0);
-			(GameAppCs.SP.Ui2dManager.getUICs(  ChatUI.NAME) as ChatUI).inputContent.value = "/" +  friend_Vo.rolename + ":";
+			if (AddEvent) {
+				(GameAppCs.SP.Ui2dManager.getUICs(  ChatUI.NAME) as ChatUI).inputContent.value = "/" +  friend_Vo.rolename + ":";
+			}
 		}else{
 			Icon.transform.localScale = new Vector3(-1,1,1);
 			Icon.color = new Color(37.0F/255,75.0F/255,25.0F/255);
