@@ -1,5 +1,6 @@
 using LitJson;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -246,9 +247,9 @@ public class ChatManager : MonoBehaviour
 					}
 					this.worldContent.Add(chatVO);
 					num++;
-					// With count 4 exactly, neither branch holds and nothing reaches the main
-					// list; with 6 items only indexes 2 to 5 qualify.
-					if ((count > 4 && i >= count - 4) || count < 4)
+					// With count 4 or fewer, every entry reaches the main list; with 6 items
+					// only indexes 2 to 5 qualify.
+					if ((count > 4 && i >= count - 4) || count <= 4)
 					{
 						chatVO.chatType = ChatType.ChatWorld;
 						this.AddMainList(chatVO);
@@ -309,7 +310,7 @@ public class ChatManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sends a private message over the socket, but toRoleName stays empty and _name is not used.
+	/// Sends a private message over the socket to the role named _name.
 	/// </summary>
 	public void SendAddTalkTo(string _name, string _content)
 	{
@@ -319,7 +320,7 @@ public class ChatManager : MonoBehaviour
 		chatModel.fromRoleName = CacheManager.SP.userVo.Rolename;
 		chatModel.fromUcode = CacheManager.SP.userVo.ucode;
 		chatModel.time = string.Empty;
-		chatModel.toRoleName = string.Empty;
+		chatModel.toRoleName = _name;
 		chatModel.toUcode = string.Empty;
 		chatModel.message = _content;
 		// data is carried as a JSON string here, while the socket senders further down put the
@@ -363,7 +364,10 @@ public class ChatManager : MonoBehaviour
 		if (jsonData.ToString() == "1")
 		{
 			UnityEngine.Debug.Log("dev:世界信息发送成功");
-			(GameAppCs.SP.Ui2dManager.getUICs(ChatUI.NAME) as ChatUI).inputContent.value = string.Empty;
+			if (GameAppCs.SP.Ui2dManager.getUICs(ChatUI.NAME) != null)
+			{
+				(GameAppCs.SP.Ui2dManager.getUICs(ChatUI.NAME) as ChatUI).inputContent.value = string.Empty;
+			}
 			this.SendShowTalk(true);
 		}
 		else if (jsonData.ToString() == "-1")
@@ -386,8 +390,8 @@ public class ChatManager : MonoBehaviour
 			if (GameAppCs.SP.Ui2dManager.getUICs(ChatUI.NAME) != null)
 			{
 				(GameAppCs.SP.Ui2dManager.getUICs(ChatUI.NAME) as ChatUI).updateChatItems(ChatUIOptionBtn.BtnPerson);
+				(GameAppCs.SP.Ui2dManager.getUICs(ChatUI.NAME) as ChatUI).inputContent.value = string.Empty;
 			}
-			(GameAppCs.SP.Ui2dManager.getUICs(ChatUI.NAME) as ChatUI).inputContent.value = string.Empty;
 			this.SendGetTalkTo(true);
 		}
 		else if (jsonData.ToString() == "0")
@@ -460,7 +464,7 @@ public class ChatManager : MonoBehaviour
 					}
 					this.persionContent.Add(chatVO);
 					num++;
-					if ((count > 4 && i >= count - 4) || count < 4)
+					if ((count > 4 && i >= count - 4) || count <= 4)
 					{
 						chatVO.chatType = ChatType.ChatPerson;
 						this.AddMainList(chatVO);
@@ -526,7 +530,7 @@ public class ChatManager : MonoBehaviour
 		this.chatRoleInfo.remainOccupySecs = long.Parse(jsonData["remainOccupySecs"].ToString());
 		this.chatRoleInfo.lostMoney = long.Parse(jsonData["lostMoney"].ToString());
 		this.chatRoleInfo.occupyLevel = int.Parse(jsonData["occupyLevel"].ToString());
-		if (jsonData["isrobbed"] != null)
+		if (((IDictionary)jsonData).Contains("isrobbed") && jsonData["isrobbed"] != null)
 		{
 			this.chatRoleInfo.isrobbed = int.Parse(jsonData["isrobbed"].ToString());
 		}
@@ -775,7 +779,7 @@ public class ChatManager : MonoBehaviour
 		UnityEngine.Debug.Log("【聊天系统--世界聊天回调--主动】");
 		// The server signals failure with the bare values "faile" or "notonline"; anything else is
 		// read as the echoed ChatModel.
-		if (data.ToJson().ToLower() != "faile" && data.ToJson().ToLower() != "notonline")
+		if (data.ToString().ToLower() != "faile" && data.ToString().ToLower() != "notonline")
 		{
 			ChatModel chatModel = JsonMapper.ToObject<ChatModel>(data.ToJson());
 			chatModel.dataType = "0";
@@ -816,7 +820,7 @@ public class ChatManager : MonoBehaviour
 	public void SendPrivateTalkSocketCallback(JsonData data)
 	{
 		UnityEngine.Debug.Log("【聊天系统--私聊回调--主动】" + data.ToJson());
-		if (data.ToJson().ToLower() != "faile" && data.ToJson().ToLower() != "notonline")
+		if (data.ToString().ToLower() != "faile" && data.ToString().ToLower() != "notonline")
 		{
 			ChatModel chatModel = JsonMapper.ToObject<ChatModel>(data.ToJson());
 			chatModel.dataType = "1";
