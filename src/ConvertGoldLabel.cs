@@ -22,7 +22,7 @@ public class ConvertGoldLabel
         string unit = string.Empty;
         if (gold < m)
         {
-            goldStr = gold.ToString("#,##0;-#,##0;0");
+            goldStr = gold.ToString("#,##0;-#,##0;0", System.Globalization.CultureInfo.InvariantCulture);
         }
         else if (gold >= m && gold < b)
         {
