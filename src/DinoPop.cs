@@ -480,14 +480,14 @@ public class DinoPop : UIBaiscCs {
 	{
 		if(Datamodle!=null)
 		{
-			// Picks the first nonzero battle code; only if none exists is the first nonzero trade
-			// code used.
+			// Uses the trade code at this slot when nonzero; otherwise the battle code at this
+			// slot is used.
 			string[] battle = (Datamodle as IdentifyConfig).battledragon_code.Split(new char[]{'/'});
 			string[] econdrag = (Datamodle as IdentifyConfig).econdragon_code.Split(new char[]{'/'});
 			int code = -1;
 			int eco = -1;
-			code = test (battle);
-			eco = test (econdrag);
+			if (int.Parse (econdrag[this.index]) != 0) eco = this.index;
+			else if (int.Parse (battle[this.index]) != 0) code = this.index;
 			if (code > -1) {
 				Debug.Log ("here.......here");
 				// Two objects are made: ids[0] is the small preview at AnimaPOS, ids[1] the copy
