@@ -39,8 +39,7 @@ public class EffectManager
 			RunEffectArr.Add(effectBase);
 	}
 	/// <summary>
-	/// Returns the last effect scanned when no key matches, not null; with an empty list it returns
-	/// null.
+	/// Returns the effect whose key matches, or null when no key matches.
 	/// </summary>
 	public BassEffect getEffect(string  key){
 		BassEffect b=null;
@@ -51,7 +50,7 @@ public class EffectManager
 			}
 		}
 		
-		return b;
+		return (b!=null&&key==b.Key)?b:null;
 	}
 	/// <summary>
 	/// key 为唯一值
