@@ -428,6 +428,11 @@ public class EquipPop : UIBaiscCs
 
 
         }
+        else
+        {
+            suit_name.text = string.Empty;
+            armyOtherSprite.SetActive(false);
+        }
 
     }
 
@@ -577,6 +582,10 @@ public class EquipPop : UIBaiscCs
 
         // The item is looked up again by code from the config map, and gold is checked against the
         // live price before anything is taken.
+        if (equipVo == null)
+        {
+            return;
+        }
         EquipConfig vo = CacheManager.equipConfigMap[equipVo.Config.code];
 
 
