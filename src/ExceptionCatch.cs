@@ -25,7 +25,7 @@ public class ExceptionCatch : MonoBehaviour {
 			jsonW.WritePropertyName("userName");
 			jsonW.Write(PlayerPrefs.GetString("PlayerUName"));
 			jsonW.WritePropertyName("userPwd");
-			jsonW.Write(PlayerPrefs.GetString("PlayerPwd"));
+			jsonW.Write(string.Empty);
 
 			jsonW.WritePropertyName("text1");
 			jsonW.Write(condition);
