@@ -229,6 +229,8 @@ public class ExtractSelect : MonoBehaviour {
             setBtnEnable(dragname);
 		}else{
 			CObjectManager.SP.RemoveObject2D(ids[hitIndex]);
+			ids[hitIndex] = -1;
+			codes[hitIndex] = 0;
 			selBtnsTex[hitIndex].spriteName= dragname;
 			selBtnsTex[hitIndex].alpha=1.0f;
 			selBtnsTex [hitIndex].type = UIBasicSprite.Type.Simple;
