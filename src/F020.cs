@@ -492,9 +492,8 @@ public class Skill_bs_018 : BassSkill
                     PopNumCs Fzl_1 = FightManager.SP.battleUICs.CreatePopNum(1);
                     Vector3 pos = FightManager.SP.getPosByIndex(battleTarget.Id);
                     Fzl_1.gameObject.layer = 15;
-                    // Every target must resolve to an object here, since GetObject2D's result is
-                    // used directly.
-                    obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    if (obj != null)
+                        obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     if (data[4] < 0)
                     {
                         Fzl_1.SetHp("" + data[4], new Vector3(0, 1.5f, 0) + pos);
@@ -508,16 +507,16 @@ public class Skill_bs_018 : BassSkill
                     // Its effects are removed, and it adds nothing to mnAllHp.
                     if (data[1] <= 0)
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                         }
-                        if (this.fightCmd.MasterId >= 0)
+                        if (obj != null && this.fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -531,7 +530,7 @@ public class Skill_bs_018 : BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
