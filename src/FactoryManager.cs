@@ -372,9 +372,8 @@ public class FactoryManager : MonoBehaviour
             BuildVo MapBuild = CacheManager.SP.worldVo.buildDataMap[_key];
             if (MapBuild.bulidingid == this.vo.bulidingid)
             {
-                // The map entry takes the state of the current vo, which is replaced with the new
-                // vo only afterwards.
-                MapBuild.bulidstate = this.vo.bulidstate;
+                // The map entry takes the state of the new vo built from the reply.
+                MapBuild.bulidstate = vo.bulidstate;
             }
         }
         else
