@@ -51,14 +51,14 @@ public class HeadCs : UIBaiscCs {
 			dv.Hp = 0;
 		}
 		//血槽
-		float sliderHp = hp/dv.MaxHp;
+		float sliderHp = Mathf.Max(hp,0f)/dv.MaxHp;
 		lastHpSlider = sliderHp;
 		if(hpSprite != null){
 			hpSprite.fillAmount = sliderHp;
 		}
 		//慢扣
 		StartCoroutine(LittleCutHp());
-		// Only an exact 0 destroys the head; a negative hp leaves it alive.
+		// Only an exact 0 destroys the head; a negative hp is counted as 0.
 		if(sliderHp == 0){
 			Destroy(gameObject);
 		}
