@@ -1394,8 +1394,8 @@ public class HttpSystemDecoder : HttpBaseDecoder {
             }
             if (jsonData.Count > 1)
             {
-                js = jsonData[1];
-                CacheManager.SP.equCount=int.Parse(js["equipcount"].ToString());
+                LitJson.JsonData countJs = jsonData[1];
+                CacheManager.SP.equCount=int.Parse(countJs["equipcount"].ToString());
                 CacheManager.SP.equpFreshDiamondCost =int.Parse(jsonData[2].ToString());														  
             }
 
