@@ -70,7 +70,7 @@ public class IOWriteAndReadUtil
 	public static string ReadFileOfString(string path, string name)
 	{
 		UnityEngine.Debug.Log (path + "            " + name);
-		string _path = path + name;
+		string _path = path + "/" + name;
 		UnityEngine.Debug.Log (_path);
 		StreamReader sr = File.OpenText(_path);
 		string _infoText = sr.ReadToEnd();
@@ -282,7 +282,7 @@ public class IOWriteAndReadUtil
 
 	public static string ByteToString(byte[] data)
 	{
-		string str = System.Text.Encoding.Default.GetString(data);
+		string str = System.Text.Encoding.UTF8.GetString(data);
 		return str;
 	}
 }
