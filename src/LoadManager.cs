@@ -189,7 +189,10 @@ public class LoadManager {
                 GameAppCs.SP.LoadMethod(asset, true);
             }
             else {
-                StartLoad();
+                if (_taskQueue.Count == 0) {
+                    isLoadOver = true;
+                }
+                RealStartLoad();
             }
         }
         else {
@@ -308,7 +311,7 @@ public class LoadManager {
                 }
                 else if (ast.type == 4)
                 {
-                    LightMapAsset lightMapIns = this.asset.www.assetBundle.mainAsset as LightMapAsset;
+                    LightMapAsset lightMapIns = ast.www.assetBundle.mainAsset as LightMapAsset;
                     ast.Clear(false);
                 }
                 else if (ast.type == 2)
