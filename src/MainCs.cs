@@ -824,6 +824,10 @@ public class MainCs : UIBaiscCs
 		WWW www = new WWW(url);
 		yield return www;
 		tex.mainTexture = www.texture;
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			yield break;
+		}
 		byte[] pictureByte = www.texture.EncodeToPNG();
 		if (!Directory.Exists(RewardUI.ACTIVITY_PICTURES_FOLDER))
 		{
