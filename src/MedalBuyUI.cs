@@ -324,6 +324,9 @@ public class MedalBuyUI:UIBaiscCs {
 		for(int i=0;i<btn.Count;i++){
 			if(obj==btn[i].gameObject){
 				medal=	buyMessage(i+1);
+				if(string.IsNullOrEmpty(medal)){
+					continue;
+				}
 				// Both diamond balances count together, e.g. 60 + 50 covers a price of 100.
 				if(NowBuy.price>CacheManager.SP.userVo.Diamond+CacheManager.SP.userVo.Diamond_Ustable){
 					lackPop();
@@ -479,6 +482,9 @@ str=getDetails(s,1);
 			break;
 		default:
 			break;
+		}
+		for(int i=0;i<btn.Count;i++){
+			setBtnState(btn[i].gameObject,true);
 		}
 		// Only owned permanent medals with state 1 count, and only the highest owned tier is
 		// checked because of the else-if chain.
