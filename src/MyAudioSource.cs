@@ -80,12 +80,13 @@ public class MyAudioSource : MonoBehaviour {
 	
 	IEnumerator GetAudio(string _audioName){
 
-		// tempBool is never reset, so only the first polling coroutine can ever run its loop.
+		// tempBool is set on entry and cleared once the clip has been found and played.
+		tempBool=true;
 		while(tempBool){
 			yield return new WaitForSeconds(0.5f);
 			audioClip=AudioManager.SP.GetAudio(_audioName);
 			if(audioClip!=null){
-				this.gameObject.GetComponent<AudioSource>().clip=audioClip;
+				temp.clip=audioClip;
 				
 				
 				temp.enabled=false;
