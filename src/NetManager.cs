@@ -91,15 +91,16 @@ public class NetManager {
 
 	void DoDataNet()
     {
+		Socket sock = clientSocket;
 		while (threadrun)
         {
 			// sendQueMess runs before Receive, so queued registers go out only after data arrives,
 			// because Receive blocks.
-			if(clientSocket.Connected == false)
+			if(sock.Connected == false)
 			{
 				Debug.LogError("Failed to clientSocket server.");
 				IsConnected = false;
-				clientSocket.Close();
+				sock.Close();
 				break;
 			}
 
@@ -108,19 +109,20 @@ public class NetManager {
 				sendQueMess();
 
 				byte[] result = new byte[1024 * 40];
-				int receiveLength = clientSocket.Receive(result);
+				int receiveLength = sock.Receive(result);
 
                 if (receiveLength <= 0)
                 {
                     Debug.LogError("服务器断开连接");
                     IsConnected = false;
-                    clientSocket.Close();
+                    sock.Close();
                     threadrun = false;
                     break;
                 }
 
 				byte[] bs = new byte[receiveLength];
 				Array.Copy(result,0,bs,0,receiveLength);
+				lock (Cachedata) {
 				Cachedata.AddRange(bs);
 
 				// Reassembles frames split across reads. For example, bytes 00 00 00 05 followed
@@ -157,12 +159,13 @@ public class NetManager {
                         break;
                     }
 				}
+				}
 
 			}
 			catch (Exception e) {
                 Debug.LogError("接收或解析数据异常:"+ e.Message);
 				IsConnected = false;
-				clientSocket.Close();
+				sock.Close();
 				break;
 			}
 		}
@@ -354,7 +357,7 @@ public class NetManager {
     /// </summary>
     public void Close()
     {
-		Cachedata.Clear();
+		lock (Cachedata) Cachedata.Clear();
 
         IsConnected = false;
 
