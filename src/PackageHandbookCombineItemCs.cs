@@ -19,10 +19,10 @@ public class PackageHandbookCombineItemCs : MonoBehaviour {
 	private GameObject icon_Item;
 
 	/// <summary>
-	/// Static, so every instance shares the last config passed to SetShowData; the icon shown on
-	/// enable is whatever was set most recently by any instance.
+	/// Config passed to SetShowData for this instance; the icon shown on
+	/// enable uses this instance's config.
 	/// </summary>
-	static PropConfig material_data;
+	PropConfig material_data;
 	
 	public string item_num;
 	public string item_name;
@@ -38,7 +38,7 @@ public class PackageHandbookCombineItemCs : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reads the shared static material_data, so SetShowData must run before the object is enabled
+	/// Reads this instance's material_data, so SetShowData must run before the object is enabled
 	/// or the icon is loaded with stale or null data.
 	/// </summary>
 	void OnEnable() {
