@@ -299,8 +299,7 @@ public class PackageHandbookCs : UIBaiscCs {
 			compareCount++;
 		}
 
-		// Every owned stack with a matching code counts once, so two stacks of one code can raise
-		// the match count to equal compareCount even if another material is absent.
+		// Each required material counts once, at its first matching owned stack.
 		foreach(System.Collections.ArrayList tempArrayList in need_material_list){
 			int tempCode = int.Parse(tempArrayList[0].ToString());
 			int tempNum = int.Parse(tempArrayList[1].ToString());
@@ -315,18 +314,18 @@ public class PackageHandbookCs : UIBaiscCs {
 					} else {
 						frefectCompany ++;
 						// The slots fill in order, only while still zero; the stored count is
-						// taken from the owned prop's own Material config, not from the recipe
-						// entry.
-						if(need_material_1_id == 0 && tempPropVo.Config.Material1 != null){
+						// taken from the recipe entry.
+						if(need_material_1_id == 0){
 							need_material_1_id = tempPropVo.id;
-							need_material_1_num = int.Parse (tempPropVo.Config.Material1[1].ToString());
-						} else if(need_material_2_id == 0 && tempPropVo.Config.Material2 != null){
+							need_material_1_num = tempNum;
+						} else if(need_material_2_id == 0){
 							need_material_2_id = tempPropVo.id;
-							need_material_2_num = int.Parse (tempPropVo.Config.Material2[1].ToString());
-						} else if(need_material_3_id == 0 && tempPropVo.Config.Material3 != null){
+							need_material_2_num = tempNum;
+						} else if(need_material_3_id == 0){
 							need_material_3_id = tempPropVo.id;
-							need_material_3_num = int.Parse (tempPropVo.Config.Material3[1].ToString());
+							need_material_3_num = tempNum;
 						}
+						break;
 					}
 				}
 			}	
