@@ -332,13 +332,18 @@ public class PackagePopEquipmentCs:UIBaiscCs
         equip_lv.text = vo.lvl.ToString();
         equip_type.text = GetEquipTypeName(vo.type); 
 
-        // An id of 0 means no extra skill, and the skill labels are left as they are. Any other id
+        // An id of 0 means no extra skill, and the skill labels are cleared. Any other id
         // must exist in skillConfigMap.
         if (vo.additional_id != 0)
         {
             SkillConfig skillConfig = CacheManager.skillConfigMap[vo.additional_id];
             equip_skill_name.text = skillConfig.Name;
             equip_skill_desc.text = skillConfig.Desc;
+        }
+        else
+        {
+            equip_skill_name.text = string.Empty;
+            equip_skill_desc.text = string.Empty;
         }
 
 
@@ -367,6 +372,8 @@ public class PackagePopEquipmentCs:UIBaiscCs
         }
 
         //套装信息
+        suit_name.text = string.Empty;
+        armyOtherSprite.SetActive(false);
         if (CacheManager.equipGroupConfigMap.ContainsKey(equipVo.Config.set_id))
         {
             EquipGroupConfig equipGroupConfig = CacheManager.equipGroupConfigMap[equipVo.Config.set_id];
