@@ -755,8 +755,9 @@ public class PageItemCs : MonoBehaviour
 			k_4.gameObject.SetActive(true);
 			k_5.gameObject.SetActive(true);
 			k_5.spriteName = "public_01_010";
-			// This slot takes its sprite from eqpAtlas right away; its icon is never set here, so
+			// This slot takes its sprite from eqpAtlas right away; its icon is cleared here, so
 			// Update's lookup does not run for it.
+			icon = string.Empty;
 			UISprite[] _sprites = tempObj.GetComponents<UISprite>();
 			foreach (var _temp in _sprites)
 			{
