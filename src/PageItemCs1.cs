@@ -36,19 +36,28 @@ public class PageItemCs1 : UIBaiscCs {
     /// </summary>
     void OnEnable() {
         string k_s = base.name + "/k_1";
-        if (k_1 == null) k_1 = GameObject.Find(k_s).GetComponent<UISprite>();
+        if (k_1 == null) k_1 = FindSprite(k_s);
         k_s = base.name + "/k_2";
 
-        if (k_2 == null) k_2 = GameObject.Find(k_s).GetComponent<UISprite>();
+        if (k_2 == null) k_2 = FindSprite(k_s);
         k_s = base.name + "/k_3";
 
-        if (k_3 == null) k_3 = GameObject.Find(k_s).GetComponent<UISprite>();
+        if (k_3 == null) k_3 = FindSprite(k_s);
         k_s = base.name + "/k_4";
-        if (k_4 == null) k_4 = GameObject.Find(k_s).GetComponent<UISprite>();
+        if (k_4 == null) k_4 = FindSprite(k_s);
         k_s = base.name + "/k_5";
         // oo is set to 1 only when k_5 is found here, which is what lets setBuy touch the scale.
-        if (k_5 == null) { k_5 = GameObject.Find(k_s).GetComponent<UISprite>(); oo = 1; }
+        if (k_5 == null) { k_5 = FindSprite(k_s); if (k_5 != null) oo = 1; }
 
+    }
+
+    private static UISprite FindSprite(string path) {
+        GameObject go = GameObject.Find(path);
+        return go ? go.GetComponent<UISprite>() : null;
+    }
+
+    private static void SetFrameActive(UISprite s, bool on) {
+        if (s && s.gameObject) s.gameObject.SetActive(on);
     }
 
     public void InitLoad()
@@ -67,8 +76,8 @@ public class PageItemCs1 : UIBaiscCs {
                 }else{
                     if (Type == 3) {
                         // When a frame child is missing, the sprite from the last successful
-                        // lookup (or the fresh placeholder) is reused so the SetActive calls below
-                        // still have a target.
+                        // lookup (or the fresh placeholder) is reused; a placeholder without a
+                        // GameObject is skipped by the SetActive calls below.
                         if (!GameObject.Find(base.name + "/k_1"))
                         {
                             k_1 = k1;
@@ -115,34 +124,34 @@ public class PageItemCs1 : UIBaiscCs {
                         var temp = (Data as EquipConfig);
                         if (temp.quality == "S")
                         {
-                            k_1.gameObject.SetActive(false);
-                            k_2.gameObject.SetActive(false);
-                            k_3.gameObject.SetActive(false);
-                            k_4.gameObject.SetActive(true);
+                            SetFrameActive(k_1, false);
+                            SetFrameActive(k_2, false);
+                            SetFrameActive(k_3, false);
+                            SetFrameActive(k_4, true);
                         }
 
                         if (temp.quality == "A")
                         {
-                            k_1.gameObject.SetActive(false);
-                            k_2.gameObject.SetActive(false);
-                            k_3.gameObject.SetActive(true);
-                            k_4.gameObject.SetActive(false);
+                            SetFrameActive(k_1, false);
+                            SetFrameActive(k_2, false);
+                            SetFrameActive(k_3, true);
+                            SetFrameActive(k_4, false);
                         }
 
                         if (temp.quality == "B")
                         {
-                            k_1.gameObject.SetActive(false);
-                            k_2.gameObject.SetActive(true);
-                            k_3.gameObject.SetActive(false);
-                            k_4.gameObject.SetActive(false);
+                            SetFrameActive(k_1, false);
+                            SetFrameActive(k_2, true);
+                            SetFrameActive(k_3, false);
+                            SetFrameActive(k_4, false);
                         }            
 
                         if (temp.quality == "C")
                         {
-                            k_1.gameObject.SetActive(true);
-                            k_2.gameObject.SetActive(false);
-                            k_3.gameObject.SetActive(false);
-                            k_4.gameObject.SetActive(false);
+                            SetFrameActive(k_1, true);
+                            SetFrameActive(k_2, false);
+                            SetFrameActive(k_3, false);
+                            SetFrameActive(k_4, false);
                         }
                     }
                 }
