@@ -150,6 +150,8 @@ public class PopEqpCs : UIBaiscCs {
 		if(eqp.additional_id!=0){
 			SkillConfig st=CacheManager.skillConfigMap[(int)eqp.additional_id];
 			R_3.text=st.Name+"\n [077BEC]"+"装备简介： "+eqp.desc+"[-]";
+		}else{
+			R_3.text=string.Empty;
 		}
 		R_2.text=tempstr ;
 		if(eqp.property_num_1==0&&eqp.property_num_2==0){
