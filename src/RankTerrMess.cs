@@ -56,7 +56,7 @@ public class RankTerrMess : MonoBehaviour {
 	}
 	void GeneratR(){
 		rankroles .Clear();
-		rankroles = warReportData.SP.warRankroles;
+		rankroles = new List<RoleRankVo>(warReportData.SP.warRankroles);
 		Debug.Log ("warReportData.SP.warRankroles.Count   "+warReportData.SP.warRankroles.Count);
 		// An empty list makes no rows at all.
 		if(warReportData.SP.warRankroles.Count>0){
