@@ -172,6 +172,9 @@ public class RewardItems : MonoBehaviour
 		{
 				WWW www = new WWW(url);
 				yield return www;
+				if (!string.IsNullOrEmpty(www.error)) {
+						yield break;
+				}
 				tex.mainTexture = www.texture;
 				// The downloaded image is re-encoded as PNG before it is written to the cache
 				// folder, whatever its original format.
