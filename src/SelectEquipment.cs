@@ -192,6 +192,7 @@ public class SelectEquipment : UIBaiscCs {
     {
         protocal = "EquipAction.refleshequip";
         parame = string.Empty;
+        build.Length = 0;
         // Produces {"ucode":…,"buyType":"1"}, with buyType written as a JSON string, not a number.
         JsonWriter write = new JsonWriter(build);
         write.WriteObjectStart();
@@ -704,6 +705,7 @@ public class SelectEquipment : UIBaiscCs {
         child = GameObject.Find("SelectEquip");//装备面板
         Around_Pos.Clear();
         back.Clear();//如果存在则清空两个队列
+        index = 0;
         // c_num follows the size of refreshHit. A size of 0 is laid out like 3 with empty items,
         // and any size other than 0, 3 or 6 leaves both lists empty.
         if (c_num == 0)//3个队列  代表为多少武器  就生成多少
