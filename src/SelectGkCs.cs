@@ -196,6 +196,7 @@ public class SelectGkCs : UIBaiscCs
 			// last slot.
 			DiscoverConfig instanceItem=null;
 			var carObj = instanceButtons [i - firstInstanceCode];
+			carObj.GetComponent<BoxCollider> ().enabled = true;
 			lvlTxt = carObj.transform.FindChild ("LvlTxt").GetComponent<UILabel> ();
 			nameTxt = carObj.transform.FindChild ("NameTxt").GetComponent<UILabel> ();
 			proTxt = carObj.transform.FindChild ("ProTxt").GetComponent<UILabel> ();
