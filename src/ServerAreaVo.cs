@@ -18,6 +18,6 @@ public class ServerAreaVo
 	public static ServerAreaVo Clone(LitJson.JsonData jsonData)
 	{
 		// A missing url becomes "no url". status is not read.
-		return new ServerAreaVo () { id = jsonData ["id"].ToString (), name = jsonData ["areaName"].ToString () ,url = jsonData ["url"] == null ? "no url" : jsonData ["url"].ToString () };
+		return new ServerAreaVo () { id = jsonData ["id"].ToString (), name = jsonData ["areaName"].ToString () ,url = !((System.Collections.IDictionary)jsonData).Contains ("url") || jsonData ["url"] == null ? "no url" : jsonData ["url"].ToString () };
 	}
 }
