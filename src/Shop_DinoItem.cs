@@ -129,19 +129,20 @@ public class Shop_DinoItem : UIBaiscCs {
             // 7.5 shows 750, and at rate 8 shows 800.
             price.text = ((int)(config.price * config.discount_rate / 10)).ToString("#,##0;-#,##0;0");
 
-            // Badge digits are 10 minus each digit of the rate. Example: rate 7.5 gives "3" and
-            // "5", and rate 8 gives "0" and "2".
+            // Badge digits show the percentage off, 100 minus ten times the rate. Example: rate 7.5
+            // gives "2" and "5", and rate 8 gives "2" and "0".
             string ten = "0";
             string one = "0";
             if (config.discount_rate.ToString().Contains(".")) {
-                ten = (10 - int.Parse(config.discount_rate.ToString().Split('.')[0])).ToString();
-                one = (10 - int.Parse(config.discount_rate.ToString().Split('.')[1])).ToString();
+                int off = 100 - Mathf.RoundToInt((float)config.discount_rate * 10f);
+                ten = (off / 10).ToString();
+                one = (off % 10).ToString();
             } else {
-                one = ((int)(10f - config.discount_rate)).ToString();
+                ten = ((int)(10f - config.discount_rate)).ToString();
             }
 
-            status_discount_percent.transform.FindChild("Sprite_Num_One").GetComponent<UISprite>().spriteName = "number_05_00" + ten;
-            status_discount_percent.transform.FindChild("Sprite_Num_Ten").GetComponent<UISprite>().spriteName = "number_05_00" + one;
+            status_discount_percent.transform.FindChild("Sprite_Num_One").GetComponent<UISprite>().spriteName = "number_05_00" + one;
+            status_discount_percent.transform.FindChild("Sprite_Num_Ten").GetComponent<UISprite>().spriteName = "number_05_00" + ten;
         } else {
             price.text = config.price.ToString("#,##0;-#,##0;0");
         }
