@@ -205,9 +205,12 @@ public class Shop_PopUI : UIBaiscCs
 			// limited-time.
 			if ( ( limitDate - currentData ).TotalSeconds > 0 && data_Config.goods_status_isLimitTime == 1 || data_Config.goods_status_isLimitTime == 0 )
 			{
-				EnableBuyButton() ;
+				if ( data_Config.goods_status_isLimitNum != 1 || int.Parse ( this.status_limit_num_label_value.GetComponent<UILabel>().text ) > 0 )
+				{
+					EnableBuyButton() ;
+					EnableInput ( ) ;
+				}
 				StartCoroutine ( UpdateLabelNum ( ) ) ;
-				EnableInput ( ) ;
 				StartCoroutine ( UpdateLimitTime ( ) ) ;
 			}
 		}
@@ -844,8 +847,8 @@ public class Shop_PopUI : UIBaiscCs
 	{
 		// 点击输入.
 		int tempInt = 0 ;
-		// Non-numeric text locks Buy; a number of 0 or less leaves the button as it was.
-		if ( !int.TryParse ( input_num.text , out tempInt ) )
+		// Non-numeric text or a number of 0 or less locks Buy.
+		if ( !int.TryParse ( input_num.text , out tempInt ) || tempInt <= 0 )
 		{
 			DisableBuyButton( ) ;
 		}
