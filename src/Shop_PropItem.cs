@@ -83,8 +83,8 @@ public class Shop_PropItem : UIBaiscCs
             //判断打折数字整数还是小数
             if (config.discount_rate.ToString().Contains("."))
             {
-                s1 = (10 - int.Parse(config.discount_rate.ToString().Split('.')[0])).ToString();
-                s2 = (10 - int.Parse(config.discount_rate.ToString().Split('.')[1])).ToString();
+                s2 = (9 - int.Parse(config.discount_rate.ToString().Split('.')[0])).ToString();
+                s1 = (10 - int.Parse(config.discount_rate.ToString().Split('.')[1])).ToString();
             }
             else
             {
