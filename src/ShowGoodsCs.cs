@@ -135,9 +135,8 @@ public class ShowGoodsCs : UIBaiscCs {
 
 	/// <summary>
 	/// Centers each row around x=0. With 7 entries the first row sits at y=210 and starts at
-	/// x=-600, and the second row sits at y=-210 with 2 entries starting at x=-150. The switch uses
-	/// the count left after one full row, so with more than 5 entries both rows take that case, and
-	/// past 10 no case matches.
+	/// x=-600, and the second row sits at y=-210 with 2 entries starting at x=-150. With two rows the
+	/// first takes the full-row case and the second uses the count left after it, capped at 5.
 	/// </summary>
 	private void SetCount(int _count)
 	{
@@ -150,7 +149,7 @@ public class ShowGoodsCs : UIBaiscCs {
 		}
 		for(int i=0;i<row+1;i++)
 		{
-			switch(_count-row*5)
+			switch(i<row?5:Mathf.Min(_count-row*5,5))
 			{
 				case 1:
 					if(i==0)
