@@ -80,7 +80,7 @@ public class SkillTitleCs : MonoBehaviour {
 			source = CacheManager.sourceConfigMap[1001];
 		}
 		// If the bundle is not loaded yet, load it and let Update retry Move each frame.
-		if(!LoadManager.SP.CheckedSameAssetByKey(this.name))
+		if(!LoadManager.SP.CheckedSameAssetByKey(source.IconName))
 		{
 			asset = new CAsset();
 			asset.name = source.IconName;
@@ -96,6 +96,9 @@ public class SkillTitleCs : MonoBehaviour {
 			title_name.atlas = null;//设置为空
 			gameObject.SetActive(true);
 		}else{
+			gameObject.SetActive(true);
+			state = true;
+			count = 200;
 			Move ();
 		}
 	}
@@ -124,7 +127,9 @@ public class SkillTitleCs : MonoBehaviour {
 		count = 0;
 		// asset is only set on the loading path, so reaching here through a direct Move leaves it
 		// null.
-		asset.count =0;
+		if(asset != null){
+			asset.count =0;
+		}
 		// The next skill starts 0.6s after the title ends.
 		Invoke("nextSkill",0.6F);
 	}
