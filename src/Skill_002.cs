@@ -39,7 +39,8 @@ public class Skill_002 : BassSkill
         
         if (fightCmd.Active == 0)
         {
-            masterPos = objMaster.GetTransForm().Find("st_1").position;
+            if (objMaster != null)
+                masterPos = objMaster.GetTransForm().Find("st_1").position;
             BassEffect eff;
             if (mDragonVo.Config.pt_resources != null)
             {
@@ -74,9 +75,9 @@ public class Skill_002 : BassSkill
                     data = (int[])fightCmd.Targets[i];
                     DragonVo t = FightManager.SP.Team[(int)data[0]];
                     CGameObject2D obj = CObjectManager.SP.GetObject2D(t.Id);
-                    Vector3 p = obj.GetTransForm().Find("td_1").position;
                     if (obj != null)
                     {
+                        Vector3 p = obj.GetTransForm().Find("td_1").position;
                         eff = new BassEffect("end_1", resourceId, 8, p, movePos, 50, SpriteLayer.Layer30, true, false, this, false, p, true, "Sound_13");
                         EffectManager.SP.AddEffect(eff);
                         effs.Add(eff);
