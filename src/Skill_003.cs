@@ -124,9 +124,9 @@ public class Skill_003 : BassSkill
                     data = (int[])fightCmd.Targets[k];
                     DragonVo t = FightManager.SP.Team[(int)data[0]];
                     GameObject go = FightManager.SP.GetTargetObj(t.Id);
-                    objTemDragonPos = go.transform.Find("td_1").position;
                     if (go != null)
                     {
+                        objTemDragonPos = go.transform.Find("td_1").position;
                         eff = new BassEffect("end_1", resourceId, 8, objTemDragonPos, movePos, 50, SpriteLayer.Layer0, true, false, this, false, objTemDragonPos, true, "Sound_13");
                         EffectManager.SP.AddEffect(eff);
                         effs.Add(eff);
@@ -321,9 +321,9 @@ public class Skill_003 : BassSkill
                             objTarget.headCs.SetPower(data[3], targetDragon.MaxMp); 
                         }
                         
-                        // A living target subtracts the size of the change from mnAllHp; for
+                        // A living target applies the change to mnAllHp; for
                         // example, data[4] = -80 lowers it by 80. A dead one subtracts 0.
-                        hpresult = Mathf.Abs(data[4]);
+                        hpresult = -data[4];
 
                     }
                     FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - hpresult;
