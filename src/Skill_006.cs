@@ -291,11 +291,11 @@ public class Skill_006:BassSkill
 
                                     Vector3 void1 = obj.Position;
 
-                                    // Without backEffectCs the callback ends here, so the damage
-                                    // block below is not reached on this call.
+                                    // Without backEffectCs the knock-back is skipped and the loop
+                                    // ends, so the damage block below still runs on this call.
                                     if (obj.backEffectCs == null)
                                     {
-                                        return;
+                                        break;
                                     }
                                     obj.backEffectCs.srcPos = void1;
                                     obj.backEffectCs.start = true;
