@@ -210,8 +210,8 @@ public class Skill_008:BassSkill
                 BassEffect beff = effs[i];
                 if (beff.Key.StartsWith("end") )
                 {
-                    // Effects already queued (Play) are skipped as well as playing ones, and only
-                    // one end effect starts per callback.
+                    // Effects already queued (Play) are skipped as well as playing ones; every
+                    // other end effect starts.
                     if (beff.State() != EEffectState.enum_State_Playing && beff.State() != EEffectState.enum_State_Play)
                     {
                         beff.Play();
@@ -258,7 +258,7 @@ public class Skill_008:BassSkill
                                 }
                             }
                         }
-                        break;
+                        continue;
                     }
                 }
             }
@@ -274,7 +274,8 @@ public class Skill_008:BassSkill
                     PopNumCs pop = FightManager.SP.battleUICs.CreatePopNum(1);
                     Vector3 pos = FightManager.SP.getPosByIndex(defendVo.Id);
                     pop.gameObject.layer = 15;
-                    obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2F, 0f), false, false);
+                    if (obj != null)
+                        obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2F, 0f), false, false);
                     // The number offset is (0, 1.5, 0) on both sides here.
                     if (data[4] < 0)
                     {
@@ -291,17 +292,17 @@ public class Skill_008:BassSkill
                     if (data[1] <= 0)
                     {
 
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, defendVo);
                             obj.headCs.SetPower(data[3], defendVo.MaxMp);
 
                         }
-                        if (fightCmd.MasterId >= 0)
+                        if (obj != null && fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -314,7 +315,7 @@ public class Skill_008:BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], defendVo);
                             obj.headCs.SetPower(data[3], defendVo.MaxMp);
