@@ -44,6 +44,9 @@ public class Skill_015 : BassSkill
             leftPos = go2d.Position;
         }
 
+        // With no end effect to wait for, Breathe may end the skill at once.
+        endCount = 3;
+
         // Effects are built only when Active is 0; otherwise DoShot starts with none of them.
         if (fightCmd.Active == 0)
         {
