@@ -264,7 +264,8 @@ public class Skill_016:BassSkill
                     PopNumCs Fzl_1 = FightManager.SP.battleUICs.CreatePopNum(1);
                     Vector3 pos = FightManager.SP.getPosByIndex(battleTarget.Id);
                     Fzl_1.gameObject.layer = 15;
-                    obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    if (obj != null)
+                        obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     // data[4] is the signed change shown above the target; 0 shows no number.
                     if (data[4] < 0)
                     {
@@ -279,17 +280,17 @@ public class Skill_016:BassSkill
                     // negative value.
                     if (data[1] <= 0)
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                         }
                         // The death style follows the caster's MasterId sign, not the target's.
-                        if (this.fightCmd.MasterId >= 0)
+                        if (obj != null && this.fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -304,7 +305,7 @@ public class Skill_016:BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
