@@ -133,14 +133,14 @@ public class Skill_Base : MonoBehaviour
     /// <param name="_path"></param>
     private void DownLoadSource(string _name, string _path)
     {
-        // The check is keyed on this GameObject's name. If an asset with that key is already
+        // The check is keyed on the asset name. If an asset with that key is already
         // checked or loaded, nothing is requested.
-        if (!LoadManager.SP.CheckedSameAssetByKey(gameObject.name) && LoadManager.SP.GetSourceByName(gameObject.name) == null)
+        if (!LoadManager.SP.CheckedSameAssetByKey(_name) && LoadManager.SP.GetSourceByName(_name) == null)
         {
             CAsset asset = new CAsset();
             asset.type = 2;
             asset.name = _name;
-            asset.ver = CacheManager.sourceConfigMap[2001].Ver;
+            asset.ver = CacheManager.sourceConfigMap[2003].Ver;
             asset.source = LoadManager.localAppSourcePathURL + LoadManager.streamingPath + "effect/" + _name + ".unity3d";
             GameAppCs.SP.LoadMethod(asset, false);
 
@@ -467,12 +467,16 @@ public class Skill_Base : MonoBehaviour
             // The field is overwritten by every projectile and only refers to the latest one.
             skillBaseMove = temp.AddComponent<Skill_BaseMove>();   //挂载特效发射移动方法
 
-            // Without a target no move starts, and the clone stays at the fire point.
+            // Without a target no move starts, and the clone is removed.
             if (target != null)
             {
                 // The target position is captured when the projectile fires, with a 0.3 s flight.
                 // Slot 3 is passed as the impact template.
                 skillBaseMove.Move(target.transform.position, 0.3f, TraderManager.SP.DownLoadEffect[3]);   //调用特效移动方法
+            }
+            else
+            {
+                Destroy(temp);
             }
         }
     }
