@@ -23,8 +23,8 @@ public class Skill_bd_006 : BassSkill
 	{
 		
 		DragonVo v= FightManager.SP.Team[fightCmd.MasterId];
-		// Targets needs at least one entry, and the first target's object and position are reused
-		// for every entry below.
+		// Targets needs at least one entry; each entry below looks up its own target object and
+		// position.
 		data=(int[])(fightCmd.Targets[0]);
 		
 		DragonVo vR=FightManager.SP.Team[data[0]];
@@ -51,6 +51,8 @@ public class Skill_bd_006 : BassSkill
 		//根据目标数来区分  创建哪些血量变化 
 		for (int i = 0; i < fightCmd.Targets.Count; i++) {
 			data=(int[])(fightCmd.Targets[i]);
+			vR=FightManager.SP.Team[data[0]];
+			goR=CObjectManager.SP.GetObject2D(vR.Id);
 			Vector3 poPT= FightManager.SP.getPosByIndex (vR.Id);
 			PopNumCs popHP= FightManager.SP.battleUICs.CreatePopNum(1);
 			popHP.gameObject.layer=(int)UnityConstValue.BATTLE_LAYER.HPEFFECT;//设置角色层级
