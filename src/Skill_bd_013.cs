@@ -13,8 +13,8 @@ public class Skill_bd_013 : BassSkill {
 	protected override void BeforeShot () {
 		//初始化
         DragonVo dv = FightManager.SP.Team[this.fightCmd.MasterId];
-        // dv2 is taken from the first target entry only. Every pass of the loop below draws its
-        // number, bars and death on dv2.
+        // dv2 is first taken from the first target entry. Every pass of the loop below takes dv2
+        // from its own entry and draws its number, bars and death on it.
         data = (int[])this.fightCmd.Targets[0];
         DragonVo dv2 = FightManager.SP.Team[data[0]];
         Debug.Log("             " + dv.MaxHp + "            " + dv2.MaxHp);
@@ -36,6 +36,8 @@ public class Skill_bd_013 : BassSkill {
             //目标的id  伤害值，血量是否<=0,当前怒气,伤害显示类型  效果类型
             //100003, -17, 1024, 81, 2, 1
             data = (int[])this.fightCmd.Targets[i];
+            dv2 = FightManager.SP.Team[data[0]];
+            cg2d2 = CObjectManager.SP.GetObject2D(dv2.Id);
             Vector3 tagetPos = FightManager.SP.getPosByIndex(dv2.Id);
             PopNumCs pnCs = FightManager.SP.battleUICs.CreatePopNum(1);
             pnCs.gameObject.layer = 9;
@@ -77,7 +79,7 @@ public class Skill_bd_013 : BassSkill {
                 FightManager.SP.battleUICs.changeAllHp(2, FightManager.SP.mnAllHp, FightManager.SP.eAllHp);
             }
             // Effects keyed by data[0] are removed only for a target that died.
-            if (hitVa == 0) {
+            if (data[1] <= 0) {
                 EffectManager.SP.DelEffectDic(data[0]);
             }
         }
