@@ -43,14 +43,15 @@ public class Skill_bd_018 : BassSkill {
             int hitVa = data[4];
             //如果血量小于0 就显示死亡
             if (data[1] <= 0) {
-                if (cg2d.headCs != null) {
-                    cg2d.headCs.SetHp(0, marchDv);
-                    cg2d.headCs.SetPower(data[3], marchDv.MaxMp);
+                CGameObject2D deadCg2d = CObjectManager.SP.GetObject2D(marchDv.Id);
+                if (deadCg2d.headCs != null) {
+                    deadCg2d.headCs.SetHp(0, marchDv);
+                    deadCg2d.headCs.SetPower(data[3], marchDv.MaxMp);
                 }
                 if (this.fightCmd.MasterId >= 0) {
-                    cg2d.Death(2);
+                    deadCg2d.Death(2);
                 } else {
-                    cg2d.Death(1);
+                    deadCg2d.Death(1);
                 }
                 hitVa = 0;
             } else {
