@@ -44,7 +44,7 @@ public class Skill_bd_019 : BassSkill {
                 pnCs.SetHp("+" + data[4], new Vector3(-0.5f, 1.5f, 0) + tagetPos);
             }
             // data[3] is the new rage, scaled against the target's MaxMp.
-            marchCg2d.headCs.SetPower(data[3], marchDv.MaxMp);
+            CObjectManager.SP.GetObject2D(marchDv.Id).headCs.SetPower(data[3], marchDv.MaxMp);
         }
         count = 1;
 	}
