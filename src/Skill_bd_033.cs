@@ -40,6 +40,8 @@ public class Skill_bd_033 : BassSkill {
         for (int i = 0; i < this.fightCmd.Targets.Count; i++)
         {
             data = (int[])this.fightCmd.Targets[i];
+            danDV = FightManager.SP.Team[data[0]];
+            danCg2D = CObjectManager.SP.GetObject2D(danDV.Id);
             Vector3 danV = FightManager.SP.getPosByIndex(danDV.Id);
             
             PopNumCs popnum = FightManager.SP.battleUICs.CreatePopNum(1);
@@ -84,11 +86,11 @@ public class Skill_bd_033 : BassSkill {
                     danCg2D.headCs.SetHp(data[1], danDV);
                     danCg2D.headCs.SetPower(data[3], danDV.MaxMp);
                 }
-                danHp = Mathf.Abs(data[4]);
+                danHp = -data[4];
             }
 
-            // A kill subtracts nothing. Otherwise the magnitude of data[4] is subtracted, so -120
-            // and +120 both take 120 off mnAllHp.
+            // A kill subtracts nothing. Otherwise data[4] is applied by sign, so -120 takes 120
+            // off mnAllHp and +120 adds 120.
             FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - danHp;
             // An Id above 0 redraws side 1 against mAllHp. Otherwise side 2 is redrawn against
             // eAllHp, both from the same mnAllHp.
