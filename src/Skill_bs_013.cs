@@ -47,6 +47,7 @@ public class Skill_bs_013 : BassSkill
         Vector3 targetrightPos2 = Vector3.zero;
 
         Debug.Log("resource_code" + dv.Config.Resource_code);
+        endCount = 3;
         #region pt_1
         //攻击方特效
         if (fightCmd.Active == 1)
