@@ -338,8 +338,8 @@ public class Skill_bs_022 : BassSkill
                             go.headCs.SetHp(data[1], dv);
                             go.headCs.SetPower(data[3], dv.MaxMp);// 设置怒气值.
                         }
-                        // A living target subtracts the size of data[4] from the team total.
-                        otherHurt = Mathf.Abs(data[4]);
+                        // A living target applies the signed data[4] to the team total.
+                        otherHurt = -data[4];
                     }
 
                     // 更新总血量
