@@ -287,11 +287,10 @@ public class SurviveManager
                 temp = CacheManager.rewardConfigMap[code];
                 if (temp.dragons != null && temp.dragons.Count != 0)
                 {
-                    if ((config.dragons == null) || (config.dragons.Count == 0))
+                    if (config.dragons == null)
                     {
-                        // Later stages may take the cached list itself when nothing has been
-                        // collected yet, so further += on num then writes into the shared
-                        // rewardConfigMap entries.
+                        // Later stages take the cached list itself only when no list exists yet;
+                        // an empty list is filled with copies below.
                         config.dragons = temp.dragons;
                     }
                     else
@@ -301,7 +300,7 @@ public class SurviveManager
                             RewardItem vo = ((RewardItem)temp.dragons[j]);
                             bool has = false;
                             // Entries with the same id are merged by adding their num; an id not
-                            // yet present is appended by reference.
+                            // yet present is appended as a copy.
                             foreach (object obj in config.dragons)
                             {
                                 if (((RewardItem)obj).id == vo.id)
@@ -312,14 +311,14 @@ public class SurviveManager
                             }
                             if (!has)
                             {
-                                config.dragons.Add(vo);
+                                config.dragons.Add(CopyRewardItem(vo));
                             }
                         }
                     }
                 }
                 if (temp.edragons != null && temp.edragons.Count != 0)
                 {
-                    if ((config.edragons == null) || (config.edragons.Count == 0))
+                    if (config.edragons == null)
                     {
                         config.edragons = temp.edragons;
                     }
@@ -339,14 +338,14 @@ public class SurviveManager
                             }
                             if (!has)
                             {
-                                config.edragons.Add(vo);
+                                config.edragons.Add(CopyRewardItem(vo));
                             }
                         }
                     }
                 }
                 if (temp.items != null && temp.items.Count != 0)
                 {
-                    if ((config.items == null) || (config.items.Count == 0))
+                    if (config.items == null)
                     {
                         config.items = temp.items;
                     }
@@ -366,14 +365,14 @@ public class SurviveManager
                             }
                             if (!has)
                             {
-                                config.items.Add(vo);
+                                config.items.Add(CopyRewardItem(vo));
                             }
                         }
                     }
                 }
                 if (temp.dna != null && temp.dna.Count != 0)
                 {
-                    if ((config.dna == null) || (config.dna.Count == 0))
+                    if (config.dna == null)
                     {
                         config.dna = temp.dna;
                     }
@@ -395,7 +394,11 @@ public class SurviveManager
                             }
                             if (!has)
                             {
-                                config.dna.Add(vo);
+                                DNAItem copy = new DNAItem();
+                                copy.id = vo.id;
+                                copy.que = vo.que;
+                                copy.num = vo.num;
+                                config.dna.Add(copy);
                             }
                         }
                     }
@@ -424,7 +427,7 @@ public class SurviveManager
                             }
                             if (!has)
                             {
-                                config.equips.Add(vo);
+                                config.equips.Add(CopyRewardItem(vo));
                             }
                         }
                     }
@@ -436,6 +439,14 @@ public class SurviveManager
             }
         }
         return config;
+    }
+
+    private static RewardItem CopyRewardItem(RewardItem src)
+    {
+        RewardItem vo = new RewardItem();
+        vo.id = src.id;
+        vo.num = src.num;
+        return vo;
     }
 
     /// <summary>
