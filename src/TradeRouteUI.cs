@@ -167,7 +167,7 @@ public class TradeRouteUI :UIBaiscCs
 	{
 		if (dino_close.gameObject == obj) 
 		{
-			// The model is removed before hiding; nothing else in this class removes it.
+			// The model is removed before hiding; the countdown in TimeCompute removes it the same way.
 			CObjectManager.SP.RemoveObject2D (cgameobjid);
 			GameAppCs.SP.Ui2dManager.HidenUIByName2 (NAME);
 
@@ -217,6 +217,7 @@ public class TradeRouteUI :UIBaiscCs
 			{
 				Debug.Log("dev:     贸易龙归来完成！");
 
+				CObjectManager.SP.RemoveObject2D (cgameobjid);
 				GameAppCs.SP.Ui2dManager.HidenUIByName2 (NAME);
 			}
 		}
