@@ -508,10 +508,20 @@ public class TradeWorldManager : MonoBehaviour
             CObjectManager.SP.CreateObject2D(build.Outparkingid, cgameobjid, resourcesid, position, new Vector3(1, 1, 1), -1, true, MapEidterInfo.GetKeyByPoint(x, y), true, EObject2DKind.kind_outparking, true, "r", false, -1, true);
         }
 
-        if (build.Isbusy > 0)
+        if (build.Isbusy > 0 && !ecDragonDataMap.ContainsKey(build.Econdragonid))
         {
-            // Unlike LoadInparking there is no fallback here, so a busy outer point whose dragon
-            // is missing from ecDragonDataMap throws.
+            // As in LoadInparking, a dragon missing from ecDragonDataMap is drawn from the world's
+            // input map, without a myMap entry; one in neither map is not drawn.
+            int inputCode;
+            if (CacheManager.SP.worldVo.ecDragonDataInputMap.TryGetValue(build.Econdragonid, out inputCode))
+            {
+                int cgameObjid = CObjectManager.SP.GetNextID();
+                int resourcesid1 = int.Parse(CacheManager.tradeDragonConfigMap[inputCode].Resource_code);
+                CObjectManager.SP.CreateObject2D(build.Econdragonid, cgameObjid, resourcesid1, position, new Vector3(1, 1, 1), 0, true, build.Econdragonid, true, EObject2DKind.kind_dragon, true, "s", false, 1, true);
+            }
+        }
+        else if (build.Isbusy > 0)
+        {
             EcondragonVo econdragonvo = ecDragonDataMap[build.Econdragonid];
             econdragonvo.cgameobjid = CObjectManager.SP.GetNextID();
             int resourcesid1 = int.Parse(CacheManager.tradeDragonConfigMap[econdragonvo.econdragoncode].Resource_code);
