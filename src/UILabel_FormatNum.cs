@@ -7,10 +7,10 @@ public class UILabel_FormatNum : MonoBehaviour {
         UILabel l = gameObject.GetComponent<UILabel>();
 
         if(l != null){
-            // Runs on every enable, so the label must hold a plain integer string; "1234567"
-            // becomes "1,234,567", and text that is already formatted or non-numeric makes
-            // Convert.ToInt64 throw.
-            l.text=System.Convert.ToInt64(l.text).ToString("#,##0;0");   
+            // Runs on every enable, so the label may hold a plain or already grouped integer
+            // string; "1234567" becomes "1,234,567", and non-numeric text makes
+            // the parse throw.
+            l.text=long.Parse(l.text, System.Globalization.NumberStyles.Integer | System.Globalization.NumberStyles.AllowThousands).ToString("#,##0;0");   
         }
     
     }
