@@ -614,11 +614,15 @@ public class UI_2DManagerCs : MonoBehaviour
         }
         asset.www = www;
         yield return www;
-        // On error, SaveLoadFile is not called, so the state stays at 2 and the queue does not
-        // move on from this task.
+        // On error, SaveLoadFile is not called. The queue skips this task and moves on, and the
+        // loading spinner and mask are turned off.
         if (www.error != null)
         {
             Debug.LogError(www.error + "," + asset.source);
+            GameAppCs.SP.smallLoadCs.SetActive(false);
+            GameAppCs.SP.EventMaskobj.SetActive(false);
+            index++;
+            this.state = 1;
         }
         else if (www.isDone)
         {
