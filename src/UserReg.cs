@@ -120,7 +120,7 @@ public class UserReg : MonoBehaviour {
 
     public bool CheckRegMail()
     {
-        Regex exp = new Regex("^[a-zA-Z0-9_-]+@[a-zA-Z0-9_-]+[.][a-zA-Z0-9_-]+$");
+        Regex exp = new Regex("^[a-zA-Z0-9_-]+([.][a-zA-Z0-9_-]+)*@[a-zA-Z0-9_-]+([.][a-zA-Z0-9_-]+)+$");
         bool isRightMail = exp.IsMatch(email.value);
         if (!isRightMail)
         {
