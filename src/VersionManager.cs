@@ -222,6 +222,7 @@ public class VersionManager
 
     public void WriteVersion(CVersion ver = null)
     {
+        if (ver == null) ver = _cversionNew;
         // Writes the same array as VersionToJson to cversion.cwt, replacing the previous file.
         // LoadLocalConfigData later parses the local tables in the entry order used here. Keep
         // this list in step with VersionToJson and with the name checks in StringToCversion and
