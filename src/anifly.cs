@@ -16,18 +16,20 @@ public class anifly : MonoBehaviour {
     int state = 0;
     int i = 0, j = 0;
     int type = -1;
+    bool capture = false;
 
 	void Start () {
 		
 	}
 
     /// <summary>
-    /// Position capture waits a frame via state 10, so the label's layout position is read in
+    /// Position capture waits a frame via a capture flag, so the label's layout position is read in
     /// Update, not during enable.
     /// </summary>
     void OnEnable()
     {
         Ini();
+        capture = true;
         state=10;
     }
 
@@ -64,7 +66,7 @@ public class anifly : MonoBehaviour {
 
     public void setAnima()
     {
-        if (num > 0)
+        if (num > 0 && type != -1)
         {
             labss.alpha = 1;
             state = 2;
@@ -95,6 +97,7 @@ public class anifly : MonoBehaviour {
         // Arrival radius 25 is under the 35 step, so the label stops before passing the target.
         if ((Tar.localPosition + new Vector3(0, -0, 0) - labss.transform.localPosition).magnitude < 25f)
         {
+            state = 4;
             setbeg();
         }
         else
@@ -130,10 +133,12 @@ public class anifly : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        if (state == 10)
+        if (capture)
         {
             getss();
-            state = 0;
+            capture = false;
+            if (state == 10)
+                state = 0;
         }
 
         // Idle state keeps the label hidden and pinned to its captured start.
