@@ -217,7 +217,7 @@ public class everyDino : MonoBehaviour {
                     SpriteRenderer sp = co.m_MainObject.GetComponentInChildren<SpriteRenderer>();
                     (sp).transform.localPosition = new Vector3(0, 0, 0);
                 }
-                if (co.m_MainObject.GetComponentInChildren<SphereCollider>() != null)
+                if (co.m_MainObject != null && co.m_MainObject.GetComponentInChildren<SphereCollider>() != null)
                 {
                     SphereCollider so = co.m_MainObject.GetComponentInChildren<SphereCollider>();
                     Destroy(so);
