@@ -59,13 +59,14 @@ public class sceneTwo : UIBaiscCs
 
 	private void Gone()
 	{
+		int offset = roles.Count;
 		for (int i = 0; i < warReportData.SP.targetRoles.Count; i++)
 		{
 			rolesele rolesele = UnityEngine.Object.Instantiate(this.rolesel) as rolesele;
 			rolesele.transform.parent = grid;
 			rolesele.transform.localScale = grid.localScale;
-			rolesele.transform.localPosition = getNedPos(i);
-			rolesele.name = "rolesel" + i;
+			rolesele.transform.localPosition = getNedPos(offset + i);
+			rolesele.name = "rolesel" + (offset + i);
 			rolesele.Data = warReportData.SP.targetRoles[i];
 			rolesele.StartIni();
 			Debug.Log("please add codes scenetwo");
