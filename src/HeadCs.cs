@@ -57,7 +57,8 @@ public class HeadCs : UIBaiscCs {
 			hpSprite.fillAmount = sliderHp;
 		}
 		//慢扣
-		StartCoroutine(LittleCutHp());
+		StopCoroutine("LittleCutHp");
+		StartCoroutine("LittleCutHp");
 		// Only an exact 0 destroys the head; a negative hp is counted as 0.
 		if(sliderHp == 0){
 			Destroy(gameObject);
@@ -66,6 +67,7 @@ public class HeadCs : UIBaiscCs {
 	private IEnumerator LittleCutHp(){
 		// The cut bar closes the gap in 10 steps over cutTime, e.g. 0.8 to 0.5 drops by 0.03 every
 		// 0.05s.
+		nowHpSlider = hpSpriteCut.fillAmount;
 		float tempf = (nowHpSlider-lastHpSlider)/10F;
 		for (int i =0; i<10; i++) {
 			yield return new WaitForSeconds(cutTime*.1F);
