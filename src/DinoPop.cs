@@ -528,8 +528,8 @@ public class DinoPop : UIBaiscCs {
 			string[] econdrag = (Datamodle as IdentifyConfig).econdragon_code.Split(new char[]{'/'});
 			int code = -1;
 			int eco = -1;
-			code = test (battle);
-			eco = test (econdrag);
+			if (int.Parse (econdrag[this.index]) != 0) eco = this.index;
+			else if (int.Parse (battle[this.index]) != 0) code = this.index;
 			if (code > -1) {
 				BattleDragonConfig para =CacheManager.battleDragonConfigMap[int.Parse(battle[code])];
 				if (ids.Count == 2) {
