@@ -163,6 +163,10 @@ public class SevenDayActivity : UIBaiscCs
     {
     	WWW www = new WWW(url);
         yield return www; //一帧之后可以拿到数据 
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
         //图片显示 
         tex.mainTexture = www.texture;
 
