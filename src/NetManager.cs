@@ -106,7 +106,7 @@ public class NetManager {
 
 			try {
 				
-				sendQueMess();
+				sendQueMess(sock);
 
 				byte[] result = new byte[1024 * 40];
 				int receiveLength = sock.Receive(result);
@@ -290,7 +290,7 @@ public class NetManager {
     }
 
     //发送消息
-    private void sendQueMess()
+    private void sendQueMess(Socket sock)
     {
         
 		while (true)
@@ -321,14 +321,14 @@ public class NetManager {
 
 
 
-	                IAsyncResult _asyncSend = clientSocket.BeginSend(b,0,b.Length,0,new AsyncCallback(sendCallBack),clientSocket);
+	                IAsyncResult _asyncSend = sock.BeginSend(b,0,b.Length,0,new AsyncCallback(sendCallBack),sock);
 	                bool success = _asyncSend.AsyncWaitHandle.WaitOne(5000);  //5秒的等待时间
 
 	                if (!success)
 	                {
 	                    Debug.LogError("发送没有连接到socket服务器");
 	                    IsConnected = false;
-	                    clientSocket.Close();
+	                    sock.Close();
 
 	                }
 
@@ -336,8 +336,8 @@ public class NetManager {
 				catch (Exception) {
 
 	                IsConnected = false;
-	                if(clientSocket.Connected)
-	                    clientSocket.Close();
+	                if(sock.Connected)
+	                    sock.Close();
 
 	                Debug.LogError("发送异常");
 				}
