@@ -266,14 +266,18 @@ public class EquipPop : UIBaiscCs
         equip_lv.text = equipConfig.lvl.ToString();
         equip_type.text = GetEquipTypeName(equipConfig.type);
 
-        // An additional_id of 0 means no skill. The skill labels are then left as they were, and
-        // they were cleared only on disable or when no item was set.
+        // An additional_id of 0 means no skill. The skill labels are then cleared.
         if (equipConfig.additional_id != 0)
         {
             SkillConfig equipSkillConfig = CacheManager.skillConfigMap[equipConfig.additional_id];
 
             equip_skill_name.text = equipSkillConfig.Name;
             equip_skill_desc.text = equipSkillConfig.Desc;
+        }
+        else
+        {
+            equip_skill_name.text = string.Empty;
+            equip_skill_desc.text = string.Empty;
         }
 
         left_Enhance_info_1_name.text = GetEquipPropertyName(equipConfig.property_add_1);

@@ -162,6 +162,7 @@ public class PopEqpCs : UIBaiscCs {
 	}
 
 	private void ACLear(){
+		L_1.text=string.Empty;
 		L_2_1.text=string.Empty;
 		L_3_1.text=string.Empty;
 		L_4_1.text=string.Empty;
