@@ -192,7 +192,7 @@ public class LoginServer : UIBaiscCs
             {
                 PlayerPrefs.SetString("RegionName", WWW.EscapeURL(itemJson[itemJson.Count - 1]["areaName"].ToString()));
                 PlayerPrefs.SetString("RegionCode", itemJson[itemJson.Count - 1]["id"].ToString());
-                PlayerPrefs.SetString("RegionUrl", itemJson[itemJson.Count - 1]["url"].ToString());
+                PlayerPrefs.SetString("RegionUrl", ServerAreaVo.Clone(itemJson[itemJson.Count - 1]).url);
                 // Socket fields may be absent, in which case the default area is saved without
                 // chat settings.
                 try
@@ -231,7 +231,7 @@ public class LoginServer : UIBaiscCs
                         {
                             Debug.Log("更新PlayerPrefs.........");
                             PlayerPrefs.SetString("RegionName", WWW.EscapeURL(itemJson[i]["areaName"].ToString()));
-                            PlayerPrefs.SetString("RegionUrl", itemJson[i]["url"].ToString());
+                            PlayerPrefs.SetString("RegionUrl", ServerAreaVo.Clone(itemJson[i]).url);
                             try
                             {
                                 PlayerPrefs.SetString("SocketIP", itemJson[i]["socketIp"].ToString());
@@ -246,7 +246,7 @@ public class LoginServer : UIBaiscCs
                         {
                             Debug.Log("更新PlayerPrefs,并且继续.........");
                             PlayerPrefs.SetString("RegionName", WWW.EscapeURL(itemJson[i]["areaName"].ToString()));
-                            PlayerPrefs.SetString("RegionUrl", itemJson[i]["url"].ToString());
+                            PlayerPrefs.SetString("RegionUrl", ServerAreaVo.Clone(itemJson[i]).url);
                             try
                             {
                                 PlayerPrefs.SetString("SocketIP", itemJson[i]["socketIp"].ToString());
