@@ -494,21 +494,22 @@ public class Shop_PopUI : UIBaiscCs
 			// 计算打折.
 			string strTen = "0" ;
 			string strOne = "0" ;
-			// The two digits show the amount taken off: rate 8 gives 0 and 2; rate 7.5 gives 3 and
-			// 5. A rate with more than one decimal digit, or one written in a culture using a
-			// comma, does not split as expected.
+			// The two digits show the percentage off, 100 minus ten times the rate: rate 8 gives 2
+			// and 0; rate 7.5 gives 2 and 5. A rate written in a culture using a comma does not
+			// split as expected.
 			if ( data_Config.discount_rate.ToString().Contains ( "." ) )
 			{
-				strTen = ( 10 - ( int.Parse ( data_Config.discount_rate.ToString().Split( '.' )[0] ) ) ).ToString ( ) ;
-				strOne = ( 10 - ( int.Parse ( data_Config.discount_rate.ToString().Split( '.' )[1] ) ) ).ToString ( ) ;
+				int off = 100 - Mathf.RoundToInt ( data_Config.discount_rate * 10f ) ;
+				strTen = ( off / 10 ).ToString ( ) ;
+				strOne = ( off % 10 ).ToString ( ) ;
 			}
 			else
 			{
-				strOne = strOne = ( ( int ) (10 - data_Config.discount_rate ) ).ToString ( ) ;
+				strTen = ( ( int ) (10 - data_Config.discount_rate ) ).ToString ( ) ;
 			}
 			// The sprite names are built from the digit, so each digit must be 0 to 9.
-			this.status_discount_percent.transform.FindChild ( "Sprite_Num_One" ).GetComponent<UISprite>().spriteName = "number_05_00" + strTen ;
-			this.status_discount_percent.transform.FindChild ( "Sprite_Num_Ten" ).GetComponent<UISprite>().spriteName = "number_05_00" + strOne ;
+			this.status_discount_percent.transform.FindChild ( "Sprite_Num_One" ).GetComponent<UISprite>().spriteName = "number_05_00" + strOne ;
+			this.status_discount_percent.transform.FindChild ( "Sprite_Num_Ten" ).GetComponent<UISprite>().spriteName = "number_05_00" + strTen ;
 		}
 		else
 		{
