@@ -404,8 +404,8 @@ public class TradeWorldManager : MonoBehaviour
         {
             Debug.Log("dbg3:创建贸易龙");
             // If this visit's list has the dragon, it is tracked in myMap. Otherwise it is drawn
-            // from the world's input map, but it gets no myMap entry and no link back to the
-            // point.
+            // from the world's input map if listed there, but it gets no myMap entry and no link
+            // back to the point.
             if (ecDragonDataMap.ContainsKey(build.Econdragonid))
             {
                 EcondragonVo econdragonvo = ecDragonDataMap[build.Econdragonid];
@@ -433,9 +433,13 @@ public class TradeWorldManager : MonoBehaviour
             }
             else
             {
-                int cgameObjid = CObjectManager.SP.GetNextID();
-                int resourcesid1 = int.Parse(CacheManager.tradeDragonConfigMap[CacheManager.SP.worldVo.ecDragonDataInputMap[build.Econdragonid]].Resource_code);
-                CObjectManager.SP.CreateObject2D(build.Econdragonid, cgameObjid, resourcesid1, position, new Vector3(1, 1, 1), 0, true, build.Econdragonid, true, EObject2DKind.kind_dragon, true, "s", false, 1, true);
+                int inputCode;
+                if (CacheManager.SP.worldVo.ecDragonDataInputMap.TryGetValue(build.Econdragonid, out inputCode))
+                {
+                    int cgameObjid = CObjectManager.SP.GetNextID();
+                    int resourcesid1 = int.Parse(CacheManager.tradeDragonConfigMap[inputCode].Resource_code);
+                    CObjectManager.SP.CreateObject2D(build.Econdragonid, cgameObjid, resourcesid1, position, new Vector3(1, 1, 1), 0, true, build.Econdragonid, true, EObject2DKind.kind_dragon, true, "s", false, 1, true);
+                }
             }
 
             // A bubble is shown only while visiting a friend and only once the dragon reaches
