@@ -795,6 +795,7 @@ public class GameAppCs : MonoBehaviour
         if (www.error != null)
         {
             Debug.LogError(www.error + "," + asset.source);
+            if (asset.isWhile) LoadManager.SP.SaveLoadFile(null);
         }
         else if (www.isDone == true)
         {

@@ -383,7 +383,7 @@ public class LoadManager {
 			
 		}
         // Queued loads go on to the next item; async loads only drop their in-flight entry.
-        if (ast.isWhile)
+        if (ast == null || ast.isWhile)
         {
             RealStartLoad();
         }
