@@ -63,7 +63,7 @@ public class Login_RegOrLogin_UI : UIBaiscCs {
         _userPasswordRex = new Regex("^[a-zA-Z0-9]{1,30}$");
 
         //规则：邮箱格式验证，邮箱地址由用户名和邮箱服务器组成，用户名必须出现在 @ 符号之前，服务器出现在 @ 之后，点号(.)之前；
-        _userMailRex = new Regex(@"^[a-zA-Z0-9_.-]+@[a-zA-Z0-9_-]+[.][a-zA-Z0-9_-]{1,100}$");
+        _userMailRex = new Regex(@"^[a-zA-Z0-9_.-]+@[a-zA-Z0-9_-]+([.][a-zA-Z0-9_-]+)+$");
 
         login_name_input.characterLimit = 30;
         login_passwd_input.characterLimit = 30;
