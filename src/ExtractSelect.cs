@@ -338,7 +338,7 @@ public class ExtractSelect : MonoBehaviour {
                     SpriteRenderer sp = co.m_MainObject.GetComponentInChildren<SpriteRenderer>();
                     (sp).transform.localPosition = new Vector3(0.5f, 0, 0);
                 }
-                if (co.m_MainObject.GetComponentInChildren<SphereCollider>() != null)
+                if (co.m_MainObject != null && co.m_MainObject.GetComponentInChildren<SphereCollider>() != null)
                 {
                     SphereCollider so = co.m_MainObject.GetComponentInChildren<SphereCollider>();
                     Destroy(so);
