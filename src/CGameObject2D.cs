@@ -736,7 +736,10 @@ public class CGameObject2D:IBehaviourListener
         Vector3 dst = m_ModelObject.transform.position + new Vector3(motion.x, 0, motion.z);
         dst.y = m_ModelObject.transform.position.y;
 
-        RotateTowards(new Vector3(motion.x, 0, motion.z));
+        if ((motion.x != 0) || (motion.z != 0))
+        {
+            RotateTowards(new Vector3(motion.x, 0, motion.z));
+        }
 
         m_MainObject.transform.Translate(motion, Space.World);
     }
