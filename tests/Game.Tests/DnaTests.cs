@@ -123,6 +123,13 @@ public class DnaTests
             run.Click("everydino/icon2");
             Assert.False(run.Shown(Book + "/dinoextract/everydino"));
             Assert.True(run.Until(() => run.Shown(Ext + "/sel1/tex/dino_61_r")), "the chosen dino is not in its slot");
+            // the slot changed to the last icon (no dino) and back: the dino shows again
+            run.Click(Ext + "/sel1");
+            run.Click("everydino/icon9");
+            Assert.True(run.Until(() => !run.Shown(Ext + "/sel1/tex/dino_61_r")));
+            run.Click(Ext + "/sel1");
+            run.Click("everydino/icon2");
+            Assert.True(run.Until(() => run.Shown(Ext + "/sel1/tex/dino_61_r")), "the dino chosen again is not in its slot");
             Assert.True(run.Until(() => (run.Find(Book + "/dinoextract/handset/dragSprite/Icon")?.GetComponent<UISprite>().spriteName ?? "").StartsWith("dino_"), 5f), "the drawing shows no dino");
             Assert.Equal("3,400", run.Label(Ext + "/singleMoney"));
             run.Click(Ext + "/singleBtn");

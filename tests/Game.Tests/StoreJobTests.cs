@@ -28,6 +28,9 @@ public class StoreJobTests
             run.Click("Shop_PopUI(Clone)/Btn_Num_Left");
             Assert.False(run.Find("Shop_PopUI(Clone)/Btn_Buy").GetComponent<BoxCollider>().enabled);
             run.Type("Shop_PopUI(Clone)/Input", "3");
+            run.Type("Shop_PopUI(Clone)/Input", "0");
+            Assert.False(run.Find("Shop_PopUI(Clone)/Btn_Buy").GetComponent<BoxCollider>().enabled);
+            run.Type("Shop_PopUI(Clone)/Input", "3");
             Assert.Equal("3", run.Label("Shop_PopUI(Clone)/Input/input_num"));
             run.Click("Shop_PopUI(Clone)/Btn_Buy");
             Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
@@ -132,6 +135,11 @@ public class StoreJobTests
             Assert.Equal("HY_01_004", run.Find(Buy + "GOLD_Forever/btn/Background").GetComponent<UISprite>().spriteName);
             Assert.False(StartScene.Tap(run.Find(Buy + "COPPER_30D/btn")));
             Assert.False(run.Shown("popForForma(Clone)"));
+            // the next group's buy screen, on the same node, can be bought from
+            run.Click("MedalBuyUI(Clone)/Close");
+            run.Click("MedalUI(Clone)/A2");
+            Assert.True(run.Until(() => run.Shown("MedalBuyUI(Clone)/demo3/COPPER_30D")));
+            Assert.True(run.Find("MedalBuyUI(Clone)/demo3/COPPER_30D/btn").GetComponent<BoxCollider>().enabled);
         }
     }
 }
