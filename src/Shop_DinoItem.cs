@@ -134,7 +134,7 @@ public class Shop_DinoItem : UIBaiscCs {
             string ten = "0";
             string one = "0";
             if (config.discount_rate.ToString().Contains(".")) {
-                int off = 100 - Mathf.RoundToInt((float)config.discount_rate * 10f);
+                int off = 100 - Mathf.RoundToInt(config.discount_rate * 10f);
                 ten = (off / 10).ToString();
                 one = (off % 10).ToString();
             } else {
