@@ -91,7 +91,7 @@ public class Skill_017:BassSkill
                     effs.Add(eff);
                 }
             }
-            count = 8;
+            count = k.Config.pt_2_resources != null ? 8 : 3;
             if (k.Config.pt_2_resources != null)
             {
                 if (fightCmd.MasterId > 0)
@@ -258,7 +258,7 @@ public class Skill_017:BassSkill
                         }
                         
                         // For example, data[4] = -75 lowers mnAllHp by 75.
-                        prs = Mathf.Abs(data[4]);
+                        prs = -data[4];
                     }
                     FightManager.SP.mnAllHp -= prs;
                     // The sign of Id picks which team bar is shown and which maximum it uses.
@@ -374,7 +374,7 @@ public class Skill_bs_018 : BassSkill
                     effs.Add(eff);
                 }
             }
-            count = 8;
+            count = k.Config.bs_2_resources != null ? 8 : 3;
             if (k.Config.bs_2_resources != null)
             {
                 if (fightCmd.MasterId > 0)
@@ -537,7 +537,7 @@ public class Skill_bs_018 : BassSkill
                         }
                        
                         // For example, data[4] = -40 lowers mnAllHp by 40.
-                        prs = Mathf.Abs(data[4]);
+                        prs = -data[4];
                     }
                     FightManager.SP.mnAllHp -= prs;
                     // Id > 0 updates bar 1 against mAllHp; otherwise bar 2 updates against eAllHp.

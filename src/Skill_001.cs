@@ -131,9 +131,9 @@ public class Skill_001 : BassSkill
                 effs.Add(eff);
             }
         }
-        // Breathe ends the skill only when count is 3, and only the callback of an "end" effect
-        // sets that; 8 is simply a value other than 3.
-        count = 8;
+        // Breathe ends the skill only when count is 3. With an "end" effect only its callback
+        // sets that (8 is simply a value other than 3); without one count starts at 3.
+        count = mDragonVo.Config.pt_2_resources != null ? 8 : 3;
 
         if (mDragonVo.Config.pt_2_resources != null)
         {
@@ -350,9 +350,9 @@ public class Skill_001 : BassSkill
                         objTarget.headCs.SetPower(data[3], targetDragon.MaxMp);
                     }
 
-                    // A living target subtracts the size of the change; for example, data[4] =
+                    // A living target applies the signed change; for example, data[4] =
                     // -120 lowers mnAllHp by 120.
-                    hpresult = Mathf.Abs(data[4]);
+                    hpresult = -data[4];
                 }
                 FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - hpresult;
                 // Target ids above 0 update total bar 1 against mAllHp. Others update bar 2

@@ -179,8 +179,8 @@ public class Skill_006:BassSkill
                 }
             }
             // count 8 is a holding value; Breathe finishes the skill only once an end effect sets
-            // it to 3.
-            count = 8;
+            // it to 3. Without pt_2_resources there is no end effect, so count starts at 3.
+            count = attackVo.Config.pt_2_resources != null ? 8 : 3;
             if (attackVo.Config.pt_2_resources != null)
             {
                 if (fightCmd.MasterId >= 0)
@@ -375,7 +375,7 @@ public class Skill_006:BassSkill
                                 }
                             }
                             // shang is what is taken from the team total: 0 if the target dies,
-                            // otherwise |data[4]|. For example, data[4] = -120 on a survivor
+                            // otherwise -data[4]. For example, data[4] = -120 on a survivor
                             // lowers mnAllHp by 120.
                             int shang = data[4];
                             if (data[1] <= 0)
@@ -411,7 +411,7 @@ public class Skill_006:BassSkill
                                     obj.headCs.SetHp(data[1], defendVo);
                                     obj.headCs.SetPower(data[3], defendVo.MaxMp);
                                 }
-                                shang = Mathf.Abs(data[4]);
+                                shang = -data[4];
                             }
                             FightManager.SP.mnAllHp -= shang;
                             // A positive defender Id updates side 1 against mAllHp, otherwise side

@@ -122,8 +122,9 @@ public class Skill_008:BassSkill
                     effs.Add(eff);
                 }
             }
-            // count 8 holds Breathe until an end_ effect sets it to 3.
-            count = 8;
+            // count 8 holds Breathe until an end_ effect sets it to 3; with no end_ effect it
+            // starts at 3.
+            count = attackVo.Config.pt_2_resources != null ? 8 : 3;
             if (attackVo.Config.pt_2_resources != null)
             {
                 if (fightCmd.MasterId >= 0)
@@ -286,7 +287,7 @@ public class Skill_008:BassSkill
 
                         pop.SetHp("+" + (data[4]), new Vector3(0F, 1.5F, 0f) + pos);
                     }
-                    // 0 on death, otherwise |data[4]|; for example, data[4] = -80 on a survivor
+                    // 0 on death, otherwise -data[4]; for example, data[4] = -80 on a survivor
                     // lowers mnAllHp by 80.
                     int shang = data[4];
                     if (data[1] <= 0)
@@ -320,7 +321,7 @@ public class Skill_008:BassSkill
                             obj.headCs.SetHp(data[1], defendVo);
                             obj.headCs.SetPower(data[3], defendVo.MaxMp);
                         }
-                        shang = Mathf.Abs(data[4]);
+                        shang = -data[4];
                     }
                     FightManager.SP.mnAllHp -= shang;
                     // A positive defender Id updates side 1 against mAllHp, otherwise side 2

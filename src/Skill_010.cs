@@ -157,8 +157,9 @@ public class Skill_010:BassSkill
 						}
 					}
 				}
-				// Breathe finishes only at count 3, which only an end effect's callback sets.
-				count =  8;
+				// Breathe finishes only at count 3, which an end effect's callback sets; without
+				// pt_2_resources there is none, so count starts at 3.
+				count =  attDVo.Config.pt_2_resources != null ? 8 : 3;
 				if(attDVo.Config.pt_2_resources != null)
 				{
 					if(fightCmd.MasterId >= 0)
@@ -303,7 +304,7 @@ public class Skill_010:BassSkill
 							}
 						}
 						// A dead target subtracts nothing from the total; a living one subtracts
-						// |data[4]|, e.g. -120 lowers mnAllHp by 120.
+						// -data[4], e.g. -120 lowers mnAllHp by 120.
 						int tmpInt = data[4];
 						if(data[1] <= 0)//dead
 						{//死亡
@@ -331,7 +332,7 @@ public class Skill_010:BassSkill
 								temp.headCs.SetHp(data[1],tmpNetVo);
 								temp.headCs.SetPower(data[3],tmpNetVo.MaxMp);
 							}
-							tmpInt = Mathf.Abs(data[4]);
+							tmpInt = -data[4];
 						}
 						FightManager.SP.mnAllHp -= tmpInt;
 						// Positive ids drive bar 1 against mAllHp, others bar 2 against eAllHp;

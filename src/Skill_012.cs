@@ -349,9 +349,9 @@ public class Skill_012 : BassSkill
                             obj.headCs.SetHp(data[1], dv);
                             obj.headCs.SetPower(data[3], dv.MaxMp);
                         }
-                        // A survivor subtracts the size of its change from mnAllHp, and a kill
+                        // A survivor applies its signed change to mnAllHp, and a kill
                         // subtracts nothing. Example: data[4] = -120 lowers mnAllHp by 120.
-                        hp = Mathf.Abs(data[4]);
+                        hp = -data[4];
                     }
 
                     FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - hp;

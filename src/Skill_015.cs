@@ -399,9 +399,9 @@ public class Skill_015 : BassSkill
                             go2d.headCs.SetHp(data[1], toDV);
                             go2d.headCs.SetPower(data[3], toDV.MaxMp);
                         }
-                        // A living target lowers the total by the size of the change: data[4] =
+                        // A living target applies the signed change to the total: data[4] =
                         // -120 subtracts 120.
-                        num = Mathf.Abs(data[4]);
+                        num = -data[4];
 
                     }
 

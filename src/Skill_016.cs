@@ -123,7 +123,7 @@ public class Skill_016:BassSkill
                 }
             }
 
-            count = 8;
+            count = v.Config.pt_2_resources != null ? 8 : 3;
             //最后一段中
             if (v.Config.pt_2_resources != null)
             {
@@ -202,7 +202,7 @@ public class Skill_016:BassSkill
             {
                 BassEffect effcs = effs[i];
                 // Both Play and Playing are skipped, so an end effect already started is not
-                // restarted. Only the first idle one starts per tp_ callback.
+                // restarted. Every idle one starts on a tp_ callback.
                 if (effcs.Key.StartsWith("end") && effcs.State() != EEffectState.enum_State_Playing && effcs.State() != EEffectState.enum_State_Play)
                 {
                     effcs.Play();
@@ -247,7 +247,7 @@ public class Skill_016:BassSkill
                             }
                         }
                     }
-                    break;
+                    continue;
                 }
             }
             // Runs in the same callback that set flag2 to 1, then locks at 2 so later tp_
@@ -312,9 +312,9 @@ public class Skill_016:BassSkill
                             
                         }
                        
-                        // A survivor lowers mnAllHp by |data[4]| and a dying target by 0. For
+                        // A survivor lowers mnAllHp by -data[4] and a dying target by 0. For
                         // data[4] = -120 the total drops by 120.
-                        prs = Mathf.Abs(data[4]);
+                        prs = -data[4];
                     }
                     FightManager.SP.mnAllHp -= prs;
                     // Id > 0 refreshes bar 1 against mAllHp; otherwise bar 2 refreshes against

@@ -179,8 +179,8 @@ public class Skill_019: BassSkill
 			}
 
 			// 8 serves only as a value other than 3. Breathe waits until a finished end effect
-			// sets count to 3.
-			count = 8;
+			// sets count to 3; without pt_2_resources there is none, so count starts at 3.
+			count = dragon.Config.pt_2_resources != null ? 8 : 3;
 			if (dragon.Config.pt_2_resources != null) 
 			{
 				if(fightCmd.MasterId >= 0)
@@ -338,9 +338,9 @@ public class Skill_019: BassSkill
 							obj.headCs.SetHp(data[1], dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);
 						}
-						objValue = Mathf.Abs(data[4]);
+						objValue = -data[4];
 					}
-					// Survivors lower the total by |data[4]| and defeated units by 0. For example,
+					// Survivors apply the signed change and defeated units 0. For example,
 					// data[4] = -120 with data[1] = 30 lowers mnAllHp by 120, and with data[1] = 0
 					// by 0.
 					FightManager.SP.mnAllHp -= objValue;

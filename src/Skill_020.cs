@@ -152,7 +152,7 @@ public class Skill_020: BassSkill
 			}
 
 			// 8 serves only as a value other than 3; reCall_1 sets 3 when an end effect finishes.
-			count = 8;
+			count = dragon.Config.bs_2_resources != null ? 8 : 3;
 			if (dragon.Config.bs_2_resources != null) 
 			{
 				if(fightCmd.MasterId >= 0)
@@ -307,7 +307,7 @@ public class Skill_020: BassSkill
 							obj.headCs.SetHp(data[1], dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);
 						}
-						objValue = Mathf.Abs(data[4]);
+						objValue = -data[4];
 					}
 					// For example, -80 on a survivor lowers mnAllHp by 80; a defeated unit lowers
 					// it by 0.

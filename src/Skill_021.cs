@@ -94,7 +94,7 @@ public class Skill_021 : BassSkill {
 
 			// Any value other than 3 holds Breathe back; reCall_1 sets 3 when an "end_" effect
 			// reports.
-			count = 8;
+			count = dragon.Config.pt_2_resources != null ? 8 : 3;
 			if (dragon.Config.pt_2_resources != null) {
 				
 				if (this.fightCmd.MasterId >= 0) {
@@ -155,7 +155,7 @@ public class Skill_021 : BassSkill {
 			for(int i = 0;i < effs.Count ; ++i){
 				BassEffect beff = effs [i];
 				if(beff.Key.StartsWith ("end")){
-					// Only one "end_" effect starts per "tp_" callback; those already playing or
+					// Every idle "end_" effect starts on a "tp_" callback; those already playing or
 					// queued are skipped.
 					if(beff.State() != EEffectState.enum_State_Playing && beff.State() != EEffectState.enum_State_Play){
 						beff.Play();
@@ -199,7 +199,7 @@ public class Skill_021 : BassSkill {
 							}
 
 						}
-						break;
+						continue;
 					}
 				}
 			}
@@ -252,7 +252,7 @@ public class Skill_021 : BassSkill {
 							cg2d.headCs.SetHp(data[1],dragon1);
 							cg2d.headCs.SetPower(data[3],dragon1.MaxMp);
 						}
-						hurt = Mathf.Abs (data [4]);
+						hurt = -data [4];
 					}
 
 					FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - hurt;

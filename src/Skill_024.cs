@@ -281,7 +281,7 @@ public class Skill_024 : BassSkill
 
             // 由于 目标可能是多个；；；
             // 那么伤害数字 状态 头像 血量的变化应该是一个一个的变化；；由于下一段可能打死目标；；；所以需要检测；；；character死亡音效；；动作
-            count = 8;
+            count = masterVo.Config.pt_2_resources != null ? 8 : 3;
             if (masterVo.Config.pt_2_resources != null)
             {
                 if (fightCmd.MasterId >= 0)
@@ -470,7 +470,7 @@ public class Skill_024 : BassSkill
                             target.Death(1);
 
                         // A killed target takes nothing off the team total; only survivors
-                        // subtract |data[4]|, and heals are subtracted the same way.
+                        // apply the signed change, so heals add to it.
                         mnowDmg = 0;
 
                         EffectManager.SP.DelEffectDic(data[0]);
@@ -487,7 +487,7 @@ public class Skill_024 : BassSkill
                             target.headCs.SetPower(data[3], targetVo.MaxMp);
                         }
 
-                        mnowDmg = Mathf.Abs(data[4]);
+                        mnowDmg = -data[4];
                     }
                     FightManager.SP.mnAllHp -= mnowDmg;
                     // Ids above 0 update team bar 1 against mAllHp; all others update bar 2

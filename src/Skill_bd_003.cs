@@ -112,7 +112,7 @@ public class Skill_bd_003 : BassSkill
 			}
 			//移出buffer
 			///删除所有的Eff 
-			if(hpT==0){
+			if(data[1]<=0){
 				EffectManager.SP.DelEffectDic (data [0]);
 			}
 		}

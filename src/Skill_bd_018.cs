@@ -73,7 +73,7 @@ public class Skill_bd_018 : BassSkill {
                 FightManager.SP.battleUICs.changeAllHp(2, FightManager.SP.mnAllHp, FightManager.SP.eAllHp);
             }
             // Clears the effects keyed by the dead target's id.
-            if (hitVa == 0) {
+            if (data[1] <= 0) {
                 EffectManager.SP.DelEffectDic(data[0]);
             }
         }

@@ -75,7 +75,7 @@ public class Skill_bd_020 : BassSkill {
                 FightManager.SP.battleUICs.changeAllHp(2, FightManager.SP.mnAllHp, FightManager.SP.eAllHp);
             }
 
-            if (hitVa == 0) {
+            if (data[1] <= 0) {
                 EffectManager.SP.DelEffectDic(data[0]);
             }
         }

@@ -102,9 +102,8 @@ public class Skill_bd_033 : BassSkill {
             {
                 FightManager.SP.battleUICs.changeAllHp(2, FightManager.SP.mnAllHp, FightManager.SP.eAllHp);
             }
-            // danHp is also 0 for a survivor whose data[4] is 0, so that target's effects are
-            // removed too.
-            if (danHp == 0)
+            // Effects keyed by data[0] are removed only for a target that died.
+            if (data[1] <= 0)
             {
                 EffectManager.SP.DelEffectDic(data[0]);
             }

@@ -40,7 +40,7 @@ public class Skill_bd_039:BassSkill
 			
 			
 			Vector3 s_pos = FightManager.SP.getPosByIndex(target.Id);
-			CGameObject2D tarObj = CObjectManager.SP.GetObject2D(master.Id);
+			CGameObject2D tarObj = CObjectManager.SP.GetObject2D(target.Id);
 			PopNumCs popNum = FightManager.SP.battleUICs.CreatePopNum(1);
 			popNum.gameObject.layer = 9;
 			

@@ -34,8 +34,9 @@ public class Skill_bs_002:BassSkill
 		{
 			srcPos = actObj.GetTransForm().Find("st_1").position;
 		}
-		// Only Active 1 queues effects. Otherwise nothing can set endCount to 3, and Breathe never
-		// calls AfterShot.
+		endCount = 3;
+		// Only Active 1 queues effects. Otherwise endCount stays 3, and the next Breathe calls
+		// AfterShot.
 		if( fightCmd.Active == 1)
 		{
 			count =1;

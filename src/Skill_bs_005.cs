@@ -43,6 +43,7 @@ public class Skill_bs_005 : BassSkill
         targetPos = targetGameObject.transform.FindChild("td_1").position;
 
         Debug.Log("resource_code" + myd.Config.Resource_code);
+        endCount = 3;
         // Effects are built only when Active is 1; otherwise only loading and DoShot run.
         if (fightCmd.Active == 1)
         {

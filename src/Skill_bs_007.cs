@@ -45,6 +45,7 @@ public class Skill_bs_007 : BassSkill
         targetPosulr = targetPos + new Vector3(0, position1.y - position.y,0);
 
         Debug.Log("resource_code" + myd.Config.Resource_code);
+        endCount = 3;
         // Effects are built only when Active is 1; otherwise only loading and DoShot run.
         if (fightCmd.Active == 1)
         {

@@ -116,8 +116,8 @@ public class Skill_bs_008 : BassSkill
         }
 
         // count starts at 8, and only a finished end effect sets it to 3, the value Breathe waits
-        // for.
-        count = 8;        
+        // for. Without bs_2_resources there is no end effect, so count starts at 3.
+        count = myd.Config.bs_2_resources != null ? 8 : 3;        
         if (myd.Config.bs_2_resources != null)
         {
             if (fightCmd.MasterId >= 0)

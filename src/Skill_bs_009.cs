@@ -124,11 +124,11 @@ public class Skill_bs_009 : BassSkill {
                 effs.Add(eff);
             }
         }
-         // Any value other than 3 keeps Breathe waiting; only reCall_1 sets 3.
-         count = 5 + 3;
+         // Any value other than 3 keeps Breathe waiting; with an end effect only reCall_1 sets 3.
+         count = dragon.Config.bs_2_resources != null ? 5 + 3 : 3;
          
         // If bs_2_resources is null no end effect exists. The tp_ callback then resolves no hit,
-        // and count never reaches 3 here.
+        // and count starts at 3 here.
         if (dragon.Config.bs_2_resources != null)
         {
             // There is one end effect per target, but each tp_ callback plays only the first idle
@@ -496,7 +496,7 @@ public class Skill_bs_016 : BassSkill {
                 }
             }
             // Set only when Active is 1; reCall_1 changes it to 3 when an end effect finishes.
-            count = 5 + 3;
+            count = dragon.Config.bs_2_resources != null ? 5 + 3 : 3;
              
             if (dragon.Config.bs_2_resources != null)
             {
@@ -795,8 +795,9 @@ public class Skill_bs_021 : BassSkill {
 
         }
 
-        // Any value other than 3 keeps Breathe waiting until the end_ callback sets 3.
-        count = 8;
+        // Any value other than 3 keeps Breathe waiting until the end_ callback sets 3; with no
+        // end effect count starts at 3.
+        count = dragon.Config.bs_2_resources != null ? 8 : 3;
         if (dragon.Config.bs_2_resources != null)
         {
             if (fightCmd.MasterId >= 0)

@@ -41,6 +41,7 @@ public class Skill_bs_011:BassSkill
 				att=g.Position;
 				atgg=g.Position;
 			}
+			endCount = 3;
 			if(fightCmd.Active == 1)
 			{//普通攻击，施法者
 				BassEffect be;
@@ -143,8 +144,8 @@ public class Skill_bs_011:BassSkill
 
 				if(attDVo.Config.bs_2_resources != null)
 				{
-					// Breathe waits for 3. endCount stays 0 without bs_2 resources and becomes 3
-					// only when an end effect reports back.
+					// Breathe waits for 3. endCount stays 3 without bs_2 resources; here it
+					// becomes 3 again only when an end effect reports back.
 					endCount = 1;
 					// Only a positive MasterId takes entry 0 of bs_2_resources.
 					if(fightCmd.MasterId > 0)
@@ -160,9 +161,9 @@ public class Skill_bs_011:BassSkill
 						data = (int[])fightCmd.Targets[i];
 						DragonVo befDVo = FightManager.SP.Team[data[0]];
 						CGameObject2D temp = CObjectManager.SP.GetObject2D(befDVo.Id);
-						Vector3 tdd = temp.GetTransForm().Find("td_1").position;
 						if(temp != null)
 						{
+							Vector3 tdd = temp.GetTransForm().Find("td_1").position;
 							be = new BassEffect("end_1",resId,8,tdd,Vector3.zero,50,0,true,false,this,
 							                               false,tdd, true, "Sound_13",10,0, 0.3f);
 							EffectManager.SP.AddEffect(be);
@@ -325,7 +326,7 @@ public class Skill_bs_011:BassSkill
 					}
 				}
 			}
-			// The only place endCount reaches 3, which lets Breathe call AfterShot.
+			// The only callback that sets endCount to 3, which lets Breathe call AfterShot.
 			if(eff.Key.StartsWith("end"))
 			{
 				endCount = 3;

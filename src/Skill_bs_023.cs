@@ -335,9 +335,9 @@ public class Skill_bs_023 : BassSkill
                             go.headCs.SetHp(data[1], dv);
                             go.headCs.SetPower(data[3], dv.MaxMp);// 设置怒气值.
                         }
-                        // For a surviving target, the magnitude of data[4] comes off the team
+                        // For a surviving target, the signed data[4] is applied to the team
                         // total.
-                        otherHurt = Mathf.Abs(data[4]);
+                        otherHurt = -data[4];
                     }
 
                     // 更新总血量

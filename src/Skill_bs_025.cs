@@ -735,7 +735,7 @@ public class Skill_bs_025 : BassSkill
                         else { cgame2D.Death(1); }
 
                         // A dead target takes nothing off the team total here. A living one takes
-                        // off the absolute value of data[4], so healing also lowers mnAllHp.
+                        // off -data[4], so healing raises mnAllHp.
                         mDamage = 0;
 
                         EffectManager.SP.DelEffectDic(data[0]);
@@ -756,7 +756,7 @@ public class Skill_bs_025 : BassSkill
                          
                             cgame2D.headCs.SetPower(data[3],death.MaxMp);  //data[3]为能量值
                         }
-                        mDamage = Mathf.Abs(data[4]); 
+                        mDamage = -data[4]; 
 
                     }
                     FightManager.SP.mnAllHp-=mDamage;
