@@ -209,11 +209,9 @@ public class Skill_017:BassSkill
                     PopNumCs Fzl_1 = FightManager.SP.battleUICs.CreatePopNum(1);
                     Vector3 pos = FightManager.SP.getPosByIndex(battleTarget.Id);
                     Fzl_1.gameObject.layer = 15;
-                    // A missing object returns from the whole callback after its pop number was
-                    // created, so later targets are not updated. flag2 is already 2, so no later
-                    // callback retries them.
-                    if (obj == null) { return; }
-                    obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    // A missing object only skips the calls on it; later targets are still updated.
+                    if (obj != null)
+                        obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     if (data[4] < 0)
                     {
                         Fzl_1.SetHp("" + data[4], new Vector3(0, 1.5f, 0) + pos);
@@ -228,16 +226,16 @@ public class Skill_017:BassSkill
                     // mnAllHp.
                     if (data[1] <= 0)
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                         }
-                        if (this.fightCmd.MasterId >= 0)
+                        if (obj != null && this.fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -251,7 +249,7 @@ public class Skill_017:BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);

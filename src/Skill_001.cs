@@ -281,13 +281,10 @@ public class Skill_001 : BassSkill
                 Vector3 resultDoPosition = FightManager.SP.getPosByIndex(targetDragon.Id);
 
                 popNumCs.gameObject.layer = 15;
-                if (objTarget==null)
-                {
-                    // A missing target object ends the whole callback, so later targets get no
-                    // numbers, bars or death handling.
-                    return;
-                }
-                objTarget.AttachObject(popNumCs.gameObject, new Vector3(-0.5f, -0.2f, 0));
+                // A missing target object only skips the calls on it; later targets still get
+                // numbers, bars and death handling.
+                if (objTarget != null)
+                    objTarget.AttachObject(popNumCs.gameObject, new Vector3(-0.5f, -0.2f, 0));
                 // Negative changes show as they are and positive ones get a "+" prefix. A change
                 // of 0 shows no number. The x offset is 0 when MasterId > 0 and 0.5 otherwise.
                 if (data[4] < 0)
@@ -320,17 +317,17 @@ public class Skill_001 : BassSkill
                 if (data[1] <= 0)
                 {
                     
-                    if (objTarget.headCs != null)
+                    if (objTarget != null && objTarget.headCs != null)
                     {
                         objTarget.headCs.SetHp(0, targetDragon);
                         objTarget.headCs.SetPower(data[3], targetDragon.MaxMp);
                     }
 
-                    if (fightCmd.MasterId >= 0)
+                    if (objTarget != null && fightCmd.MasterId >= 0)
                     {
                         objTarget.Death(2);
                     }
-                    else
+                    else if (objTarget != null)
                     {
                         objTarget.Death(1);
                     }
@@ -344,7 +341,7 @@ public class Skill_001 : BassSkill
                 }
                 else
                 {
-                    if (objTarget.headCs != null)
+                    if (objTarget != null && objTarget.headCs != null)
                     {
                         objTarget.headCs.SetHp(data[1], targetDragon);
                         objTarget.headCs.SetPower(data[3], targetDragon.MaxMp);

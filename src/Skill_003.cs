@@ -258,7 +258,8 @@ public class Skill_003 : BassSkill
 
                     popNumCs.gameObject.layer = 15;
 
-                    objTarget.AttachObject(popNumCs.gameObject, new Vector3(-0.5f, -0.2f, 0));
+                    if (objTarget != null)
+                        objTarget.AttachObject(popNumCs.gameObject, new Vector3(-0.5f, -0.2f, 0));
                     // Negative changes show as they are, positive ones get "+", and 0 shows no
                     // number.
                     if (data[4] < 0)
@@ -291,17 +292,17 @@ public class Skill_003 : BassSkill
                     if (data[1] <= 0)
                     {
 
-                        if (objTarget.headCs != null)
+                        if (objTarget != null && objTarget.headCs != null)
                         {
                             objTarget.headCs.SetHp(0, targetDragon);
                             objTarget.headCs.SetPower(data[3], targetDragon.MaxMp);
                         }
 
-                        if (fightCmd.MasterId >= 0)
+                        if (objTarget != null && fightCmd.MasterId >= 0)
                         {
                             objTarget.Death(2);
                         }
-                        else
+                        else if (objTarget != null)
                         {
                             objTarget.Death(1);
                         }
@@ -315,7 +316,7 @@ public class Skill_003 : BassSkill
                     }
                     else
                     {
-                        if (objTarget.headCs!=null)
+                        if (objTarget != null && objTarget.headCs!=null)
                         {
                             objTarget.headCs.SetHp(data[1], targetDragon);
                             objTarget.headCs.SetPower(data[3], targetDragon.MaxMp); 

@@ -344,11 +344,8 @@ public class Skill_006:BassSkill
                             PopNumCs pop = FightManager.SP.battleUICs.CreatePopNum(1);
                             Vector3 pos = FightManager.SP.getPosByIndex(defendVo.Id);
                             pop.gameObject.layer = 15;
-                            if (obj == null)
-                            {
-                                return;
-                            }
-                            obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2F, 0f), false, false);
+                            if (obj != null)
+                                obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2F, 0f), false, false);
                             // Negative values already carry their minus sign, positive ones get
                             // "+", and zero sets no text. The number moves 0.5 right when MasterId
                             // <= 0.
@@ -381,17 +378,17 @@ public class Skill_006:BassSkill
                             if (data[1] <= 0)
                             {
 
-                                if (obj.headCs != null)
+                                if (obj != null && obj.headCs != null)
                                 {
                                     obj.headCs.SetHp(0, defendVo);
                                     obj.headCs.SetPower(data[3], defendVo.MaxMp);
 
                                 }
-                                if (fightCmd.MasterId >= 0)
+                                if (obj != null && fightCmd.MasterId >= 0)
                                 {
                                     obj.Death(2);
                                 }
-                                else
+                                else if (obj != null)
                                 {
                                     obj.Death(1);
 								}
@@ -406,7 +403,7 @@ public class Skill_006:BassSkill
                             }
                             else
                             {
-                                if (obj.headCs != null)
+                                if (obj != null && obj.headCs != null)
                                 {
                                     obj.headCs.SetHp(data[1], defendVo);
                                     obj.headCs.SetPower(data[3], defendVo.MaxMp);

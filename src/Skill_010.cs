@@ -285,7 +285,8 @@ public class Skill_010:BassSkill
 						PopNumCs tmpCs = FightManager.SP.battleUICs.CreatePopNum(1);
 						Vector3 pos = FightManager.SP.getPosByIndex(tmpNetVo.Id);
 						tmpCs.gameObject.layer = 15;
-						temp.AttachObject(tmpCs.gameObject,new Vector3(-0.5f,-0.2f,0));
+						if(temp != null)
+							temp.AttachObject(tmpCs.gameObject,new Vector3(-0.5f,-0.2f,0));
 						if(data[4] < 0)
 						{
 							if(fightCmd.MasterId > 0)
@@ -308,15 +309,15 @@ public class Skill_010:BassSkill
 						int tmpInt = data[4];
 						if(data[1] <= 0)//dead
 						{//死亡
-							if(temp.headCs!=null)
+							if(temp != null && temp.headCs!=null)
 							{
 								temp.headCs.SetHp(0,tmpNetVo);
 								temp.headCs.SetPower(data[3],tmpNetVo.MaxMp);
 							}
-							if(fightCmd.MasterId >= 0)
+							if(temp != null && fightCmd.MasterId >= 0)
 							{
 								temp.Death(2);
-							}else{
+							}else if(temp != null){
 								temp.Death(1);
 							}
 							tmpInt = 0;
@@ -327,7 +328,7 @@ public class Skill_010:BassSkill
 								FightManager.SP.EndBattle();
 							}
 						}else{
-							if(temp.headCs!=null)
+							if(temp != null && temp.headCs!=null)
 							{
 								temp.headCs.SetHp(data[1],tmpNetVo);
 								temp.headCs.SetPower(data[3],tmpNetVo.MaxMp);

@@ -304,7 +304,8 @@ public class Skill_012 : BassSkill
                     var pop = FightManager.SP.battleUICs.CreatePopNum(Attr.EAttrEvent.HP);
                     Vector3 NodePos = FightManager.SP.getPosByIndex(dv.Id);
                     pop.gameObject.layer = 15;
-                    obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    if (obj != null)
+                        obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     if (data[4] < 0)
                     {
                         pop.SetHp("" + data[4], new Vector3(0, 1.5f, 0) + NodePos);
@@ -318,17 +319,17 @@ public class Skill_012 : BassSkill
                     // the negative value.
                     if (data[1] <= 0)
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, dv);
                             obj.headCs.SetPower(data[3], dv.MaxMp);
                         }
                         //死亡
-                        if (fightCmd.MasterId >= 0)
+                        if (obj != null && fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -344,7 +345,7 @@ public class Skill_012 : BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], dv);
                             obj.headCs.SetPower(data[3], dv.MaxMp);

@@ -333,7 +333,8 @@ public class Skill_014 : BassSkill
                     popnum.gameObject.layer = 15;
                     // data[4] is the signed HP change. Zero shows no number, and positive values
                     // get a leading plus.
-                    go2d.AttachObject(popnum.gameObject, new Vector3(-0.5f, -0.2f, 0.0f));
+                    if (go2d != null)
+                        go2d.AttachObject(popnum.gameObject, new Vector3(-0.5f, -0.2f, 0.0f));
                     //数字飘局
                     if (data[4] < 0)
                     {
@@ -350,18 +351,18 @@ public class Skill_014 : BassSkill
                     // target dies.
                     if (data[1] <= 0)
                     {
-                        if (go2d.headCs != null)
+                        if (go2d != null && go2d.headCs != null)
                         {
                             go2d.headCs.SetHp(0, toDV);
                             go2d.headCs.SetPower(data[3], toDV.MaxMp);
                         }
 
-                        if (fightCmd.MasterId >= 0)
+                        if (go2d != null && fightCmd.MasterId >= 0)
                         {
                             //死亡动作
                             go2d.Death(2);
                         }
-                        else
+                        else if (go2d != null)
                         {
                             //死亡动作
                             go2d.Death(1);
@@ -382,7 +383,7 @@ public class Skill_014 : BassSkill
                     }
                     else
                     {
-                        if (go2d.headCs != null)
+                        if (go2d != null && go2d.headCs != null)
                         {
                             go2d.headCs.SetHp(data[1], toDV);
                             go2d.headCs.SetPower(data[3], toDV.MaxMp);

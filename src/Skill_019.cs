@@ -300,7 +300,8 @@ public class Skill_019: BassSkill
 					CGameObject2D obj = CObjectManager.SP.GetObject2D(dv.Id);
 					PopNumCs nm = FightManager.SP.battleUICs.CreatePopNum(1);
 					nm.gameObject.layer = 15;
-					obj.AttachObject(nm.gameObject, new Vector3(-0.5f, -0.2f, 0f));
+					if(obj != null)
+						obj.AttachObject(nm.gameObject, new Vector3(-0.5f, -0.2f, 0f));
 					// A negative number already carries its minus sign and a positive one gets
 					// "+". A zero change still creates the pop but never calls SetHp.
 					if(data[4] < 0)
@@ -317,13 +318,13 @@ public class Skill_019: BassSkill
 					// after each death while the loop goes on to the remaining targets.
 					if(data[1] <= 0)
 					{
-						if(obj.headCs != null)
+						if(obj != null && obj.headCs != null)
 						{
 							obj.headCs.SetHp(0.0f, dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);
 						}
-                        if (fightCmd.MasterId >= 0) obj.Death((Int32)EDirType.enum_DirLeft);
-                        else obj.Death((Int32)EDirType.enum_DirRight);
+                        if (obj != null && fightCmd.MasterId >= 0) obj.Death((Int32)EDirType.enum_DirLeft);
+                        else if (obj != null) obj.Death((Int32)EDirType.enum_DirRight);
 						objValue = 0;
 						EffectManager.SP.DelEffectDic(data[0]);
 						if(FightManager.SP.isOver)
@@ -333,7 +334,7 @@ public class Skill_019: BassSkill
 					}
 					else
 					{
-						if(obj.headCs != null)
+						if(obj != null && obj.headCs != null)
 						{
 							obj.headCs.SetHp(data[1], dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);

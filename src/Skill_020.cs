@@ -270,7 +270,8 @@ public class Skill_020: BassSkill
 					PopNumCs nm = FightManager.SP.battleUICs.CreatePopNum(1);
 					Vector3 pos1 = FightManager.SP.getPosByIndex(dv.Id);
 					nm.gameObject.layer = 15;
-					obj.AttachObject(nm.gameObject, new Vector3(-0.5f, -0.2f, 0f));
+					if(obj != null)
+						obj.AttachObject(nm.gameObject, new Vector3(-0.5f, -0.2f, 0f));
 					// A zero change creates the pop without text.
 					if(data[4] < 0)
 					{
@@ -286,13 +287,13 @@ public class Skill_020: BassSkill
 					// EndBattle may run before later targets are processed.
 					if(data[1] <= 0)
 					{
-						if(obj.headCs != null)
+						if(obj != null && obj.headCs != null)
 						{
 							obj.headCs.SetHp(0.0f, dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);
 						}
-                        if (fightCmd.MasterId >= 0) obj.Death((Int32)EDirType.enum_DirLeft);
-                        else obj.Death((Int32)EDirType.enum_DirRight);
+                        if (obj != null && fightCmd.MasterId >= 0) obj.Death((Int32)EDirType.enum_DirLeft);
+                        else if (obj != null) obj.Death((Int32)EDirType.enum_DirRight);
 						objValue = 0;
                         EffectManager.SP.DelEffectDic(data[0]);
 						if(FightManager.SP.isOver)
@@ -302,7 +303,7 @@ public class Skill_020: BassSkill
 					}
 					else
 					{
-						if(obj.headCs != null)
+						if(obj != null && obj.headCs != null)
 						{
 							obj.headCs.SetHp(data[1], dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);

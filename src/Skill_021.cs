@@ -216,7 +216,8 @@ public class Skill_021 : BassSkill {
 
 					Vector3 erfv3 = FightManager.SP.getPosByIndex (dragon1.Id);
 					popNumCs.gameObject.layer = 15;
-					cg2d.AttachObject (popNumCs.gameObject, new Vector3 (-0.5f, -0.2f, 0f), false,false);
+					if (cg2d != null)
+						cg2d.AttachObject (popNumCs.gameObject, new Vector3 (-0.5f, -0.2f, 0f), false,false);
 
 					// A zero change shows no number. Negative values already carry their sign, and
 					// positive ones get "+".
@@ -231,13 +232,13 @@ public class Skill_021 : BassSkill {
 					// A current HP of zero or less counts as defeated. The bar is set to 0 and the
 					// battle ends only if isOver is set.
 					if (data [1] <= 0) {
-						if (cg2d.headCs != null) {
+						if (cg2d != null && cg2d.headCs != null) {
 							cg2d.headCs.SetHp(0,dragon1);
 							cg2d.headCs.SetPower(data[3],dragon1.MaxMp);
 						}
-						if(fightCmd.MasterId >= 0){
+						if(cg2d != null && fightCmd.MasterId >= 0){
 							cg2d.Death (2);
-						}else{
+						}else if(cg2d != null){
 							cg2d.Death (1);
 						}
 						// A defeated target takes nothing off the team total. A survivor takes off
@@ -248,7 +249,7 @@ public class Skill_021 : BassSkill {
                             FightManager.SP.EndBattle();
                         }
                     } else {
-						if (cg2d.headCs != null) {
+						if (cg2d != null && cg2d.headCs != null) {
 							cg2d.headCs.SetHp(data[1],dragon1);
 							cg2d.headCs.SetPower(data[3],dragon1.MaxMp);
 						}

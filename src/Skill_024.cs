@@ -442,7 +442,8 @@ public class Skill_024 : BassSkill
 
                     popNumCs.gameObject.layer = 15;
 
-                    target.AttachObject(popNumCs.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    if (target != null)
+                        target.AttachObject(popNumCs.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     // A change of 0 shows no number.
                     if (data[4] < 0)
                     {
@@ -458,15 +459,15 @@ public class Skill_024 : BassSkill
                     // 死亡音效  逻辑执行战斗结束的方法；；；
                     if (data[1] <= 0)
                     {
-                        if (target.headCs != null)
+                        if (target != null && target.headCs != null)
                         {
                             target.headCs.SetHp(0, targetVo);
                             target.headCs.SetPower(data[3], targetVo.MaxMp);
                         }
 
-                        if (fightCmd.MasterId >= 0)
+                        if (target != null && fightCmd.MasterId >= 0)
                             target.Death(2);
-                        else
+                        else if (target != null)
                             target.Death(1);
 
                         // A killed target takes nothing off the team total; only survivors
@@ -481,7 +482,7 @@ public class Skill_024 : BassSkill
                     }
                     else
                     {
-                        if (target.headCs != null)
+                        if (target != null && target.headCs != null)
                         {
                             target.headCs.SetHp(data[1], targetVo);
                             target.headCs.SetPower(data[3], targetVo.MaxMp);

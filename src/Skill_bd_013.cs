@@ -67,7 +67,7 @@ public class Skill_bd_013 : BassSkill {
                     cg2d2.headCs.SetHp(data[1], dv2);
                     cg2d2.headCs.SetPower(data[3], dv2.MaxMp);
                 }
-                hitVa = Mathf.Abs(data[4]);
+                hitVa = -data[4];
             }
 
 

@@ -59,7 +59,7 @@ public class Skill_bd_018 : BassSkill {
                     cg2d.headCs.SetHp(data[1], marchDv);
                     cg2d.headCs.SetPower(data[3], marchDv.MaxMp);
                 }
-                hitVa = Mathf.Abs(data[4]);
+                hitVa = -data[4];
             }
 
             // Example: data[4] = -17 with data[1] still above 0 lowers mnAllHp by 17. A death

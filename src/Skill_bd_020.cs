@@ -62,10 +62,10 @@ public class Skill_bd_020 : BassSkill {
                     marchCg2d.headCs.SetHp(data[1], marchDv);
                     marchCg2d.headCs.SetPower(data[3], marchDv.MaxMp);
                 }
-                hitVa = Mathf.Abs(data[4]);
+                hitVa = -data[4];
             }
 
-            // hitVa is |data[4]| for a survivor and 0 for a death. For example, -17 lowers mnAllHp
+            // hitVa is -data[4] for a survivor and 0 for a death. For example, -17 lowers mnAllHp
             // by 17.
             FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - hitVa;
             // Both sides share mnAllHp; the sign of the id picks the bar and its max.

@@ -297,10 +297,10 @@ public class Skill_bs_008 : BassSkill
                             cgameObject.headCs.SetHp(data[1], target);
                             cgameObject.headCs.SetPower((int)data[3], target.MaxMp);
                         }
-                        hp = Mathf.Abs(data[4]);
+                        hp = -data[4];
                     }
 
-                    // A killed target subtracts nothing. A survivor subtracts |data[4]|; for
+                    // A killed target subtracts nothing. A survivor applies its signed change; for
                     // example, -50 takes 50 off mnAllHp.
                     FightManager.SP.mnAllHp -= hp;
                     // Id > 0 redraws bar 1 against mAllHp; otherwise bar 2 is redrawn against

@@ -321,7 +321,7 @@ public class Skill_bs_009 : BassSkill {
                             his.headCs.SetHp(data[1], target);
                             his.headCs.SetPower(data[3], target.MaxMp);
                         }
-                        showhp = Mathf.Abs(data[4]);
+                        showhp = -data[4];
                     }
                     FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - showhp;
                     // Id above 0 updates bar 1 against mAllHp; Id 0 and below update bar 2 against
@@ -665,7 +665,7 @@ public class Skill_bs_016 : BassSkill {
                             his.headCs.SetHp(data[1], target);
                             his.headCs.SetPower(data[3], target.MaxMp);
                         }
-                        showhp = Mathf.Abs(data[4]);
+                        showhp = -data[4];
                     }
                     FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - showhp;
                     if (target.Id > 0)
@@ -953,7 +953,7 @@ public class Skill_bs_021 : BassSkill {
                             his.headCs.SetHp(data[1], target);
                             his.headCs.SetPower(data[3], target.MaxMp);
                         }
-                        showhp = Mathf.Abs(data[4]);
+                        showhp = -data[4];
                     }
                     FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - showhp;
                     if (target.Id > 0)

@@ -312,7 +312,7 @@ public class Skill_bs_011:BassSkill
 								temp.headCs.SetHp(data[1],tmpNetVo);
 								temp.headCs.SetPower(data[3],tmpNetVo.MaxMp);
 							}
-							tmpInt = Mathf.Abs(data[4]);
+							tmpInt = -data[4];
 						}
 						FightManager.SP.mnAllHp -= tmpInt;
 						// Positive ids drive bar 1 against mAllHp, others bar 2 against eAllHp,

@@ -312,7 +312,8 @@ public class Skill_bs_013 : BassSkill
                     var pop = FightManager.SP.battleUICs.CreatePopNum(Attr.EAttrEvent.HP);
                     Vector3 NodePos = FightManager.SP.getPosByIndex(dv.Id);
                     pop.gameObject.layer = 15;
-                    obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    if (obj != null)
+                        obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     if (data[4] < 0)
                     {
                         pop.SetHp("" + data[4], new Vector3(0, 1.5f, 0) + NodePos);
@@ -326,17 +327,17 @@ public class Skill_bs_013 : BassSkill
                     // negative value.
                     if (data[1] <= 0)
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, dv);
                             obj.headCs.SetPower(data[3], dv.MaxMp);
                         }
                         //死亡
-                        if (fightCmd.MasterId >= 0)
+                        if (obj != null && fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -352,14 +353,14 @@ public class Skill_bs_013 : BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], dv);
                             obj.headCs.SetPower(data[3], dv.MaxMp);
                         }
-                        // A survivor subtracts the size of its change from mnAllHp, and a kill
+                        // A survivor applies its signed change to mnAllHp, and a kill
                         // subtracts nothing. Example: data[4] = -80 lowers mnAllHp by 80.
-                        hp = Mathf.Abs(data[4]);
+                        hp = -data[4];
                     }
 
                     FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - hp;
