@@ -467,6 +467,7 @@ public class CGameObject2D:IBehaviourListener
         if (name != CGameObjName)
         {
             Destroy();
+            CGameObjName = name;
             Init(name,vec3, scale);
         }
     }
@@ -735,7 +736,10 @@ public class CGameObject2D:IBehaviourListener
         Vector3 dst = m_ModelObject.transform.position + new Vector3(motion.x, 0, motion.z);
         dst.y = m_ModelObject.transform.position.y;
 
-        RotateTowards(new Vector3(motion.x, 0, motion.z));
+        if ((motion.x != 0) || (motion.z != 0))
+        {
+            RotateTowards(new Vector3(motion.x, 0, motion.z));
+        }
 
         m_MainObject.transform.Translate(motion, Space.World);
     }
@@ -824,7 +828,7 @@ public class CGameObject2D:IBehaviourListener
 
         if (!IsVisible())
         {
-            obj.SetActiveRecursively(false);
+            m_MainObject.SetActive(false);
         }
 
         return true;

@@ -266,14 +266,18 @@ public class EquipPop : UIBaiscCs
         equip_lv.text = equipConfig.lvl.ToString();
         equip_type.text = GetEquipTypeName(equipConfig.type);
 
-        // An additional_id of 0 means no skill. The skill labels are then left as they were, and
-        // they were cleared only on disable or when no item was set.
+        // An additional_id of 0 means no skill. The skill labels are then cleared.
         if (equipConfig.additional_id != 0)
         {
             SkillConfig equipSkillConfig = CacheManager.skillConfigMap[equipConfig.additional_id];
 
             equip_skill_name.text = equipSkillConfig.Name;
             equip_skill_desc.text = equipSkillConfig.Desc;
+        }
+        else
+        {
+            equip_skill_name.text = string.Empty;
+            equip_skill_desc.text = string.Empty;
         }
 
         left_Enhance_info_1_name.text = GetEquipPropertyName(equipConfig.property_add_1);
@@ -428,6 +432,11 @@ public class EquipPop : UIBaiscCs
 
 
         }
+        else
+        {
+            suit_name.text = string.Empty;
+            armyOtherSprite.SetActive(false);
+        }
 
     }
 
@@ -577,6 +586,10 @@ public class EquipPop : UIBaiscCs
 
         // The item is looked up again by code from the config map, and gold is checked against the
         // live price before anything is taken.
+        if (equipVo == null)
+        {
+            return;
+        }
         EquipConfig vo = CacheManager.equipConfigMap[equipVo.Config.code];
 
 

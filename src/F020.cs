@@ -91,7 +91,7 @@ public class Skill_017:BassSkill
                     effs.Add(eff);
                 }
             }
-            count = 8;
+            count = k.Config.pt_2_resources != null ? 8 : 3;
             if (k.Config.pt_2_resources != null)
             {
                 if (fightCmd.MasterId > 0)
@@ -209,11 +209,9 @@ public class Skill_017:BassSkill
                     PopNumCs Fzl_1 = FightManager.SP.battleUICs.CreatePopNum(1);
                     Vector3 pos = FightManager.SP.getPosByIndex(battleTarget.Id);
                     Fzl_1.gameObject.layer = 15;
-                    // A missing object returns from the whole callback after its pop number was
-                    // created, so later targets are not updated. flag2 is already 2, so no later
-                    // callback retries them.
-                    if (obj == null) { return; }
-                    obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    // A missing object only skips the calls on it; later targets are still updated.
+                    if (obj != null)
+                        obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     if (data[4] < 0)
                     {
                         Fzl_1.SetHp("" + data[4], new Vector3(0, 1.5f, 0) + pos);
@@ -228,16 +226,16 @@ public class Skill_017:BassSkill
                     // mnAllHp.
                     if (data[1] <= 0)
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                         }
-                        if (this.fightCmd.MasterId >= 0)
+                        if (obj != null && this.fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -251,14 +249,14 @@ public class Skill_017:BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                         }
                         
                         // For example, data[4] = -75 lowers mnAllHp by 75.
-                        prs = Mathf.Abs(data[4]);
+                        prs = -data[4];
                     }
                     FightManager.SP.mnAllHp -= prs;
                     // The sign of Id picks which team bar is shown and which maximum it uses.
@@ -374,7 +372,7 @@ public class Skill_bs_018 : BassSkill
                     effs.Add(eff);
                 }
             }
-            count = 8;
+            count = k.Config.bs_2_resources != null ? 8 : 3;
             if (k.Config.bs_2_resources != null)
             {
                 if (fightCmd.MasterId > 0)
@@ -492,9 +490,8 @@ public class Skill_bs_018 : BassSkill
                     PopNumCs Fzl_1 = FightManager.SP.battleUICs.CreatePopNum(1);
                     Vector3 pos = FightManager.SP.getPosByIndex(battleTarget.Id);
                     Fzl_1.gameObject.layer = 15;
-                    // Every target must resolve to an object here, since GetObject2D's result is
-                    // used directly.
-                    obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    if (obj != null)
+                        obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     if (data[4] < 0)
                     {
                         Fzl_1.SetHp("" + data[4], new Vector3(0, 1.5f, 0) + pos);
@@ -508,16 +505,16 @@ public class Skill_bs_018 : BassSkill
                     // Its effects are removed, and it adds nothing to mnAllHp.
                     if (data[1] <= 0)
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                         }
-                        if (this.fightCmd.MasterId >= 0)
+                        if (obj != null && this.fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -531,14 +528,14 @@ public class Skill_bs_018 : BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                         }
                        
                         // For example, data[4] = -40 lowers mnAllHp by 40.
-                        prs = Mathf.Abs(data[4]);
+                        prs = -data[4];
                     }
                     FightManager.SP.mnAllHp -= prs;
                     // Id > 0 updates bar 1 against mAllHp; otherwise bar 2 updates against eAllHp.

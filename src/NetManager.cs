@@ -91,36 +91,38 @@ public class NetManager {
 
 	void DoDataNet()
     {
+		Socket sock = clientSocket;
 		while (threadrun)
         {
 			// sendQueMess runs before Receive, so queued registers go out only after data arrives,
 			// because Receive blocks.
-			if(clientSocket.Connected == false)
+			if(sock.Connected == false)
 			{
 				Debug.LogError("Failed to clientSocket server.");
 				IsConnected = false;
-				clientSocket.Close();
+				sock.Close();
 				break;
 			}
 
 			try {
 				
-				sendQueMess();
+				sendQueMess(sock);
 
 				byte[] result = new byte[1024 * 40];
-				int receiveLength = clientSocket.Receive(result);
+				int receiveLength = sock.Receive(result);
 
                 if (receiveLength <= 0)
                 {
                     Debug.LogError("服务器断开连接");
                     IsConnected = false;
-                    clientSocket.Close();
+                    sock.Close();
                     threadrun = false;
                     break;
                 }
 
 				byte[] bs = new byte[receiveLength];
 				Array.Copy(result,0,bs,0,receiveLength);
+				lock (Cachedata) {
 				Cachedata.AddRange(bs);
 
 				// Reassembles frames split across reads. For example, bytes 00 00 00 05 followed
@@ -157,12 +159,13 @@ public class NetManager {
                         break;
                     }
 				}
+				}
 
 			}
 			catch (Exception e) {
                 Debug.LogError("接收或解析数据异常:"+ e.Message);
 				IsConnected = false;
-				clientSocket.Close();
+				sock.Close();
 				break;
 			}
 		}
@@ -287,7 +290,7 @@ public class NetManager {
     }
 
     //发送消息
-    private void sendQueMess()
+    private void sendQueMess(Socket sock)
     {
         
 		while (true)
@@ -318,14 +321,14 @@ public class NetManager {
 
 
 
-	                IAsyncResult _asyncSend = clientSocket.BeginSend(b,0,b.Length,0,new AsyncCallback(sendCallBack),clientSocket);
+	                IAsyncResult _asyncSend = sock.BeginSend(b,0,b.Length,0,new AsyncCallback(sendCallBack),sock);
 	                bool success = _asyncSend.AsyncWaitHandle.WaitOne(5000);  //5秒的等待时间
 
 	                if (!success)
 	                {
 	                    Debug.LogError("发送没有连接到socket服务器");
 	                    IsConnected = false;
-	                    clientSocket.Close();
+	                    sock.Close();
 
 	                }
 
@@ -333,8 +336,8 @@ public class NetManager {
 				catch (Exception) {
 
 	                IsConnected = false;
-	                if(clientSocket.Connected)
-	                    clientSocket.Close();
+	                if(sock.Connected)
+	                    sock.Close();
 
 	                Debug.LogError("发送异常");
 				}
@@ -354,7 +357,7 @@ public class NetManager {
     /// </summary>
     public void Close()
     {
-		Cachedata.Clear();
+		lock (Cachedata) Cachedata.Clear();
 
         IsConnected = false;
 

@@ -205,9 +205,12 @@ public class Shop_PopUI : UIBaiscCs
 			// limited-time.
 			if ( ( limitDate - currentData ).TotalSeconds > 0 && data_Config.goods_status_isLimitTime == 1 || data_Config.goods_status_isLimitTime == 0 )
 			{
-				EnableBuyButton() ;
+				if ( data_Config.goods_status_isLimitNum != 1 || int.Parse ( this.status_limit_num_label_value.GetComponent<UILabel>().text ) > 0 )
+				{
+					EnableBuyButton() ;
+					EnableInput ( ) ;
+				}
 				StartCoroutine ( UpdateLabelNum ( ) ) ;
-				EnableInput ( ) ;
 				StartCoroutine ( UpdateLimitTime ( ) ) ;
 			}
 		}
@@ -491,21 +494,22 @@ public class Shop_PopUI : UIBaiscCs
 			// 计算打折.
 			string strTen = "0" ;
 			string strOne = "0" ;
-			// The two digits show the amount taken off: rate 8 gives 0 and 2; rate 7.5 gives 3 and
-			// 5. A rate with more than one decimal digit, or one written in a culture using a
-			// comma, does not split as expected.
+			// The two digits show the percentage off, 100 minus ten times the rate: rate 8 gives 2
+			// and 0; rate 7.5 gives 2 and 5. A rate written in a culture using a comma does not
+			// split as expected.
 			if ( data_Config.discount_rate.ToString().Contains ( "." ) )
 			{
-				strTen = ( 10 - ( int.Parse ( data_Config.discount_rate.ToString().Split( '.' )[0] ) ) ).ToString ( ) ;
-				strOne = ( 10 - ( int.Parse ( data_Config.discount_rate.ToString().Split( '.' )[1] ) ) ).ToString ( ) ;
+				int off = 100 - Mathf.RoundToInt ( data_Config.discount_rate * 10f ) ;
+				strTen = ( off / 10 ).ToString ( ) ;
+				strOne = ( off % 10 ).ToString ( ) ;
 			}
 			else
 			{
-				strOne = strOne = ( ( int ) (10 - data_Config.discount_rate ) ).ToString ( ) ;
+				strTen = ( ( int ) (10 - data_Config.discount_rate ) ).ToString ( ) ;
 			}
 			// The sprite names are built from the digit, so each digit must be 0 to 9.
-			this.status_discount_percent.transform.FindChild ( "Sprite_Num_One" ).GetComponent<UISprite>().spriteName = "number_05_00" + strTen ;
-			this.status_discount_percent.transform.FindChild ( "Sprite_Num_Ten" ).GetComponent<UISprite>().spriteName = "number_05_00" + strOne ;
+			this.status_discount_percent.transform.FindChild ( "Sprite_Num_One" ).GetComponent<UISprite>().spriteName = "number_05_00" + strOne ;
+			this.status_discount_percent.transform.FindChild ( "Sprite_Num_Ten" ).GetComponent<UISprite>().spriteName = "number_05_00" + strTen ;
 		}
 		else
 		{
@@ -844,8 +848,8 @@ public class Shop_PopUI : UIBaiscCs
 	{
 		// 点击输入.
 		int tempInt = 0 ;
-		// Non-numeric text locks Buy; a number of 0 or less leaves the button as it was.
-		if ( !int.TryParse ( input_num.text , out tempInt ) )
+		// Non-numeric text or a number of 0 or less locks Buy.
+		if ( !int.TryParse ( input_num.text , out tempInt ) || tempInt <= 0 )
 		{
 			DisableBuyButton( ) ;
 		}

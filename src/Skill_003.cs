@@ -124,9 +124,9 @@ public class Skill_003 : BassSkill
                     data = (int[])fightCmd.Targets[k];
                     DragonVo t = FightManager.SP.Team[(int)data[0]];
                     GameObject go = FightManager.SP.GetTargetObj(t.Id);
-                    objTemDragonPos = go.transform.Find("td_1").position;
                     if (go != null)
                     {
+                        objTemDragonPos = go.transform.Find("td_1").position;
                         eff = new BassEffect("end_1", resourceId, 8, objTemDragonPos, movePos, 50, SpriteLayer.Layer0, true, false, this, false, objTemDragonPos, true, "Sound_13");
                         EffectManager.SP.AddEffect(eff);
                         effs.Add(eff);
@@ -258,7 +258,8 @@ public class Skill_003 : BassSkill
 
                     popNumCs.gameObject.layer = 15;
 
-                    objTarget.AttachObject(popNumCs.gameObject, new Vector3(-0.5f, -0.2f, 0));
+                    if (objTarget != null)
+                        objTarget.AttachObject(popNumCs.gameObject, new Vector3(-0.5f, -0.2f, 0));
                     // Negative changes show as they are, positive ones get "+", and 0 shows no
                     // number.
                     if (data[4] < 0)
@@ -291,17 +292,17 @@ public class Skill_003 : BassSkill
                     if (data[1] <= 0)
                     {
 
-                        if (objTarget.headCs != null)
+                        if (objTarget != null && objTarget.headCs != null)
                         {
                             objTarget.headCs.SetHp(0, targetDragon);
                             objTarget.headCs.SetPower(data[3], targetDragon.MaxMp);
                         }
 
-                        if (fightCmd.MasterId >= 0)
+                        if (objTarget != null && fightCmd.MasterId >= 0)
                         {
                             objTarget.Death(2);
                         }
-                        else
+                        else if (objTarget != null)
                         {
                             objTarget.Death(1);
                         }
@@ -315,15 +316,15 @@ public class Skill_003 : BassSkill
                     }
                     else
                     {
-                        if (objTarget.headCs!=null)
+                        if (objTarget != null && objTarget.headCs!=null)
                         {
                             objTarget.headCs.SetHp(data[1], targetDragon);
                             objTarget.headCs.SetPower(data[3], targetDragon.MaxMp); 
                         }
                         
-                        // A living target subtracts the size of the change from mnAllHp; for
+                        // A living target applies the change to mnAllHp; for
                         // example, data[4] = -80 lowers it by 80. A dead one subtracts 0.
-                        hpresult = Mathf.Abs(data[4]);
+                        hpresult = -data[4];
 
                     }
                     FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - hpresult;

@@ -179,8 +179,8 @@ public class Skill_006:BassSkill
                 }
             }
             // count 8 is a holding value; Breathe finishes the skill only once an end effect sets
-            // it to 3.
-            count = 8;
+            // it to 3. Without pt_2_resources there is no end effect, so count starts at 3.
+            count = attackVo.Config.pt_2_resources != null ? 8 : 3;
             if (attackVo.Config.pt_2_resources != null)
             {
                 if (fightCmd.MasterId >= 0)
@@ -291,11 +291,11 @@ public class Skill_006:BassSkill
 
                                     Vector3 void1 = obj.Position;
 
-                                    // Without backEffectCs the callback ends here, so the damage
-                                    // block below is not reached on this call.
+                                    // Without backEffectCs the knock-back is skipped and the loop
+                                    // ends, so the damage block below still runs on this call.
                                     if (obj.backEffectCs == null)
                                     {
-                                        return;
+                                        break;
                                     }
                                     obj.backEffectCs.srcPos = void1;
                                     obj.backEffectCs.start = true;
@@ -344,11 +344,8 @@ public class Skill_006:BassSkill
                             PopNumCs pop = FightManager.SP.battleUICs.CreatePopNum(1);
                             Vector3 pos = FightManager.SP.getPosByIndex(defendVo.Id);
                             pop.gameObject.layer = 15;
-                            if (obj == null)
-                            {
-                                return;
-                            }
-                            obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2F, 0f), false, false);
+                            if (obj != null)
+                                obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2F, 0f), false, false);
                             // Negative values already carry their minus sign, positive ones get
                             // "+", and zero sets no text. The number moves 0.5 right when MasterId
                             // <= 0.
@@ -375,23 +372,23 @@ public class Skill_006:BassSkill
                                 }
                             }
                             // shang is what is taken from the team total: 0 if the target dies,
-                            // otherwise |data[4]|. For example, data[4] = -120 on a survivor
+                            // otherwise -data[4]. For example, data[4] = -120 on a survivor
                             // lowers mnAllHp by 120.
                             int shang = data[4];
                             if (data[1] <= 0)
                             {
 
-                                if (obj.headCs != null)
+                                if (obj != null && obj.headCs != null)
                                 {
                                     obj.headCs.SetHp(0, defendVo);
                                     obj.headCs.SetPower(data[3], defendVo.MaxMp);
 
                                 }
-                                if (fightCmd.MasterId >= 0)
+                                if (obj != null && fightCmd.MasterId >= 0)
                                 {
                                     obj.Death(2);
                                 }
-                                else
+                                else if (obj != null)
                                 {
                                     obj.Death(1);
 								}
@@ -406,12 +403,12 @@ public class Skill_006:BassSkill
                             }
                             else
                             {
-                                if (obj.headCs != null)
+                                if (obj != null && obj.headCs != null)
                                 {
                                     obj.headCs.SetHp(data[1], defendVo);
                                     obj.headCs.SetPower(data[3], defendVo.MaxMp);
                                 }
-                                shang = Mathf.Abs(data[4]);
+                                shang = -data[4];
                             }
                             FightManager.SP.mnAllHp -= shang;
                             // A positive defender Id updates side 1 against mAllHp, otherwise side

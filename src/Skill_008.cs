@@ -122,8 +122,9 @@ public class Skill_008:BassSkill
                     effs.Add(eff);
                 }
             }
-            // count 8 holds Breathe until an end_ effect sets it to 3.
-            count = 8;
+            // count 8 holds Breathe until an end_ effect sets it to 3; with no end_ effect it
+            // starts at 3.
+            count = attackVo.Config.pt_2_resources != null ? 8 : 3;
             if (attackVo.Config.pt_2_resources != null)
             {
                 if (fightCmd.MasterId >= 0)
@@ -210,8 +211,8 @@ public class Skill_008:BassSkill
                 BassEffect beff = effs[i];
                 if (beff.Key.StartsWith("end") )
                 {
-                    // Effects already queued (Play) are skipped as well as playing ones, and only
-                    // one end effect starts per callback.
+                    // Effects already queued (Play) are skipped as well as playing ones; every
+                    // other end effect starts.
                     if (beff.State() != EEffectState.enum_State_Playing && beff.State() != EEffectState.enum_State_Play)
                     {
                         beff.Play();
@@ -258,7 +259,7 @@ public class Skill_008:BassSkill
                                 }
                             }
                         }
-                        break;
+                        continue;
                     }
                 }
             }
@@ -274,7 +275,8 @@ public class Skill_008:BassSkill
                     PopNumCs pop = FightManager.SP.battleUICs.CreatePopNum(1);
                     Vector3 pos = FightManager.SP.getPosByIndex(defendVo.Id);
                     pop.gameObject.layer = 15;
-                    obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2F, 0f), false, false);
+                    if (obj != null)
+                        obj.AttachObject(pop.gameObject, new Vector3(-0.5f, -0.2F, 0f), false, false);
                     // The number offset is (0, 1.5, 0) on both sides here.
                     if (data[4] < 0)
                     {
@@ -285,23 +287,23 @@ public class Skill_008:BassSkill
 
                         pop.SetHp("+" + (data[4]), new Vector3(0F, 1.5F, 0f) + pos);
                     }
-                    // 0 on death, otherwise |data[4]|; for example, data[4] = -80 on a survivor
+                    // 0 on death, otherwise -data[4]; for example, data[4] = -80 on a survivor
                     // lowers mnAllHp by 80.
                     int shang = data[4];
                     if (data[1] <= 0)
                     {
 
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, defendVo);
                             obj.headCs.SetPower(data[3], defendVo.MaxMp);
 
                         }
-                        if (fightCmd.MasterId >= 0)
+                        if (obj != null && fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -314,12 +316,12 @@ public class Skill_008:BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], defendVo);
                             obj.headCs.SetPower(data[3], defendVo.MaxMp);
                         }
-                        shang = Mathf.Abs(data[4]);
+                        shang = -data[4];
                     }
                     FightManager.SP.mnAllHp -= shang;
                     // A positive defender Id updates side 1 against mAllHp, otherwise side 2

@@ -157,8 +157,9 @@ public class Skill_010:BassSkill
 						}
 					}
 				}
-				// Breathe finishes only at count 3, which only an end effect's callback sets.
-				count =  8;
+				// Breathe finishes only at count 3, which an end effect's callback sets; without
+				// pt_2_resources there is none, so count starts at 3.
+				count =  attDVo.Config.pt_2_resources != null ? 8 : 3;
 				if(attDVo.Config.pt_2_resources != null)
 				{
 					if(fightCmd.MasterId >= 0)
@@ -284,7 +285,8 @@ public class Skill_010:BassSkill
 						PopNumCs tmpCs = FightManager.SP.battleUICs.CreatePopNum(1);
 						Vector3 pos = FightManager.SP.getPosByIndex(tmpNetVo.Id);
 						tmpCs.gameObject.layer = 15;
-						temp.AttachObject(tmpCs.gameObject,new Vector3(-0.5f,-0.2f,0));
+						if(temp != null)
+							temp.AttachObject(tmpCs.gameObject,new Vector3(-0.5f,-0.2f,0));
 						if(data[4] < 0)
 						{
 							if(fightCmd.MasterId > 0)
@@ -303,19 +305,19 @@ public class Skill_010:BassSkill
 							}
 						}
 						// A dead target subtracts nothing from the total; a living one subtracts
-						// |data[4]|, e.g. -120 lowers mnAllHp by 120.
+						// -data[4], e.g. -120 lowers mnAllHp by 120.
 						int tmpInt = data[4];
 						if(data[1] <= 0)//dead
 						{//死亡
-							if(temp.headCs!=null)
+							if(temp != null && temp.headCs!=null)
 							{
 								temp.headCs.SetHp(0,tmpNetVo);
 								temp.headCs.SetPower(data[3],tmpNetVo.MaxMp);
 							}
-							if(fightCmd.MasterId >= 0)
+							if(temp != null && fightCmd.MasterId >= 0)
 							{
 								temp.Death(2);
-							}else{
+							}else if(temp != null){
 								temp.Death(1);
 							}
 							tmpInt = 0;
@@ -326,12 +328,12 @@ public class Skill_010:BassSkill
 								FightManager.SP.EndBattle();
 							}
 						}else{
-							if(temp.headCs!=null)
+							if(temp != null && temp.headCs!=null)
 							{
 								temp.headCs.SetHp(data[1],tmpNetVo);
 								temp.headCs.SetPower(data[3],tmpNetVo.MaxMp);
 							}
-							tmpInt = Mathf.Abs(data[4]);
+							tmpInt = -data[4];
 						}
 						FightManager.SP.mnAllHp -= tmpInt;
 						// Positive ids drive bar 1 against mAllHp, others bar 2 against eAllHp;

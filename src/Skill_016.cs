@@ -123,7 +123,7 @@ public class Skill_016:BassSkill
                 }
             }
 
-            count = 8;
+            count = v.Config.pt_2_resources != null ? 8 : 3;
             //最后一段中
             if (v.Config.pt_2_resources != null)
             {
@@ -202,7 +202,7 @@ public class Skill_016:BassSkill
             {
                 BassEffect effcs = effs[i];
                 // Both Play and Playing are skipped, so an end effect already started is not
-                // restarted. Only the first idle one starts per tp_ callback.
+                // restarted. Every idle one starts on a tp_ callback.
                 if (effcs.Key.StartsWith("end") && effcs.State() != EEffectState.enum_State_Playing && effcs.State() != EEffectState.enum_State_Play)
                 {
                     effcs.Play();
@@ -247,7 +247,7 @@ public class Skill_016:BassSkill
                             }
                         }
                     }
-                    break;
+                    continue;
                 }
             }
             // Runs in the same callback that set flag2 to 1, then locks at 2 so later tp_
@@ -264,7 +264,8 @@ public class Skill_016:BassSkill
                     PopNumCs Fzl_1 = FightManager.SP.battleUICs.CreatePopNum(1);
                     Vector3 pos = FightManager.SP.getPosByIndex(battleTarget.Id);
                     Fzl_1.gameObject.layer = 15;
-                    obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
+                    if (obj != null)
+                        obj.AttachObject(Fzl_1.gameObject, new Vector3(-0.5f, -0.2f, 0), false, false);
                     // data[4] is the signed change shown above the target; 0 shows no number.
                     if (data[4] < 0)
                     {
@@ -279,17 +280,17 @@ public class Skill_016:BassSkill
                     // negative value.
                     if (data[1] <= 0)
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(0, battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                         }
                         // The death style follows the caster's MasterId sign, not the target's.
-                        if (this.fightCmd.MasterId >= 0)
+                        if (obj != null && this.fightCmd.MasterId >= 0)
                         {
                             obj.Death(2);
                         }
-                        else
+                        else if (obj != null)
                         {
                             obj.Death(1);
                         }
@@ -304,16 +305,16 @@ public class Skill_016:BassSkill
                     }
                     else
                     {
-                        if (obj.headCs != null)
+                        if (obj != null && obj.headCs != null)
                         {
                             obj.headCs.SetHp(data[1], battleTarget);
                             obj.headCs.SetPower(data[3], battleTarget.MaxMp);
                             
                         }
                        
-                        // A survivor lowers mnAllHp by |data[4]| and a dying target by 0. For
+                        // A survivor lowers mnAllHp by -data[4] and a dying target by 0. For
                         // data[4] = -120 the total drops by 120.
-                        prs = Mathf.Abs(data[4]);
+                        prs = -data[4];
                     }
                     FightManager.SP.mnAllHp -= prs;
                     // Id > 0 refreshes bar 1 against mAllHp; otherwise bar 2 refreshes against

@@ -179,8 +179,8 @@ public class Skill_019: BassSkill
 			}
 
 			// 8 serves only as a value other than 3. Breathe waits until a finished end effect
-			// sets count to 3.
-			count = 8;
+			// sets count to 3; without pt_2_resources there is none, so count starts at 3.
+			count = dragon.Config.pt_2_resources != null ? 8 : 3;
 			if (dragon.Config.pt_2_resources != null) 
 			{
 				if(fightCmd.MasterId >= 0)
@@ -300,7 +300,8 @@ public class Skill_019: BassSkill
 					CGameObject2D obj = CObjectManager.SP.GetObject2D(dv.Id);
 					PopNumCs nm = FightManager.SP.battleUICs.CreatePopNum(1);
 					nm.gameObject.layer = 15;
-					obj.AttachObject(nm.gameObject, new Vector3(-0.5f, -0.2f, 0f));
+					if(obj != null)
+						obj.AttachObject(nm.gameObject, new Vector3(-0.5f, -0.2f, 0f));
 					// A negative number already carries its minus sign and a positive one gets
 					// "+". A zero change still creates the pop but never calls SetHp.
 					if(data[4] < 0)
@@ -317,13 +318,13 @@ public class Skill_019: BassSkill
 					// after each death while the loop goes on to the remaining targets.
 					if(data[1] <= 0)
 					{
-						if(obj.headCs != null)
+						if(obj != null && obj.headCs != null)
 						{
 							obj.headCs.SetHp(0.0f, dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);
 						}
-                        if (fightCmd.MasterId >= 0) obj.Death((Int32)EDirType.enum_DirLeft);
-                        else obj.Death((Int32)EDirType.enum_DirRight);
+                        if (obj != null && fightCmd.MasterId >= 0) obj.Death((Int32)EDirType.enum_DirLeft);
+                        else if (obj != null) obj.Death((Int32)EDirType.enum_DirRight);
 						objValue = 0;
 						EffectManager.SP.DelEffectDic(data[0]);
 						if(FightManager.SP.isOver)
@@ -333,14 +334,14 @@ public class Skill_019: BassSkill
 					}
 					else
 					{
-						if(obj.headCs != null)
+						if(obj != null && obj.headCs != null)
 						{
 							obj.headCs.SetHp(data[1], dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);
 						}
-						objValue = Mathf.Abs(data[4]);
+						objValue = -data[4];
 					}
-					// Survivors lower the total by |data[4]| and defeated units by 0. For example,
+					// Survivors apply the signed change and defeated units 0. For example,
 					// data[4] = -120 with data[1] = 30 lowers mnAllHp by 120, and with data[1] = 0
 					// by 0.
 					FightManager.SP.mnAllHp -= objValue;

@@ -152,7 +152,7 @@ public class Skill_020: BassSkill
 			}
 
 			// 8 serves only as a value other than 3; reCall_1 sets 3 when an end effect finishes.
-			count = 8;
+			count = dragon.Config.bs_2_resources != null ? 8 : 3;
 			if (dragon.Config.bs_2_resources != null) 
 			{
 				if(fightCmd.MasterId >= 0)
@@ -270,7 +270,8 @@ public class Skill_020: BassSkill
 					PopNumCs nm = FightManager.SP.battleUICs.CreatePopNum(1);
 					Vector3 pos1 = FightManager.SP.getPosByIndex(dv.Id);
 					nm.gameObject.layer = 15;
-					obj.AttachObject(nm.gameObject, new Vector3(-0.5f, -0.2f, 0f));
+					if(obj != null)
+						obj.AttachObject(nm.gameObject, new Vector3(-0.5f, -0.2f, 0f));
 					// A zero change creates the pop without text.
 					if(data[4] < 0)
 					{
@@ -286,13 +287,13 @@ public class Skill_020: BassSkill
 					// EndBattle may run before later targets are processed.
 					if(data[1] <= 0)
 					{
-						if(obj.headCs != null)
+						if(obj != null && obj.headCs != null)
 						{
 							obj.headCs.SetHp(0.0f, dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);
 						}
-                        if (fightCmd.MasterId >= 0) obj.Death((Int32)EDirType.enum_DirLeft);
-                        else obj.Death((Int32)EDirType.enum_DirRight);
+                        if (obj != null && fightCmd.MasterId >= 0) obj.Death((Int32)EDirType.enum_DirLeft);
+                        else if (obj != null) obj.Death((Int32)EDirType.enum_DirRight);
 						objValue = 0;
                         EffectManager.SP.DelEffectDic(data[0]);
 						if(FightManager.SP.isOver)
@@ -302,12 +303,12 @@ public class Skill_020: BassSkill
 					}
 					else
 					{
-						if(obj.headCs != null)
+						if(obj != null && obj.headCs != null)
 						{
 							obj.headCs.SetHp(data[1], dv);
 							obj.headCs.SetPower(data[3], dv.MaxMp);
 						}
-						objValue = Mathf.Abs(data[4]);
+						objValue = -data[4];
 					}
 					// For example, -80 on a survivor lowers mnAllHp by 80; a defeated unit lowers
 					// it by 0.

@@ -94,7 +94,7 @@ public class Skill_021 : BassSkill {
 
 			// Any value other than 3 holds Breathe back; reCall_1 sets 3 when an "end_" effect
 			// reports.
-			count = 8;
+			count = dragon.Config.pt_2_resources != null ? 8 : 3;
 			if (dragon.Config.pt_2_resources != null) {
 				
 				if (this.fightCmd.MasterId >= 0) {
@@ -155,7 +155,7 @@ public class Skill_021 : BassSkill {
 			for(int i = 0;i < effs.Count ; ++i){
 				BassEffect beff = effs [i];
 				if(beff.Key.StartsWith ("end")){
-					// Only one "end_" effect starts per "tp_" callback; those already playing or
+					// Every idle "end_" effect starts on a "tp_" callback; those already playing or
 					// queued are skipped.
 					if(beff.State() != EEffectState.enum_State_Playing && beff.State() != EEffectState.enum_State_Play){
 						beff.Play();
@@ -199,7 +199,7 @@ public class Skill_021 : BassSkill {
 							}
 
 						}
-						break;
+						continue;
 					}
 				}
 			}
@@ -216,7 +216,8 @@ public class Skill_021 : BassSkill {
 
 					Vector3 erfv3 = FightManager.SP.getPosByIndex (dragon1.Id);
 					popNumCs.gameObject.layer = 15;
-					cg2d.AttachObject (popNumCs.gameObject, new Vector3 (-0.5f, -0.2f, 0f), false,false);
+					if (cg2d != null)
+						cg2d.AttachObject (popNumCs.gameObject, new Vector3 (-0.5f, -0.2f, 0f), false,false);
 
 					// A zero change shows no number. Negative values already carry their sign, and
 					// positive ones get "+".
@@ -231,13 +232,13 @@ public class Skill_021 : BassSkill {
 					// A current HP of zero or less counts as defeated. The bar is set to 0 and the
 					// battle ends only if isOver is set.
 					if (data [1] <= 0) {
-						if (cg2d.headCs != null) {
+						if (cg2d != null && cg2d.headCs != null) {
 							cg2d.headCs.SetHp(0,dragon1);
 							cg2d.headCs.SetPower(data[3],dragon1.MaxMp);
 						}
-						if(fightCmd.MasterId >= 0){
+						if(cg2d != null && fightCmd.MasterId >= 0){
 							cg2d.Death (2);
-						}else{
+						}else if(cg2d != null){
 							cg2d.Death (1);
 						}
 						// A defeated target takes nothing off the team total. A survivor takes off
@@ -248,11 +249,11 @@ public class Skill_021 : BassSkill {
                             FightManager.SP.EndBattle();
                         }
                     } else {
-						if (cg2d.headCs != null) {
+						if (cg2d != null && cg2d.headCs != null) {
 							cg2d.headCs.SetHp(data[1],dragon1);
 							cg2d.headCs.SetPower(data[3],dragon1.MaxMp);
 						}
-						hurt = Mathf.Abs (data [4]);
+						hurt = -data [4];
 					}
 
 					FightManager.SP.mnAllHp = FightManager.SP.mnAllHp - hurt;

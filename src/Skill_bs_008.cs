@@ -116,8 +116,8 @@ public class Skill_bs_008 : BassSkill
         }
 
         // count starts at 8, and only a finished end effect sets it to 3, the value Breathe waits
-        // for.
-        count = 8;        
+        // for. Without bs_2_resources there is no end effect, so count starts at 3.
+        count = myd.Config.bs_2_resources != null ? 8 : 3;        
         if (myd.Config.bs_2_resources != null)
         {
             if (fightCmd.MasterId >= 0)
@@ -297,10 +297,10 @@ public class Skill_bs_008 : BassSkill
                             cgameObject.headCs.SetHp(data[1], target);
                             cgameObject.headCs.SetPower((int)data[3], target.MaxMp);
                         }
-                        hp = Mathf.Abs(data[4]);
+                        hp = -data[4];
                     }
 
-                    // A killed target subtracts nothing. A survivor subtracts |data[4]|; for
+                    // A killed target subtracts nothing. A survivor applies its signed change; for
                     // example, -50 takes 50 off mnAllHp.
                     FightManager.SP.mnAllHp -= hp;
                     // Id > 0 redraws bar 1 against mAllHp; otherwise bar 2 is redrawn against
