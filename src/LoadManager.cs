@@ -183,16 +183,13 @@ public class LoadManager {
             LoadComplete = 1;
             //加载队列出队列
             asset = _taskQueue.Dequeue();
-            // An asset that became present after it was queued is skipped, and the next item is
-            // taken straight away.
+            // An asset that became present after it was queued is skipped: SaveLoadFile(null) ends
+            // the queue or takes the next item, as for a loaded one.
             if (!CheckedSameAssetByKey(asset.name)) {
                 GameAppCs.SP.LoadMethod(asset, true);
             }
             else {
-                if (_taskQueue.Count == 0) {
-                    isLoadOver = true;
-                }
-                RealStartLoad();
+                SaveLoadFile(null);
             }
         }
         else {
