@@ -574,23 +574,4 @@ public class DinoPop : UIBaiscCs {
 			}
 		}
 	}
-
-	/// <summary>
-	/// Returns the index of the first entry that parses to a nonzero number, or -1 if all are zero;
-	/// a non-numeric entry throws.
-	/// </summary>
-	int test(string[] strs)
-	{
-		for(int i=0;i<strs.Length;i++)
-		{
-			if(int.Parse(strs[i])==0)
-			{
-				continue;
-			}else
-			{
-				return i;
-			}
-		}
-		return -1;
-	}
 }
