@@ -22,8 +22,8 @@ public class Battcomment : MonoBehaviour
     /// </summary>
     public void setAnimaIni(int i){
         end=1;
-        setscale(i);
         vic.transform.localPosition=new Vector3(510,600,0);
+        setscale(i);
     }
 
     private void setscale(int i)
