@@ -354,7 +354,7 @@ public class ExtractSelect : MonoBehaviour {
         Icon.MakePixelPerfect();
         Icon.transform.localScale = new Vector3(3f, 3f, 3f);
     }
-    public static string Lottery_PICTURES_FOLDER = Application.persistentDataPath + "/ActivityPictures";
+    public static string Lottery_PICTURES_FOLDER { get { return Application.persistentDataPath + "/ActivityPictures"; } }
 	/// <summary>
 	/// Removes every slot object and resets all slots. judgeCount then brings the count back to 0
 	/// and the prices to the lowest tier.

@@ -11,7 +11,7 @@ public class RewardUI : UIBaiscCs
     public static string NAME = "RewardUI";
     public static RewardUI Instance;
     //活动图片缓存目录
-    public static string ACTIVITY_PICTURES_FOLDER = Application.persistentDataPath + "/ActivityPictures";
+    public static string ACTIVITY_PICTURES_FOLDER { get { return Application.persistentDataPath + "/ActivityPictures"; } }
     //打开时是否重建活动列表
     public static bool NeedRefreshData = false;
     //本次登录是否还会自动弹出签到
