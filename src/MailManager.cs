@@ -141,8 +141,8 @@ public class MailManager{
 
 
 	/// <summary>
-	/// A string reply means there is no new mail; the screen is only redrawn, and only if MailUI is
-	/// open.
+	/// A string reply means there is no new mail; the screen is only redrawn. Either way it is redrawn
+	/// only if MailUI is open.
 	/// </summary>
 	public void onreceiveMail(JsonData jsonData){
 		UnityEngine.Debug.Log("torsavel:收到接收邮件的返回    " +jsonData.ToString());
@@ -206,7 +206,8 @@ public class MailManager{
 			this._addMail(en_tag,f_code,new_title,new_text,readable,mailid,date);
 		}
 
-		(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME) as MailUI).updateMailItems();
+		if(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME)!=null)
+			(GameAppCs.SP.Ui2dManager.getUICs(MailUI.NAME) as MailUI).updateMailItems();
 	}
 
 	public void ondelMail(JsonData jd){
