@@ -115,7 +115,9 @@ public class MainScreenTests
             run.Type("userreg/email", "carol@example.com");
             run.Click("userreg/bind");
             Assert.True(run.Until(() => run.Shown("popForForma(Clone)")));
-            Assert.Equal("carol", (string)run.Server.RequestsNamed("bindRegister").Single().Json["loginName"]);
+            var bind = run.Server.RequestsNamed("bindRegister").Single().Json;
+            Assert.Equal("carol", (string)bind["loginName"]);
+            Assert.Equal((string)bind["password"], (string)bind["passwordconfirm"]);   // both hashed
             Assert.Equal("carol", run.Server.State.AccountByDevice(SystemInfo.deviceUniqueIdentifier) == null ? null : run.Server.State.AccountByName("carol").LoginName);
             Assert.Equal(CacheManager.languageConfigMap["5413"].Desc, run.Find("popForForma(Clone)").GetComponent<popForForma>().detail.text);
             Assert.Equal("carol", PlayerPrefs.GetString("PlayerUName"));
