@@ -52,10 +52,6 @@ public class RewardPop_1 : MonoBehaviour {
 
     IEnumerator setValue()
     {
-        // The countdown runs in its own coroutine. When time reaches zero it hides every button in
-        // buttonList. Buttons added after that point are not hidden.
-        StartCoroutine(UpdateTime());
-
         if (FileManager.Exist(actvieInfo.GetLocalPicturePath()))
         {
             StartCoroutine(GetLocalImage(actvieInfo.GetLocalPicturePath(), acitvityPicture));
@@ -171,6 +167,10 @@ public class RewardPop_1 : MonoBehaviour {
 
             UIEventListener.Get(acButton.buttonObj).onClick = ButtonClick;
         }
+
+        // The countdown runs in its own coroutine, started once every button is in buttonList.
+        // When time reaches zero it hides them all.
+        StartCoroutine(UpdateTime());
 
 
         UIEventListener.Get(returnButton).onClick = ReturnButtonOnclick; 
