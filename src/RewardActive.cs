@@ -326,6 +326,8 @@ public class RewardActive : UIBaiscCs {
 							pgd.Type=(int)BackpackUI.GoodsType.Diamond;
 							pgd.SetItemNum(rcf.UnDiamond);
 							pageItemCsList.Add(pgd);
+				}
+				if (rcf.UnDiamond > 0) {
 							// The diamond total is updated locally, and the main screen's money
 							// labels refresh only if that UI is loaded.
 							CacheManager.SP.userVo.Diamond_Ustable+=rcf.UnDiamond;

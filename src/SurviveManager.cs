@@ -158,6 +158,14 @@ public class SurviveManager
         // Icons are only stored here; ShowIcons shows them later when showIcon is set, after the
         // survive data is fetched again.
         Icons = GetIcons(config);
+        if (config.UnDiamond > 0)
+        {
+            CacheManager.SP.userVo.Diamond_Ustable = CacheManager.SP.userVo.Diamond_Ustable + config.UnDiamond;
+            if (GameAppCs.SP.Ui2dManager.getUICs(MainCs.NAME) != null)
+            {
+                (GameAppCs.SP.Ui2dManager.getUICs(MainCs.NAME) as MainCs).setMoneyLabels();
+            }
+        }
         showIcon = true;
         // Both success and failure set view 2 and then request fresh survive data, and that reply
         // calls getSurvive again.
@@ -554,13 +562,6 @@ public class SurviveManager
             temp.Type = 8;
             temp.SetItemNum(config.UnDiamond);
             plist.Add(temp);
-            // Crediting happens only when a bonus icon fits under the six-icon check, so bonus
-            // currency is not credited when earlier categories filled the list.
-            CacheManager.SP.userVo.Diamond_Ustable = CacheManager.SP.userVo.Diamond_Ustable + config.UnDiamond;
-            if (GameAppCs.SP.Ui2dManager.getUICs(MainCs.NAME) != null)
-            {
-                (GameAppCs.SP.Ui2dManager.getUICs(MainCs.NAME) as MainCs).setMoneyLabels();
-            }
         }
         return plist;
     }

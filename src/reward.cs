@@ -193,6 +193,8 @@ public class reward : UIBaiscCs
             item.Type=8;
             item.SetItemNum(rewardconfig.UnDiamond);
             list.Add(item);
+       }
+       if(rewardconfig.UnDiamond>0) {
             // Diamonds are added on the client right away so the main money labels refresh before
             // any server update.
             CacheManager.SP.userVo.Diamond_Ustable+=rewardconfig.UnDiamond;
