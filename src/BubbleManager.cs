@@ -217,7 +217,8 @@ public class BubbleManager : MonoBehaviour
                                     UI_2DManagerCs.SP.ShowUIByName2(TaskUI.NAME, true, 2, true);
                                 }
                             }
-                            else if (state == 3 && duesec > 0)//倒计时气泡
+                            // Not an else: a running production counts down in the tutorial too.
+                            if (state == 3 && duesec > 0)//倒计时气泡
                             {
                                 BubbleTimeData timeData = new BubbleTimeData();
                                 timeData.code = 2;

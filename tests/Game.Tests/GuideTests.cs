@@ -120,6 +120,7 @@ public class GuideTests
             Tap(run, 3, "build_2");
             Tap(run, 4, "FactoryUI(Clone)/Goods/FactoryItem1/BtnProduction");
             Tap(run, 5, "FactoryConfirm(Clone)/okBtn");
+            Assert.True(run.Until(() => BubbleManager.SP.timeMap.ContainsKey(2)), "the production does not count down");
             Tap(run, 6, "build_15");
             Tap(run, 7, Won);
             Tap(run, 8, "build_13");
