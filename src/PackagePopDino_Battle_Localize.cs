@@ -33,22 +33,23 @@ public class PackagePopDino_BattleCs_Localize : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		string localizeStr = GameAppCs.SP.GetLocalizeStr();
-		// Every label uses the same key 10240, so they all show the same text.
-		btn_ok.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
+		// Keys follow the id list at the top of this file; btn_cancle and the description, which it
+		// does not list, keep 10240.
+		btn_ok.text = CacheManager.languageConfigMap[localizeStr + "15023"].Desc;
 		btn_cancle.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
 
-		info_Label_Capicity.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_Crit.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_Crit_DF.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
+		info_Label_Capicity.text = CacheManager.languageConfigMap[localizeStr + "15022"].Desc;
+		info_Label_Crit.text = CacheManager.languageConfigMap[localizeStr + "15020"].Desc;
+		info_Label_Crit_DF.text = CacheManager.languageConfigMap[localizeStr + "15021"].Desc;
 		info_Label_Desc.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_HP.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_K_AT.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_K_DF.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_O_AT.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_O_DF.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_Speed.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_Talent_1.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
-		info_Label_Talent_2.text = CacheManager.languageConfigMap[localizeStr + "10240"].Desc;
+		info_Label_HP.text = CacheManager.languageConfigMap[localizeStr + "15018"].Desc;
+		info_Label_K_AT.text = CacheManager.languageConfigMap[localizeStr + "15016"].Desc;
+		info_Label_K_DF.text = CacheManager.languageConfigMap[localizeStr + "15017"].Desc;
+		info_Label_O_AT.text = CacheManager.languageConfigMap[localizeStr + "15047"].Desc;
+		info_Label_O_DF.text = CacheManager.languageConfigMap[localizeStr + "15048"].Desc;
+		info_Label_Speed.text = CacheManager.languageConfigMap[localizeStr + "15019"].Desc;
+		info_Label_Talent_1.text = CacheManager.languageConfigMap[localizeStr + "15012"].Desc;
+		info_Label_Talent_2.text = CacheManager.languageConfigMap[localizeStr + "15013"].Desc;
 	}
 }
 
