@@ -106,6 +106,7 @@ public class SelectGkCs : UIBaiscCs
 			for (int i = 0; i < 8; i++) {
 				
 				instanceButtons [i] = GameObject.Find ("Level" + (i + 1));
+				allTasks.Add (instanceButtons [i]);
 				
 				
 				UIEventListener.Get (instanceButtons [i]).onClick = startBattle;		
