@@ -155,14 +155,14 @@ public class TaskTests
     [Fact] public void L4_an_ended_activity_has_no_claim_buttons() { StartRun.Fresh(typeof(TaskTests), nameof(L4Ended)); }
     static void L4Ended()
     {
-        using (var run = new StartRun(s => { SeedAlice(s); s.State.Activities[0]["lefttime"] = 6; }))
+        using (var run = new StartRun(s => { SeedAlice(s); s.State.Activities[0]["lefttime"] = 10; }))
         {
             run.LogIn("alice");
             run.Wait(2f);
             run.CloseNotice();
             run.Click(Main + "/BottomRightAnchor/downBtns/right/RewardSign");
             Assert.True(run.Until(() => run.Shown("RewardUI(Clone)/activityView/grid/RewardItems002/item0")));
-            System.Threading.Thread.Sleep(6000);   // the activity ends
+            System.Threading.Thread.Sleep(10000);   // the activity ends
             run.Wait(0.5f);
             run.Click("RewardUI(Clone)/activityView/grid/RewardItems002/item0");
             Assert.True(run.Until(() => run.Shown("RewardPop(Clone)/pop1/scrollView/itemParentGrid") && run.Find("RewardPop(Clone)/pop1/scrollView/itemParentGrid").transform.childCount == 2));
