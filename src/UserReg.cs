@@ -63,7 +63,7 @@ public class UserReg : MonoBehaviour {
         string Md5Pwd = MD5Password(pwd.value);
         if (RegProc())
         {
-            SendBindUser(account.value, Md5Pwd, MD5Password(pwdConfirm.value), email.value);
+            SendBindUser(account.value, Md5Pwd, Md5Pwd, email.value);
         }
         cacheMem.uname = account.value;
         cacheMem.pwd = Md5Pwd;
